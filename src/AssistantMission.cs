@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AssistantMission : MonoBehaviour {
+	public RescuePool rescuePool;
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+
+namespace EpicToonFX
+{
+    public class ETFXRotation : MonoBehaviour
+    {
+    public enum spaceEnum { Local, World };
+    public spaceEnum rotateSpace = spaceEnum.Local;
+    [Header("Rotate axises by degrees per second")]
+    public Vector3 rotateVector = Vector3.zero;
+
+    void Start()
+    {
+	}
+	
+	void Update ()
+    {
+        // rotateVector is in degrees per second; Local turns about the object's own axes, World
+        // about the scene axes.
+        if(rotateSpace == spaceEnum.Local)
+        {
+            transform.Rotate(rotateVector * Time.deltaTime);
+        }
+
+        if(rotateSpace == spaceEnum.World)
+        {
+            transform.Rotate(rotateVector * Time.deltaTime, Space.World);
+        }
+    }
+    }
+}
