@@ -170,7 +170,7 @@ public class Boss_Husky : BossBase
         {
             // Landing runs once per jump because jumping is cleared right after. Later ground
             // contacts while grounded do nothing.
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)Layers.FLOOR || collision.gameObject.layer == (int)Layers.UIFLOOR)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 if (jumping != 0)
                 {

@@ -148,7 +148,7 @@ public class Boss_Mantis : BossBase
     {
         if (setOn)
         {
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)Layers.FLOOR || collision.gameObject.layer == (int)Layers.UIFLOOR)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 if (jumping != 0)
                 {

@@ -36,7 +36,7 @@ public class Boss_Starfish_Action
                 // keeps SetState from running twice in one frame.
                 if (obj.CheckEnemy())
                 {
-                    obj.SetState((int)BossState.RUNAWAY);
+                    obj.SetState((int)StarfishState.RunAway);
                     return;
                 }
                  if (!obj.CheckEnemy())
@@ -77,7 +77,7 @@ public class Boss_Starfish_Action
             {
                 if (obj.CheckEnemy())
                 {
-                    obj.SetState((int)BossState.RUNAWAY);
+                    obj.SetState((int)StarfishState.RunAway);
                     return;
                 }
                  if (!obj.CheckEnemy())
@@ -140,7 +140,7 @@ public class Boss_Starfish_Action
                         obj.Ani.Play("JumpEnd");
                         if (obj.CheckEnemy())
                         {
-                            obj.SetState((int)BossState.RUNAWAY);
+                            obj.SetState((int)StarfishState.RunAway);
                             return;
                         }
                          if (!obj.CheckEnemy())
@@ -495,7 +495,7 @@ public class Boss_Starfish_Action
                 if (obj.GetFadeOn())
                 {
                     
-                    obj.SetState((int)BossState.IDLE);
+                    obj.SetState((int)StarfishState.Idle);
                 }
 
             }

@@ -281,9 +281,9 @@ public class Enemy : EnemyBase
 						ShowBoss();
 					}
 
-					// Voice lines only for a killing blow on types in the POTAPOORI to JERSEYDEVIL
+					// Voice lines only for a killing blow on types in the TONY to ALLICE
 					// range.
-					if (hp<=0 && characterType >= CharacterType.POTAPOORI && characterType <= CharacterType.JERSEYDEVIL)
+					if (hp<=0 && characterType >= CharacterType.TONY && characterType <= CharacterType.ALLICE)
 					{
 						UnitBase owner = atk.GetOwner();
 						if (owner != null)

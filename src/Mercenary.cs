@@ -53,7 +53,7 @@ public class Mercenary : PlayerBase
 		{
 			this.Jump(0f);
 		}
-		if (this.Rigid2D.velocity.y < 0f && this.currentState != PlayerBase.CurrentState.BESHOT)
+		if (this.Rigid2D.velocity.y < 0f && this.currentState != CurrentState.BESHOT)
 		{
 			this.FCCol().isTrigger = false;
 		}
@@ -72,7 +72,7 @@ public class Mercenary : PlayerBase
 		{
 			return;
 		}
-		if (!this.GetDie() && this.currentState != PlayerBase.CurrentState.BESHOT)
+		if (!this.GetDie() && this.currentState != CurrentState.BESHOT)
 		{
 			this.ReRoad();
 			if (!this.TargetOn())
@@ -181,23 +181,23 @@ public class Mercenary : PlayerBase
 		switch (state)
 		{
 		case 0:
-			this.currentState = PlayerBase.CurrentState.IDLE;
+			this.currentState = CurrentState.IDLE;
 			this.FSM().ChangeState(this.Action().IDLE());
 			return;
 		case 1:
-			this.currentState = PlayerBase.CurrentState.RUN;
+			this.currentState = CurrentState.RUN;
 			this.FSM().ChangeState(this.Action().RUN());
 			return;
 		case 2:
-			this.currentState = PlayerBase.CurrentState.SHOOT;
+			this.currentState = CurrentState.SHOOT;
 			this.FSM().ChangeState(this.Action().SHOOT());
 			return;
 		case 3:
-			this.currentState = PlayerBase.CurrentState.DIE;
+			this.currentState = CurrentState.DIE;
 			this.FSM().ChangeState(this.Action().DIE());
 			return;
 		case 4:
-			this.currentState = PlayerBase.CurrentState.BESHOT;
+			this.currentState = CurrentState.BESHOT;
 			this.FSM().ChangeState(this.Action().BESHOT());
 			return;
 		default:
@@ -207,7 +207,7 @@ public class Mercenary : PlayerBase
 
 	public void SetCurrentState(int _state)
 	{
-		this.currentState = (PlayerBase.CurrentState)_state;
+		this.currentState = (CurrentState)_state;
 	}
 
 	public Vector3 GetDir()

@@ -38,12 +38,12 @@ public class PCInput : MonoBehaviour
 	private void InputJoyStick()
 	{
 		//메뉴가 실행되고 있지 않을때만
-		if(menu.menuStop == 0 && player.GetCurrentState()!=(int)player.Action().DEATH())
+		if(menu.menuStop == 0 && player.GetCurrentState()!=(int)CurrentState.BESHOT)
 		{ 
 			MoveStick();
 			GunAngleStick();
 			//죽은 상황이 아닐 때만 가능
-			if(player.GetCurrentState() != (int)player.Action().ENEMYDIE())
+			if(player.GetCurrentState() != (int)CurrentState.Death)
 			{
 				ShootBullet();
 				ShootSkilles();
@@ -143,7 +143,7 @@ public class PCInput : MonoBehaviour
 	void ShootReady()
 	{
 		//발사상태
-		player.FSM().ChangeState((int)player.Action().SHOOT());
+		player.FSM().ChangeState(player.Action().SHOOT());
 		player.targetCheck = true;
 		player.SetTargetOn(true);
 		player.shotOn = true;
@@ -152,7 +152,7 @@ public class PCInput : MonoBehaviour
 	//총알 발사
 	void Shooting()
 	{
-		if (player.shotOn == true && player.GetCurrentState() != (int)player.Action().DEATH() && player.GetCurrentState() != (int)player.Action().ENEMYDIE())
+		if (player.shotOn == true && player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
 		{
 			player.ShotBullet();
 		}

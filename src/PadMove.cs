@@ -29,14 +29,14 @@ public class PadMove : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointe
 	public void OnPointerDown(PointerEventData eventData)
 	{
 		if (downJump.activeInHierarchy) { downJump.SetActive(false); }
-		if (player.GetCurrentState() != Define.MoveState.Died)
+		if (player.GetCurrentState() != (int)CurrentState.BESHOT)
 			OnDrag(eventData);
 	}
 
 	public void OnPointerUp(PointerEventData eventData)
 	{
 		if (player.GetDownCheck()) { downJump.SetActive(true); }
-		if (player.GetCurrentState() != Define.MoveState.Died)
+		if (player.GetCurrentState() != (int)CurrentState.BESHOT)
 		{
 			player.SetDir(Vector3.zero);
 			touch = Vector2.zero;
@@ -45,7 +45,7 @@ public class PadMove : MonoBehaviour, IPointerDownHandler, IDragHandler, IPointe
 	}
 	public void OnDrag(PointerEventData eventData)
 	{
-		if (player.GetCurrentState() != Define.MoveState.Died)
+		if (player.GetCurrentState() != (int)CurrentState.BESHOT)
 		{
 			// Offset from the pad center in radius units; anything beyond the rim is clamped back
 			// to length 1.

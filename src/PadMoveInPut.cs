@@ -28,7 +28,7 @@ public class PadMoveInPut : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
 	public void OnPointerDown(PointerEventData eventData)
 	{
 		if (downJump.activeInHierarchy) { downJump.SetActive(false); }
-		if (player.GetCurrentState() != Define.MoveState.Died)
+		if (player.GetCurrentState() != (int)CurrentState.BESHOT)
 			OnDrag(eventData);
 	}
 
@@ -36,7 +36,7 @@ public class PadMoveInPut : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
 	{
 		// Releasing while the player allows it brings back the down-jump button hidden on press.
 		if (player.GetDownCheck()) { downJump.SetActive(true); }
-		if (player.GetCurrentState() != Define.MoveState.Died)
+		if (player.GetCurrentState() != (int)CurrentState.BESHOT)
 		{
 			player.SetDir(Vector3.zero);
 			touch = Vector2.zero;
@@ -47,7 +47,7 @@ public class PadMoveInPut : MonoBehaviour, IPointerDownHandler, IDragHandler, IP
 	}
 	public void OnDrag(PointerEventData eventData)
 	{
-		if (player.GetCurrentState() != Define.MoveState.Died)
+		if (player.GetCurrentState() != (int)CurrentState.BESHOT)
 		{
 			touch = (eventData.position - (Vector2)rect.position) / width;
 

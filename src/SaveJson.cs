@@ -62,7 +62,7 @@ public class SaveJson : MonoBehaviour
     {
         switch(dataLoadType[num].JsonData)
         {
-            case JSONDATA.MissionData:
+            case JSONDATANUMBER.MainMission:
 
                 Singleton<DataManager>._instence.missionData = JsonHelper.FromJson<MainMissionData>(dataText);
                 break;

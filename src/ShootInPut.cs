@@ -45,7 +45,7 @@ public class ShootInPut : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,ID
     public void OnPointerDown(PointerEventData eventData)
     {
 
-        if (player.GetCurrentState() != player.FSM().STUN && player.GetCurrentState() != player.FSM().DEATH)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             player.FSM().ChangeState(player.Action().SHOOT());
             player.targetCheck = true;
@@ -77,7 +77,7 @@ public class ShootInPut : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,ID
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (player.GetCurrentState() != player.FSM().STUN && player.GetCurrentState() != player.FSM().DEATH)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             // Example: with a height of 100 and a finger 50 pixels above the press point, dir.y is
             // 0.5 and the gun tilts 45 degrees.

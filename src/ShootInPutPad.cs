@@ -22,7 +22,7 @@ public class ShootInPutPad : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
     void Update()
     {
-        if (player.GetCurrentState() != player.FSM().STUN && player.GetCurrentState() != player.FSM().DEATH)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             // dir.y runs from -1 to 1, giving -90 to 90 degrees, mirrored when the player faces
             // backwards.
@@ -45,7 +45,7 @@ public class ShootInPutPad : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     public void OnPointerDown(PointerEventData eventData)
     {
 
-        if (player.GetCurrentState() != player.FSM().STUN && player.GetCurrentState() != player.FSM().DEATH)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             player.FSM().ChangeState(player.Action().SHOOT());
             player.targetCheck = true;

@@ -38,7 +38,7 @@ public class ShootStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     public void OnPointerDown(PointerEventData eventData)
     {
 
-        if (player.GetCurrentState() != player.FSM().STUN && player.GetCurrentState() != player.FSM().DEATH)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             player.FSM().ChangeState(player.Action().SHOOT());
             player.targetCheck = true;
@@ -63,7 +63,7 @@ public class ShootStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     public void OnDrag(PointerEventData eventData)
     {
         // Unlike the press handler, this does not check DEATH.
-        if (player.GetCurrentState() != player.FSM().STUN)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT)
         {
             touch = (eventData.position - (Vector2)rect.position) / width;
 

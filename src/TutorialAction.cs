@@ -1,5 +1,4 @@
-using CallBack;
-using UI;
+using static CallBack;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
