@@ -125,6 +125,7 @@ public class Menu : SimpleUI
         option.SetActive(on);
         if (on == false)
         {
+            Singleton<UserData>._instence.SaveEtc();
             if(previousCount != languageCount)
             {
                 previousCount = languageCount;
@@ -228,7 +229,7 @@ public class Menu : SimpleUI
         if (on)
         {
             // While the options panel is open, slider values are copied to the save data and
-            // applied every frame; they are persisted elsewhere.
+            // applied every frame; they are saved when the panel closes.
             Singleton<UserData>._instence.saveData.v_BGM = back.value;
             Singleton<UserData>._instence.saveData.v_Effect = effect.value;
             SingletonOBJ<SoundSystem>._instence.SetSoundVolueme(Singleton<UserData>._instence.saveData.v_BGM, Singleton<UserData>._instence.saveData.v_Effect);

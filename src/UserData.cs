@@ -296,6 +296,7 @@ public class UserData : Singleton<UserData>
 			str += customerData.msData[i].use + "_";
 			str += customerData.msData[i].die + "_";
 			str += customerData.msData[i].currentHp + "_";
+			str += customerData.msData[i].nameNumber + "_";
 		}
 		str += customerData.needM + "_";
 		str += customerData.needC + "_";
@@ -308,6 +309,7 @@ public class UserData : Singleton<UserData>
 			str += customerData.shopData[i].level + "_";
 			str += customerData.shopData[i].type + "_";
 			str += customerData.shopData[i].soldOut + "_";
+			str += customerData.shopData[i].nameNumber + "_";
 		}
 		//renwal
 		str += customerData.renewal + "_";
@@ -473,6 +475,7 @@ public class UserData : Singleton<UserData>
 			data.die = Boolean.Parse(saveDataStr[n++]);
 			saveDataStr[n] = saveDataStr[n].Replace(",",".");
 			data.currentHp = float.Parse(saveDataStr[n++], System.Globalization.CultureInfo.InvariantCulture);
+			data.nameNumber = int.Parse(saveDataStr[n++], System.Globalization.CultureInfo.InvariantCulture);
 			customerData.msData.Add(data);
 		}
 
@@ -488,6 +491,7 @@ public class UserData : Singleton<UserData>
 			customerData.shopData[i].level = int.Parse(saveDataStr[n++], System.Globalization.CultureInfo.InvariantCulture);
 			customerData.shopData[i].type = int.Parse(saveDataStr[n++], System.Globalization.CultureInfo.InvariantCulture);
 			customerData.shopData[i].soldOut = Boolean.Parse(saveDataStr[n++]);
+			customerData.shopData[i].nameNumber = int.Parse(saveDataStr[n++], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		//renwal
 		customerData.renewal = Boolean.Parse(saveDataStr[n++]);
