@@ -102,7 +102,7 @@ namespace Steamworks
             return true;
         }
 
-        public static SteamAPICall_t FindLeaderboard(string pchLeaderboardName)
+        static SteamAPICall_t FindLeaderboard(string pchLeaderboardName)
         {
             SteamAPI.TestIfAvailable();
             int index = boards.FindIndex(b => b.name == pchLeaderboardName);
@@ -146,30 +146,6 @@ namespace Steamworks
                 m_nGlobalRankNew = 1,
                 m_nGlobalRankPrevious = had ? 1 : 0
             });
-        }
-
-        // Reading a board, as a Steam client would: download its entries, then read them one by one.
-        public static SteamAPICall_t DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardDataRequest eLeaderboardDataRequest, int nRangeStart, int nRangeEnd)
-        {
-            SteamAPI.TestIfAvailable();
-            Board board = GetBoard(hSteamLeaderboard);
-            return SteamAPI.Finish(new LeaderboardScoresDownloaded_t
-            {
-                m_hSteamLeaderboard = hSteamLeaderboard,
-                m_hSteamLeaderboardEntries = new SteamLeaderboardEntries_t(hSteamLeaderboard.m_SteamLeaderboard),
-                m_cEntryCount = board != null && board.hasScore ? 1 : 0
-            });
-        }
-
-        public static bool GetDownloadedLeaderboardEntry(SteamLeaderboardEntries_t hSteamLeaderboardEntries, int index, out LeaderboardEntry_t pLeaderboardEntry, int[] pDetails, int cDetailsMax)
-        {
-            SteamAPI.TestIfAvailable();
-            Board board = GetBoard(new SteamLeaderboard_t(hSteamLeaderboardEntries.m_SteamLeaderboardEntries));
-            pLeaderboardEntry = new LeaderboardEntry_t();
-            if (board == null || !board.hasScore || index != 0) return false;
-            pLeaderboardEntry.m_nGlobalRank = 1;
-            pLeaderboardEntry.m_nScore = board.score;
-            return true;
         }
 
         static Board GetBoard(SteamLeaderboard_t handle)
@@ -238,12 +214,6 @@ namespace Steamworks
         public override string ToString() { return m_SteamLeaderboard.ToString(); }
     }
 
-    public struct SteamLeaderboardEntries_t
-    {
-        public ulong m_SteamLeaderboardEntries;
-        public SteamLeaderboardEntries_t(ulong value) { m_SteamLeaderboardEntries = value; }
-    }
-
     public struct LeaderboardFindResult_t
     {
         public SteamLeaderboard_t m_hSteamLeaderboard;
@@ -258,19 +228,6 @@ namespace Steamworks
         public byte m_bScoreChanged;
         public int m_nGlobalRankNew;
         public int m_nGlobalRankPrevious;
-    }
-
-    public struct LeaderboardScoresDownloaded_t
-    {
-        public SteamLeaderboard_t m_hSteamLeaderboard;
-        public SteamLeaderboardEntries_t m_hSteamLeaderboardEntries;
-        public int m_cEntryCount;
-    }
-
-    public struct LeaderboardEntry_t
-    {
-        public int m_nGlobalRank;
-        public int m_nScore;
     }
 
     public enum ELeaderboardSortMethod
@@ -293,13 +250,5 @@ namespace Steamworks
         k_ELeaderboardUploadScoreMethodNone = 0,
         k_ELeaderboardUploadScoreMethodKeepBest = 1,
         k_ELeaderboardUploadScoreMethodForceUpdate = 2
-    }
-
-    public enum ELeaderboardDataRequest
-    {
-        k_ELeaderboardDataRequestGlobal = 0,
-        k_ELeaderboardDataRequestGlobalAroundUser = 1,
-        k_ELeaderboardDataRequestFriends = 2,
-        k_ELeaderboardDataRequestUsers = 3
     }
 }
