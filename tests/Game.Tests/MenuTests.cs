@@ -134,7 +134,7 @@ public class MenuTests : GameTest
             Child(player.transform, "Foot", typeof(CapsuleCollider2D));
             Child(player.transform, "Body");
             UnitData data = Singleton<DataManager>._instence.unitDatas[0];
-            typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(player, data);
+            Inspector.Set(player, "unitData", data);
             player.currentBullet = (int)Get(data, "maxBullet");
         });
         GameUI ui = Make<GameUI>("Canvas", gameUI =>
