@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -98,9 +99,8 @@ public class ChoiceData_M : MonoBehaviour
         {
             if(choiceNum[i] == num)
             {
-                // Pops the top of the stack even when the deselected troop is not the most recent
-                // one. After that, the panel shows whatever is then on top.
-                previousNum.Pop();
+                // Takes the deselected troop out of the stack; the panel shows whatever is then on top.
+                previousNum = new Stack<Vector2Int>(previousNum.Where(p => p.x != num).Reverse());
                 if (previousNum.Count > 0)
                 {
                     ShowState(previousNum.Peek().x, previousNum.Peek().y);

@@ -787,7 +787,6 @@ public class ChoiceMission : MissionInfo
                 UserData._instence.worldDatas[randWorld[count]].monsterTypes[j] = (UnityEngine.Random.Range(0, 6));
             }
             UserData._instence.worldDatas[randWorld[count]].targetCount = num;
-            UserData._instence.customerData.failCount--;
             randWorld.RemoveAt(count);
         }
         // Any failures that found no free city are dropped.

@@ -126,6 +126,7 @@ public class FadeUI : MonoBehaviour
         callBackVoid = _callBackVoid;
         gameObject.SetActive(true);
         waitTIme = _waitTime;
+        time = 0.0f;
         // The background becomes fully transparent until the wait ends. Change() then sets it and
         // the text to opaque.
         fadeColor.a = 0.0f;

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One selectable mission slot on the map; the child order matters. Child 0 is the choice image, 1
-/// is the HP bar, 2 is the position anchor, 3 is the o button and 4 is the destroyed mark.
+/// is the HP bar, 2 holds the four position anchors, 3 is the o button and 4 is the destroyed mark.
 /// </summary>
 public class MissionObj : ButtonBase, IPointerDownHandler
 {
@@ -31,12 +31,10 @@ public class MissionObj : ButtonBase, IPointerDownHandler
     private void Awake()
     {
         heads = new List<Transform>();
-        // All four entries copy the same anchor position, so SetRandPosition places the slot at
-        // the same point for any index from 0 to 3.
         points = new Vector3[4];
         for (int i = 0; i < 4; i++)
         {
-           points[i] = transform.GetChild(2).GetComponent<RectTransform>().anchoredPosition;
+           points[i] = transform.GetChild(2).GetChild(i).GetComponent<RectTransform>().anchoredPosition;
         }
         rectTransform = GetComponent<RectTransform>();
         choice = transform.GetChild(0).GetComponent<Image>();

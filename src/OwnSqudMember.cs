@@ -9,7 +9,7 @@ public class OwnSqudMember : MonoBehaviour {
 	UnitData unitData;
 	int choiceNum;
 	Image choiceImage;
-	int previousNum;
+	int previousNum = -1;
 	public Text memberName;
 	
 	void Awake () {

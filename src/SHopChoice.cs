@@ -106,10 +106,11 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
     /// <summary>
     /// The stored priceGold is not updated here, so GetPrice still returns the earlier price.
     /// </summary>
-    public void SetReSet(int _charType, Sprite _image, int _imageNum, int price)
+    public void SetReSet(int _charType, Sprite _image, int _imageNum, int price, Sprite _sprite)
     {
         charType = _charType;
         myImage.sprite = _image;
+        graySprite = _sprite;
         imageNum = _imageNum;
         buy = false;
         myImage.material = null;

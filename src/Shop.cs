@@ -325,7 +325,7 @@ public class Shop : MonoBehaviour
             price = (Singleton<UserData>._instence.customerData.shopData[i].level -1) * Singleton<UserData>._instence.customerData.shopData[i].level * 45;
             products[i].SetReSet(Singleton<UserData>._instence.customerData.shopData[i].type,
                 sprite[Singleton<UserData>._instence.customerData.shopData[i].type], i,
-                price);
+                price, gratSprite[Singleton<UserData>._instence.customerData.shopData[i].type]);
 
             products[i].SetLevel(Singleton<UserData>._instence.customerData.shopData[i].level.ToString());
         }

@@ -191,9 +191,9 @@ namespace UnityEngine
                     if (wasLive && b.enabled) Send(b, "OnDisable");
                     Send(b, "OnDestroy");
                 }
+            go.destroyed = true; // before the detach, so a child hidden by its parent is not woken on the way out
             go.transform.SetParent(null, false);
             foreach (Component comp in go.components) comp.destroyed = true;
-            go.destroyed = true;
             objects.Remove(go);
         }
 
