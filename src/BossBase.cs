@@ -213,10 +213,6 @@ public class BossBase : UnitBase
     {
         return damageCheck;
     }
-    /// <summary>
-    /// Called with false on death, which also pays out the gold, so every false call adds myMoney
-    /// again.
-    /// </summary>
     public void SetDie(bool on) // true는 생기기, false는 죽기. 
     {
         if (jumping > 0)
@@ -225,7 +221,6 @@ public class BossBase : UnitBase
         }
         life.SetActive(on);
         lifeOn = on;
-        if (!on) GetMoney(); 
     }
 
     public bool LifeCheck()
@@ -255,7 +250,7 @@ public class BossBase : UnitBase
         gameObject.SetActive(true);
         SetDie(true); // 부활 혹은 계속 죽이기
         SetDamageCheck(true);
-        myColor = Singleton<BossManager>._instence.bossColor[bossData.bossType];
+        myColor = Singleton<BossManager>._instence.bossColor[(int)bossName];
         // First split happens once hp falls below 74% of maxHp; SetDamage then lowers the
         // threshold by 40% each time.
         minienCall = maxHp - maxHp * 0.26f;
@@ -374,6 +369,7 @@ public class BossBase : UnitBase
             lifeOn = false;
             Singleton<GameInfo>._instence.enemyDieCount++;
             Singleton<AchieveMentManager>._instence.GetKillBoss(myScale);
+            GetMoney();
             CreateParticle(_dir);
             Ani.Play("Death"); // 죽는상태 투명화.
             myHpbar.gameObject.SetActive(false);

@@ -88,9 +88,7 @@ public class Boss_Diestrammena : BossBase
                 FSM().ChangeState(Action().SPASTICITY());
                 break;
             case 4:
-                // RunAway is recorded as Spasticity, so the wall check below treats a fleeing hop
-                // as a non-jump.
-                diestrammenaState = DiestrammenaState.Spasticity;
+                diestrammenaState = DiestrammenaState.RunAway;
                 FSM().ChangeState(Action().RUNAWAY());
                 break;
             case 5:

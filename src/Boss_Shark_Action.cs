@@ -19,14 +19,14 @@ public class Boss_Shark_Action
 
             obj.Ani.SetBool("Move", true);
             obj.SetMoveSpeed((int)obj.Speed[0], (int)obj.Speed[0]);
-            // The target is 4 to 8 units ahead on x at a fixed height of 2.5 to 4, then mirrored
-            // by the facing sign below. For example, x=3 plus 6 gives 9, and facing left gives -9.
-            targetPosition.x = obj.transform.position.x + Random.Range(4f, 8f);
+            // The target is 4 to 8 units ahead on x, on the side the boss faces below, at a fixed
+            // height of 2.5 to 4.
+            targetPosition.x = Random.Range(4f, 8f);
             targetPosition.y = Random.Range(2.5f, 4f);
             obj.FIndEnemy();
             // A 20% chance (roll 81 to 100 of 1 to 100) to turn around before the target is fixed.
             if (Random.Range(1, 101) > 80) { obj.dir *= -1f; obj.SetDir(); }
-            targetPosition.x *= obj.dir.x;
+            targetPosition.x = obj.transform.position.x + targetPosition.x * obj.dir.x;
             obj.SetDir(targetPosition);
             // The facing sign is cached so TargetDis can tell when the boss has passed the target.
             dirX = obj.dir.x;

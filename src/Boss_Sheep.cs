@@ -190,9 +190,9 @@ public class Boss_Sheep : BossBase
             }
             #endregion
             #region 벽에 충돌할 때
-            if (collision.transform.CompareTag("Wall"))
+            if (collision.transform.CompareTag("Wall") && LifeCheck())
             {
-                // Hitting a wall mid-jump bounces the boss off, and it always picks a new state.
+                // Hitting a wall mid-jump bounces the boss off, and a living boss picks a new state.
                 if(jumping != 0) { Bounce(collision); }
                 RandState();
             }

@@ -8,14 +8,6 @@ public class Hedgehog_Needle : AttackDamage
     private float hp;
     private int myScale;
     public Color myColor;
-    // Start is called before the first frame update
-    void Start()
-    {
-        // Start runs only the first time the object is enabled, so later speeds come from
-        // SetPosition.
-        moveSpeed = 2.4f;
-    }
-
     // Update is called once per frame
     void Update()
     {

@@ -39,6 +39,7 @@ public class Mole_Stone : AttackDamage
 
     public void SetPosition(Vector2 pt,float scale)
     {
+        myScale = (int)scale;
         // Restart the spin slowly for a reused stone.
         angle = 1;
         transform.position = pt;
@@ -56,8 +57,6 @@ public class Mole_Stone : AttackDamage
     }
     public void SetPosition(Vector2 pt,Vector3 dir, float scale)
     {
-        // myScale is only set by this overload, so stones placed by the other overload keep their
-        // previous myScale for particles.
         myScale = (int)scale;
         hp = 100 * MutiValue((int)scale);
         angle = 1;

@@ -1,0 +1,350 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BossTests : GameTest
+{
+    // The boss classes by BossName, and the state number each one's Death animation event sends.
+    static readonly Type[] Kinds = { typeof(Boss_Mole), typeof(Boss_Chick), typeof(Boss_Sheep), typeof(Boss_Hedgehog), typeof(Boss_Shark), typeof(Boss_Husky), typeof(Boss_Diestrammena), typeof(Boss_Rabbit), typeof(Boss_Starfish), typeof(Boss_Mantis), typeof(Boss_Armadillo), typeof(Boss_HermitCrab) };
+    static readonly int[] DeathState = { 6, 8, 7, 7, 5, 7, 6, 6, 7, 7, 6, 6 };
+
+    BossPool pool;
+    BossBulletPool bullets;
+    MissionCreate mission;
+    UnitBase player;
+    Bullet bullet;
+    Collider2D ground, wall;
+
+    // Boots, then makes what a battle scene holds for its bosses: the pools with their prefabs, the boss hp
+    // portrait, a mission, a player, one of its bullets, the ground and a wall.
+    void Battle(float playerX = -5f)
+    {
+        Boot();
+        PlayerLoop.Load(() =>
+        {
+            DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
+            Inspector.Set(texts, "obj_text", PlayerLoop.NewAsset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+
+            EffectPool effects = new GameObject("EffectPool").AddComponent<EffectPool>();
+            effects.obj_damageEffect = PlayerLoop.NewAsset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+            effects.obj_damageEffect.material = new[] { new Material(), new Material() };
+            effects.obj_damagePiece = PlayerLoop.NewAsset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+            effects.obj_fireEffect = PlayerLoop.NewAsset("Fire");
+            effects.obj_size = 5;
+
+            bullets = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
+            bullets.effectPool = effects;
+            bullets.bullet_size = 10;
+            bullets.obj_moleStone = Asset<Mole_Stone>("Stone", typeof(Rigidbody2D));
+            bullets.obj_needle = Asset<Hedgehog_Needle>("Needle");
+            bullets.obj_bone = Asset<Husky_Bone>("Bone", typeof(Rigidbody2D));
+            bullets.obj_knife = Asset<Mantis_Knife>("Knife");
+            bullets.obj_water = Asset<HermitCrab_Water>("Water");
+            bullets.obj_beShot = Asset<BossBeShot>("BeShot");
+            bullets.obj_beShot2 = Asset<BossParticle>("Particle");
+            bullets.obj_beShot2Piece = Asset<BossParticlePiece>("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D));
+            bullets.obj_dustEffect = Asset<DustEffect>("Dust", typeof(SpriteRenderer));
+            bullets.dustImage = new[] { new Sprite(), new Sprite(), new Sprite() };
+            bullets.particleImage = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
+
+            ShowBossHp show = new GameObject("ShowBossHp").AddComponent<ShowBossHp>();
+            show.bossImages = Kinds.Select(k => new Sprite(k.Name)).ToArray();
+            show.bossHead = new GameObject("BossHead").AddComponent<Image>();
+            show.gameObject.SetActive(false);
+
+            mission = new GameObject("MissionCreate").AddComponent<MissionCreate>();
+            mission.enabled = false;
+
+            pool = new GameObject("BossPool").AddComponent<BossPool>();
+            pool.bulletPool = bullets;
+            pool.damageTextPool = texts;
+            pool.missionCreate = mission;
+            pool.showBoss = show;
+            pool.showHp = new GameObject("ShowHp").AddComponent<Image>();
+            pool.bossHpCanvas = new GameObject("BossHpCanvas").transform;
+            pool.bossHp = PlayerLoop.NewAsset("BossHp", typeof(Image)).GetComponent<Image>();
+            pool.bossZip = new GameObject("BossZip").transform;
+            pool.obj_boss = Enumerable.Range(0, Kinds.Length).Select(n => Prefab((BossName)n)).ToArray();
+
+            player = new GameObject("Player", typeof(SpriteRenderer), typeof(UnitBase)).GetComponent<UnitBase>();
+            player.tag = "Player";
+            player.myName2 = "mark";
+            player.transform.position = new Vector3(playerX, 0f, 0f);
+            new GameObject("Body").transform.SetParent(player.transform);
+            new GameObject("Life").transform.SetParent(player.transform);
+            Singleton<UnitManager>._instence.players.Add(player);
+
+            bullet = new GameObject("Bullet", typeof(BoxCollider2D), typeof(Bullet)).GetComponent<Bullet>();
+            bullet.tag = "Bullet";
+            new GameObject("Sprite", typeof(SpriteRenderer)).transform.SetParent(bullet.transform);
+            new GameObject("Sprite2", typeof(SpriteRenderer)).transform.SetParent(bullet.transform);
+
+            ground = new GameObject("Ground", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
+            ground.tag = "Ground";
+            wall = new GameObject("Wall", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
+            wall.tag = "Wall";
+        });
+    }
+
+    static T Asset<T>(string name, params Type[] more) where T : Component
+    {
+        return PlayerLoop.NewAsset(name, more.Append(typeof(T)).ToArray()).GetComponent<T>();
+    }
+
+    // A boss prefab: the body with its collider, then the children BossBase reads (0 weak spot, 1 life, 2 foot,
+    // 3 attack box) and the extra ones each boss reads.
+    static BossBase Prefab(BossName name)
+    {
+        GameObject go = PlayerLoop.NewAsset(name.ToString(), typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), Kinds[(int)name]);
+        go.tag = "Boss";
+        go.GetComponent<BossBase>().bossName = name;
+        Child(go, "WeakSpot", typeof(BoxCollider2D), typeof(BossWeakNess));
+        Child(go, "Life");
+        Child(go, "Foot", typeof(BoxCollider2D));
+        if (name == BossName.Chick)
+        {
+            Child(go, "Dust");
+            Child(go, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
+            Child(go, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
+            return go.GetComponent<BossBase>();
+        }
+        Child(go, "Attack", typeof(BoxCollider2D), typeof(EmptyAttack));
+        if (name == BossName.Shark) Child(go, "WeakSpot2", typeof(BoxCollider2D), typeof(BossWeakNess));
+        if (name == BossName.Sheep || name == BossName.Mantis) Child(go, "Attack2", typeof(BoxCollider2D), typeof(EmptyAttack));
+        if (name == BossName.Armadillo) Child(go, "CircleFoot", typeof(CircleCollider2D));
+        if (name == BossName.HermitCrab) Child(go, "Shell", typeof(BoxCollider2D));
+        return go.GetComponent<BossBase>();
+    }
+
+    static void Child(GameObject parent, string name, params Type[] components)
+    {
+        new GameObject(name, components).transform.SetParent(parent.transform, false);
+    }
+
+    // Spawns as MissionCreate does, then lets the game play.
+    BossBase Spawn(BossName name, int scale, float x = 0f)
+    {
+        pool.CreateBoss(scale, new Vector3(x, 0f, 0f), (int)name);
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frame();
+        return Singleton<UnitManager>._instence.boss.Last();
+    }
+
+    static string StateOf(BossBase boss)
+    {
+        object machine = Get(boss, "stateMachine");
+        return machine.GetType().GetField("current_State").GetValue(machine).GetType().Name;
+    }
+
+    // The player's bullet enters the body (or the weak spot) as the engine reports it.
+    void Shoot(GameObject part, float damage)
+    {
+        bullet.gameObject.SetActive(true);
+        bullet.SetDamage(player, damage, damage);
+        part.SendMessage("OnTriggerEnter2D", bullet.GetComponent<Collider2D>());
+    }
+
+    // Kills with one shot on the weak spot, then plays the Death animation's event.
+    void Kill(BossBase boss)
+    {
+        Shoot(boss.transform.GetChild(0).gameObject, 1000000f);
+        boss.gameObject.SendMessage("SetState", DeathState[(int)boss.bossName]);
+    }
+
+    [Theory]
+    [InlineData(BossName.Mole)]
+    [InlineData(BossName.Chick)]
+    [InlineData(BossName.Sheep)]
+    [InlineData(BossName.Hedgehog)]
+    [InlineData(BossName.Shark)]
+    [InlineData(BossName.Husky)]
+    [InlineData(BossName.Diestrammena)]
+    [InlineData(BossName.Rabbit)]
+    [InlineData(BossName.StarFish)]
+    [InlineData(BossName.Mantis)]
+    [InlineData(BossName.Armadillo)]
+    [InlineData(BossName.HermitCrab)]
+    public void EachBossSpawnsChangesStateAndTakesAHit(BossName name)
+    {
+        Battle();
+        BossBase boss = Spawn(name, 1);
+        Assert.IsType(Kinds[(int)name], boss);
+        Assert.Equal(Get(Singleton<DataManager>._instence.bossDatas[(int)name], "maxHp"), boss.HP);
+
+        string first = StateOf(boss);
+        for (int i = 0; i < 1200 && StateOf(boss) == first; i++) PlayerLoop.Frame();
+        Assert.NotEqual(first, StateOf(boss));
+
+        float hp = boss.HP;
+        Shoot(boss.gameObject, 100f);
+        Assert.Equal(hp - 10f, boss.HP, 3);
+        Assert.False(bullet.gameObject.activeSelf);
+        Assert.Same(pool.showBoss.bossImages[(int)name], pool.showBoss.bossHead.sprite);
+    }
+
+    [Fact]
+    public void TheMoleSurfacesLooksAroundAndDigsOn()
+    {
+        Battle();
+        BossBase mole = Spawn(BossName.Mole, 1);
+        var seen = new System.Collections.Generic.List<string>();
+        for (int i = 0; i < 600; i++)
+        {
+            string state = StateOf(mole);
+            if (seen.LastOrDefault() != state) seen.Add(state);
+            if (state == "LookingAround") mole.gameObject.SendMessage("SetAroudCount", 1);
+            PlayerLoop.Frame();
+        }
+        Assert.Equal(new[] { "BeforeAppear", "Appear", "LookingAround", "Leave", "Move", "BeforeAppear" }, seen.Take(6));
+    }
+
+    [Theory]
+    [InlineData(BossName.Chick, "CreateBullet", null, typeof(Mole_Stone))]
+    [InlineData(BossName.Husky, "CreateBone", null, typeof(Husky_Bone))]
+    [InlineData(BossName.HermitCrab, "CreateBullet", 1, typeof(HermitCrab_Water))]
+    public void AnAttackEventThrowsAProjectileFromThePool(BossName name, string animationEvent, object value, Type projectile)
+    {
+        Battle();
+        BossBase boss = Spawn(name, 1);
+        boss.gameObject.SendMessage(animationEvent, value);
+
+        AttackDamage thrown = Assert.Single(bullets.GetComponentsInChildren<AttackDamage>());
+        Assert.IsType(projectile, thrown);
+        Assert.True(thrown.GetMaxDamage() > 0f);
+    }
+
+    [Fact]
+    public void StatsAndPayoutScaleByTier()
+    {
+        Battle();
+        BossBase boss = Spawn(BossName.Mole, 3);
+        Assert.Equal(800f * 9f, boss.HP);
+        Assert.Equal(15f * 2f, boss.Damage);
+        Assert.Equal(10f * 9f, boss.Rigid2D.mass);
+        Assert.Equal(3f, boss.transform.localScale.x);
+
+        Kill(boss);
+        Assert.Equal(100, Singleton<GameInfo>._instence.gold);
+    }
+
+    [Fact]
+    public void BodyTakesATenthAndTheWeakSpotFullDamage()
+    {
+        Battle();
+        BossBase boss = Spawn(BossName.Husky, 1);
+        GameObject weakSpot = boss.transform.GetChild(0).gameObject;
+
+        Shoot(weakSpot, 50f);
+        Assert.Equal(850f, boss.HP);
+        boss.gameObject.SendMessage("OnTriggerEnter2D", bullet.GetComponent<Collider2D>());
+        Assert.Equal(850f, boss.HP);
+        Shoot(boss.gameObject, 50f);
+        Assert.Equal(845f, boss.HP);
+    }
+
+    [Theory]
+    [InlineData(BossName.Mole, 3, 1)]
+    [InlineData(BossName.Rabbit, 3, 2)]
+    [InlineData(BossName.Mole, 2, 0)]
+    public void ALargeBossSplitsIntoMinisBelowItsThreshold(BossName name, int scale, int minis)
+    {
+        Battle();
+        BossBase boss = Spawn(name, scale);
+        Shoot(boss.transform.GetChild(0).gameObject, boss.HP * 0.3f);
+
+        BossBase[] made = Singleton<UnitManager>._instence.boss.Where(b => b != boss).ToArray();
+        Assert.Equal(minis, made.Length);
+        Assert.Equal(minis, mission.targetSize);
+        Assert.All(made, mini => Assert.Equal(scale - 2, mini.myScale));
+        Assert.All(made, mini => Assert.True(mini.playGame && mini.gameObject.activeSelf));
+    }
+
+    [Fact]
+    public void AKillIsCountedAndPaidOnce()
+    {
+        Battle();
+        BossBase boss = Spawn(BossName.Mole, 1);
+        Kill(boss);
+        PlayerLoop.Frame();
+        Shoot(boss.transform.GetChild(0).gameObject, 100f);
+
+        Assert.Equal(10, Singleton<GameInfo>._instence.gold);
+        Assert.Equal(10, Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[15].condition);
+        Assert.Equal(1, Singleton<GameInfo>._instence.enemyDieCount);
+        Assert.Equal("Death", StateOf(boss));
+        Assert.False(boss.transform.GetChild(1).gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ADeadBossBurstsInItsOwnColour()
+    {
+        Battle();
+        BossBase boss = Spawn(BossName.Chick, 1);
+        Kill(boss);
+
+        BossParticlePiece[] pieces = bullets.GetComponentsInChildren<BossParticlePiece>();
+        Assert.Equal(4, pieces.Length);
+        Assert.All(pieces, p => Assert.Equal(((Color[])Get(Singleton<BossManager>._instence, "bossColor"))[(int)BossName.Chick], p.GetComponent<SpriteRenderer>().color));
+    }
+
+    [Fact]
+    public void TheSharkTurnsTowardItsTargetFarFromTheOrigin()
+    {
+        Battle(-30f);
+        BossBase shark = Spawn(BossName.Shark, 1, -20f);
+        float x = shark.transform.position.x;
+        PlayerLoop.Frames(30);
+        Assert.True(shark.transform.position.x < x);
+    }
+
+    [Fact]
+    public void ADeadSheepStaysDeadWhenItMeetsAWall()
+    {
+        Battle();
+        BossBase sheep = Spawn(BossName.Sheep, 1);
+        Kill(sheep);
+        sheep.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(wall, sheep.BCol()));
+        Assert.Equal("Death", StateOf(sheep));
+    }
+
+    [Fact]
+    public void AThrownStoneBurstsIntoPiecesOnTheGround()
+    {
+        Battle();
+        BossBase mole = Spawn(BossName.Mole, 1);
+        mole.gameObject.SendMessage("CreateBullet");
+        Mole_Stone stone = bullets.GetComponentsInChildren<Mole_Stone>().First();
+        stone.gameObject.SendMessage("OnTriggerEnter2D", ground);
+
+        Assert.False(stone.gameObject.activeSelf);
+        Assert.Equal(3, bullets.GetComponentsInChildren<BossParticlePiece>().Length);
+    }
+
+    [Fact]
+    public void AHedgehogNeedleKeepsItsSpeedOnItsFirstFlight()
+    {
+        Battle();
+        BossBase hedgehog = Spawn(BossName.Hedgehog, 1);
+        for (int i = 0; i < 3600 && StateOf(hedgehog) != "Attack2"; i++) PlayerLoop.Frame();
+        Hedgehog_Needle[] flying = bullets.GetComponentsInChildren<Hedgehog_Needle>();
+        PlayerLoop.Frames(7);
+        Hedgehog_Needle needle = bullets.GetComponentsInChildren<Hedgehog_Needle>().Except(flying).Single();
+        Vector3 from = needle.transform.position;
+        PlayerLoop.Frame(0.5f);
+        Assert.Equal(160f * 0.02f * 0.5f, Vector3.Distance(from, needle.transform.position), 3);
+    }
+
+    [Fact]
+    public void TheDiestrammenaRecordsItsRunAway()
+    {
+        Battle();
+        BossBase boss = Spawn(BossName.Diestrammena, 1);
+        Shoot(boss.gameObject, 1000f);
+        boss.gameObject.SendMessage("SetState", 5);
+        PlayerLoop.Frames(15);
+        Assert.Equal("RunAway", StateOf(boss));
+        Assert.Equal("RunAway", Get(boss, "diestrammenaState").ToString());
+    }
+}
