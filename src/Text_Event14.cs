@@ -21,7 +21,7 @@ public class Text_Event14 : TextSave
         SetTextSaveCotroller(id_num);
 
         //Event 이름
-        this.text_Name = "레아_마크_레아_분대장1_레아_마크_";
+        this.text_Name = "레아_마크_레아_마크_레아_마크_";
 
         for (int k = 0; k < text_Name.Length; k++)
         {

@@ -11,14 +11,13 @@ public class Text_Event24 : TextSave
         // id_num is one less than the class number.
         id_num = 23;
 
-        // Twelve slots are allocated here, while this text has many more separators, so count must
-        // stay below the array length.
-        Set_Line_Start_Text(12);
+        // One slot for each of the 24 separators plus the start entry.
+        Set_Line_Start_Text(25);
 
         SetTextSaveCotroller(id_num);
 
         //Event 이름
-        this.text_Name = "레아_분대장_레아_레아_분대장_레아_분대장_레아_레아_분대장_외계레아_분대장_외계레아_외계레아_분대장_외계레아_외계레아_외계레아_분대장_분대장_외계레아_분대장_분대장_외계레아_";
+        this.text_Name = "레아_분대장_레아_레아_분대장_레아_분대장_레아_레아_분대장_외계인 레아_분대장_외계인 레아_외계인 레아_분대장_외계인 레아_외계인 레아_외계인 레아_분대장_분대장_외계인 레아_분대장_분대장_외계인 레아_";
 
         for (int k = 0; k < text_Name.Length; k++)
         {

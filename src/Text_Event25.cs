@@ -11,14 +11,13 @@ public class Text_Event25 : TextSave
         // id_num is one less than the class number.
         id_num = 24;
 
-        // Twelve slots are allocated, but this conversation has far more lines, so line_Start_Text
-        // must have room for every separator index.
-        Set_Line_Start_Text(12);
+        // One slot for each of the 35 separators plus the start entry.
+        Set_Line_Start_Text(36);
 
         SetTextSaveCotroller(id_num);
 
         //Event 이름
-        this.text_Name = "분대장1_외계레아_분대장2_외계레아_분대장3_외계레아_외계레아_분대장4_외계레아_외계레아_분대장2_외계레아_분대장6_외계레아_외계레아_분대장1_외계레아_외계레아_외계레아_분대장4_외계레아_외계레아_외계레아_외계레아_분대장5_외계레아_분대장1_분대장6_분대장1_분대장2_분대장1_분대장3_분대장1_분대장4_";
+        this.text_Name = "마크_외계인 레아_케이트_외계인 레아_딘_외계인 레아_외계인 레아_수지_외계인 레아_외계인 레아_케이트_외계인 레아_니아_외계인 레아_외계인 레아_마크_외계인 레아_외계인 레아_외계인 레아_수지_외계인 레아_외계인 레아_외계인 레아_외계인 레아_터브_외계인 레아_마크_니아_마크_케이트_마크_딘_마크_수지_";
 
         for (int k = 0; k < text_Name.Length; k++)
         {

@@ -10,7 +10,7 @@ public class Text_Event26 : TextSave
     {
         id_num = 25;
 
-        Set_Line_Start_Text(12);
+        Set_Line_Start_Text(15);
         SetTextSaveCotroller(id_num);
 
         text_Name = "레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_";

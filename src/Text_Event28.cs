@@ -29,9 +29,7 @@ public class Text_Event28 : TextSave
             }
         }
         
-        // Unlike the other scripts there is no leading space, and starting the scan at 2 still
-        // skips nothing here because the first underscore comes later.
-        this.text_data = "더 이상 피해를 입으면 복구도 힘들어요.";
+        this.text_data = " 더 이상 피해를 입으면 복구도 힘들어요.";
         this.text_data += "_나도 최선을 다하고 있어. 너무 몰아 세우지 말라고.";
         this.text_data += "_최선으로는 부족합니다.";
         this.text_data += "_모든 공격을 막아내든, 아니면 도시 복구를 해서든 상태를 악화시키진 않을께.";
