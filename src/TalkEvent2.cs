@@ -145,6 +145,7 @@ public class TalkEvent2 : MonoBehaviour
         talkSystem.NextTalk();
         talkSystem.NextChat();
         talkSystem.SetTalking(num);
+        talkSystem.ChangeImage();
         callBackVoid = GameOver;
         eventOn = true;
         callEvent = true;
