@@ -62,8 +62,8 @@ public class TutorialPlay : MonoBehaviour
             return;
 
         enemy.SetMoney(3);
-        enemy.SetLevel(1);
         enemy.SetData(Singleton<DataManager>._instence.unitDatas[(int)enemy.CharacterType]);
+        enemy.SetLevel(1);
         enemy.SetEnemy(new Vector3(7.4f, 3, 0), Random.Range(0, 2));
         
         // The enemy must be in both lists so that targeting and the character updates include it.

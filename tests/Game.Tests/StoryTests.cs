@@ -166,7 +166,7 @@ public class StoryTests : GameTest
         return score;
     }
 
-    static void Seconds(float s) { PlayerLoop.Frames((int)(s * 60) + 1); }
+    static void Seconds(float s, float dt = 1f / 60f) { PlayerLoop.Frames((int)(s / dt) + 1, dt); }
 
     [Fact]
     public void J28_EndingPlaysBothPagesPostsTheCampaignScoreAndReturnsToMain()
@@ -304,5 +304,365 @@ public class StoryTests : GameTest
         Assert.False(saved.eventScene[26].event_Scene);
         Assert.NotEqual(9, saved.customerData.dayCount);
         Assert.Equal(("Loading", "IntroScene"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
+    }
+
+    // ---- The tutorial scene: a battle scene (squad, pools, camera, pause menu) with the tutorial's own objects ----
+
+    static GameObject Asset(string name, params System.Type[] types) { return PlayerLoop.NewAsset(name, types); }
+
+    static GameObject Part(GameObject parent, string name, params System.Type[] types)
+    {
+        GameObject part = new GameObject(name, types);
+        part.transform.SetParent(parent.transform, false);
+        return part;
+    }
+
+    // A character as its prefab is laid out: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body. Made
+    // inside a scene load (a prefab when asset).
+    static T Unit<T>(string name, CharacterType type, string layer, bool asset = false, Transform parent = null) where T : NewCharaterBase
+    {
+        System.Type[] types = { typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T) };
+        GameObject root = asset ? Asset(name, types) : new GameObject(name, types);
+        root.transform.SetParent(parent, false);
+        root.layer = LayerMask.NameToLayer(layer);
+        Part(Part(root, "Gun"), "Muzzle");
+        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
+        Part(root, "Foot", typeof(CapsuleCollider2D));
+        Part(root, "Body");
+        T unit = root.GetComponent<T>();
+        typeof(NewCharaterBase).GetField("characterType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, type);
+        return unit;
+    }
+
+    // A help circle: 0 ring, 1 bar (0 text).
+    static GameObject Circle(GameObject circle)
+    {
+        Part(circle, "Ring");
+        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
+        return circle;
+    }
+
+    // An HP bar: 0 hp, 1 bullets, 2 reload, 3 skill.
+    static GameObject Bar(GameObject bar)
+    {
+        Part(bar, "Hp", typeof(Image));
+        Part(bar, "Bullets", typeof(Image));
+        Part(bar, "Reload");
+        Part(bar, "Skill", typeof(Image));
+        return bar;
+    }
+
+    static T Pool<T>(string name, System.Action<T> setUp, Transform parent = null) where T : Component
+    {
+        T pool = new GameObject(name).AddComponent<T>();
+        pool.transform.SetParent(parent, false);
+        setUp(pool);
+        return pool;
+    }
+
+    sealed class TutorialScene
+    {
+        public TutorialAction action;
+        public Tutorial tutorial;
+        public Player mark;
+        public Rea rea;
+        public BigGoldBar gold;
+        public Portal portal;
+        public TutoBox[] boxes;
+
+        public string Message { get { return tutorial.tutoObj.gameObject.activeSelf ? tutorial.tutoText.text : null; } }
+
+        public void Box(int num, Component by) { boxes.First(b => b.num == num).SendMessage("OnTriggerStay2D", by.GetComponent<Collider2D>()); }
+    }
+
+    static TutorialScene MakeTutorial()
+    {
+        TutorialScene t = new TutorialScene();
+        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
+        PlayerLoop.Load(() =>
+        {
+            GameObject hpBar = Bar(Asset("HpBar", typeof(RectTransform), typeof(Image)));
+            Bullet Shot(string name)
+            {
+                GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
+                b.layer = LayerMask.NameToLayer("Attack");
+                Part(b, "Sprite", typeof(SpriteRenderer));
+                Part(b, "Glow", typeof(SpriteRenderer));
+                return b.GetComponent<Bullet>();
+            }
+
+            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
+            Part(cam, "Listener");
+            CameraMove cameraMove = cam.AddComponent<CameraMove>();
+            cameraMove.enabled = false;
+            cameraMove.redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
+            Inspector.Set(new GameObject("DamageTextPool").AddComponent<DamageTextPool>(), "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+
+            GunLocker gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
+            gunLocker.gunSprite = sprites;
+            gunLocker.gunEffect = sprites.Take(4).ToArray();
+            Pool<BulletPool>("BulletPool", p =>
+            {
+                p.obj_bullet1 = Shot("Bullet1");
+                p.obj_bullet2 = Shot("Bullet2");
+                p.obj_bullet3 = Shot("Bullet3");
+                p.obj_bullet4 = Shot("Bullet4");
+                p.bullet_size = 4;
+                p.obj_EmptyCartridge = Asset("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
+                p.emptyCartridge_size = 4;
+            }, gunLocker.transform);
+            Pool<EffectPool>("EffectPool", p =>
+            {
+                p.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+                p.obj_damageEffect.material = new[] { new Material(), new Material() };
+                p.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+                p.obj_fireEffect = Asset("Fire");
+                p.obj_size = 4;
+            }, gunLocker.transform);
+            OBJDestroidPool splinters = Pool<OBJDestroidPool>("OBJDestroidPool", p =>
+            {
+                p.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
+                p.objImage = sprites;
+                p.obj_Size = 2;
+            });
+            SkilleZip skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
+            skilleZip.oBJDestroidPool = splinters;
+            skilleZip.shiledImage = sprites.Take(2).ToArray();
+            Pool<SkillePool>("SkillePool", p =>
+            {
+                p.boom_size = 1;
+                p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
+                GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
+                Part(barrier, "Sprite", typeof(SpriteRenderer));
+                p.obj_barrier = barrier.GetComponent<Barrier>();
+                p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
+                p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
+                p.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
+                p.obj_healEffect = Asset("HealEffect");
+                p.obj_invincible = Asset("Invincible", typeof(Invincible)).GetComponent<Invincible>();
+                p.obj_rushEffect = Asset("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
+                p.obj_jumpEffect = Asset("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
+                p.obj_dustEffect = Asset("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
+                p.dustImage = sprites.Take(3).ToArray();
+            }, skilleZip.transform);
+
+            Transform hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
+            GameObject arrow = Asset("HelpArrow");
+            Part(arrow, "Arrow", typeof(Animator));
+            SafeLife safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
+            safeLife.lifePool = Pool<LifePool>("LifePool", p =>
+            {
+                p.obj_zone = Asset("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
+                p.obj_circle = Circle(Asset("HelpCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+                p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
+                p.circleCase = hpCanvas;
+                p.obj_size = 2;
+            });
+
+            GameObject ui = new GameObject("GameUI", typeof(RectTransform));
+            GameUI menu = ui.AddComponent<GameUI>();
+            menu.enabled = false;
+            menu.ui_Image = sprites;
+            menu.showUI = Part(ui, "ShowUI", typeof(Image)).GetComponent<Image>();
+            menu.uis = Part(ui, "Uis", typeof(RectTransform)).GetComponent<RectTransform>();
+            Part(menu.uis.gameObject, "Keys", typeof(RectTransform));
+            Part(menu.uis.gameObject, "Pad", typeof(RectTransform));
+            menu.back = Part(ui, "Bgm", typeof(Slider)).GetComponent<Slider>();
+            menu.effect = Part(ui, "Effect", typeof(Slider)).GetComponent<Slider>();
+            menu.beShotEffect = Part(ui, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
+            menu.showButtonInfo = Part(ui, "ShowButtonInfo");
+            menu.buttonInfo = Part(ui, "ButtonInfo");
+            menu.menu = Hidden("Menu", ui.transform);
+            menu.CheckGiveMassage = Hidden("GiveUp", ui.transform);
+            PCInput pcInput = new GameObject("PCInput").AddComponent<PCInput>();
+            pcInput.menu = menu;
+
+            PlayersManager squad = new GameObject("PlayersManager").AddComponent<PlayersManager>();
+            for (int slot = 0; slot < 2; slot++)
+            {
+                Transform leaders = Part(squad.gameObject, "Leaders" + slot).transform;
+                for (int i = 0; i < 6; i++)
+                {
+                    NewCharaterBase leader = slot == 0
+                        ? (NewCharaterBase)Unit<Player>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders)
+                        : Unit<Commander>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders);
+                    leader.gameObject.tag = slot == 0 ? "Player" : "Commander";
+                    leader.gameObject.SetActive(false);
+                }
+            }
+            Part(squad.gameObject, "Mercenarys");
+            squad.hpBar = new[] { new GameObject("HpBars0"), new GameObject("HpBars1") };
+            foreach (GameObject bars in squad.hpBar) Bar(Part(bars, "Bar"));
+            squad.uiSelect = new GameObject("UiSelect").transform;
+            Hidden("Keys", squad.uiSelect);
+            Hidden("Pad", squad.uiSelect);
+            squad.uis = menu;
+            squad._camera = cameraMove;
+            squad.pCInput = pcInput;
+            Inspector.Set(squad, "gunLocker", gunLocker);
+            Inspector.Set(squad, "skilleZip", skilleZip);
+            t.mark = squad.transform.GetChild(0).GetChild(0).GetComponent<Player>();
+            t.mark.safeLife = safeLife;
+            t.mark.autoTarget = Hidden("AutoTarget").transform;
+            squad.mercenaryPool = Pool<MercenaryPool>("MercenaryPool", p =>
+            {
+                p.obj_mercenary = new[] { Unit<Mercenary>("Rifleman", CharacterType.RIFLEMAN, "Player", true) };
+                p.gunLocker = gunLocker;
+                p.skilleZip = skilleZip;
+                p.barImage = hpBar.transform;
+                p.hpCanvas = hpCanvas;
+                p.safeLife = safeLife;
+            });
+
+            CreateEnemy createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
+            createEnemy.enemyPool = Pool<EnemyPool>("EnemyPool", p =>
+            {
+                Inspector.Set(p, "gunLocker", gunLocker);
+                Inspector.Set(p, "skilleZip", skilleZip);
+                Inspector.Set(p, "obj_hp", hpBar.GetComponent<Image>());
+                Inspector.Set(p, "hpCanvas", hpCanvas);
+                Enemy soldier = Unit<Enemy>("Soldier", CharacterType.E_RIFLEMAN, "Enemy", true);
+                typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(soldier, new UnitData());
+                soldier.gameObject.tag = "Enemy";
+                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(soldier, 6).ToArray());
+            });
+
+            t.rea = Unit<Rea>("Rea", CharacterType.RIFLEMAN, "Player");
+            t.rea.transform.position = new Vector3(1f, 0f);
+            t.rea.player = t.mark;
+            UnitData reaData = new UnitData();
+            reaData.SetData(Singleton<DataManager>._instence.unitDatas[(int)CharacterType.RIFLEMAN]);
+            typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(t.rea, reaData);
+
+            t.tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
+            Part(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
+            t.tutorial.tutoObj = Hidden("Bubble").transform;
+            t.tutorial.tutoText = Part(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
+
+            t.action = new GameObject("TutorialAction").AddComponent<TutorialAction>();
+            RescueManager rescue = new GameObject("RescueManager").AddComponent<RescueManager>();
+            t.gold = Hidden("BigGoldBar").AddComponent<BigGoldBar>();
+            t.gold.gameObject.AddComponent<BoxCollider2D>();
+            t.gold.rescueManager = rescue;
+            t.portal = Hidden("Portal").AddComponent<Portal>();
+            t.portal.gameObject.AddComponent<BoxCollider2D>();
+            t.portal.transform.position = new Vector3(30f, 0f);
+            rescue.rescuePool = Pool<RescuePool>("RescuePool", p =>
+            {
+                GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
+                Part(captive, "Help");
+                p.obj_rescue = captive.GetComponent<RescuePlayer>();
+                p.obj_circle = Circle(Asset("GoldCircle", typeof(Image))).GetComponent<Image>();
+                p.obj_circle2 = Circle(Asset("RescueCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+                p.circleCase = hpCanvas;
+                p.rescuePlayers = sprites;
+                p.bigGoldBar = t.gold;
+                p.obj_goldBar = Asset("GoldBar").transform;
+            });
+            rescue.bigGold = t.gold;
+            rescue.playersManager = squad;
+            rescue.escape = Hidden("Escape");
+            rescue.currentMember = new GameObject("Members", typeof(Text)).GetComponent<Text>();
+            rescue.escape_Arrow = Hidden("EscapeArrow");
+            rescue.portal = t.portal;
+            t.tutorial.rescueManager = rescue;
+
+            TutorialPlay play = new GameObject("TutorialPlay").AddComponent<TutorialPlay>();
+            play.rescueManager = rescue;
+            play.bigGoldBar = t.gold;
+            play.createEnemy = createEnemy;
+
+            t.action.tutorial = t.tutorial;
+            t.action.tutorialPlay = play;
+            t.action.portal = t.portal;
+            t.action.rescueManager = rescue;
+            t.action.bigGold = t.gold;
+            t.action.fade = MakeFade();
+            t.action.player = t.mark;
+            t.action.rea = t.rea;
+            t.action.rescueWall = new GameObject("RescueWall");
+            t.action.pCInput = pcInput;
+            Inspector.Set(t.action, "attribute", new Transform[0]);
+            Inspector.Set(t.action, "schanze", new Transform[0]);
+            t.boxes = new[] { 5, 6, 7, 8, 9, 10, 13, 14 }.Select(n =>
+            {
+                TutoBox box = new GameObject("TutoBox" + n, typeof(BoxCollider2D), typeof(TutoBox)).GetComponent<TutoBox>();
+                box.tagName = t.mark.name;
+                box.num = n;
+                return box;
+            }).ToArray();
+        });
+        return t;
+    }
+
+    static string[] TutoMessages()
+    {
+        return JsonUtility.FromJson<TutorialData>(((TextAsset)Resources.Load("Data/Tutorial_EN")).text).tuto_Message;
+    }
+
+    [Fact]
+    public void J29_TutorialRunsFromTheDownedLeaderToTheWorldMap()
+    {
+        Boot();
+        string[] say = TutoMessages();
+        TutorialScene t = MakeTutorial();
+        string At(int box) { t.Box(box, t.mark); PlayerLoop.Frame(); return t.Message; }
+        PlayerLoop.Frames(3);
+        Assert.True(t.mark.GetDie());
+        Assert.Equal(say[0], t.Message);
+        Assert.NotNull(Object.FindObjectOfType<HelpArrow>());
+        UnitBase enemy = Singleton<UnitManager>._instence.enemys.Single();
+        Assert.Equal((float)Get(Singleton<DataManager>._instence.unitDatas[(int)CharacterType.E_RIFLEMAN], "maxHp") * 21f / 20f, enemy.HP, 3);
+
+        LifeZone zone = Object.FindObjectOfType<LifeZone>();
+        zone.SendMessage("OnTriggerEnter2D", t.rea.BCol());
+        t.rea.SendMessage("OnTriggerEnter2D", zone.GetComponent<Collider2D>());
+        Seconds(t.mark.GetReviveTime() + 4.6f, 0.1f);
+        Assert.False(t.mark.GetDie());
+        Assert.Equal(say[4], t.Message);
+        Assert.Equal(say.Skip(5).Take(4), new[] { 5, 6, 7, 8 }.Select(At));
+        Seconds(10.8f, 0.1f);
+        Assert.Equal(new[] { say[13], say[14] }, new[] { 9, 10 }.Select(At));
+
+        t.mark.transform.position = Object.FindObjectOfType<RescuePlayer>().transform.position;
+        Seconds(5.5f, 0.1f);
+        Assert.Equal(say[16], t.Message);
+        Seconds(4.1f, 0.1f);
+        Assert.Equal(new[] { say[19], say[20] }, new[] { 13, 14 }.Select(At));
+
+        t.gold.SendMessage("OnTriggerEnter2D", t.mark.BCol());
+        Seconds(6.5f, 0.1f);
+        Assert.Equal(say[22], t.Message);
+        t.portal.SendMessage("OnTriggerEnter2D", t.mark.BCol());
+        Seconds(2f, 0.1f);
+        UserData saved = new UserData();
+        saved.LoadEvent(0);
+        Assert.True(saved.eventScene[0].event_Scene);
+        Assert.Equal("WorldMap", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void J29_HealWaitsForReaAndAStepWaitsForTheLeaderAtItsBox()
+    {
+        Boot();
+        string[] say = TutoMessages();
+        TutorialScene t = MakeTutorial();
+        PlayerLoop.Frames(3);
+        LifeZone zone = Object.FindObjectOfType<LifeZone>();
+        t.rea.SendMessage("OnTriggerEnter2D", zone.GetComponent<Collider2D>());
+        t.rea.SendMessage("OnTriggerExit2D", zone.GetComponent<Collider2D>());
+        Assert.Equal(say[1], t.Message);
+
+        zone.SendMessage("OnTriggerEnter2D", t.rea.BCol());
+        t.rea.SendMessage("OnTriggerEnter2D", zone.GetComponent<Collider2D>());
+        Seconds(t.mark.GetReviveTime() + 4.6f, 0.1f);
+        Assert.Equal(say[4], t.Message);
+        t.Box(5, t.rea);
+        PlayerLoop.Frames(10);
+        Assert.Equal(say[4], t.Message);
+        t.Box(5, t.mark);
+        PlayerLoop.Frame();
+        Assert.Equal(say[5], t.Message);
+        Assert.False(t.boxes[0].gameObject.activeSelf);
     }
 }
