@@ -1,0 +1,668 @@
+using System.Linq;
+using Steamworks;
+using UnityEngine.SceneManagement;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoryTests : GameTest
+{
+    // The dialogue box a story scene holds under its event object: two speaker panels (portrait, frame, name,
+    // line, next mark), the typewriter with the event texts (and any older per-event scripts), a Skip button.
+    static TalkSystem MakeTalk(Transform owner, params System.Type[] scripts)
+    {
+        GameObject box = new GameObject("TalkSystem");
+        box.transform.SetParent(owner, false);
+        box.SetActive(false);
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject panel = new GameObject("Chat" + i, typeof(Animator), typeof(ChatSystem));
+            panel.transform.SetParent(box.transform, false);
+            foreach (System.Type part in new[] { typeof(Image), typeof(Image), typeof(Text), typeof(Text), typeof(Button) })
+                new GameObject(part.Name, part).transform.SetParent(panel.transform, false);
+            panel.GetComponent<ChatSystem>().btn = panel.transform.GetChild(4).GetComponent<Button>();
+            panel.SetActive(false);
+        }
+        TalkSystem talk = box.AddComponent<TalkSystem>();
+        talk.humanImage = Enumerable.Range(0, 11).Select(i => new Sprite("Face" + i)).ToArray();
+        GameObject texts = new GameObject("TextSave", new[] { typeof(Text_Event), typeof(TextSaveCotroller) }.Concat(scripts).ToArray());
+        texts.transform.SetParent(owner, false);
+        talk.textSaveCotroller = texts.GetComponent<TextSaveCotroller>();
+        talk.skipButton = new GameObject("Skip", typeof(Button));
+        talk.skipButton.transform.SetParent(owner, false);
+        return talk;
+    }
+
+    static ChatSystem Panel(TalkSystem talk, int i) { return talk.transform.GetChild(i).GetComponent<ChatSystem>(); }
+
+    static string Face(ChatSystem panel) { return panel.transform.GetChild(0).GetComponent<Image>().sprite.name; }
+
+    // Starts a conversation as the story objects do: the event's texts, its segment bounds, then the box shown.
+    static TalkSystem Talk(int eventNumber, int[] segments, params System.Type[] scripts)
+    {
+        TalkSystem talk = null;
+        PlayerLoop.Load(() => talk = MakeTalk(new GameObject("Event").transform, scripts));
+        PlayerLoop.Frame();
+        talk.SetEventText(eventNumber);
+        talk.SetTalkCount(segments);
+        talk.gameObject.SetActive(true);
+        return talk;
+    }
+
+    [Fact]
+    public void J27_DialogueTypesEachLineWithItsSpeakerThenTheNextSpeakerAnswers()
+    {
+        Boot();
+        TalkSystem talk = Talk(2, new[] { -1, 2 });
+        PlayerLoop.Frames(3);
+        ChatSystem first = Panel(talk, 0);
+        Assert.Equal(("Ene", "Rea", "Face2"), (first.GetTalkText().text, first.GetNameText().text, Face(first)));
+
+        PlayerLoop.Frames(60);
+        Assert.Equal("Enemies are near. Let me show you how to fight.", first.GetTalkText().text);
+        talk.NextButton();
+        PlayerLoop.Frames(60);
+        ChatSystem second = Panel(talk, 1);
+        Assert.True(second.gameObject.activeSelf);
+        Assert.Equal(("Go ahead. I am listening.", "Mark", "Face1"), (second.GetTalkText().text, second.GetNameText().text, Face(second)));
+    }
+
+    [Fact]
+    public void J27_SkipEndsTheConversationMidLine()
+    {
+        Boot();
+        TalkSystem talk = Talk(2, new[] { -1, 2 });
+        PlayerLoop.Frames(5);
+        Assert.False(talk.GetTalkEnd());
+        talk.SkipButton();
+        Assert.True(talk.GetTalkEnd());
+        Assert.True(talk.ChatEndCheck());
+    }
+
+    // The older per-event scripts on the typewriter take their event's place; each shows its line with the speaker
+    // the portrait table knows.
+    [Theory]
+    [InlineData(typeof(Text_Event14), 14, 3, "Mark", "Face1", "어쨋거나")]
+    [InlineData(typeof(Text_Event20), 20, 2, "Rea", "Face2", "적들은")]
+    [InlineData(typeof(Text_Event24), 24, 10, "Alien Rea", "Face9", "정답이다")]
+    [InlineData(typeof(Text_Event25), 25, 2, "Kate", "Face4", "결과를")]
+    [InlineData(typeof(Text_Event26), 26, 11, "Mark", "Face1", "목적")]
+    [InlineData(typeof(Text_Event28), 28, 0, "Rea", "Face2", "더 이상")]
+    public void J27_OlderEventScriptShowsItsLineWithItsSpeaker(System.Type script, int eventNumber, int line, string name, string face, string words)
+    {
+        Boot();
+        TalkSystem talk = Talk(eventNumber, new[] { line - 1, line }, script);
+        PlayerLoop.Frames(words.Length);
+        ChatSystem panel = Panel(talk, 0);
+        Assert.Equal((words, name, face), (panel.GetTalkText().text, panel.GetNameText().text, Face(panel)));
+    }
+
+    static FadeOut MakeFade()
+    {
+        FadeOut fade = new GameObject("Fade", typeof(Image), typeof(FadeOut)).GetComponent<FadeOut>();
+        fade.fadeTime = 1f;
+        return fade;
+    }
+
+    static GameObject Hidden(string name, Transform parent = null)
+    {
+        GameObject made = new GameObject(name);
+        made.transform.SetParent(parent, false);
+        made.SetActive(false);
+        return made;
+    }
+
+    // The world map's (and a battle's) story object: TalkEvent2 and its dialogue box, the gamepad cursor it
+    // borrows, the tutorial hand over a city button.
+    static TalkEvent2 MakeStory()
+    {
+        TalkEvent2 story = null;
+        PlayerLoop.Load(() =>
+        {
+            JoyStick_UI joy = new GameObject("JoyStick", typeof(JoyStick_UI)).GetComponent<JoyStick_UI>();
+            joy.transform.SetParent(new GameObject("Canvas").transform, false);
+            new GameObject("TutoHand").AddComponent<TutoHand>().tutoObj = new[] { new GameObject("CityButton").transform };
+            story = new GameObject("TalkEvent").AddComponent<TalkEvent2>();
+            story.talkSystem = MakeTalk(story.transform);
+            story.joyStick = joy;
+            story.EndingImage = Hidden("EndingImage");
+        });
+        return story;
+    }
+
+    // The event scene: Talk_Event3 with its dialogue box, the fade, the alien ship and the four stage sets (the
+    // first holds the six leaders).
+    static Talk_Event3 MakeEventScene()
+    {
+        Talk_Event3 scene = null;
+        PlayerLoop.Load(() =>
+        {
+            scene = new GameObject("Event").AddComponent<Talk_Event3>();
+            scene.talkSystem = MakeTalk(scene.transform);
+            scene.fadeOut = MakeFade();
+            scene.airShip = Hidden("AirShip").AddComponent<Ailien>();
+            scene.airShip.ailienRea = new GameObject("AlienRea", typeof(Animator));
+            scene.eventObj = Enumerable.Range(0, 4).Select(i => Hidden("Set" + i)).ToArray();
+            Transform leaders = new GameObject("Leaders").transform;
+            leaders.SetParent(scene.eventObj[0].transform, false);
+            for (int i = 0; i < 6; i++) Hidden("Leader" + i, leaders);
+        });
+        return scene;
+    }
+
+    static int CampaignScore()
+    {
+        int score = -1;
+        var find = new CallResult<LeaderboardFindResult_t>();
+        var download = new CallResult<LeaderboardScoresDownloaded_t>();
+        find.Set(SteamUserStats.FindLeaderboard("Campaign Rank"), (board, failed) =>
+            download.Set(SteamUserStats.DownloadLeaderboardEntries(board.m_hSteamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 1), (entries, failed2) =>
+            {
+                SteamUserStats.GetDownloadedLeaderboardEntry(entries.m_hSteamLeaderboardEntries, 0, out LeaderboardEntry_t entry, null, 0);
+                score = entry.m_nScore;
+            }));
+        SteamAPI.RunCallbacks();
+        SteamAPI.RunCallbacks();
+        return score;
+    }
+
+    static void Seconds(float s, float dt = 1f / 60f) { PlayerLoop.Frames((int)(s / dt) + 1, dt); }
+
+    [Fact]
+    public void J28_EndingPlaysBothPagesPostsTheCampaignScoreAndReturnsToMain()
+    {
+        Boot();
+        Singleton<GameInfo>._instence.missionInfo[0] = 2;
+        Singleton<UserData>._instence.customerData.dayCount = 17;
+        Talk_Event3 scene = MakeEventScene();
+        Seconds(2.1f);
+        Assert.True(scene.eventObj[1].activeSelf);
+        scene.talkSystem.SkipButton();
+        Seconds(2f);
+        ChatSystem hq = Panel(scene.talkSystem, 1);
+        Assert.True(scene.eventObj[2].activeSelf);
+        Assert.Equal(("Headquarters", "Face0"), (hq.GetNameText().text, Face(hq)));
+
+        scene.talkSystem.SkipButton();
+        PlayerLoop.Frame();
+        Assert.True(scene.eventObj[3].activeSelf);
+        Assert.Equal(17, CampaignScore());
+        Assert.True(SteamUserStats.GetAchievement("CI_CLEAR", out bool clear) && clear);
+        Seconds(6f);
+        Assert.Equal(("Loading", "Main"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
+    }
+
+    [Fact]
+    public void J28_BeforeTheLastBaseTheAlienTalksThenHerShipLeadsToTheStage()
+    {
+        Boot();
+        Singleton<GameInfo>._instence.missionInfo[0] = 1;
+        Singleton<GameInfo>._instence.attendLeader[0] = 2;
+        Talk_Event3 scene = MakeEventScene();
+        Seconds(2.1f);
+        Assert.True(scene.eventObj[0].transform.GetChild(0).GetChild(2).gameObject.activeSelf);
+        scene.talkSystem.SkipButton();
+        PlayerLoop.Frames(2);
+        Assert.True(scene.airShip.gameObject.activeSelf);
+        Assert.False(scene.talkSystem.gameObject.activeSelf);
+        Assert.Equal(1, scene.airShip.ailienRea.GetComponent<Animator>().GetInteger("AilienRea"));
+
+        scene.airShip.gameObject.SendMessage("SetAni");
+        Seconds(5f);
+        Assert.Equal("Stage", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void J28_IntroCutsceneTalksChangesTheSceneThenGoesToTheTutorial()
+    {
+        Boot();
+        TalkEvent intro = null;
+        PlayerLoop.Load(() =>
+        {
+            intro = new GameObject("Opening").AddComponent<TalkEvent>();
+            new GameObject("Crash").transform.SetParent(intro.transform, false);
+            Hidden("Office", intro.transform);
+            intro.mark = new GameObject("Mark", typeof(Animator));
+            intro.rea = Hidden("Rea");
+            intro.fadeOut = MakeFade();
+            intro.talkSystem = MakeTalk(intro.transform);
+        });
+        Seconds(2.1f);
+        intro.talkSystem.SkipButton();
+        Seconds(5f);
+        ChatSystem rea = Panel(intro.talkSystem, 1);
+        Assert.True(intro.transform.GetChild(1).gameObject.activeSelf);
+        Assert.True(intro.rea.activeSelf);
+        Assert.Equal(("Rea", "Face2"), (rea.GetNameText().text, Face(rea)));
+
+        intro.talkSystem.SkipButton();
+        Seconds(5f);
+        Assert.Equal(("Loading", "Tutorial"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
+    }
+
+    [Fact]
+    public void J28_StoryEventPlaysOnceAndIsSavedAsSeen()
+    {
+        Boot();
+        TalkEvent2 story = MakeStory();
+        PlayerLoop.Frames(2);
+        Assert.True(story.talkSystem.gameObject.activeSelf);
+        story.talkSystem.SkipButton();
+        PlayerLoop.Frame();
+        Assert.False(story.gameObject.activeSelf);
+        Assert.Equal("CityButton", SingletonOBJ<TutoHand>._instence.transform.parent.name);
+        UserData saved = new UserData();
+        saved.LoadEvent(0);
+        Assert.True(saved.eventScene[1].event_Scene);
+
+        story.SetEvent(2);
+        Assert.False(story.GetEvent());
+        Assert.False(story.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void J28_BattleStoryByMissionCountPlaysThenTheSquadStarts()
+    {
+        Boot();
+        Singleton<UserData>._instence.eventScene[1].event_Scene = true;
+        Singleton<UserData>._instence.customerData.missionCount = 1;
+        Singleton<GameInfo>._instence.missionInfo[0] = 1;
+        TalkEvent2 story = MakeStory();
+        NewCharaterBase leader = PlayerLoop.NewAsset("Leader", typeof(NewCharaterBase)).GetComponent<NewCharaterBase>();
+        Singleton<UnitManager>._instence.character.Add(leader);
+        PlayerLoop.Load(() => new GameObject("InGameEvent").AddComponent<InGameEvent>().talkEvent2 = story);
+        Seconds(0.6f);
+        Assert.True(story.talkSystem.gameObject.activeSelf);
+        Assert.True(Singleton<UserData>._instence.eventScene[29].event_Scene);
+        Assert.False(leader.playGame);
+        story.talkSystem.SkipButton();
+        PlayerLoop.Frame();
+        Assert.True(leader.playGame);
+    }
+
+    [Fact]
+    public void J28_BadEndingShowsTheEndingPageThenResetsTheSlotAndRestarts()
+    {
+        Boot();
+        Singleton<UserData>._instence.eventScene[1].event_Scene = true;
+        Singleton<UserData>._instence.customerData.dayCount = 9;
+        TalkEvent2 story = MakeStory();
+        PlayerLoop.Frame();
+        story.SetEvents(27, new[] { -1, 6, 9 }, 0.5f);
+        Seconds(0.6f);
+        story.talkSystem.SkipButton();
+        Seconds(0.6f);
+        ChatSystem page = Panel(story.talkSystem, 1);
+        Assert.True(story.EndingImage.activeSelf);
+        Assert.Equal(("Rea", "Face2"), (page.GetNameText().text, Face(page)));
+
+        story.talkSystem.SkipButton();
+        PlayerLoop.Frame();
+        UserData saved = new UserData();
+        saved.LoadEvent(0);
+        saved.LoadCustom(0);
+        Assert.False(saved.eventScene[26].event_Scene);
+        Assert.NotEqual(9, saved.customerData.dayCount);
+        Assert.Equal(("Loading", "IntroScene"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
+    }
+
+    // ---- The tutorial scene: a battle scene (squad, pools, camera, pause menu) with the tutorial's own objects ----
+
+    static GameObject Asset(string name, params System.Type[] types) { return PlayerLoop.NewAsset(name, types); }
+
+    static GameObject Part(GameObject parent, string name, params System.Type[] types)
+    {
+        GameObject part = new GameObject(name, types);
+        part.transform.SetParent(parent.transform, false);
+        return part;
+    }
+
+    // A character as its prefab is laid out: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body. Made
+    // inside a scene load (a prefab when asset).
+    static T Unit<T>(string name, CharacterType type, string layer, bool asset = false, Transform parent = null) where T : NewCharaterBase
+    {
+        System.Type[] types = { typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T) };
+        GameObject root = asset ? Asset(name, types) : new GameObject(name, types);
+        root.transform.SetParent(parent, false);
+        root.layer = LayerMask.NameToLayer(layer);
+        Part(Part(root, "Gun"), "Muzzle");
+        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
+        Part(root, "Foot", typeof(CapsuleCollider2D));
+        Part(root, "Body");
+        T unit = root.GetComponent<T>();
+        typeof(NewCharaterBase).GetField("characterType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, type);
+        return unit;
+    }
+
+    // A help circle: 0 ring, 1 bar (0 text).
+    static GameObject Circle(GameObject circle)
+    {
+        Part(circle, "Ring");
+        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
+        return circle;
+    }
+
+    // An HP bar: 0 hp, 1 bullets, 2 reload, 3 skill.
+    static GameObject Bar(GameObject bar)
+    {
+        Part(bar, "Hp", typeof(Image));
+        Part(bar, "Bullets", typeof(Image));
+        Part(bar, "Reload");
+        Part(bar, "Skill", typeof(Image));
+        return bar;
+    }
+
+    static T Pool<T>(string name, System.Action<T> setUp, Transform parent = null) where T : Component
+    {
+        T pool = new GameObject(name).AddComponent<T>();
+        pool.transform.SetParent(parent, false);
+        setUp(pool);
+        return pool;
+    }
+
+    sealed class TutorialScene
+    {
+        public TutorialAction action;
+        public Tutorial tutorial;
+        public Player mark;
+        public Rea rea;
+        public BigGoldBar gold;
+        public Portal portal;
+        public TutoBox[] boxes;
+
+        public string Message { get { return tutorial.tutoObj.gameObject.activeSelf ? tutorial.tutoText.text : null; } }
+
+        public void Box(int num, Component by) { boxes.First(b => b.num == num).SendMessage("OnTriggerStay2D", by.GetComponent<Collider2D>()); }
+    }
+
+    static TutorialScene MakeTutorial()
+    {
+        TutorialScene t = new TutorialScene();
+        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
+        PlayerLoop.Load(() =>
+        {
+            GameObject hpBar = Bar(Asset("HpBar", typeof(RectTransform), typeof(Image)));
+            Bullet Shot(string name)
+            {
+                GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
+                b.layer = LayerMask.NameToLayer("Attack");
+                Part(b, "Sprite", typeof(SpriteRenderer));
+                Part(b, "Glow", typeof(SpriteRenderer));
+                return b.GetComponent<Bullet>();
+            }
+
+            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
+            Part(cam, "Listener");
+            CameraMove cameraMove = cam.AddComponent<CameraMove>();
+            cameraMove.enabled = false;
+            cameraMove.redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
+            Inspector.Set(new GameObject("DamageTextPool").AddComponent<DamageTextPool>(), "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+
+            GunLocker gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
+            gunLocker.gunSprite = sprites;
+            gunLocker.gunEffect = sprites.Take(4).ToArray();
+            Pool<BulletPool>("BulletPool", p =>
+            {
+                p.obj_bullet1 = Shot("Bullet1");
+                p.obj_bullet2 = Shot("Bullet2");
+                p.obj_bullet3 = Shot("Bullet3");
+                p.obj_bullet4 = Shot("Bullet4");
+                p.bullet_size = 4;
+                p.obj_EmptyCartridge = Asset("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
+                p.emptyCartridge_size = 4;
+            }, gunLocker.transform);
+            Pool<EffectPool>("EffectPool", p =>
+            {
+                p.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+                p.obj_damageEffect.material = new[] { new Material(), new Material() };
+                p.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+                p.obj_fireEffect = Asset("Fire");
+                p.obj_size = 4;
+            }, gunLocker.transform);
+            OBJDestroidPool splinters = Pool<OBJDestroidPool>("OBJDestroidPool", p =>
+            {
+                p.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
+                p.objImage = sprites;
+                p.obj_Size = 2;
+            });
+            SkilleZip skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
+            skilleZip.oBJDestroidPool = splinters;
+            skilleZip.shiledImage = sprites.Take(2).ToArray();
+            Pool<SkillePool>("SkillePool", p =>
+            {
+                p.boom_size = 1;
+                p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
+                GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
+                Part(barrier, "Sprite", typeof(SpriteRenderer));
+                p.obj_barrier = barrier.GetComponent<Barrier>();
+                p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
+                p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
+                p.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
+                p.obj_healEffect = Asset("HealEffect");
+                p.obj_invincible = Asset("Invincible", typeof(Invincible)).GetComponent<Invincible>();
+                p.obj_rushEffect = Asset("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
+                p.obj_jumpEffect = Asset("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
+                p.obj_dustEffect = Asset("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
+                p.dustImage = sprites.Take(3).ToArray();
+            }, skilleZip.transform);
+
+            Transform hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
+            GameObject arrow = Asset("HelpArrow");
+            Part(arrow, "Arrow", typeof(Animator));
+            SafeLife safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
+            safeLife.lifePool = Pool<LifePool>("LifePool", p =>
+            {
+                p.obj_zone = Asset("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
+                p.obj_circle = Circle(Asset("HelpCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+                p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
+                p.circleCase = hpCanvas;
+                p.obj_size = 2;
+            });
+
+            GameObject ui = new GameObject("GameUI", typeof(RectTransform));
+            GameUI menu = ui.AddComponent<GameUI>();
+            menu.enabled = false;
+            menu.ui_Image = sprites;
+            menu.showUI = Part(ui, "ShowUI", typeof(Image)).GetComponent<Image>();
+            menu.uis = Part(ui, "Uis", typeof(RectTransform)).GetComponent<RectTransform>();
+            Part(menu.uis.gameObject, "Keys", typeof(RectTransform));
+            Part(menu.uis.gameObject, "Pad", typeof(RectTransform));
+            menu.back = Part(ui, "Bgm", typeof(Slider)).GetComponent<Slider>();
+            menu.effect = Part(ui, "Effect", typeof(Slider)).GetComponent<Slider>();
+            menu.beShotEffect = Part(ui, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
+            menu.showButtonInfo = Part(ui, "ShowButtonInfo");
+            menu.buttonInfo = Part(ui, "ButtonInfo");
+            menu.menu = Hidden("Menu", ui.transform);
+            menu.CheckGiveMassage = Hidden("GiveUp", ui.transform);
+            PCInput pcInput = new GameObject("PCInput").AddComponent<PCInput>();
+            pcInput.menu = menu;
+
+            PlayersManager squad = new GameObject("PlayersManager").AddComponent<PlayersManager>();
+            for (int slot = 0; slot < 2; slot++)
+            {
+                Transform leaders = Part(squad.gameObject, "Leaders" + slot).transform;
+                for (int i = 0; i < 6; i++)
+                {
+                    NewCharaterBase leader = slot == 0
+                        ? (NewCharaterBase)Unit<Player>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders)
+                        : Unit<Commander>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders);
+                    leader.gameObject.tag = slot == 0 ? "Player" : "Commander";
+                    leader.gameObject.SetActive(false);
+                }
+            }
+            Part(squad.gameObject, "Mercenarys");
+            squad.hpBar = new[] { new GameObject("HpBars0"), new GameObject("HpBars1") };
+            foreach (GameObject bars in squad.hpBar) Bar(Part(bars, "Bar"));
+            squad.uiSelect = new GameObject("UiSelect").transform;
+            Hidden("Keys", squad.uiSelect);
+            Hidden("Pad", squad.uiSelect);
+            squad.uis = menu;
+            squad._camera = cameraMove;
+            squad.pCInput = pcInput;
+            Inspector.Set(squad, "gunLocker", gunLocker);
+            Inspector.Set(squad, "skilleZip", skilleZip);
+            t.mark = squad.transform.GetChild(0).GetChild(0).GetComponent<Player>();
+            t.mark.safeLife = safeLife;
+            t.mark.autoTarget = Hidden("AutoTarget").transform;
+            squad.mercenaryPool = Pool<MercenaryPool>("MercenaryPool", p =>
+            {
+                p.obj_mercenary = new[] { Unit<Mercenary>("Rifleman", CharacterType.RIFLEMAN, "Player", true) };
+                p.gunLocker = gunLocker;
+                p.skilleZip = skilleZip;
+                p.barImage = hpBar.transform;
+                p.hpCanvas = hpCanvas;
+                p.safeLife = safeLife;
+            });
+
+            CreateEnemy createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
+            createEnemy.enemyPool = Pool<EnemyPool>("EnemyPool", p =>
+            {
+                Inspector.Set(p, "gunLocker", gunLocker);
+                Inspector.Set(p, "skilleZip", skilleZip);
+                Inspector.Set(p, "obj_hp", hpBar.GetComponent<Image>());
+                Inspector.Set(p, "hpCanvas", hpCanvas);
+                Enemy soldier = Unit<Enemy>("Soldier", CharacterType.E_RIFLEMAN, "Enemy", true);
+                typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(soldier, new UnitData());
+                soldier.gameObject.tag = "Enemy";
+                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(soldier, 6).ToArray());
+            });
+
+            t.rea = Unit<Rea>("Rea", CharacterType.RIFLEMAN, "Player");
+            t.rea.transform.position = new Vector3(1f, 0f);
+            t.rea.player = t.mark;
+            UnitData reaData = new UnitData();
+            reaData.SetData(Singleton<DataManager>._instence.unitDatas[(int)CharacterType.RIFLEMAN]);
+            typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(t.rea, reaData);
+
+            t.tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
+            Part(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
+            t.tutorial.tutoObj = Hidden("Bubble").transform;
+            t.tutorial.tutoText = Part(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
+
+            t.action = new GameObject("TutorialAction").AddComponent<TutorialAction>();
+            RescueManager rescue = new GameObject("RescueManager").AddComponent<RescueManager>();
+            t.gold = Hidden("BigGoldBar").AddComponent<BigGoldBar>();
+            t.gold.gameObject.AddComponent<BoxCollider2D>();
+            t.gold.rescueManager = rescue;
+            t.portal = Hidden("Portal").AddComponent<Portal>();
+            t.portal.gameObject.AddComponent<BoxCollider2D>();
+            t.portal.transform.position = new Vector3(30f, 0f);
+            rescue.rescuePool = Pool<RescuePool>("RescuePool", p =>
+            {
+                GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
+                Part(captive, "Help");
+                p.obj_rescue = captive.GetComponent<RescuePlayer>();
+                p.obj_circle = Circle(Asset("GoldCircle", typeof(Image))).GetComponent<Image>();
+                p.obj_circle2 = Circle(Asset("RescueCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+                p.circleCase = hpCanvas;
+                p.rescuePlayers = sprites;
+                p.bigGoldBar = t.gold;
+                p.obj_goldBar = Asset("GoldBar").transform;
+            });
+            rescue.bigGold = t.gold;
+            rescue.playersManager = squad;
+            rescue.escape = Hidden("Escape");
+            rescue.currentMember = new GameObject("Members", typeof(Text)).GetComponent<Text>();
+            rescue.escape_Arrow = Hidden("EscapeArrow");
+            rescue.portal = t.portal;
+            t.tutorial.rescueManager = rescue;
+
+            TutorialPlay play = new GameObject("TutorialPlay").AddComponent<TutorialPlay>();
+            play.rescueManager = rescue;
+            play.bigGoldBar = t.gold;
+            play.createEnemy = createEnemy;
+
+            t.action.tutorial = t.tutorial;
+            t.action.tutorialPlay = play;
+            t.action.portal = t.portal;
+            t.action.rescueManager = rescue;
+            t.action.bigGold = t.gold;
+            t.action.fade = MakeFade();
+            t.action.player = t.mark;
+            t.action.rea = t.rea;
+            t.action.rescueWall = new GameObject("RescueWall");
+            t.action.pCInput = pcInput;
+            Inspector.Set(t.action, "attribute", new Transform[0]);
+            Inspector.Set(t.action, "schanze", new Transform[0]);
+            t.boxes = new[] { 5, 6, 7, 8, 9, 10, 13, 14 }.Select(n =>
+            {
+                TutoBox box = new GameObject("TutoBox" + n, typeof(BoxCollider2D), typeof(TutoBox)).GetComponent<TutoBox>();
+                box.tagName = t.mark.name;
+                box.num = n;
+                return box;
+            }).ToArray();
+        });
+        return t;
+    }
+
+    static string[] TutoMessages()
+    {
+        return JsonUtility.FromJson<TutorialData>(((TextAsset)Resources.Load("Data/Tutorial_EN")).text).tuto_Message;
+    }
+
+    [Fact]
+    public void J29_TutorialRunsFromTheDownedLeaderToTheWorldMap()
+    {
+        Boot();
+        string[] say = TutoMessages();
+        TutorialScene t = MakeTutorial();
+        string At(int box) { t.Box(box, t.mark); PlayerLoop.Frame(); return t.Message; }
+        PlayerLoop.Frames(3);
+        Assert.True(t.mark.GetDie());
+        Assert.Equal(say[0], t.Message);
+        Assert.NotNull(Object.FindObjectOfType<HelpArrow>());
+        UnitBase enemy = Singleton<UnitManager>._instence.enemys.Single();
+        Assert.Equal((float)Get(Singleton<DataManager>._instence.unitDatas[(int)CharacterType.E_RIFLEMAN], "maxHp") * 21f / 20f, enemy.HP, 3);
+
+        LifeZone zone = Object.FindObjectOfType<LifeZone>();
+        zone.SendMessage("OnTriggerEnter2D", t.rea.BCol());
+        t.rea.SendMessage("OnTriggerEnter2D", zone.GetComponent<Collider2D>());
+        Seconds(t.mark.GetReviveTime() + 4.6f, 0.1f);
+        Assert.False(t.mark.GetDie());
+        Assert.Equal(say[4], t.Message);
+        Assert.Equal(say.Skip(5).Take(4), new[] { 5, 6, 7, 8 }.Select(At));
+        Seconds(10.8f, 0.1f);
+        Assert.Equal(new[] { say[13], say[14] }, new[] { 9, 10 }.Select(At));
+
+        t.mark.transform.position = Object.FindObjectOfType<RescuePlayer>().transform.position;
+        Seconds(5.5f, 0.1f);
+        Assert.Equal(say[16], t.Message);
+        Seconds(4.1f, 0.1f);
+        Assert.Equal(new[] { say[19], say[20] }, new[] { 13, 14 }.Select(At));
+
+        t.gold.SendMessage("OnTriggerEnter2D", t.mark.BCol());
+        Seconds(6.5f, 0.1f);
+        Assert.Equal(say[22], t.Message);
+        t.portal.SendMessage("OnTriggerEnter2D", t.mark.BCol());
+        Seconds(2f, 0.1f);
+        UserData saved = new UserData();
+        saved.LoadEvent(0);
+        Assert.True(saved.eventScene[0].event_Scene);
+        Assert.Equal("WorldMap", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void J29_HealWaitsForReaAndAStepWaitsForTheLeaderAtItsBox()
+    {
+        Boot();
+        string[] say = TutoMessages();
+        TutorialScene t = MakeTutorial();
+        PlayerLoop.Frames(3);
+        LifeZone zone = Object.FindObjectOfType<LifeZone>();
+        t.rea.SendMessage("OnTriggerEnter2D", zone.GetComponent<Collider2D>());
+        t.rea.SendMessage("OnTriggerExit2D", zone.GetComponent<Collider2D>());
+        Assert.Equal(say[1], t.Message);
+
+        zone.SendMessage("OnTriggerEnter2D", t.rea.BCol());
+        t.rea.SendMessage("OnTriggerEnter2D", zone.GetComponent<Collider2D>());
+        Seconds(t.mark.GetReviveTime() + 4.6f, 0.1f);
+        Assert.Equal(say[4], t.Message);
+        t.Box(5, t.rea);
+        PlayerLoop.Frames(10);
+        Assert.Equal(say[4], t.Message);
+        t.Box(5, t.mark);
+        PlayerLoop.Frame();
+        Assert.Equal(say[5], t.Message);
+        Assert.False(t.boxes[0].gameObject.activeSelf);
+    }
+}
