@@ -46,16 +46,6 @@ public class MenuTests : GameTest
         return Singleton<UserData>._instence;
     }
 
-    static string Log(Action act)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); }
-        finally { Console.SetOut(console); }
-        return log.ToString();
-    }
-
     // The main menu as the "Main" scene holds it: the option panel (closed) with its buttons, toggles and sliders.
     static Menu MainMenu()
     {

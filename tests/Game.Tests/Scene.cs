@@ -60,6 +60,17 @@ public abstract class GameTest : IDisposable
         return made;
     }
 
+    /// <summary>What the game logs (Debug.Log) while <paramref name="act"/> runs.</summary>
+    protected static string Log(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try { act(); }
+        finally { Console.SetOut(console); }
+        return log.ToString();
+    }
+
     protected static object Get(object target, string field)
     {
         return target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).GetValue(target);

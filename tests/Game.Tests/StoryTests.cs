@@ -150,22 +150,6 @@ public class StoryTests : GameTest
         return scene;
     }
 
-    static int CampaignScore()
-    {
-        int score = -1;
-        var find = new CallResult<LeaderboardFindResult_t>();
-        var download = new CallResult<LeaderboardScoresDownloaded_t>();
-        find.Set(SteamUserStats.FindLeaderboard("Campaign Rank"), (board, failed) =>
-            download.Set(SteamUserStats.DownloadLeaderboardEntries(board.m_hSteamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 1), (entries, failed2) =>
-            {
-                SteamUserStats.GetDownloadedLeaderboardEntry(entries.m_hSteamLeaderboardEntries, 0, out LeaderboardEntry_t entry, null, 0);
-                score = entry.m_nScore;
-            }));
-        SteamAPI.RunCallbacks();
-        SteamAPI.RunCallbacks();
-        return score;
-    }
-
     static void Seconds(float s, float dt = 1f / 60f) { PlayerLoop.Frames((int)(s / dt) + 1, dt); }
 
     [Fact]
@@ -183,10 +167,13 @@ public class StoryTests : GameTest
         Assert.True(scene.eventObj[2].activeSelf);
         Assert.Equal(("Headquarters", "Face0"), (hq.GetNameText().text, Face(hq)));
 
-        scene.talkSystem.SkipButton();
-        PlayerLoop.Frame();
+        string log = Log(() =>
+        {
+            scene.talkSystem.SkipButton();
+            PlayerLoop.Frames(2);
+        });
         Assert.True(scene.eventObj[3].activeSelf);
-        Assert.Equal(17, CampaignScore());
+        Assert.Contains("Campaign Rank: success True, score 17", log);
         Assert.True(SteamUserStats.GetAchievement("CI_CLEAR", out bool clear) && clear);
         Seconds(6f);
         Assert.Equal(("Loading", "Main"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
