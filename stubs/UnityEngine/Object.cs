@@ -154,6 +154,7 @@ namespace UnityEngine
                 return rt;
             }
             Component c = (Component)Activator.CreateInstance(type, true);
+            Cloner.Fill(c);
             Attach(c);
             if (live && !PlayerLoop.awakeDeferred) PlayerLoop.Awaken(c);
             return c;
