@@ -509,7 +509,6 @@ public class StoryTests : GameTest
                 Inspector.Set(p, "obj_hp", hpBar.GetComponent<Image>());
                 Inspector.Set(p, "hpCanvas", hpCanvas);
                 Enemy soldier = Unit<Enemy>("Soldier", CharacterType.E_RIFLEMAN, "Enemy", true);
-                typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(soldier, new UnitData());
                 soldier.gameObject.tag = "Enemy";
                 Inspector.Set(p, "obj_enemy", Enumerable.Repeat(soldier, 6).ToArray());
             });
@@ -519,7 +518,7 @@ public class StoryTests : GameTest
             t.rea.player = t.mark;
             UnitData reaData = new UnitData();
             reaData.SetData(Singleton<DataManager>._instence.unitDatas[(int)CharacterType.RIFLEMAN]);
-            typeof(NewCharaterBase).GetField("unitData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(t.rea, reaData);
+            Inspector.Set(t.rea, "unitData", reaData);
 
             t.tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
             Part(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
