@@ -167,9 +167,7 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         float? fixedAspect;
 
@@ -179,58 +177,35 @@ namespace UnityEngine
             get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera")); }
         }
 
-        public int pixelWidth { get { return Screen.width; } }
-
-        public int pixelHeight { get { return Screen.height; } }
-
         public float aspect
         {
-            get { return fixedAspect ?? (pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight); }
+            get { return fixedAspect ?? (float)Screen.width / Screen.height; }
             set { fixedAspect = value; }
         }
 
-        public void ResetAspect() { fixedAspect = null; }
-
-        // Half the view's height at distance z in front of the camera.
-        float HalfHeight(float z)
-        {
-            return orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-        }
-
+        // Orthographic: the view is orthographicSize high on each side of the camera's position, and as wide as
+        // the aspect makes it.
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = HalfHeight(local.z);
-            if (h == 0f) return new Vector3(0.5f, 0.5f, local.z);
-            return new Vector3(0.5f + local.x / (2f * h * aspect), 0.5f + local.y / (2f * h), local.z);
+            return new Vector3(0.5f + local.x / (2f * orthographicSize * aspect), 0.5f + local.y / (2f * orthographicSize), local.z);
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float h = HalfHeight(position.z);
-            Vector3 local = new Vector3((position.x - 0.5f) * 2f * h * aspect, (position.y - 0.5f) * 2f * h, position.z);
+            Vector3 local = new Vector3((position.x - 0.5f) * 2f * orthographicSize * aspect, (position.y - 0.5f) * 2f * orthographicSize, position.z);
             return transform.position + transform.rotation * local;
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
-        }
-
-        public Vector3 ScreenToViewportPoint(Vector3 position)
-        {
-            return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position)
-        {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
+            return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
     }
 }
