@@ -248,8 +248,8 @@ public class Commander_Action
 			if (!obj.GetDie())
 			{
 				obj.SetRevive();
-				(obj.unit as PlayerBase).rescueOn = false;
-				(obj.unit as PlayerBase).unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
+				obj.unit.rescueOn = false;
+				obj.unit.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 				obj.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 			}
 			// While being healed the bleed-out timer is paused, not reset.
@@ -280,8 +280,8 @@ public class Commander_Action
 				// the object goes away.
 				if (this.delay > 1f)
 				{
-					(obj.unit as PlayerBase).rescueOn = false;
-					(obj.unit as PlayerBase).unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
+					obj.unit.rescueOn = false;
+					obj.unit.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 					obj.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 					obj.FadeDie(0.2f);
 				}

@@ -214,8 +214,8 @@ public class Mercenary_Action
 			if (!obj.GetDie())
 			{
 				obj.SetRevive();
-				(obj.unit as PlayerBase).rescueOn = false;
-				(obj.unit as PlayerBase).unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
+				obj.unit.rescueOn = false;
+				obj.unit.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 				obj.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 			}
 			if (obj.GetHealingLife())
@@ -232,6 +232,12 @@ public class Mercenary_Action
 					obj.Ani.SetBool("Die", true);
 					this.die = true;
 					this.delay = 0f;
+					obj.DelMyList();
+					// Achievement 11 counts mercenary deaths only until it is marked achieved.
+					if (!Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[11].achieve)
+					{
+						Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[11].condition++;
+					}
 					return;
 				}
 			}
@@ -240,17 +246,9 @@ public class Mercenary_Action
 				this.delay += Time.deltaTime;
 				if (this.delay > 1f)
 				{
-					(obj.unit as PlayerBase).rescueOn = false;
-					(obj.unit as PlayerBase).unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
+					obj.unit.rescueOn = false;
+					obj.unit.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
 					obj.unit = (Singleton<UnitManager>._instence.players[0] as NewCharaterBase);
-					// This block repeats every frame after one second, so the manager and
-					// achievement counter get called until the fade removes the object.
-					obj.DelMyList();
-					// Achievement 11 counts mercenary deaths only until it is marked achieved.
-					if (!Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[11].achieve)
-					{
-						Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[11].condition++;
-					}
 					obj.FadeDie(0.3f);
 				}
 			}

@@ -1,0 +1,325 @@
+using System;
+using System.Linq;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The parts of a battle scene that units, pools and props read, made as the scene holds them: prefabs are assets
+/// with their children in the order the code reads them, scene objects are made in one load.
+/// </summary>
+public abstract class BattleTest : GameTest
+{
+    protected GunLocker gunLocker;
+    protected SkilleZip skilleZip;
+    protected OBJDestroidPool splinters;
+    protected SafeLife safeLife;
+    protected MercenaryPool mercenaryPool;
+    protected PlayersManager playersManager;
+    protected EnemyPool enemyPool;
+    protected CreateEnemy createEnemy;
+    protected CameraMove cameraMove;
+    protected Player leader;
+    protected Transform hpCanvas, ground;
+    protected GameObject hpBar;
+
+    protected static GameObject Prefab(string name, params Type[] types) { return PlayerLoop.NewAsset(name, types); }
+
+    protected static GameObject Part(GameObject parent, string name, params Type[] types)
+    {
+        GameObject part = PlayerLoop.NewAsset(name, types);
+        part.transform.SetParent(parent.transform, false);
+        return part;
+    }
+
+    /// <summary>A character prefab: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body.</summary>
+    protected static T UnitPrefab<T>(CharacterType type, string tag, string layer) where T : NewCharaterBase
+    {
+        GameObject root = Prefab(type.ToString(), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T));
+        root.tag = tag;
+        root.layer = LayerMask.NameToLayer(layer);
+        Part(Part(root, "Gun"), "Muzzle");
+        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
+        Part(root, "Foot", typeof(CapsuleCollider2D));
+        Part(root, "Body");
+        T unit = root.GetComponent<T>();
+        Inspector.Set(unit, "characterType", type);
+        return unit;
+    }
+
+    /// <summary>A help circle: 0 ring, 1 bar (0 text).</summary>
+    protected static ObjActiveOff CirclePrefab()
+    {
+        GameObject circle = Prefab("HelpCircle", typeof(Animator), typeof(ObjActiveOff));
+        Part(circle, "Ring");
+        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
+        return circle.GetComponent<ObjActiveOff>();
+    }
+
+    static T Pool<T>(Transform parent, string name, Action<T> setUp) where T : Component
+    {
+        T pool = new GameObject(name).AddComponent<T>();
+        if (parent != null) pool.transform.SetParent(parent, false);
+        setUp(pool);
+        return pool;
+    }
+
+    /// <summary>Boots, then makes the battle scene's camera, pools, leader (players[0]) and unit pools.</summary>
+    protected void Battle(Vector3 leaderAt = default)
+    {
+        Boot();
+        Bullet BulletPrefab(string name)
+        {
+            GameObject b = Prefab(name, typeof(BoxCollider2D), typeof(Bullet));
+            b.layer = LayerMask.NameToLayer("Attack");
+            Part(b, "Sprite", typeof(SpriteRenderer));
+            Part(b, "Glow", typeof(SpriteRenderer));
+            return b.GetComponent<Bullet>();
+        }
+        GameObject bar = hpBar = Prefab("HpBar", typeof(RectTransform));
+        Part(bar, "Hp", typeof(Image));
+        Part(bar, "Bullets", typeof(Image));
+        Part(bar, "Reload");
+        Part(bar, "Skill", typeof(Image));
+        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
+
+        PlayerLoop.Load(() =>
+        {
+            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
+            new GameObject("Listener").transform.SetParent(cam.transform, false);
+            ObjActiveOff redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
+            cameraMove = cam.AddComponent<CameraMove>();
+            cameraMove.redBar = redBar;
+
+            DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
+            Inspector.Set(texts, "obj_text", Prefab("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+
+            gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
+            gunLocker.gunSprite = sprites;
+            gunLocker.gunEffect = sprites.Take(4).ToArray();
+            Pool<BulletPool>(gunLocker.transform, "BulletPool", p =>
+            {
+                p.obj_bullet1 = BulletPrefab("Bullet1");
+                p.obj_bullet2 = BulletPrefab("Bullet2");
+                p.obj_bullet3 = BulletPrefab("Bullet3");
+                p.obj_bullet4 = BulletPrefab("Bullet4");
+                p.bullet_size = 4;
+                p.obj_EmptyCartridge = Prefab("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
+                p.emptyCartridge_size = 4;
+            });
+            Pool<EffectPool>(gunLocker.transform, "EffectPool", p =>
+            {
+                p.obj_damageEffect = Prefab("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+                p.obj_damageEffect.material = new[] { new Material(), new Material() };
+                p.obj_damagePiece = Prefab("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+                p.obj_fireEffect = Prefab("Fire");
+                p.obj_size = 4;
+            });
+
+            splinters = Pool<OBJDestroidPool>(null, "OBJDestroidPool", p =>
+            {
+                p.obj = Prefab("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
+                p.objImage = sprites;
+                p.obj_Size = 2;
+            });
+            skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
+            skilleZip.oBJDestroidPool = splinters;
+            skilleZip.shiledImage = sprites.Take(2).ToArray();
+            Pool<SkillePool>(skilleZip.transform, "SkillePool", p =>
+            {
+                p.boom_size = 1;
+                p.obj_boom = Prefab("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
+                GameObject barrier = Prefab("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
+                Part(barrier, "Sprite", typeof(SpriteRenderer));
+                p.obj_barrier = barrier.GetComponent<Barrier>();
+                p.obj_healBullet = Prefab("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
+                p.obj_boomEffect = Prefab("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
+                p.obj_boomEffect2 = Prefab("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
+                p.obj_healEffect = Prefab("HealEffect");
+                p.obj_invincible = Prefab("Invincible", typeof(Invincible)).GetComponent<Invincible>();
+                p.obj_rushEffect = Prefab("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
+                p.obj_jumpEffect = Prefab("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
+                p.obj_dustEffect = Prefab("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
+                p.dustImage = sprites.Take(3).ToArray();
+            });
+
+            hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
+            LifePool lifePool = Pool<LifePool>(null, "LifePool", p =>
+            {
+                p.obj_zone = Prefab("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
+                p.obj_circle = CirclePrefab();
+                GameObject arrow = Prefab("HelpArrow");
+                Part(arrow, "Arrow", typeof(Animator));
+                p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
+                p.circleCase = hpCanvas;
+                p.obj_size = 2;
+            });
+            safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
+            safeLife.lifePool = lifePool;
+
+            GameObject squad = new GameObject("PlayersManager");
+            squad.SetActive(false);
+            playersManager = squad.AddComponent<PlayersManager>();
+            playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
+            new GameObject("Leaders").transform.SetParent(squad.transform, false);
+            new GameObject("Leaders2").transform.SetParent(squad.transform, false);
+            new GameObject("Mercenarys").transform.SetParent(squad.transform, false);
+            squad.SetActive(true);
+            mercenaryPool = Pool<MercenaryPool>(null, "MercenaryPool", p =>
+            {
+                p.obj_mercenary = new[] { UnitPrefab<Mercenary>(CharacterType.RIFLEMAN, "Mercenary", "Player") };
+                p.gunLocker = gunLocker;
+                p.skilleZip = skilleZip;
+                p.barImage = bar.transform;
+                p.hpCanvas = hpCanvas;
+                p.safeLife = safeLife;
+            });
+            playersManager.mercenaryPool = mercenaryPool;
+
+            enemyPool = Pool<EnemyPool>(null, "EnemyPool", p =>
+            {
+                Inspector.Set(p, "gunLocker", gunLocker);
+                Inspector.Set(p, "skilleZip", skilleZip);
+                Inspector.Set(p, "obj_hp", bar.AddComponent<Image>());
+                Inspector.Set(p, "hpCanvas", hpCanvas);
+                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
+            });
+            createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
+            createEnemy.enemyPool = enemyPool;
+
+            leader = Instantiate(UnitPrefab<Player>(CharacterType.MARK, "Player", "Player"), playersManager.transform.GetChild(0));
+            leader.safeLife = safeLife;
+        });
+        leader.transform.position = leaderAt;
+        Deploy(leader, players: true);
+    }
+
+    static T Instantiate<T>(T prefab, Transform parent) where T : UnityEngine.Object { return UnityEngine.Object.Instantiate(prefab, parent); }
+
+    /// <summary>Deploys a leader as PlayersManager.Start does.</summary>
+    protected void Deploy(NewCharaterBase unit, bool players)
+    {
+        unit.SetGaugeImage(UnityEngine.Object.Instantiate(hpBar.transform, hpCanvas));
+        unit.SetAttackElement(gunLocker, skilleZip);
+        unit.SetData<UnitData>(Singleton<DataManager>._instence.unitDatas[(int)unit.CharacterType]);
+        unit.SetLevel(1);
+        Singleton<UnitManager>._instence.players.Add(unit);
+        Singleton<UnitManager>._instence.character.Add(unit);
+        unit.SetAdversary(Singleton<UnitManager>._instence.enemys);
+    }
+
+    /// <summary>Hires a mercenary as PlayersManager.Start does: a saved member, deployed through the pool.</summary>
+    protected Mercenary Hire(Vector3 at)
+    {
+        Singleton<UserData>._instence.customerData.msData.Add(new MercenaryData { msLevel = 1 });
+        mercenaryPool.Mercenary_Create(0, playersManager.transform.GetChild(2), Singleton<UnitManager>._instence.players, Singleton<UserData>._instence.customerData.msData.Count - 1, playersManager, new GameObject("LifeIcon").AddComponent<Image>());
+        Mercenary m = (Mercenary)Singleton<UnitManager>._instence.players.Last();
+        m.transform.position = at;
+        return m;
+    }
+
+    /// <summary>Spawns a soldier as CreateEnemy does for a reinforcement.</summary>
+    protected Enemy Spawn(Vector3 at)
+    {
+        createEnemy.SpawnEnemy(1f, at, true);
+        return (Enemy)Singleton<UnitManager>._instence.enemys.Last();
+    }
+
+    protected static float Stat(NewCharaterBase unit, string field) { return Convert.ToSingle(Get(unit.Data, field)); }
+
+    /// <summary>Delivers the contact of a shot tagged <paramref name="tag"/> from <paramref name="owner"/> to <paramref name="target"/>.</summary>
+    protected static GameObject Hit(Component target, UnitBase owner, float damage, string tag = "EnemyBullet", string name = "Shot")
+    {
+        GameObject shot = new GameObject(name, typeof(BoxCollider2D), typeof(AttackDamage)) { tag = tag };
+        shot.GetComponent<AttackDamage>().SetDamage(owner, damage, damage);
+        shot.transform.position = target.transform.position;
+        target.SendMessage("OnTriggerEnter2D", shot.GetComponent<Collider2D>());
+        return shot;
+    }
+
+    protected static int Achievement(int index) { return Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[index].condition; }
+}
+
+public class AllyEnemyTests : BattleTest
+{
+    [Fact]
+    public void MercenaryWaitsThenFollowsTheLeaderAndShootsTheNearestEnemy()
+    {
+        Battle();
+        Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Enemy near = Spawn(new Vector3(4f, 0f)), far = Spawn(new Vector3(5f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+
+        PlayerLoop.Frames(150);
+
+        Assert.True(mercenary.playOn);
+        Assert.Same(near, mercenary.charObj);
+        Assert.True(mercenary.transform.position.x > -1f);
+        Assert.True(mercenary.GetBulletCount() < Stat(mercenary, "maxBullet"));
+    }
+    Mercenary DownedMercenary()
+    {
+        Battle();
+        Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(130);
+        Hit(mercenary, leader, 10000f);
+        PlayerLoop.Frames(2);
+        return mercenary;
+    }
+
+    [Fact]
+    public void DownedMercenaryIsRevivedWhileARescuerStaysInItsLifeZone()
+    {
+        Mercenary mercenary = DownedMercenary();
+        LifeZone zone = UnityEngine.Object.FindObjectOfType<LifeZone>();
+        Assert.Same(mercenary, zone.playerChar);
+
+        zone.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(60);
+        Assert.False(zone.gameObject.activeSelf);
+        zone.SendMessage("OnTriggerExit2D", leader.BCol()); // the engine's exit call as the zone goes off
+        PlayerLoop.Frames(2);
+
+        Assert.False(mercenary.GetDie());
+        Assert.Equal(Stat(mercenary, "maxHp") * 0.3f, mercenary.HP, 3);
+        Assert.NotEqual((int)CurrentState.DIE, mercenary.GetCurrentState());
+        Assert.True(mercenary.Life.activeSelf);
+    }
+
+    [Fact]
+    public void DownedMercenaryWhoseRescuerLeavesBleedsOutFadesAndCountsOnce()
+    {
+        Mercenary mercenary = DownedMercenary();
+        LifeZone zone = UnityEngine.Object.FindObjectOfType<LifeZone>();
+        zone.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(20);
+        zone.SendMessage("OnTriggerExit2D", leader.BCol());
+        Assert.Equal(0f, zone.time);
+
+        PlayerLoop.Frames(460, 0.05f);
+
+        Assert.False(mercenary.gameObject.activeSelf);
+        Assert.False(zone.gameObject.activeSelf);
+        Assert.Equal(1, Achievement(11));
+    }
+
+    [Fact]
+    public void DownedCommanderBleedsOutAndFades()
+    {
+        Battle();
+        Commander commander = null;
+        PlayerLoop.Load(() => commander = UnityEngine.Object.Instantiate(UnitPrefab<Commander>(CharacterType.KATE, "Commander", "Player"), playersManager.transform.GetChild(1)));
+        commander.safeLife = safeLife;
+        commander.transform.position = new Vector3(-1f, 0f);
+        Deploy(commander, true);
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(130);
+        Hit(commander, leader, 10000f);
+
+        PlayerLoop.Frames(460, 0.05f);
+
+        Assert.False(commander.gameObject.activeSelf);
+    }
+}
