@@ -20,6 +20,7 @@ public class Barrier : OBJFunction
         transform.eulerAngles = rt;
 
         teamNum = num;
+        hp = 800f;
     }
 
     /// <summary>

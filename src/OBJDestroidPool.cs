@@ -67,14 +67,13 @@ public class OBJDestroidPool : MonoBehaviour {
     }
 
     /// <summary>
-    /// Grows the pool by one. SetPosition activates the piece before Push_OBJSplinter deactivates
-    /// it again, so this piece does not stay visible.
+    /// Grows the pool by one: the new piece is pushed first, then positioned and shown.
     /// </summary>
     public OBJSplinter Pop_CreateOBJSplinter(int num, Vector3 pt, Vector3 rt, Vector3 dir)
     {
         OBJSplinter a = Instantiate(obj);
-        a.SetPosition(GetSprite(num), pt, rt, dir);
         Push_OBJSplinter(a);
+        a.SetPosition(GetSprite(num), pt, rt, dir);
         return a;
 
     }

@@ -239,6 +239,33 @@ public abstract class BattleTest : GameTest
     }
 
     protected static int Achievement(int index) { return Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[index].condition; }
+
+    /// <summary>The best score on a Steam leaderboard, read as a Steam client reads it.</summary>
+    protected static int BoardScore(string board)
+    {
+        int score = -1;
+        var found = new Steamworks.CallResult<Steamworks.LeaderboardFindResult_t>();
+        var loaded = new Steamworks.CallResult<Steamworks.LeaderboardScoresDownloaded_t>();
+        found.Set(Steamworks.SteamUserStats.FindLeaderboard(board), (f, _) => loaded.Set(
+            Steamworks.SteamUserStats.DownloadLeaderboardEntries(f.m_hSteamLeaderboard, Steamworks.ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 1),
+            (d, __) => { if (Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(d.m_hSteamLeaderboardEntries, 0, out Steamworks.LeaderboardEntry_t e, null, 0)) score = e.m_nScore; }));
+        Steamworks.SteamAPI.RunCallbacks();
+        Steamworks.SteamAPI.RunCallbacks();
+        return score;
+    }
+
+    /// <summary>Places a prop as MapCreate does.</summary>
+    protected T Prop<T>(T prefab, Vector3 at) where T : OBJFunction
+    {
+        T prop = null;
+        PlayerLoop.Load(() => prop = UnityEngine.Object.Instantiate(prefab));
+        prop.SetSplinter(splinters);
+        prop.transform.position = at;
+        Singleton<UnitManager>._instence.attributes.Add(prop.transform);
+        return prop;
+    }
+
+    protected static int Active<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
 }
 
 public class AllyEnemyTests : BattleTest
@@ -321,5 +348,156 @@ public class AllyEnemyTests : BattleTest
         PlayerLoop.Frames(460, 0.05f);
 
         Assert.False(commander.gameObject.activeSelf);
+    }
+    [Fact]
+    public void EnemyTargetsTheLeaderShootsAndDiesPayingGold()
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(3f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(60);
+        Assert.Same(leader, enemy.charObj);
+        Assert.True(enemy.GetBulletCount() < Stat(enemy, "maxBullet"));
+
+        Hit(enemy, leader, 10000f, "Bullet");
+        PlayerLoop.Frames(2);
+
+        Assert.True(enemy.GetDie());
+        Assert.Equal(3, Singleton<GameInfo>._instence.gold);
+        Assert.Equal(3, Achievement(15));
+        Assert.Equal(3, BoardScore("Gold Rank"));
+        PlayerLoop.Frames(60, 0.05f);
+        Assert.False(enemy.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EnemyHitAgainAsItDiesPaysOnce()
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(3f, 0f));
+        PlayerLoop.Frames(2);
+        Hit(enemy, leader, 10000f, "Bullet");
+        Hit(enemy, leader, 10000f, "Bullet", "BOOM");
+        PlayerLoop.Frames(2);
+        Hit(enemy, leader, 10000f, "Bullet");
+        PlayerLoop.Frames(30);
+
+        Assert.Equal(3, Singleton<GameInfo>._instence.gold);
+    }
+
+    [Theory]
+    [InlineData("Bullet", "Shot", -70f, false)]
+    [InlineData("Bullet", "BOOM", -70f, true)]
+    [InlineData("E_Heal", "Heal", -30f, false)]
+    public void EnemyTakesBulletsBombsAndHeals(string tag, string name, float hpChange, bool knockedDown)
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(20f, 0f));
+        PlayerLoop.Frames(2);
+        float full = enemy.HP;
+        Hit(enemy, leader, 50f, "Bullet");
+        Hit(enemy, leader, 20f, tag, name);
+
+        Assert.Equal(full + hpChange, enemy.HP, 3);
+        Assert.Equal(knockedDown, enemy.GetCurrentState() == (int)CurrentState.BESHOT);
+    }
+
+    [Theory]
+    [InlineData(1f, 0f)]
+    [InlineData(3f, 15f)]
+    public void PropThrownIntoAnEnemyHurtsAboveTwoUnitsASecond(float speed, float damage)
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(20f, 0f));
+        NormalOBJ crate = Prop(Prefab("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>(), new Vector3(19f, 0f));
+        crate.gameObject.layer = LayerMask.NameToLayer("OBJ");
+        crate._rigidbody2D.velocity = new Vector2(speed, 0f);
+        float full = enemy.HP;
+
+        enemy.SendMessage("OnCollisionEnter2D", new Collision2D(crate.GetComponent<Collider2D>(), enemy.BCol()));
+
+        Assert.Equal(full - damage, enemy.HP, 3);
+    }
+
+    DrumOBJ DrumPrefab()
+    {
+        GameObject drum = Prefab("Drum", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DrumOBJ));
+        Part(drum, "Sprite", typeof(SpriteRenderer));
+        Part(drum, "Blast", typeof(CircleCollider2D), typeof(BoomOBJ)).SetActive(false);
+        DrumOBJ d = drum.GetComponent<DrumOBJ>();
+        d.hp = 10f;
+        d.effectCount = 2;
+        return d;
+    }
+
+    [Fact]
+    public void ShotDrumBlowsUpIntoSplintersAndGoesAway()
+    {
+        Battle();
+        DrumOBJ drum = Prop(DrumPrefab(), new Vector3(2f, 0f));
+        PlayerLoop.Frames(2);
+
+        GameObject shot = Hit(drum, leader, 20f, "Bullet");
+
+        BoomOBJ blast = drum.transform.GetChild(1).GetComponent<BoomOBJ>();
+        Assert.True(blast.gameObject.activeSelf);
+        Assert.Equal(100f, blast.GetMaxDamage());
+        Assert.False(shot.activeSelf);
+        Assert.Equal(2, Active<OBJSplinter>());
+        Assert.True(drum._rigidbody2D.velocity.x > 0f);
+        PlayerLoop.Frames(70);
+        Assert.False(drum.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PropBrokenIntoMoreSplintersThanThePoolHoldsShowsThemAll()
+    {
+        Battle();
+        NormalOBJ crate = Prefab("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>();
+        crate.hp = 10f;
+        crate.effectCount = 4;
+        crate = Prop(crate, new Vector3(2f, 0f));
+        PlayerLoop.Frames(2);
+
+        Hit(crate, leader, 20f, "Bullet");
+
+        Assert.False(crate.gameObject.activeSelf);
+        Assert.Equal(4, Active<OBJSplinter>());
+    }
+
+    [Fact]
+    public void ShieldUsedAgainAfterBreakingHoldsAHit()
+    {
+        Battle();
+        PlayerLoop.Frames(2);
+        skilleZip.SHIELD(leader.transform, "Bullet");
+        Barrier shield = UnityEngine.Object.FindObjectOfType<Barrier>();
+        Hit(shield, leader, 900f);
+        Assert.False(shield.gameObject.activeSelf);
+
+        skilleZip.SHIELD(leader.transform, "Bullet");
+        Hit(shield, leader, 100f);
+
+        Assert.True(shield.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThrownBombBlowsUpOnTheGroundAsABlastOfItsSide()
+    {
+        Battle();
+        PlayerLoop.Frames(2);
+        skilleZip.BOOM(leader, 40f, "Bullet");
+        Boom bomb = UnityEngine.Object.FindObjectOfType<Boom>();
+        Assert.True(bomb.GetComponent<Rigidbody2D>().velocity.y > 0f);
+        GameObject floor = new GameObject("Floor", typeof(BoxCollider2D)) { tag = "Ground" };
+
+        bomb.SendMessage("OnTriggerEnter2D", floor.GetComponent<Collider2D>());
+
+        BoomEffect blast = UnityEngine.Object.FindObjectOfType<BoomEffect>();
+        Assert.False(bomb.gameObject.activeSelf);
+        Assert.Equal("BOOM", blast.name);
+        Assert.Equal("Bullet", blast.tag);
+        Assert.Equal(40f, blast.GetMaxDamage());
+        Assert.Same(leader, blast.GetOwner());
     }
 }
