@@ -266,6 +266,46 @@ public abstract class BattleTest : GameTest
     }
 
     protected static int Active<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+    /// <summary>The rescue manager with its pool, gold-bar stack, exit and portal, inactive until a mission turns it on.</summary>
+    protected RescueManager Rescue(Vector3 portalAt)
+    {
+        RescueManager manager = null;
+        PlayerLoop.Load(() =>
+        {
+            GameObject captive = Prefab("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
+            Part(captive, "Help");
+            GameObject ring = Prefab("GoldCircle", typeof(Image));
+            Part(ring, "Ring");
+            Part(Part(ring, "Bar", typeof(Image)), "Text", typeof(Text));
+            RescuePool pool = new GameObject("RescuePool").AddComponent<RescuePool>();
+            pool.obj_rescue = captive.GetComponent<RescuePlayer>();
+            pool.obj_circle2 = CirclePrefab();
+            pool.obj_circle = ring.GetComponent<Image>();
+            pool.circleCase = hpCanvas;
+            pool.rescuePlayers = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray();
+            pool.obj_goldBar = Prefab("GoldBar", typeof(SpriteRenderer)).transform;
+            GameObject gold = new GameObject("BigGoldBar", typeof(BoxCollider2D), typeof(BigGoldBar));
+            gold.SetActive(false);
+            pool.bigGoldBar = gold.GetComponent<BigGoldBar>();
+            Portal portal = new GameObject("Portal", typeof(BoxCollider2D), typeof(Portal)).GetComponent<Portal>();
+            portal.transform.position = portalAt;
+            portal.gameObject.SetActive(false);
+            GameObject rescue = new GameObject("RescueManager");
+            rescue.SetActive(false);
+            manager = rescue.AddComponent<RescueManager>();
+            manager.rescuePool = pool;
+            manager.bigGold = pool.bigGoldBar;
+            manager.bigGold.rescueManager = manager;
+            manager.playersManager = playersManager;
+            manager.escape = new GameObject("Escape");
+            manager.escape.SetActive(false);
+            manager.currentMember = new GameObject("Members").AddComponent<Text>();
+            manager.escape_Arrow = new GameObject("EscapeArrow");
+            manager.portal = portal;
+        });
+        return manager;
+    }
 }
 
 public class AllyEnemyTests : BattleTest
@@ -499,5 +539,80 @@ public class AllyEnemyTests : BattleTest
         Assert.Equal("Bullet", blast.tag);
         Assert.Equal(40f, blast.GetMaxDamage());
         Assert.Same(leader, blast.GetOwner());
+    }
+    [Fact]
+    public void CaptiveFreedWhileTheLeaderStaysJoinsTheSquadAndTheExitOpens()
+    {
+        Battle();
+        RescueManager rescue = Rescue(new Vector3(10f, 0f));
+        rescue.gameObject.SetActive(true);
+        rescue.CreateRescueSqud(6, new Vector3(3f, 0f), 2);
+        rescue.OnRescue();
+        PlayerLoop.Frames(2);
+        leader.transform.position = new Vector3(3.1f, 0f);
+
+        PlayerLoop.Frames(320);
+
+        Assert.Equal(1, rescue.GetSize());
+        Mercenary joined = Assert.IsType<Mercenary>(Singleton<UnitManager>._instence.players.Last());
+        Assert.Equal(2, (int)Get(joined.Data, "level"));
+        Assert.True(joined.playGame);
+        Assert.True(rescue.escape.activeSelf);
+        Assert.True(rescue.portal.gameObject.activeSelf);
+        Assert.False(rescue.portal.GetClear());
+
+        leader.transform.position = joined.transform.position = new Vector3(10.5f, 0f);
+        PlayerLoop.Frame();
+        Assert.True(rescue.portal.GetClear());
+    }
+
+    [Fact]
+    public void CaptiveLeftAloneIsNotFreed()
+    {
+        Battle();
+        RescueManager rescue = Rescue(new Vector3(10f, 0f));
+        rescue.gameObject.SetActive(true);
+        rescue.CreateRescueSqud(6, new Vector3(3f, 0f), 2);
+        rescue.OnRescue();
+        PlayerLoop.Frames(2);
+        leader.transform.position = new Vector3(3.1f, 0f);
+        PlayerLoop.Frames(200);
+        leader.transform.position = new Vector3(0f, 0f);
+
+        PlayerLoop.Frames(200);
+
+        Assert.Equal(0, rescue.GetSize());
+        Assert.False(rescue.rescuePlayers[0].GetHelping());
+        Assert.Equal(0f, rescue.rescuePlayers[0].time);
+    }
+
+    [Fact]
+    public void GoldBarsReclaimedWhileAPlayerStaysPayAndOpenTheExit()
+    {
+        Battle();
+        RescueManager rescue = Rescue(new Vector3(10f, 0f));
+        rescue.gameObject.SetActive(true);
+        rescue.bigGold.SetSize(3);
+        rescue.CreateRescueGoldBar(2, new Vector3(5f, 0f));
+        BigGoldBar gold = rescue.bigGold;
+        PlayerLoop.Frames(2);
+
+        gold.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(190);
+        gold.SendMessage("OnTriggerExit2D", leader.BCol());
+        PlayerLoop.Frames(200);
+
+        Assert.Equal(1, gold.GetSize());
+        Assert.Equal(100, Singleton<GameInfo>._instence.gold);
+        Assert.Equal(100, Achievement(15));
+        Assert.True(rescue.GetEscapeOn());
+        Assert.True(rescue.portal.gameObject.activeSelf);
+
+        gold.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(400);
+        Assert.Equal(3, gold.GetSize());
+        Assert.False(gold.gameObject.activeSelf);
+        rescue.portal.SendMessage("OnTriggerEnter2D", leader.BCol());
+        Assert.True(rescue.portal.GetClear());
     }
 }
