@@ -191,9 +191,9 @@ namespace UnityEngine
                     if (wasLive && b.enabled) Send(b, "OnDisable");
                     Send(b, "OnDestroy");
                 }
+            go.destroyed = true; // first, so that detaching an inactive child does not wake it
             go.transform.SetParent(null, false);
             foreach (Component comp in go.components) comp.destroyed = true;
-            go.destroyed = true;
             objects.Remove(go);
         }
 

@@ -184,6 +184,7 @@ public abstract class BattleTest : GameTest
                 Inspector.Set(p, "obj_hp", bar.AddComponent<Image>());
                 Inspector.Set(p, "hpCanvas", hpCanvas);
                 Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
+                Inspector.Set(p, "obj_enemyCommander", new[] { UnitPrefab<Enemy>(CharacterType.BIGTONY, "Enemy", "Enemy") });
             });
             createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
             createEnemy.enemyPool = enemyPool;

@@ -1,0 +1,143 @@
+using System.Linq;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class ResultCameraTests : BattleTest
+{
+    PlayCheck check;
+    MissionCreate mission;
+    RescueManager rescue;
+    SkeletonGraphic result;
+
+    static Transform Node(string name, Transform parent = null)
+    {
+        Transform node = new GameObject(name, typeof(RectTransform)).transform;
+        if (parent != null) node.SetParent(parent, false);
+        return node;
+    }
+
+    static T Ui<T>(string name, Transform parent = null) where T : Component { return Node(name, parent).gameObject.AddComponent<T>(); }
+
+    /// <summary>A result panel: 0 title, 1 small monsters (0 contents); each slot 0 (1 level), 1 (0 name), 2 bar, 3 damage, 4, 5 badges.</summary>
+    static UnitZip ResultPanel(Transform parent)
+    {
+        GameObject slot = Prefab("Slot", typeof(RectTransform), typeof(Image));
+        GameObject level = Part(slot, "Level", typeof(RectTransform));
+        Part(level, "Icon", typeof(RectTransform));
+        Part(level, "Text", typeof(RectTransform), typeof(Text));
+        Part(Part(slot, "Name", typeof(RectTransform)), "Text", typeof(RectTransform), typeof(Text));
+        Part(slot, "Bar", typeof(RectTransform), typeof(Image));
+        Part(slot, "Damage", typeof(RectTransform), typeof(Text));
+        Part(slot, "LevelUp", typeof(RectTransform)).SetActive(false);
+        Part(slot, "Dead", typeof(RectTransform)).SetActive(false);
+        GameObject panel = new GameObject("UnitZip", typeof(RectTransform));
+        panel.transform.SetParent(parent, false);
+        Ui<Text>("Title", panel.transform);
+        Node("Contents", Node("SmallMonsters", panel.transform));
+        UnitZip zip = panel.AddComponent<UnitZip>();
+        zip.small = slot.GetComponent<Image>();
+        zip.unitImages = Enumerable.Range(0, 30).Select(i => new Sprite()).ToArray();
+        return zip;
+    }
+
+    static ImageFill Fill(Transform parent)
+    {
+        ImageFill fill = Ui<ImageFill>("CityHp", parent);
+        Ui<Image>("Fill", fill.transform);
+        Ui<Text>("Hp", fill.transform);
+        return fill;
+    }
+
+    /// <summary>A battle of the given mission kind with its result checker, as the battle scene holds it.</summary>
+    void Mission(int kind, int targetSize = 0)
+    {
+        Battle();
+        GameInfo info = Singleton<GameInfo>._instence;
+        info.missionInfo[0] = kind;
+        info.city = 0;
+        info.attendLeader = new[] { 0, -1 };
+        for (int i = 0; i < 6; i++) info.mercenaryChoiceinfo[i] = new MercenaryChoiceInfo { type = -1 };
+        playersManager.squds.Add(leader);
+        rescue = Rescue(new Vector3(10f, 0f));
+        PlayerLoop.Load(() =>
+        {
+            mission = new GameObject("MissionCreate").AddComponent<MissionCreate>();
+            mission.enabled = kind == 6; // the recovery mission builds nothing; the others' set-up is J17's, made here by hand
+            mission.createEnemy = createEnemy;
+            mission.createBoss = new GameObject("CreateBoss").AddComponent<CreateBoss>();
+            mission.rescueManager = rescue;
+            mission.portal = rescue.portal;
+            GameObject map = new GameObject("Map");
+            map.SetActive(false);
+            mission.map = map.AddComponent<MapCreate>();
+
+            Transform canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" }.transform;
+            result = Ui<SkeletonGraphic>("Result", canvas);
+            result.gameObject.SetActive(false);
+            GameObject lost = Node("Failed", canvas).gameObject, won = Node("Complete", canvas).gameObject;
+            Ui<Text>("Title", won.transform);
+            Ui<Image>("Reward", won.transform);
+            lost.SetActive(false);
+            won.SetActive(false);
+            check = new GameObject("PlayCheck").AddComponent<PlayCheck>();
+            check.enemys = mission;
+            check.texts = Enumerable.Range(0, 4).Select(i => Ui<Text>("Text" + i, canvas)).ToArray();
+            check.cityHp = Fill(lost.transform);
+            check.recoveryCityHp = Fill(won.transform);
+            check.bigGoldBar = rescue.bigGold;
+            check.messages = new[] { lost, won };
+            check.specialReward = Node("SpecialReward", won.transform).gameObject;
+            check.unitZip = ResultPanel(won.transform);
+            check.unitZipDie = new[] { ResultPanel(lost.transform), ResultPanel(won.transform) };
+            check.playersManager = playersManager;
+            check.skeletonGraphic = result;
+            check.portal = rescue.portal;
+            check.title_Text = Ui<Text>("MissionTitle", canvas);
+            check.mission_Text = Ui<Text>("MissionProgress", canvas);
+            check.Fade = Ui<FadeOut>("Fade", canvas);
+            check.Fade.gameObject.AddComponent<Image>();
+            check.recoveryImage = Node("RecoveryImage", won.transform).gameObject;
+            check.recoveryResult = new Sprite();
+            check.joyStick_UI = Ui<JoyStick_UI>("JoyStick", Ui<GraphicRaycaster>("PadCanvas").transform);
+        });
+        mission.targetSize = targetSize;
+        rescue.gameObject.SetActive(kind >= 7);
+        Singleton<UnitManager>._instence.PlayGame(true);
+    }
+
+    string Shown() { return result.AnimationState.GetCurrent(0)?.Animation.Name; }
+
+    [Fact]
+    public void GoldBarMissionWonPaysTheBarsBanksTheGoldAndGoesBackToTheWorldMap()
+    {
+        Mission(8, 3);
+        rescue.bigGold.SetSize(3);
+        rescue.CreateRescueGoldBar(2, new Vector3(5f, 0f));
+        PlayerLoop.Frames(2);
+        rescue.bigGold.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(190);
+        rescue.bigGold.SendMessage("OnTriggerExit2D", leader.BCol());
+        rescue.portal.SendMessage("OnTriggerEnter2D", leader.BCol());
+
+        PlayerLoop.Frames(250);
+
+        Assert.Equal("complete", Shown());
+        Assert.True(check.messages[1].activeSelf);
+        Assert.Equal(300, Singleton<GameInfo>._instence.gold);
+        Assert.Equal("300", check.texts[2].text);
+        Assert.Equal(2, Singleton<UserData>._instence.customerData.cmData[0].cmLevel);
+        Assert.Equal(-1, Singleton<UserData>._instence.worldDatas[0].misstionCircumstances);
+
+        check.GameEndOkeyButton();
+        PlayerLoop.Frame();
+
+        Assert.Equal("WorldMap", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, Singleton<GameInfo>._instence.gold);
+        Singleton<UserData>._instence.customerData.gold = 0;
+        Singleton<UserData>._instence.LoadCustom(0);
+        Assert.Equal(600, Singleton<UserData>._instence.customerData.gold);
+    }
+}
