@@ -43,10 +43,14 @@ public class ResultCameraTests : BattleTest
         return zip;
     }
 
+    /// <summary>A city hp bar: 0 the chasing bar (an Image and ImageFill, its 0 the fill), 1 the hp text.</summary>
     static ImageFill Fill(Transform parent)
     {
         ImageFill fill = Ui<ImageFill>("CityHp", parent);
-        Ui<Image>("Fill", fill.transform);
+        Transform chase = Node("Chase", fill.transform);
+        chase.gameObject.AddComponent<Image>();
+        Ui<Image>("Fill", chase);
+        chase.gameObject.AddComponent<ImageFill>();
         Ui<Text>("Hp", fill.transform);
         return fill;
     }
@@ -105,7 +109,17 @@ public class ResultCameraTests : BattleTest
         });
         mission.targetSize = targetSize;
         rescue.gameObject.SetActive(kind >= 7);
-        Singleton<UnitManager>._instence.PlayGame(true);
+    }
+
+    /// <summary>Starts the fight, as the battle's opening event does.</summary>
+    static void Begin() { Singleton<UnitManager>._instence.PlayGame(true); }
+
+    /// <summary>The soldiers the set-up spawns for a kind (MissionCreate's CreatreEnemyC/M calls).</summary>
+    Enemy[] Foes(int kind)
+    {
+        if (kind == 3 || kind == 4 || kind == 5) createEnemy.CreatreEnemyC(1, 1f, new[] { 0 });
+        if (kind == 2 || kind == 5) createEnemy.CreatreEnemyM(1, 1f);
+        return Singleton<UnitManager>._instence.enemys.OfType<Enemy>().ToArray();
     }
 
     string Shown() { return result.AnimationState.GetCurrent(0)?.Animation.Name; }
@@ -114,6 +128,7 @@ public class ResultCameraTests : BattleTest
     public void GoldBarMissionWonPaysTheBarsBanksTheGoldAndGoesBackToTheWorldMap()
     {
         Mission(8, 3);
+        Begin();
         rescue.bigGold.SetSize(3);
         rescue.CreateRescueGoldBar(2, new Vector3(5f, 0f));
         PlayerLoop.Frames(2);
@@ -139,5 +154,58 @@ public class ResultCameraTests : BattleTest
         Singleton<UserData>._instence.customerData.gold = 0;
         Singleton<UserData>._instence.LoadCustom(0);
         Assert.Equal(600, Singleton<UserData>._instence.customerData.gold);
+    }
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    [InlineData(6)]
+    [InlineData(7)]
+    [InlineData(8)]
+    [InlineData(9)]
+    public void EachMissionKindIsWonByReachingItsGoal(int kind)
+    {
+        Mission(kind, kind == 5 ? 2 : 1);
+        Enemy[] foes = Foes(kind);
+        Begin();
+        PlayerLoop.Frames(2);
+        if (kind != 6)
+        {
+            Assert.Null(Shown());
+            if (foes.Length == 0)
+            {
+                rescue.portal.SetPosition(new Vector3(10f, 0f), true);
+                rescue.portal.SendMessage("OnTriggerEnter2D", leader.BCol());
+            }
+            foreach (Enemy foe in foes) Hit(foe, leader, 100000f, "Bullet");
+            PlayerLoop.Frames(160);
+        }
+
+        Assert.Equal("complete", Shown());
+        if (kind == 1) Assert.Equal(2, Singleton<GameInfo>._instence.missionInfo[0]);
+        else Assert.Equal(-1, Singleton<UserData>._instence.worldDatas[0].misstionCircumstances);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void DownedSquadOrGivingUpLosesTheMission(bool giveUp)
+    {
+        Mission(3, 1);
+        Foes(3);
+        Begin();
+        PlayerLoop.Frames(2);
+
+        if (giveUp) check.GameGiveUp();
+        else Hit(leader, leader, 100000f);
+        PlayerLoop.Frames(250);
+
+        Assert.Equal("failed", Shown());
+        Assert.True(check.messages[0].activeSelf);
+        Assert.Equal(-2, Singleton<UserData>._instence.worldDatas[0].misstionCircumstances);
+        Assert.Equal(1, Achievement(10));
+        Assert.True(Singleton<GameInfo>._instence.playGame);
     }
 }
