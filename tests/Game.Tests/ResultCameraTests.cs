@@ -208,4 +208,39 @@ public class ResultCameraTests : BattleTest
         Assert.Equal(1, Achievement(10));
         Assert.True(Singleton<GameInfo>._instence.playGame);
     }
+    [Fact]
+    public void CameraLeadsTheLeaderStopsAtTheMapEndAndShakes()
+    {
+        Battle();
+        PlayerLoop.Load(() =>
+        {
+            GameObject map = new GameObject("Map");
+            map.SetActive(false); // the city itself is J17's; the camera reads its ground ends and number
+            MapCreate city = map.AddComponent<MapCreate>();
+            city.ground = new GameObject("Ground").transform;
+            new GameObject("Floor").transform.SetParent(city.ground);
+            new GameObject("LeftEnd").transform.SetParent(city.ground);
+            new GameObject("RightEnd").transform.SetParent(city.ground);
+            city.ground.GetChild(1).position = new Vector3(-20f, 0f);
+            city.ground.GetChild(2).position = new Vector3(20f, 0f);
+            city.currentNum = 4;
+            cameraMove.map = city;
+        });
+        Camera view = cameraMove.GetComponent<Camera>();
+        PlayerLoop.Frames(60);
+        float width = 2f * view.orthographicSize * view.aspect;
+        Assert.Equal(5.4f, view.orthographicSize, 3);
+        Assert.Equal(0x24 / 255f, view.backgroundColor.b, 3);
+        Assert.Equal(0.3f * width, view.transform.position.x, 2);
+
+        leader.transform.position = new Vector3(19f, 1f);
+        PlayerLoop.Frames(300);
+        Assert.Equal(20f - width / 2f, view.transform.position.x, 1);
+        Assert.Equal(1f, view.transform.position.y, 1);
+
+        cameraMove.SetShake();
+        PlayerLoop.Frame();
+        Assert.NotEqual(1f, view.transform.position.y);
+        Assert.True(cameraMove.redBar.gameObject.activeSelf);
+    }
 }
