@@ -69,6 +69,24 @@ public abstract class BattleTest : GameTest
     protected void Battle(Vector3 leaderAt = default)
     {
         Boot();
+        PlayerLoop.Load(() =>
+        {
+            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
+            new GameObject("Listener").transform.SetParent(cam.transform, false);
+            ObjActiveOff redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
+            cameraMove = cam.AddComponent<CameraMove>();
+            cameraMove.redBar = redBar;
+            Pools();
+            leader = Instantiate(UnitPrefab<Player>(CharacterType.MARK, "Player", "Player"), playersManager.transform.GetChild(0));
+            leader.safeLife = safeLife;
+        });
+        leader.transform.position = leaderAt;
+        Deploy(leader);
+    }
+
+    /// <summary>The pools and squad holders a fight scene has (made inside a scene load).</summary>
+    protected void Pools()
+    {
         Bullet BulletPrefab(string name)
         {
             GameObject b = Prefab(name, typeof(BoxCollider2D), typeof(Bullet));
@@ -84,122 +102,108 @@ public abstract class BattleTest : GameTest
         Part(bar, "Skill", typeof(Image));
         Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
 
-        PlayerLoop.Load(() =>
+        DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
+        Inspector.Set(texts, "obj_text", Prefab("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+
+        gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
+        gunLocker.gunSprite = sprites;
+        gunLocker.gunEffect = sprites.Take(4).ToArray();
+        Pool<BulletPool>(gunLocker.transform, "BulletPool", p =>
         {
-            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
-            new GameObject("Listener").transform.SetParent(cam.transform, false);
-            ObjActiveOff redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
-            cameraMove = cam.AddComponent<CameraMove>();
-            cameraMove.redBar = redBar;
-
-            DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
-            Inspector.Set(texts, "obj_text", Prefab("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
-
-            gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
-            gunLocker.gunSprite = sprites;
-            gunLocker.gunEffect = sprites.Take(4).ToArray();
-            Pool<BulletPool>(gunLocker.transform, "BulletPool", p =>
-            {
-                p.obj_bullet1 = BulletPrefab("Bullet1");
-                p.obj_bullet2 = BulletPrefab("Bullet2");
-                p.obj_bullet3 = BulletPrefab("Bullet3");
-                p.obj_bullet4 = BulletPrefab("Bullet4");
-                p.bullet_size = 4;
-                p.obj_EmptyCartridge = Prefab("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
-                p.emptyCartridge_size = 4;
-            });
-            Pool<EffectPool>(gunLocker.transform, "EffectPool", p =>
-            {
-                p.obj_damageEffect = Prefab("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
-                p.obj_damageEffect.material = new[] { new Material(), new Material() };
-                p.obj_damagePiece = Prefab("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-                p.obj_fireEffect = Prefab("Fire");
-                p.obj_size = 4;
-            });
-
-            splinters = Pool<OBJDestroidPool>(null, "OBJDestroidPool", p =>
-            {
-                p.obj = Prefab("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
-                p.objImage = sprites;
-                p.obj_Size = 2;
-            });
-            skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
-            skilleZip.oBJDestroidPool = splinters;
-            skilleZip.shiledImage = sprites.Take(2).ToArray();
-            Pool<SkillePool>(skilleZip.transform, "SkillePool", p =>
-            {
-                p.boom_size = 1;
-                p.obj_boom = Prefab("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
-                GameObject barrier = Prefab("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
-                Part(barrier, "Sprite", typeof(SpriteRenderer));
-                p.obj_barrier = barrier.GetComponent<Barrier>();
-                p.obj_healBullet = Prefab("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
-                p.obj_boomEffect = Prefab("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
-                p.obj_boomEffect2 = Prefab("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
-                p.obj_healEffect = Prefab("HealEffect");
-                p.obj_invincible = Prefab("Invincible", typeof(Invincible)).GetComponent<Invincible>();
-                p.obj_rushEffect = Prefab("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
-                p.obj_jumpEffect = Prefab("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
-                p.obj_dustEffect = Prefab("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
-                p.dustImage = sprites.Take(3).ToArray();
-            });
-
-            hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
-            LifePool lifePool = Pool<LifePool>(null, "LifePool", p =>
-            {
-                p.obj_zone = Prefab("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
-                p.obj_circle = CirclePrefab();
-                GameObject arrow = Prefab("HelpArrow");
-                Part(arrow, "Arrow", typeof(Animator));
-                p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
-                p.circleCase = hpCanvas;
-                p.obj_size = 2;
-            });
-            safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
-            safeLife.lifePool = lifePool;
-
-            GameObject squad = new GameObject("PlayersManager");
-            squad.SetActive(false);
-            playersManager = squad.AddComponent<PlayersManager>();
-            playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
-            new GameObject("Leaders").transform.SetParent(squad.transform, false);
-            new GameObject("Leaders2").transform.SetParent(squad.transform, false);
-            new GameObject("Mercenarys").transform.SetParent(squad.transform, false);
-            squad.SetActive(true);
-            mercenaryPool = Pool<MercenaryPool>(null, "MercenaryPool", p =>
-            {
-                p.obj_mercenary = new[] { UnitPrefab<Mercenary>(CharacterType.RIFLEMAN, "Mercenary", "Player") };
-                p.gunLocker = gunLocker;
-                p.skilleZip = skilleZip;
-                p.barImage = bar.transform;
-                p.hpCanvas = hpCanvas;
-                p.safeLife = safeLife;
-            });
-            playersManager.mercenaryPool = mercenaryPool;
-
-            enemyPool = Pool<EnemyPool>(null, "EnemyPool", p =>
-            {
-                Inspector.Set(p, "gunLocker", gunLocker);
-                Inspector.Set(p, "skilleZip", skilleZip);
-                Inspector.Set(p, "obj_hp", bar.AddComponent<Image>());
-                Inspector.Set(p, "hpCanvas", hpCanvas);
-                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
-                Inspector.Set(p, "obj_enemyCommander", new[] { UnitPrefab<Enemy>(CharacterType.BIGTONY, "Enemy", "Enemy") });
-            });
-            createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
-            createEnemy.enemyPool = enemyPool;
-
-            leader = Instantiate(UnitPrefab<Player>(CharacterType.MARK, "Player", "Player"), playersManager.transform.GetChild(0));
-            leader.safeLife = safeLife;
+            p.obj_bullet1 = BulletPrefab("Bullet1");
+            p.obj_bullet2 = BulletPrefab("Bullet2");
+            p.obj_bullet3 = BulletPrefab("Bullet3");
+            p.obj_bullet4 = BulletPrefab("Bullet4");
+            p.bullet_size = 4;
+            p.obj_EmptyCartridge = Prefab("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
+            p.emptyCartridge_size = 4;
         });
-        leader.transform.position = leaderAt;
-        Deploy(leader, players: true);
+        Pool<EffectPool>(gunLocker.transform, "EffectPool", p =>
+        {
+            p.obj_damageEffect = Prefab("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+            p.obj_damageEffect.material = new[] { new Material(), new Material() };
+            p.obj_damagePiece = Prefab("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+            p.obj_fireEffect = Prefab("Fire");
+            p.obj_size = 4;
+        });
+
+        splinters = Pool<OBJDestroidPool>(null, "OBJDestroidPool", p =>
+        {
+            p.obj = Prefab("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
+            p.objImage = sprites;
+            p.obj_Size = 2;
+        });
+        skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
+        skilleZip.oBJDestroidPool = splinters;
+        skilleZip.shiledImage = sprites.Take(2).ToArray();
+        Pool<SkillePool>(skilleZip.transform, "SkillePool", p =>
+        {
+            p.boom_size = 2;
+            p.obj_boom = Prefab("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
+            GameObject barrier = Prefab("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
+            Part(barrier, "Sprite", typeof(SpriteRenderer));
+            p.obj_barrier = barrier.GetComponent<Barrier>();
+            p.obj_healBullet = Prefab("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
+            p.obj_boomEffect = Prefab("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
+            p.obj_boomEffect2 = Prefab("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
+            p.obj_healEffect = Prefab("HealEffect");
+            p.obj_invincible = Prefab("Invincible", typeof(Invincible)).GetComponent<Invincible>();
+            p.obj_rushEffect = Prefab("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
+            p.obj_jumpEffect = Prefab("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
+            p.obj_dustEffect = Prefab("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
+            p.dustImage = sprites.Take(3).ToArray();
+        });
+
+        hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
+        LifePool lifePool = Pool<LifePool>(null, "LifePool", p =>
+        {
+            p.obj_zone = Prefab("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
+            p.obj_circle = CirclePrefab();
+            GameObject arrow = Prefab("HelpArrow");
+            Part(arrow, "Arrow", typeof(Animator));
+            p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
+            p.circleCase = hpCanvas;
+            p.obj_size = 2;
+        });
+        safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
+        safeLife.lifePool = lifePool;
+
+        GameObject squad = new GameObject("PlayersManager");
+        squad.SetActive(false);
+        playersManager = squad.AddComponent<PlayersManager>();
+        playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
+        new GameObject("Leaders").transform.SetParent(squad.transform, false);
+        new GameObject("Leaders2").transform.SetParent(squad.transform, false);
+        new GameObject("Mercenarys").transform.SetParent(squad.transform, false);
+        squad.SetActive(true);
+        mercenaryPool = Pool<MercenaryPool>(null, "MercenaryPool", p =>
+        {
+            p.obj_mercenary = Enumerable.Range((int)CharacterType.RIFLEMAN, 6).Select(t => UnitPrefab<Mercenary>((CharacterType)t, "Mercenary", "Player")).ToArray();
+            p.gunLocker = gunLocker;
+            p.skilleZip = skilleZip;
+            p.barImage = bar.transform;
+            p.hpCanvas = hpCanvas;
+            p.safeLife = safeLife;
+        });
+        playersManager.mercenaryPool = mercenaryPool;
+
+        enemyPool = Pool<EnemyPool>(null, "EnemyPool", p =>
+        {
+            Inspector.Set(p, "gunLocker", gunLocker);
+            Inspector.Set(p, "skilleZip", skilleZip);
+            Inspector.Set(p, "obj_hp", bar.AddComponent<Image>());
+            Inspector.Set(p, "hpCanvas", hpCanvas);
+            Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
+            Inspector.Set(p, "obj_enemyCommander", new[] { UnitPrefab<Enemy>(CharacterType.BIGTONY, "Enemy", "Enemy") });
+        });
+        createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
+        createEnemy.enemyPool = enemyPool;
     }
 
     static T Instantiate<T>(T prefab, Transform parent) where T : UnityEngine.Object { return UnityEngine.Object.Instantiate(prefab, parent); }
 
     /// <summary>Deploys a leader as PlayersManager.Start does.</summary>
-    protected void Deploy(NewCharaterBase unit, bool players)
+    protected void Deploy(NewCharaterBase unit)
     {
         unit.SetGaugeImage(UnityEngine.Object.Instantiate(hpBar.transform, hpCanvas));
         unit.SetAttackElement(gunLocker, skilleZip);
@@ -326,6 +330,24 @@ public class AllyEnemyTests : BattleTest
         Assert.True(mercenary.transform.position.x > -1f);
         Assert.True(mercenary.GetBulletCount() < Stat(mercenary, "maxBullet"));
     }
+    [Fact]
+    public void MercenaryInAFightThrowsItsBombOnceTheSkillIsReady()
+    {
+        Battle();
+        Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Spawn(new Vector3(4f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(220, 0.05f);
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Boom>(), b => b.GetOwner() == mercenary);
+
+        PlayerLoop.Frames(40, 0.05f);
+
+        Boom bomb = Assert.Single(UnityEngine.Object.FindObjectsOfType<Boom>(), b => b.GetOwner() == mercenary);
+        Assert.Equal("Bullet", bomb.tag);
+        GameObject floor = new GameObject("Floor", typeof(BoxCollider2D)) { tag = "Ground" };
+        foreach (Boom thrown in UnityEngine.Object.FindObjectsOfType<Boom>()) thrown.SendMessage("OnTriggerEnter2D", floor.GetComponent<Collider2D>());
+    }
+
     Mercenary DownedMercenary()
     {
         Battle();
@@ -381,7 +403,7 @@ public class AllyEnemyTests : BattleTest
         PlayerLoop.Load(() => commander = UnityEngine.Object.Instantiate(UnitPrefab<Commander>(CharacterType.KATE, "Commander", "Player"), playersManager.transform.GetChild(1)));
         commander.safeLife = safeLife;
         commander.transform.position = new Vector3(-1f, 0f);
-        Deploy(commander, true);
+        Deploy(commander);
         Singleton<UnitManager>._instence.PlayGame(true);
         PlayerLoop.Frames(130);
         Hit(commander, leader, 10000f);
@@ -440,6 +462,7 @@ public class AllyEnemyTests : BattleTest
         Hit(enemy, leader, 20f, tag, name);
 
         Assert.Equal(full + hpChange, enemy.HP, 3);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<DamageText>(), t => t.GetComponent<Text>().text == (tag == "E_Heal" ? "20" : "-20"));
         Assert.Equal(knockedDown, enemy.GetCurrentState() == (int)CurrentState.BESHOT);
     }
 
@@ -615,5 +638,34 @@ public class AllyEnemyTests : BattleTest
         Assert.False(gold.gameObject.activeSelf);
         rescue.portal.SendMessage("OnTriggerEnter2D", leader.BCol());
         Assert.True(rescue.portal.GetClear());
+    }
+    [Theory]
+    [InlineData(1f, 12f)]
+    [InlineData(-0.5f, 0f)]
+    public void JumpPadLaunchesOnlyWhoLandsOnIt(float height, float launch)
+    {
+        Battle();
+        JumpOBJ pad = Prefab("JumpPad", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(JumpOBJ)).GetComponent<JumpOBJ>();
+        pad.jumpPower = 12f;
+        pad = Prop(pad, new Vector3(0f, 0f));
+        Enemy enemy = Spawn(new Vector3(0f, height));
+        PlayerLoop.Frames(2);
+
+        pad.SendMessage("OnTriggerEnter2D", enemy.BCol());
+
+        Assert.Equal(launch / enemy.Rigid2D.mass, enemy.Rigid2D.velocity.y, 3);
+    }
+
+    [Fact]
+    public void WallPushesARunningPlayerBack()
+    {
+        Battle();
+        Wall wall = null;
+        PlayerLoop.Load(() => wall = new GameObject("Wall", typeof(BoxCollider2D)).AddComponent<Wall>());
+        leader.Rigid2D.velocity = new Vector2(3f, 0f);
+
+        wall.SendMessage("OnCollisionEnter2D", new Collision2D(leader.BCol(), wall.GetComponent<Collider2D>()));
+
+        Assert.Equal(3f - 3f / leader.Rigid2D.mass, leader.Rigid2D.velocity.x, 3);
     }
 }

@@ -214,17 +214,8 @@ public class ResultCameraTests : BattleTest
         Battle();
         PlayerLoop.Load(() =>
         {
-            GameObject map = new GameObject("Map");
-            map.SetActive(false); // the city itself is J17's; the camera reads its ground ends and number
-            MapCreate city = map.AddComponent<MapCreate>();
-            city.ground = new GameObject("Ground").transform;
-            new GameObject("Floor").transform.SetParent(city.ground);
-            new GameObject("LeftEnd").transform.SetParent(city.ground);
-            new GameObject("RightEnd").transform.SetParent(city.ground);
-            city.ground.GetChild(1).position = new Vector3(-20f, 0f);
-            city.ground.GetChild(2).position = new Vector3(20f, 0f);
-            city.currentNum = 4;
-            cameraMove.map = city;
+            cameraMove.map = City();
+            cameraMove.map.currentNum = 4;
         });
         Camera view = cameraMove.GetComponent<Camera>();
         PlayerLoop.Frames(60);
@@ -242,5 +233,89 @@ public class ResultCameraTests : BattleTest
         PlayerLoop.Frame();
         Assert.NotEqual(1f, view.transform.position.y);
         Assert.True(cameraMove.redBar.gameObject.activeSelf);
+    }
+    /// <summary>An inactive city whose ground ends stand at ±20: the camera reads them; the city itself is J17's.</summary>
+    static MapCreate City()
+    {
+        GameObject map = new GameObject("Map");
+        map.SetActive(false);
+        MapCreate city = map.AddComponent<MapCreate>();
+        city.ground = new GameObject("Ground").transform;
+        new GameObject("Floor").transform.SetParent(city.ground);
+        new GameObject("LeftEnd").transform.SetParent(city.ground);
+        new GameObject("RightEnd").transform.SetParent(city.ground);
+        city.ground.GetChild(1).position = new Vector3(-20f, 0f);
+        city.ground.GetChild(2).position = new Vector3(20f, 0f);
+        return city;
+    }
+
+    /// <summary>The menu's background: a demo squad (MainPlayer) and a demo boss (MainEnemy) with the boss camera.</summary>
+    [Fact]
+    public void MenuBackgroundPutsADemoSquadAgainstADemoBoss()
+    {
+        Boot();
+        MainCamera view = null;
+        MainPlayer squad = null;
+        GameObject guide = null;
+        PlayerLoop.Load(() =>
+        {
+            view = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" }.AddComponent<MainCamera>();
+            view.enabled = false;
+            view.map = City();
+            Pools();
+            GameObject chick = Prefab("Chick", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(Boss_Chick));
+            chick.tag = "Boss";
+            chick.layer = LayerMask.NameToLayer("Boss");
+            Part(chick, "WeakNess");
+            Part(chick, "Life");
+            Part(chick, "Foot", typeof(BoxCollider2D));
+            Part(chick, "Dust");
+            Part(chick, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
+            Part(chick, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
+            chick.GetComponent<Boss_Chick>().bossName = BossName.Chick;
+            BossPool bosses = new GameObject("BossPool").AddComponent<BossPool>();
+            bosses.obj_boss = new BossBase[] { null, chick.GetComponent<Boss_Chick>() };
+            bosses.bossHp = Prefab("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+            bosses.bossHpCanvas = hpCanvas;
+            bosses.bossZip = new GameObject("Bosses").transform;
+            bosses.bulletPool = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
+            bosses.bulletPool.obj_beShot2Piece = Prefab("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D), typeof(BossParticlePiece)).GetComponent<BossParticlePiece>();
+            MainEnemy boss = new GameObject("MainEnemy").AddComponent<MainEnemy>();
+            boss.createBoss = new GameObject("CreateBoss").AddComponent<CreateBoss>();
+            boss.createBoss.bossPool = bosses;
+            boss.createEnemy = createEnemy;
+            boss.map = view.map;
+            boss.c = view;
+
+            NewCharaterBase follow = UnityEngine.Object.Instantiate(UnitPrefab<NewCharaterBase>(CharacterType.MARK, "Untagged", "Default"));
+            Inspector.Set(follow, "unitData", Singleton<DataManager>._instence.unitDatas[0]);
+            guide = boss.player = follow.gameObject;
+            squad = new GameObject("MainPlayer").AddComponent<MainPlayer>();
+            new GameObject("Leaders").transform.SetParent(squad.transform);
+            Transform leaders = new GameObject("Leaders2").transform;
+            leaders.SetParent(squad.transform);
+            new GameObject("Mercenarys").transform.SetParent(squad.transform);
+            for (int i = 0; i < 6; i++) UnityEngine.Object.Instantiate(UnitPrefab<Commander>((CharacterType)i, "Commander", "Player"), leaders).safeLife = safeLife;
+            squad.hpBar = new[] { new GameObject("HpBars") };
+            UnityEngine.Object.Instantiate(hpBar, squad.hpBar[0].transform);
+            squad.mercenaryPool = mercenaryPool;
+            squad.mapcreate = view.map;
+            Inspector.Set(squad, "gunLocker", gunLocker);
+            Inspector.Set(squad, "skilleZip", skilleZip);
+            Inspector.Set(squad, "player", follow);
+        });
+
+        PlayerLoop.Frames(180);
+
+        UnitManager units = Singleton<UnitManager>._instence;
+        BossBase demoBoss = Assert.IsAssignableFrom<BossBase>(Assert.Single(units.enemys));
+        Assert.Equal(26, units.players.Count);
+        Assert.All(units.players, p => Assert.True(p.playGame && p.HP > 9999000f));
+        Assert.All(units.players, p => Assert.Same(guide.GetComponent<NewCharaterBase>(), ((NewCharaterBase)p).unit));
+        Assert.True(demoBoss.playGame);
+        Assert.Same(demoBoss.transform, guide.transform.parent);
+        Assert.Contains(units.players, p => ((AIFunction)p).charObj == demoBoss);
+        Assert.True(view.enabled);
+        Assert.InRange(view.transform.position.x, demoBoss.transform.position.x - 10f, demoBoss.transform.position.x + 10f);
     }
 }
