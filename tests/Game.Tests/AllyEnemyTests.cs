@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,7 +20,7 @@ public abstract class BattleTest : GameTest
     protected CreateEnemy createEnemy;
     protected CameraMove cameraMove;
     protected Player leader;
-    protected Transform hpCanvas, ground;
+    protected Transform hpCanvas;
     protected GameObject hpBar;
 
     protected static GameObject Prefab(string name, params Type[] types) { return PlayerLoop.NewAsset(name, types); }
