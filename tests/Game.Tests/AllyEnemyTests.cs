@@ -1,0 +1,670 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The parts of a battle scene that units, pools and props read, made as the scene holds them: prefabs are assets
+/// with their children in the order the code reads them, scene objects are made in one load.
+/// </summary>
+public abstract class BattleTest : GameTest
+{
+    protected GunLocker gunLocker;
+    protected SkilleZip skilleZip;
+    protected OBJDestroidPool splinters;
+    protected SafeLife safeLife;
+    protected MercenaryPool mercenaryPool;
+    protected PlayersManager playersManager;
+    protected EnemyPool enemyPool;
+    protected CreateEnemy createEnemy;
+    protected CameraMove cameraMove;
+    protected Player leader;
+    protected Transform hpCanvas;
+    protected GameObject hpBar;
+
+    protected static GameObject Prefab(string name, params Type[] types) { return PlayerLoop.NewAsset(name, types); }
+
+    protected static GameObject Part(GameObject parent, string name, params Type[] types)
+    {
+        GameObject part = PlayerLoop.NewAsset(name, types);
+        part.transform.SetParent(parent.transform, false);
+        return part;
+    }
+
+    /// <summary>A character prefab: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body.</summary>
+    protected static T UnitPrefab<T>(CharacterType type, string tag, string layer) where T : NewCharaterBase
+    {
+        GameObject root = Prefab(type.ToString(), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T));
+        root.tag = tag;
+        root.layer = LayerMask.NameToLayer(layer);
+        Part(Part(root, "Gun"), "Muzzle");
+        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
+        Part(root, "Foot", typeof(CapsuleCollider2D));
+        Part(root, "Body");
+        T unit = root.GetComponent<T>();
+        Inspector.Set(unit, "characterType", type);
+        return unit;
+    }
+
+    /// <summary>A help circle: 0 ring, 1 bar (0 text).</summary>
+    protected static ObjActiveOff CirclePrefab()
+    {
+        GameObject circle = Prefab("HelpCircle", typeof(Animator), typeof(ObjActiveOff));
+        Part(circle, "Ring");
+        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
+        return circle.GetComponent<ObjActiveOff>();
+    }
+
+    static T Pool<T>(Transform parent, string name, Action<T> setUp) where T : Component
+    {
+        T pool = new GameObject(name).AddComponent<T>();
+        if (parent != null) pool.transform.SetParent(parent, false);
+        setUp(pool);
+        return pool;
+    }
+
+    /// <summary>Boots, then makes the battle scene's camera, pools, leader (players[0]) and unit pools.</summary>
+    protected void Battle(Vector3 leaderAt = default)
+    {
+        Boot();
+        PlayerLoop.Load(() =>
+        {
+            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
+            new GameObject("Listener").transform.SetParent(cam.transform, false);
+            ObjActiveOff redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
+            cameraMove = cam.AddComponent<CameraMove>();
+            cameraMove.redBar = redBar;
+            Pools();
+            leader = Instantiate(UnitPrefab<Player>(CharacterType.MARK, "Player", "Player"), playersManager.transform.GetChild(0));
+            leader.safeLife = safeLife;
+        });
+        leader.transform.position = leaderAt;
+        Deploy(leader);
+    }
+
+    /// <summary>The pools and squad holders a fight scene has (made inside a scene load).</summary>
+    protected void Pools()
+    {
+        Bullet BulletPrefab(string name)
+        {
+            GameObject b = Prefab(name, typeof(BoxCollider2D), typeof(Bullet));
+            b.layer = LayerMask.NameToLayer("Attack");
+            Part(b, "Sprite", typeof(SpriteRenderer));
+            Part(b, "Glow", typeof(SpriteRenderer));
+            return b.GetComponent<Bullet>();
+        }
+        GameObject bar = hpBar = Prefab("HpBar", typeof(RectTransform));
+        Part(bar, "Hp", typeof(Image));
+        Part(bar, "Bullets", typeof(Image));
+        Part(bar, "Reload");
+        Part(bar, "Skill", typeof(Image));
+        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
+
+        DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
+        Inspector.Set(texts, "obj_text", Prefab("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+
+        gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
+        gunLocker.gunSprite = sprites;
+        gunLocker.gunEffect = sprites.Take(4).ToArray();
+        Pool<BulletPool>(gunLocker.transform, "BulletPool", p =>
+        {
+            p.obj_bullet1 = BulletPrefab("Bullet1");
+            p.obj_bullet2 = BulletPrefab("Bullet2");
+            p.obj_bullet3 = BulletPrefab("Bullet3");
+            p.obj_bullet4 = BulletPrefab("Bullet4");
+            p.bullet_size = 4;
+            p.obj_EmptyCartridge = Prefab("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
+            p.emptyCartridge_size = 4;
+        });
+        Pool<EffectPool>(gunLocker.transform, "EffectPool", p =>
+        {
+            p.obj_damageEffect = Prefab("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+            p.obj_damageEffect.material = new[] { new Material(), new Material() };
+            p.obj_damagePiece = Prefab("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+            p.obj_fireEffect = Prefab("Fire");
+            p.obj_size = 4;
+        });
+
+        splinters = Pool<OBJDestroidPool>(null, "OBJDestroidPool", p =>
+        {
+            p.obj = Prefab("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
+            p.objImage = sprites;
+            p.obj_Size = 2;
+        });
+        skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
+        skilleZip.oBJDestroidPool = splinters;
+        skilleZip.shiledImage = sprites.Take(2).ToArray();
+        Pool<SkillePool>(skilleZip.transform, "SkillePool", p =>
+        {
+            p.boom_size = 2;
+            p.obj_boom = Prefab("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
+            GameObject barrier = Prefab("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
+            Part(barrier, "Sprite", typeof(SpriteRenderer));
+            p.obj_barrier = barrier.GetComponent<Barrier>();
+            p.obj_healBullet = Prefab("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
+            p.obj_boomEffect = Prefab("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
+            p.obj_boomEffect2 = Prefab("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
+            p.obj_healEffect = Prefab("HealEffect");
+            p.obj_invincible = Prefab("Invincible", typeof(Invincible)).GetComponent<Invincible>();
+            p.obj_rushEffect = Prefab("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
+            p.obj_jumpEffect = Prefab("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
+            p.obj_dustEffect = Prefab("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
+            p.dustImage = sprites.Take(3).ToArray();
+        });
+
+        hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
+        LifePool lifePool = Pool<LifePool>(null, "LifePool", p =>
+        {
+            p.obj_zone = Prefab("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
+            p.obj_circle = CirclePrefab();
+            GameObject arrow = Prefab("HelpArrow");
+            Part(arrow, "Arrow", typeof(Animator));
+            p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
+            p.circleCase = hpCanvas;
+            p.obj_size = 2;
+        });
+        safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
+        safeLife.lifePool = lifePool;
+
+        GameObject squad = new GameObject("PlayersManager");
+        squad.SetActive(false);
+        playersManager = squad.AddComponent<PlayersManager>();
+        playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
+        new GameObject("Leaders").transform.SetParent(squad.transform, false);
+        new GameObject("Leaders2").transform.SetParent(squad.transform, false);
+        new GameObject("Mercenarys").transform.SetParent(squad.transform, false);
+        squad.SetActive(true);
+        mercenaryPool = Pool<MercenaryPool>(null, "MercenaryPool", p =>
+        {
+            p.obj_mercenary = Enumerable.Range((int)CharacterType.RIFLEMAN, 6).Select(t => UnitPrefab<Mercenary>((CharacterType)t, "Mercenary", "Player")).ToArray();
+            p.gunLocker = gunLocker;
+            p.skilleZip = skilleZip;
+            p.barImage = bar.transform;
+            p.hpCanvas = hpCanvas;
+            p.safeLife = safeLife;
+        });
+        playersManager.mercenaryPool = mercenaryPool;
+
+        enemyPool = Pool<EnemyPool>(null, "EnemyPool", p =>
+        {
+            Inspector.Set(p, "gunLocker", gunLocker);
+            Inspector.Set(p, "skilleZip", skilleZip);
+            Inspector.Set(p, "obj_hp", bar.AddComponent<Image>());
+            Inspector.Set(p, "hpCanvas", hpCanvas);
+            Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
+            Inspector.Set(p, "obj_enemyCommander", new[] { UnitPrefab<Enemy>(CharacterType.BIGTONY, "Enemy", "Enemy") });
+        });
+        createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
+        createEnemy.enemyPool = enemyPool;
+    }
+
+    static T Instantiate<T>(T prefab, Transform parent) where T : UnityEngine.Object { return UnityEngine.Object.Instantiate(prefab, parent); }
+
+    /// <summary>Deploys a leader as PlayersManager.Start does.</summary>
+    protected void Deploy(NewCharaterBase unit)
+    {
+        unit.SetGaugeImage(UnityEngine.Object.Instantiate(hpBar.transform, hpCanvas));
+        unit.SetAttackElement(gunLocker, skilleZip);
+        unit.SetData<UnitData>(Singleton<DataManager>._instence.unitDatas[(int)unit.CharacterType]);
+        unit.SetLevel(1);
+        Singleton<UnitManager>._instence.players.Add(unit);
+        Singleton<UnitManager>._instence.character.Add(unit);
+        unit.SetAdversary(Singleton<UnitManager>._instence.enemys);
+    }
+
+    /// <summary>Hires a mercenary as PlayersManager.Start does: a saved member, deployed through the pool.</summary>
+    protected Mercenary Hire(Vector3 at)
+    {
+        Singleton<UserData>._instence.customerData.msData.Add(new MercenaryData { msLevel = 1 });
+        mercenaryPool.Mercenary_Create(0, playersManager.transform.GetChild(2), Singleton<UnitManager>._instence.players, Singleton<UserData>._instence.customerData.msData.Count - 1, playersManager, new GameObject("LifeIcon").AddComponent<Image>());
+        Mercenary m = (Mercenary)Singleton<UnitManager>._instence.players.Last();
+        m.transform.position = at;
+        return m;
+    }
+
+    /// <summary>Spawns a soldier as CreateEnemy does for a reinforcement.</summary>
+    protected Enemy Spawn(Vector3 at)
+    {
+        createEnemy.SpawnEnemy(1f, at, true);
+        return (Enemy)Singleton<UnitManager>._instence.enemys.Last();
+    }
+
+    protected static float Stat(NewCharaterBase unit, string field) { return Convert.ToSingle(Get(unit.Data, field)); }
+
+    /// <summary>Delivers the contact of a shot tagged <paramref name="tag"/> from <paramref name="owner"/> to <paramref name="target"/>.</summary>
+    protected static GameObject Hit(Component target, UnitBase owner, float damage, string tag = "EnemyBullet", string name = "Shot")
+    {
+        GameObject shot = new GameObject(name, typeof(BoxCollider2D), typeof(AttackDamage)) { tag = tag };
+        shot.GetComponent<AttackDamage>().SetDamage(owner, damage, damage);
+        shot.transform.position = target.transform.position;
+        target.SendMessage("OnTriggerEnter2D", shot.GetComponent<Collider2D>());
+        return shot;
+    }
+
+    protected static int Achievement(int index) { return Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[index].condition; }
+
+    /// <summary>The best score on a Steam leaderboard, read as a Steam client reads it.</summary>
+    protected static int BoardScore(string board)
+    {
+        int score = -1;
+        var found = new Steamworks.CallResult<Steamworks.LeaderboardFindResult_t>();
+        var loaded = new Steamworks.CallResult<Steamworks.LeaderboardScoresDownloaded_t>();
+        found.Set(Steamworks.SteamUserStats.FindLeaderboard(board), (f, _) => loaded.Set(
+            Steamworks.SteamUserStats.DownloadLeaderboardEntries(f.m_hSteamLeaderboard, Steamworks.ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 1),
+            (d, __) => { if (Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(d.m_hSteamLeaderboardEntries, 0, out Steamworks.LeaderboardEntry_t e, null, 0)) score = e.m_nScore; }));
+        Steamworks.SteamAPI.RunCallbacks();
+        Steamworks.SteamAPI.RunCallbacks();
+        return score;
+    }
+
+    /// <summary>Places a prop as MapCreate does.</summary>
+    protected T Prop<T>(T prefab, Vector3 at) where T : OBJFunction
+    {
+        T prop = null;
+        PlayerLoop.Load(() => prop = UnityEngine.Object.Instantiate(prefab));
+        prop.SetSplinter(splinters);
+        prop.transform.position = at;
+        Singleton<UnitManager>._instence.attributes.Add(prop.transform);
+        return prop;
+    }
+
+    protected static int Active<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+    /// <summary>The rescue manager with its pool, gold-bar stack, exit and portal, inactive until a mission turns it on.</summary>
+    protected RescueManager Rescue(Vector3 portalAt)
+    {
+        RescueManager manager = null;
+        PlayerLoop.Load(() =>
+        {
+            GameObject captive = Prefab("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
+            Part(captive, "Help");
+            GameObject ring = Prefab("GoldCircle", typeof(Image));
+            Part(ring, "Ring");
+            Part(Part(ring, "Bar", typeof(Image)), "Text", typeof(Text));
+            RescuePool pool = new GameObject("RescuePool").AddComponent<RescuePool>();
+            pool.obj_rescue = captive.GetComponent<RescuePlayer>();
+            pool.obj_circle2 = CirclePrefab();
+            pool.obj_circle = ring.GetComponent<Image>();
+            pool.circleCase = hpCanvas;
+            pool.rescuePlayers = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray();
+            pool.obj_goldBar = Prefab("GoldBar", typeof(SpriteRenderer)).transform;
+            GameObject gold = new GameObject("BigGoldBar", typeof(BoxCollider2D), typeof(BigGoldBar));
+            gold.SetActive(false);
+            pool.bigGoldBar = gold.GetComponent<BigGoldBar>();
+            Portal portal = new GameObject("Portal", typeof(BoxCollider2D), typeof(Portal)).GetComponent<Portal>();
+            portal.transform.position = portalAt;
+            portal.gameObject.SetActive(false);
+            GameObject rescue = new GameObject("RescueManager");
+            rescue.SetActive(false);
+            manager = rescue.AddComponent<RescueManager>();
+            manager.rescuePool = pool;
+            manager.bigGold = pool.bigGoldBar;
+            manager.bigGold.rescueManager = manager;
+            manager.playersManager = playersManager;
+            manager.escape = new GameObject("Escape");
+            manager.escape.SetActive(false);
+            manager.currentMember = new GameObject("Members").AddComponent<Text>();
+            manager.escape_Arrow = new GameObject("EscapeArrow");
+            manager.portal = portal;
+        });
+        return manager;
+    }
+}
+
+public class AllyEnemyTests : BattleTest
+{
+    [Fact]
+    public void MercenaryWaitsThenFollowsTheLeaderAndShootsTheNearestEnemy()
+    {
+        Battle();
+        Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Enemy near = Spawn(new Vector3(4f, 0f)), far = Spawn(new Vector3(5f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+
+        PlayerLoop.Frames(150);
+
+        Assert.True(mercenary.playOn);
+        Assert.Same(near, mercenary.charObj);
+        Assert.True(mercenary.transform.position.x > -1f);
+        Assert.True(mercenary.GetBulletCount() < Stat(mercenary, "maxBullet"));
+    }
+    [Fact]
+    public void MercenaryInAFightThrowsItsBombOnceTheSkillIsReady()
+    {
+        Battle();
+        Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Spawn(new Vector3(4f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(220, 0.05f);
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<Boom>(), b => b.GetOwner() == mercenary);
+
+        PlayerLoop.Frames(40, 0.05f);
+
+        Boom bomb = Assert.Single(UnityEngine.Object.FindObjectsOfType<Boom>(), b => b.GetOwner() == mercenary);
+        Assert.Equal("Bullet", bomb.tag);
+        GameObject floor = new GameObject("Floor", typeof(BoxCollider2D)) { tag = "Ground" };
+        foreach (Boom thrown in UnityEngine.Object.FindObjectsOfType<Boom>()) thrown.SendMessage("OnTriggerEnter2D", floor.GetComponent<Collider2D>());
+    }
+
+    Mercenary DownedMercenary()
+    {
+        Battle();
+        Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(130);
+        Hit(mercenary, leader, 10000f);
+        PlayerLoop.Frames(2);
+        return mercenary;
+    }
+
+    [Fact]
+    public void DownedMercenaryIsRevivedWhileARescuerStaysInItsLifeZone()
+    {
+        Mercenary mercenary = DownedMercenary();
+        LifeZone zone = UnityEngine.Object.FindObjectOfType<LifeZone>();
+        Assert.Same(mercenary, zone.playerChar);
+
+        zone.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(60);
+        Assert.False(zone.gameObject.activeSelf);
+        zone.SendMessage("OnTriggerExit2D", leader.BCol()); // the engine's exit call as the zone goes off
+        PlayerLoop.Frames(2);
+
+        Assert.False(mercenary.GetDie());
+        Assert.Equal(Stat(mercenary, "maxHp") * 0.3f, mercenary.HP, 3);
+        Assert.NotEqual((int)CurrentState.DIE, mercenary.GetCurrentState());
+        Assert.True(mercenary.Life.activeSelf);
+    }
+
+    [Fact]
+    public void DownedMercenaryWhoseRescuerLeavesBleedsOutFadesAndCountsOnce()
+    {
+        Mercenary mercenary = DownedMercenary();
+        LifeZone zone = UnityEngine.Object.FindObjectOfType<LifeZone>();
+        zone.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(20);
+        zone.SendMessage("OnTriggerExit2D", leader.BCol());
+        Assert.Equal(0f, zone.time);
+
+        PlayerLoop.Frames(460, 0.05f);
+
+        Assert.False(mercenary.gameObject.activeSelf);
+        Assert.False(zone.gameObject.activeSelf);
+        Assert.Equal(1, Achievement(11));
+    }
+
+    [Fact]
+    public void DownedCommanderBleedsOutAndFades()
+    {
+        Battle();
+        Commander commander = null;
+        PlayerLoop.Load(() => commander = UnityEngine.Object.Instantiate(UnitPrefab<Commander>(CharacterType.KATE, "Commander", "Player"), playersManager.transform.GetChild(1)));
+        commander.safeLife = safeLife;
+        commander.transform.position = new Vector3(-1f, 0f);
+        Deploy(commander);
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(130);
+        Hit(commander, leader, 10000f);
+
+        PlayerLoop.Frames(460, 0.05f);
+
+        Assert.False(commander.gameObject.activeSelf);
+    }
+    [Fact]
+    public void EnemyTargetsTheLeaderShootsAndDiesPayingGold()
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(3f, 0f));
+        Singleton<UnitManager>._instence.PlayGame(true);
+        PlayerLoop.Frames(60);
+        Assert.Same(leader, enemy.charObj);
+        Assert.True(enemy.GetBulletCount() < Stat(enemy, "maxBullet"));
+
+        Hit(enemy, leader, 10000f, "Bullet");
+        PlayerLoop.Frames(2);
+
+        Assert.True(enemy.GetDie());
+        Assert.Equal(3, Singleton<GameInfo>._instence.gold);
+        Assert.Equal(3, Achievement(15));
+        Assert.Equal(3, BoardScore("Gold Rank"));
+        PlayerLoop.Frames(60, 0.05f);
+        Assert.False(enemy.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EnemyHitAgainAsItDiesPaysOnce()
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(3f, 0f));
+        PlayerLoop.Frames(2);
+        Hit(enemy, leader, 10000f, "Bullet");
+        Hit(enemy, leader, 10000f, "Bullet", "BOOM");
+        PlayerLoop.Frames(2);
+        Hit(enemy, leader, 10000f, "Bullet");
+        PlayerLoop.Frames(30);
+
+        Assert.Equal(3, Singleton<GameInfo>._instence.gold);
+    }
+
+    [Theory]
+    [InlineData("Bullet", "Shot", -70f, false)]
+    [InlineData("Bullet", "BOOM", -70f, true)]
+    [InlineData("E_Heal", "Heal", -30f, false)]
+    public void EnemyTakesBulletsBombsAndHeals(string tag, string name, float hpChange, bool knockedDown)
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(20f, 0f));
+        PlayerLoop.Frames(2);
+        float full = enemy.HP;
+        Hit(enemy, leader, 50f, "Bullet");
+        Hit(enemy, leader, 20f, tag, name);
+
+        Assert.Equal(full + hpChange, enemy.HP, 3);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<DamageText>(), t => t.GetComponent<Text>().text == (tag == "E_Heal" ? "20" : "-20"));
+        Assert.Equal(knockedDown, enemy.GetCurrentState() == (int)CurrentState.BESHOT);
+    }
+
+    [Theory]
+    [InlineData(1f, 0f)]
+    [InlineData(3f, 15f)]
+    public void PropThrownIntoAnEnemyHurtsAboveTwoUnitsASecond(float speed, float damage)
+    {
+        Battle();
+        Enemy enemy = Spawn(new Vector3(20f, 0f));
+        NormalOBJ crate = Prop(Prefab("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>(), new Vector3(19f, 0f));
+        crate.gameObject.layer = LayerMask.NameToLayer("OBJ");
+        crate._rigidbody2D.velocity = new Vector2(speed, 0f);
+        float full = enemy.HP;
+
+        enemy.SendMessage("OnCollisionEnter2D", new Collision2D(crate.GetComponent<Collider2D>(), enemy.BCol()));
+
+        Assert.Equal(full - damage, enemy.HP, 3);
+    }
+
+    DrumOBJ DrumPrefab()
+    {
+        GameObject drum = Prefab("Drum", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DrumOBJ));
+        Part(drum, "Sprite", typeof(SpriteRenderer));
+        Part(drum, "Blast", typeof(CircleCollider2D), typeof(BoomOBJ)).SetActive(false);
+        DrumOBJ d = drum.GetComponent<DrumOBJ>();
+        d.hp = 10f;
+        d.effectCount = 2;
+        return d;
+    }
+
+    [Fact]
+    public void ShotDrumBlowsUpIntoSplintersAndGoesAway()
+    {
+        Battle();
+        DrumOBJ drum = Prop(DrumPrefab(), new Vector3(2f, 0f));
+        PlayerLoop.Frames(2);
+
+        GameObject shot = Hit(drum, leader, 20f, "Bullet");
+
+        BoomOBJ blast = drum.transform.GetChild(1).GetComponent<BoomOBJ>();
+        Assert.True(blast.gameObject.activeSelf);
+        Assert.Equal(100f, blast.GetMaxDamage());
+        Assert.False(shot.activeSelf);
+        Assert.Equal(2, Active<OBJSplinter>());
+        Assert.True(drum._rigidbody2D.velocity.x > 0f);
+        PlayerLoop.Frames(70);
+        Assert.False(drum.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void PropBrokenIntoMoreSplintersThanThePoolHoldsShowsThemAll()
+    {
+        Battle();
+        NormalOBJ crate = Prefab("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>();
+        crate.hp = 10f;
+        crate.effectCount = 4;
+        crate = Prop(crate, new Vector3(2f, 0f));
+        PlayerLoop.Frames(2);
+
+        Hit(crate, leader, 20f, "Bullet");
+
+        Assert.False(crate.gameObject.activeSelf);
+        Assert.Equal(4, Active<OBJSplinter>());
+    }
+
+    [Fact]
+    public void ShieldUsedAgainAfterBreakingHoldsAHit()
+    {
+        Battle();
+        PlayerLoop.Frames(2);
+        skilleZip.SHIELD(leader.transform, "Bullet");
+        Barrier shield = UnityEngine.Object.FindObjectOfType<Barrier>();
+        Hit(shield, leader, 900f);
+        Assert.False(shield.gameObject.activeSelf);
+
+        skilleZip.SHIELD(leader.transform, "Bullet");
+        Hit(shield, leader, 100f);
+
+        Assert.True(shield.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThrownBombBlowsUpOnTheGroundAsABlastOfItsSide()
+    {
+        Battle();
+        PlayerLoop.Frames(2);
+        skilleZip.BOOM(leader, 40f, "Bullet");
+        Boom bomb = UnityEngine.Object.FindObjectOfType<Boom>();
+        Assert.True(bomb.GetComponent<Rigidbody2D>().velocity.y > 0f);
+        GameObject floor = new GameObject("Floor", typeof(BoxCollider2D)) { tag = "Ground" };
+
+        bomb.SendMessage("OnTriggerEnter2D", floor.GetComponent<Collider2D>());
+
+        BoomEffect blast = UnityEngine.Object.FindObjectOfType<BoomEffect>();
+        Assert.False(bomb.gameObject.activeSelf);
+        Assert.Equal("BOOM", blast.name);
+        Assert.Equal("Bullet", blast.tag);
+        Assert.Equal(40f, blast.GetMaxDamage());
+        Assert.Same(leader, blast.GetOwner());
+    }
+    [Fact]
+    public void CaptiveFreedWhileTheLeaderStaysJoinsTheSquadAndTheExitOpens()
+    {
+        Battle();
+        RescueManager rescue = Rescue(new Vector3(10f, 0f));
+        rescue.gameObject.SetActive(true);
+        rescue.CreateRescueSqud(6, new Vector3(3f, 0f), 2);
+        rescue.OnRescue();
+        PlayerLoop.Frames(2);
+        leader.transform.position = new Vector3(3.1f, 0f);
+
+        PlayerLoop.Frames(320);
+
+        Assert.Equal(1, rescue.GetSize());
+        Mercenary joined = Assert.IsType<Mercenary>(Singleton<UnitManager>._instence.players.Last());
+        Assert.Equal(2, (int)Get(joined.Data, "level"));
+        Assert.True(joined.playGame);
+        Assert.True(rescue.escape.activeSelf);
+        Assert.True(rescue.portal.gameObject.activeSelf);
+        Assert.False(rescue.portal.GetClear());
+
+        leader.transform.position = joined.transform.position = new Vector3(10.5f, 0f);
+        PlayerLoop.Frame();
+        Assert.True(rescue.portal.GetClear());
+    }
+
+    [Fact]
+    public void CaptiveLeftAloneIsNotFreed()
+    {
+        Battle();
+        RescueManager rescue = Rescue(new Vector3(10f, 0f));
+        rescue.gameObject.SetActive(true);
+        rescue.CreateRescueSqud(6, new Vector3(3f, 0f), 2);
+        rescue.OnRescue();
+        PlayerLoop.Frames(2);
+        leader.transform.position = new Vector3(3.1f, 0f);
+        PlayerLoop.Frames(200);
+        leader.transform.position = new Vector3(0f, 0f);
+
+        PlayerLoop.Frames(200);
+
+        Assert.Equal(0, rescue.GetSize());
+        Assert.False(rescue.rescuePlayers[0].GetHelping());
+        Assert.Equal(0f, rescue.rescuePlayers[0].time);
+    }
+
+    [Fact]
+    public void GoldBarsReclaimedWhileAPlayerStaysPayAndOpenTheExit()
+    {
+        Battle();
+        RescueManager rescue = Rescue(new Vector3(10f, 0f));
+        rescue.gameObject.SetActive(true);
+        rescue.bigGold.SetSize(3);
+        rescue.CreateRescueGoldBar(2, new Vector3(5f, 0f));
+        BigGoldBar gold = rescue.bigGold;
+        PlayerLoop.Frames(2);
+
+        gold.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(190);
+        gold.SendMessage("OnTriggerExit2D", leader.BCol());
+        PlayerLoop.Frames(200);
+
+        Assert.Equal(1, gold.GetSize());
+        Assert.Equal(100, Singleton<GameInfo>._instence.gold);
+        Assert.Equal(100, Achievement(15));
+        Assert.True(rescue.GetEscapeOn());
+        Assert.True(rescue.portal.gameObject.activeSelf);
+
+        gold.SendMessage("OnTriggerEnter2D", leader.BCol());
+        PlayerLoop.Frames(400);
+        Assert.Equal(3, gold.GetSize());
+        Assert.False(gold.gameObject.activeSelf);
+        rescue.portal.SendMessage("OnTriggerEnter2D", leader.BCol());
+        Assert.True(rescue.portal.GetClear());
+    }
+    [Theory]
+    [InlineData(1f, 12f)]
+    [InlineData(-0.5f, 0f)]
+    public void JumpPadLaunchesOnlyWhoLandsOnIt(float height, float launch)
+    {
+        Battle();
+        JumpOBJ pad = Prefab("JumpPad", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(JumpOBJ)).GetComponent<JumpOBJ>();
+        pad.jumpPower = 12f;
+        pad = Prop(pad, new Vector3(0f, 0f));
+        Enemy enemy = Spawn(new Vector3(0f, height));
+        PlayerLoop.Frames(2);
+
+        pad.SendMessage("OnTriggerEnter2D", enemy.BCol());
+
+        Assert.Equal(launch / enemy.Rigid2D.mass, enemy.Rigid2D.velocity.y, 3);
+    }
+
+    [Fact]
+    public void WallPushesARunningPlayerBack()
+    {
+        Battle();
+        Wall wall = null;
+        PlayerLoop.Load(() => wall = new GameObject("Wall", typeof(BoxCollider2D)).AddComponent<Wall>());
+        leader.Rigid2D.velocity = new Vector2(3f, 0f);
+
+        wall.SendMessage("OnCollisionEnter2D", new Collision2D(leader.BCol(), wall.GetComponent<Collider2D>()));
+
+        Assert.Equal(3f - 3f / leader.Rigid2D.mass, leader.Rigid2D.velocity.x, 3);
+    }
+}
