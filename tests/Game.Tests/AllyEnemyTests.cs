@@ -244,20 +244,6 @@ public abstract class BattleTest : GameTest
 
     protected static int Achievement(int index) { return Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[index].condition; }
 
-    /// <summary>The best score on a Steam leaderboard, read as a Steam client reads it.</summary>
-    protected static int BoardScore(string board)
-    {
-        int score = -1;
-        var found = new Steamworks.CallResult<Steamworks.LeaderboardFindResult_t>();
-        var loaded = new Steamworks.CallResult<Steamworks.LeaderboardScoresDownloaded_t>();
-        found.Set(Steamworks.SteamUserStats.FindLeaderboard(board), (f, _) => loaded.Set(
-            Steamworks.SteamUserStats.DownloadLeaderboardEntries(f.m_hSteamLeaderboard, Steamworks.ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal, 1, 1),
-            (d, __) => { if (Steamworks.SteamUserStats.GetDownloadedLeaderboardEntry(d.m_hSteamLeaderboardEntries, 0, out Steamworks.LeaderboardEntry_t e, null, 0)) score = e.m_nScore; }));
-        Steamworks.SteamAPI.RunCallbacks();
-        Steamworks.SteamAPI.RunCallbacks();
-        return score;
-    }
-
     /// <summary>Places a prop as MapCreate does.</summary>
     protected T Prop<T>(T prefab, Vector3 at) where T : OBJFunction
     {
@@ -421,13 +407,16 @@ public class AllyEnemyTests : BattleTest
         Assert.Same(leader, enemy.charObj);
         Assert.True(enemy.GetBulletCount() < Stat(enemy, "maxBullet"));
 
-        Hit(enemy, leader, 10000f, "Bullet");
-        PlayerLoop.Frames(2);
+        string log = Log(() =>
+        {
+            Hit(enemy, leader, 10000f, "Bullet");
+            PlayerLoop.Frames(2);
+        });
 
         Assert.True(enemy.GetDie());
         Assert.Equal(3, Singleton<GameInfo>._instence.gold);
         Assert.Equal(3, Achievement(15));
-        Assert.Equal(3, BoardScore("Gold Rank"));
+        Assert.Contains("Gold Rank: success True, score 3,", log);
         PlayerLoop.Frames(60, 0.05f);
         Assert.False(enemy.gameObject.activeSelf);
     }
