@@ -90,7 +90,13 @@ namespace UnityEngine
         /// <summary>Destroys every object and resets the clock, as a fresh start of the player would.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+            // The player is quitting: what a game's OnDisable or OnDestroy makes, or throws, on the way out goes too.
+            for (int pass = 0; pass < 3 && objects.Count > 0; pass++)
+                foreach (GameObject go in objects.ToArray())
+                {
+                    try { DestroyNow(go); } catch (Exception) { }
+                    objects.Remove(go);
+                }
             objects.Clear();
             destroys.Clear();
             Time.time = Time.unscaledTime = 0f;
