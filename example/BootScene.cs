@@ -13,7 +13,7 @@ public static class BootScene
     public static readonly string[] Effects = new[]
     {
         "E_Button", "E_Complete", "E_Failed", "E_Jump", "E_Landing", "E_Dash", "E_Wall", "E_Shield", "E_Heal",
-        "E_HealHit", "E_ThrowBomb", "E_ExplosionBomb", "E_ReRoad", "E_ObjDestroy", "E_RescueHelp", "E_RescueClear",
+        "E_HealHit", "E_ThrowBomb", "E_ExplosionBomb", "E_ReRoad1", "E_ReRoad2", "E_ReRoad3", "E_ReRoad4", "E_ObjDestroy", "E_RescueHelp", "E_RescueClear",
         "Boss_Defence", "E_Gun1", "E_Gun2", "E_Gun3", "E_Gun4", "E_GunHit1", "E_GunHit2", "E_GunHit3", "E_GunHit4",
         "E_DiePeople01", "E_DiePeople02", "E_DiePeople11", "E_DiePeople12", "E_MoleMove", "E_MoleAppear",
         "E_MoleBeShot", "E_ChickRush", "E_ChickPeek", "E_SheepLamb", "E_HedgehogBullet", "E_SharkRush", "E_DogBullet",

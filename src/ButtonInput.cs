@@ -69,7 +69,7 @@ public class ButtonInput : MonoBehaviour , IPointerDownHandler , IPointerUpHandl
             if(player.skilleState == -1)
             {
                 // Cooldown fill; the 0.99 threshold treats near-full as ready.
-                time = player.delayTime / player.skilleDelay;
+                time = player.skilleDelay / skilleDelay;
                 image.fillAmount = time;
 
                 if(time >= 0.99f)

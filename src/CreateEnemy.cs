@@ -47,7 +47,7 @@ public class CreateEnemy : MonoBehaviour
         // x is drawn from (centre - size + 3) to (centre + size - 1), keeping spawns away from
         // both map edges.
         randPosition.x = Random.Range(base.transform.position.x - this.size + 3, base.transform.position.x + this.size - 1);
-        randPosition.y = Random.Range(base.transform.position.y + 2.5f, base.transform.position.x + 10.8f) + 0.575f;
+        randPosition.y = Random.Range(base.transform.position.y + 2.5f, base.transform.position.y + 10.8f) + 0.575f;
         enemy.SetEnemy(randPosition, Random.Range(0, 2));
         enemy.Bar.gameObject.SetActive(true);
         Singleton<UnitManager>._instence.enemys.Add(enemy);
@@ -97,7 +97,7 @@ public class CreateEnemy : MonoBehaviour
         enemy.Bar.gameObject.SetActive(true);
         // Commanders spawn between 0 and 90 percent of size on x, rather than around this spawner.
         randPosition.x = Random.Range(0, size * 0.9f);
-        randPosition.y = Random.Range(base.transform.position.y + 2.5f, base.transform.position.x + 5.0f) + 0.575f;
+        randPosition.y = Random.Range(base.transform.position.y + 2.5f, base.transform.position.y + 5.0f) + 0.575f;
         enemy.SetEnemy(randPosition, Random.Range(0, 2));
         Singleton<UnitManager>._instence.enemys.Add(enemy);
         Singleton<UnitManager>._instence.character.Add(enemy);
@@ -127,7 +127,7 @@ public class CreateEnemy : MonoBehaviour
         enemy.SetLevel((int)Mathf.Round(level));
 
         randPosition.x = Random.Range(base.transform.position.x - this.size + 3, base.transform.position.x + this.size - 1);
-        randPosition.y = Random.Range(base.transform.position.y + 2.5f, base.transform.position.x + 10.8f) + 0.575f;
+        randPosition.y = Random.Range(base.transform.position.y + 2.5f, base.transform.position.y + 10.8f) + 0.575f;
         enemy.SetEnemy(randPosition, Random.Range(0, 2));
         Singleton<UnitManager>._instence.enemys.Add(enemy);
         Singleton<UnitManager>._instence.character.Add(enemy);

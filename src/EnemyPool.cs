@@ -51,9 +51,7 @@ public class EnemyPool : MonoBehaviour
     // 일반적은인 몬스터 생성.
     public void Enemy_CreateM(int amount_M)
     {
-        // obj_size is overwritten rather than added to, while enemy_case keeps growing. ClearCheck
-        // and KilledEnemy only look at the first obj_size entries.
-        obj_size = amount_M;
+        obj_size += amount_M;
 
         for (int i = 0; i < amount_M; i++)
         {

@@ -146,7 +146,7 @@ public class MapCreate : MonoBehaviour
         floorInfo[9].SetFloor(38, 5, 400, randFloorValue);
 
         // Per-prop height limit in hundredths of a unit; for example, 1500 allows a y offset of up
-        // to 15. It is indexed by choiceNum, the building index, not by the prop chosen.
+        // to 15. It is indexed by the prop chosen.
         objHeight = new float[(int)15];
         objHeight[0] = 1500;
         objHeight[1] = 1500;
@@ -204,9 +204,9 @@ public class MapCreate : MonoBehaviour
 
     void CreateOBJ()
     {
-        choiceNum = Random.Range(0, building.Length);
+        choiceNum = Random.Range(0, obj.Length);
 
-        OBJFunction f_Obj = Instantiate(obj[Random.Range(0, obj.Length)]);
+        OBJFunction f_Obj = Instantiate(obj[choiceNum]);
         f_Obj.SetSplinter(oBJDestroidPool);
         f_Obj.transform.SetParent(transform);
         f_Obj.transform.eulerAngles = new Vector3(0, Random.Range(0, 2) * 180, 0);

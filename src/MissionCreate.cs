@@ -56,13 +56,12 @@ public class MissionCreate : MonoBehaviour
                 {
                     if (Random.Range(0, 2) == 0)
                     {
-                        // The left or right edge is picked at random. The y range mixes position.y
-                        // and position.x, as written.
-                        pt.Set(Random.Range(transform.position.x - size * 0.95f, transform.position.x - size * 0.9f), Random.Range(transform.position.y + 10f, transform.position.x + 5f) + 0.575f, 0f);
+                        // The left or right edge is picked at random.
+                        pt.Set(Random.Range(transform.position.x - size * 0.95f, transform.position.x - size * 0.9f), Random.Range(transform.position.y + 10f, transform.position.y + 5f) + 0.575f, 0f);
                     }
                     else
                     {
-                        pt.Set(Random.Range(transform.position.x + size * 0.95f, transform.position.x + size * 0.98f), Random.Range(transform.position.y + 10f, transform.position.x + 12f) + 0.575f, 0f);
+                        pt.Set(Random.Range(transform.position.x + size * 0.95f, transform.position.x + size * 0.98f), Random.Range(transform.position.y + 10f, transform.position.y + 12f) + 0.575f, 0f);
                     }
                     // Reinforcements get stronger each day: on day 4 the value is 1 + 4 * 0.5 = 3.
                     createEnemy.SpawnEnemy(1f + day * 0.5f, pt, true);
@@ -221,7 +220,7 @@ public class MissionCreate : MonoBehaviour
                 createEnemy.CreatreEnemyM(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount, 
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel);
                 rescueManager.gameObject.SetActive(true);
-                pt.Set(Random.Range(transform.position.x + size * 0.65f, transform.position.x + size * 0.8f), Random.Range(transform.position.y + 2.5f, transform.position.x + 5f) + 0.575f, 0f);
+                pt.Set(Random.Range(transform.position.x + size * 0.65f, transform.position.x + size * 0.8f), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueSqud(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0], pt, 1);
                 rescueManager.OnRescue();
                 targetSize = 1;
@@ -238,7 +237,7 @@ public class MissionCreate : MonoBehaviour
                 }
                 rescueManager.bigGold.SetSize(targetSize);
 
-                pt.Set(Random.Range(transform.position.x + size * 0.75f, transform.position.x + size * 0.9f), Random.Range(transform.position.y + 2.5f, transform.position.x + 5f) + 0.575f, 0f);
+                pt.Set(Random.Range(transform.position.x + size * 0.75f, transform.position.x + size * 0.9f), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueGoldBar(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0], pt);
                 pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 1f);
                 createBoss.bossPool.CreateBoss(c,
@@ -295,7 +294,7 @@ public class MissionCreate : MonoBehaviour
             {
                 targetSize++;
                 c++;
-                pt.Set(size * (0.2f + (c * 0.4f / Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].targetCount)), Random.Range(transform.position.y + 2.5f, transform.position.x + 5f) + 0.575f, 0f);
+                pt.Set(size * (0.2f + (c * 0.4f / Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].targetCount)), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueSqud(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i] + 6, pt, HighLevelLeader());
             }
         }

@@ -219,7 +219,7 @@ public class PCInput : MonoBehaviour
 				menu.menuStop = 2;
 			}
 			//팦업창에서버튼 구현
-			if(Input.GetKeyDown(KeyCode.Escape))
+			else if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				menu.CheckGiveUp(false);
 				menu.menuStop = 1;

@@ -31,6 +31,7 @@ public class PlayersManager : MonoBehaviour
     public Transform unitLife;
     public Sprite[] unitLifeImage;
     List<InGameLife> lifeZip;
+    List<int> lifeSlot;
 
     private int dieMemberCount = 0;
 
@@ -50,6 +51,7 @@ public class PlayersManager : MonoBehaviour
         playersManager = GetComponent<PlayersManager>();
 
         lifeZip = new List<InGameLife>();
+        lifeSlot = new List<int>();
     }
     void Start()
     {
@@ -102,6 +104,7 @@ public class PlayersManager : MonoBehaviour
                     // unitLifeImage holds living icons at indexes 0-5 and dead icons at type + 6.
                     life.SetImage(unitLifeImage[Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].type]);
                     lifeZip.Add(life);
+                    lifeSlot.Add(num);
                     mercenaryPool.Mercenary_Create(Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].type, transform.GetChild(2), Singleton<UnitManager>._instence.players, Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].num, playersManager, life.GetMyImgae());
                     Singleton<UserData>._instence.customerData.msData[Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].num].use = true;
                 }
@@ -161,19 +164,19 @@ public class PlayersManager : MonoBehaviour
     }
 
     /// <summary>
-    /// num is matched against both lifeZip and mercenaryChoiceinfo, so it only lines up when no
-    /// dead or empty slot comes before it.
+    /// num is the spawn number, which indexes lifeZip; lifeSlot gives the hire slot it came from.
     /// </summary>
     public void MercenaryDeath(int num)
     {
         if (num < lifeZip.Count)
         {
+            int slot = lifeSlot[num];
             // The +6 offset switches the icon to its dead variant.
-            lifeZip[num].SetImage(unitLifeImage[Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].type + 6]);
-            Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].life = false;
+            lifeZip[num].SetImage(unitLifeImage[Singleton<GameInfo>._instence.mercenaryChoiceinfo[slot].type + 6]);
+            Singleton<GameInfo>._instence.mercenaryChoiceinfo[slot].life = false;
 
-            Singleton<UserData>._instence.customerData.msData[Singleton<GameInfo>._instence.mercenaryChoiceinfo[num].num].die = true;
-            member[num].die = true;
+            // member holds the same MercenaryData objects as msData, so this marks it there too.
+            Singleton<UserData>._instence.customerData.msData[Singleton<GameInfo>._instence.mercenaryChoiceinfo[slot].num].die = true;
 
             dieMemberCount++;
         }

@@ -87,10 +87,12 @@ namespace UnityEngine
             for (int i = 0; i < count; i++) Frame(dt);
         }
 
-        /// <summary>Destroys every object and resets the clock, as a fresh start of the player would.</summary>
+        /// <summary>Destroys every object and resets the clock, as a fresh start of the player would (no messages run).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+            quiet = true;
+            try { foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go); }
+            finally { quiet = false; }
             objects.Clear();
             destroys.Clear();
             Time.time = Time.unscaledTime = 0f;
@@ -129,9 +131,11 @@ namespace UnityEngine
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) Send(b, message);
         }
 
+        static bool quiet;
+
         internal static void Send(Component c, string message)
         {
-            if (!(c is MonoBehaviour)) return;
+            if (quiet || !(c is MonoBehaviour)) return;
             var m = Messages.Find(c.GetType(), message);
             if (m == null) return;
             try { m.Invoke(c, null); }
@@ -191,9 +195,9 @@ namespace UnityEngine
                     if (wasLive && b.enabled) Send(b, "OnDisable");
                     Send(b, "OnDestroy");
                 }
+            go.destroyed = true;
             go.transform.SetParent(null, false);
             foreach (Component comp in go.components) comp.destroyed = true;
-            go.destroyed = true;
             objects.Remove(go);
         }
 

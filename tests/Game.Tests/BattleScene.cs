@@ -1,0 +1,489 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The battle scene ("Stage"/"SubMission") as the engine loads it: its objects with their inspector values, and
+/// the prefabs they instantiate (made with PlayerLoop.NewAsset, children in the order the classes read them).
+/// Pick() leaves GameInfo as the world map, leader pick and troop pick do; Build() loads the scene (Awake and
+/// OnEnable run); frames then run Start and the game.
+/// </summary>
+internal static class BattleScene
+{
+    internal class Battle
+    {
+        public MissionCreate mission;
+        public MapCreate map;
+        public PlayersManager squad;
+        public PCInput pc;
+        public InputKebord pad;
+        public GameUI ui;
+        public CameraMove cam;
+        public CreateEnemy createEnemy;
+        public EnemyPool enemyPool;
+        public CreateBoss createBoss;
+        public BossPool bossPool;
+        public RescueManager rescue;
+        public BigGoldBar gold;
+        public Portal portal;
+        public SkilleZip skills;
+        public GunLocker guns;
+        public Transform hpCanvas;
+        public Transform touch;
+        public Player Player { get { return (Player)squad.squds[0]; } }
+        public T Touch<T>() where T : Component { return touch.GetComponentInChildren<T>(true); }
+        /// <summary>Shows the touch controls with pad layout <paramref name="layout"/> in place of the mouse and keys,
+        /// as the mobile build has them.</summary>
+        public void UseTouch(int layout)
+        {
+            pc.gameObject.SetActive(false);
+            for (int i = 0; i < 4; i++) touch.GetChild(3 + i).gameObject.SetActive(i == layout);
+            touch.gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>Mission kind and city as the world map picks them, leaders (-1 for none) and hired troop types
+    /// (owned troops of level 1, added to the save as the shop does) as the pick scenes leave them.</summary>
+    internal static void Pick(int kind, int city, int leader0, int leader1, params int[] hires)
+    {
+        GameInfo info = Singleton<GameInfo>._instence;
+        CustomerData save = Singleton<UserData>._instence.customerData;
+        info.missionInfo[0] = kind;
+        info.city = city;
+        info.attendLeader[0] = leader0;
+        info.attendLeader[1] = leader1;
+        info.cmCount = (leader0 >= 0 ? 1 : 0) + (leader1 >= 0 ? 1 : 0);
+        for (int i = 0; i < 6; i++)
+        {
+            info.mercenaryChoiceinfo[i] = new MercenaryChoiceInfo { type = -1, num = -1 };
+            if (i >= hires.Length || hires[i] < 0) continue;
+            save.msData.Add(new MercenaryData { msCount = hires[i], msLevel = 1, nameNumber = i });
+            info.mercenaryChoiceinfo[i] = new MercenaryChoiceInfo { type = hires[i], num = save.msData.Count - 1, life = true };
+            info.msCount++;
+        }
+    }
+
+    static GameObject Asset(string name, params Type[] components) { return PlayerLoop.NewAsset(name, components); }
+
+    static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        GameObject go = new GameObject(name, components);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static T Add<T>(GameObject go, string field, object value) where T : Component
+    {
+        T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+        Inspector.Set(c, field, value);
+        return c;
+    }
+
+    static Sprite[] Sprites(int n) { return Enumerable.Range(0, n).Select(i => new Sprite("s" + i)).ToArray(); }
+
+    /// <summary>A fill bar as the hp prefabs hold it: 0 HP fill, 1 bullet gauge, 2 reload icon, 3 skill fill.</summary>
+    static GameObject Bar(GameObject bar)
+    {
+        foreach (string part in new[] { "Hp", "Bullet", "ReRoad", "Skille" }) Child(bar, part, typeof(RectTransform), typeof(Image));
+        return bar;
+    }
+
+    /// <summary>A help circle: child 1 is the fill Image with the Text as its child 0.</summary>
+    static GameObject Circle(GameObject circle)
+    {
+        Child(circle, "Back", typeof(Image));
+        Child(Child(circle, "Fill", typeof(Image)), "Text", typeof(Text));
+        return circle;
+    }
+
+    /// <summary>A soldier as NewCharaterBase reads it: 0 gun pivot (its child 0 the muzzle), 1 life (its child 0
+    /// the heal particle), 2 foot capsule, 3 body.</summary>
+    static T Unit<T>(GameObject go, CharacterType type, string tag, int layer) where T : NewCharaterBase
+    {
+        go.tag = tag;
+        go.layer = layer;
+        foreach (Type t in new[] { typeof(Animator), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D) }) go.AddComponent(t);
+        Child(Child(go, "Gun"), "Muzzle");
+        Child(Child(go, "Life"), "Zen", typeof(ParticleSystem));
+        Child(go, "Foot", typeof(CapsuleCollider2D)).transform.localPosition = new Vector3(0f, -0.2f, 0f);
+        Child(go, "Body");
+        T unit = go.AddComponent<T>();
+        Inspector.Set(unit, "characterType", type);
+        return unit;
+    }
+
+    static BossBase Boss(Type type, BossName name)
+    {
+        GameObject go = Asset(name.ToString(), typeof(Animator), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D));
+        go.tag = "Boss";
+        go.layer = 16;
+        Child(go, "WeakNess");
+        Child(go, "Life");
+        Child(go, "Foot", typeof(BoxCollider2D));
+        for (int i = 3; i < 6; i++) Child(go, "Attack" + i, typeof(BoxCollider2D), typeof(EmptyAttack));
+        BossBase boss = (BossBase)go.AddComponent(type);
+        boss.bossName = name;
+        return boss;
+    }
+
+    static readonly Type[] Bosses =
+    {
+        typeof(Boss_Mole), typeof(Boss_Chick), typeof(Boss_Sheep), typeof(Boss_Hedgehog), typeof(Boss_Shark), typeof(Boss_Husky),
+        typeof(Boss_Diestrammena), typeof(Boss_Rabbit), typeof(Boss_Starfish), typeof(Boss_Mantis), typeof(Boss_Armadillo), typeof(Boss_HermitCrab),
+    };
+
+    /// <summary>A building as BuildingCol and FloorCol read it, its pivot at the left edge of the roof: walls on the
+    /// Building layer at both sides, 0 the body, 1-2 cover, 3 the floors, each an edge with a probe at either end.</summary>
+    static BuildingCol Building(int n, float width)
+    {
+        GameObject go = Asset("Building" + n);
+        go.layer = 20;
+        foreach (float x in new[] { 0f, width })
+        {
+            BoxCollider2D wall = go.AddComponent<BoxCollider2D>();
+            wall.offset = new Vector2(x, -1.5f);
+            wall.size = new Vector2(0.02f, 3f);
+        }
+        BoxCollider2D body = Child(go, "Body", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
+        body.offset = new Vector2(width / 2f, -1.5f);
+        body.size = new Vector2(width, 3f);
+        for (int i = 1; i < 3; i++) Child(go, "Schanze", typeof(BoxCollider2D)).tag = "Schanze";
+        GameObject floors = Child(go, "Floors");
+        for (int f = 0; f < 2; f++)
+        {
+            GameObject floor = Child(floors, "Floor" + f, typeof(EdgeCollider2D), typeof(FloorCol));
+            floor.tag = "Col";
+            floor.layer = 8;
+            floor.transform.localPosition = new Vector3(0f, -0.6f * f, 0f);
+            floor.GetComponent<EdgeCollider2D>().points = new[] { new Vector2(0f, 0f), new Vector2(width, 0f) };
+            Child(floor, "Left", typeof(BuildingCheck));
+            Child(floor, "Right", typeof(BuildingCheck)).transform.localPosition = new Vector3(width, 0f, 0f);
+        }
+        return go.AddComponent<BuildingCol>();
+    }
+
+    static Bullet BulletAsset(int n)
+    {
+        GameObject go = Asset("Bullet" + n, typeof(BoxCollider2D));
+        Child(go, "Sprite", typeof(SpriteRenderer));
+        Child(go, "Effect", typeof(SpriteRenderer));
+        return go.AddComponent<Bullet>();
+    }
+
+    /// <summary>Loads the battle scene for what Pick() left in GameInfo; nothing runs Start until a frame.</summary>
+    internal static Battle Build()
+    {
+        Battle b = new Battle();
+        PlayerLoop.Load(() =>
+        {
+            new GameObject("EventSystem", typeof(EventSystem));
+            GameObject hpCanvas = new GameObject("HpCanvas", typeof(RectTransform));
+            b.hpCanvas = hpCanvas.transform;
+            GameObject damageText = Asset("DamageText", typeof(RectTransform), typeof(Text), typeof(DamageText));
+            Add<DamageTextPool>(Child(hpCanvas, "DamageTextPool"), "obj_text", damageText.GetComponent<Text>());
+
+            // Guns: child 0 the bullet pool, child 1 the effect pool.
+            GameObject guns = new GameObject("GunLocker");
+            BulletPool bullets = Child(guns, "BulletPool").AddComponent<BulletPool>();
+            bullets.obj_bullet1 = BulletAsset(1);
+            bullets.obj_bullet2 = BulletAsset(2);
+            bullets.obj_bullet3 = BulletAsset(3);
+            bullets.obj_bullet4 = BulletAsset(4);
+            bullets.bullet_size = 5;
+            bullets.obj_EmptyCartridge = Asset("EmptyCartridge", typeof(Rigidbody2D), typeof(SpriteRenderer)).AddComponent<EmptyCartridge>();
+            bullets.emptyCartridge_size = 5;
+            EffectPool effects = Child(guns, "EffectPool").AddComponent<EffectPool>();
+            effects.obj_damageEffect = Asset("DamageEffect").AddComponent<DamageEffect>();
+            effects.obj_damageEffect.material = new[] { new Material(), new Material() };
+            effects.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer)).AddComponent<DamagePiece>();
+            effects.obj_fireEffect = Asset("FireEffect", typeof(SpriteRenderer));
+            effects.obj_size = 5;
+            b.guns = guns.AddComponent<GunLocker>();
+            b.guns.gunSprite = Sprites(8);
+            b.guns.gunEffect = Sprites(4);
+
+            // Skills: child 0 the skill pool; the teleport ufo and the prop splinters.
+            GameObject skills = new GameObject("SkilleZip");
+            SkillePool pool = Child(skills, "SkillePool").AddComponent<SkillePool>();
+            pool.boom_size = 3;
+            pool.obj_boom = Asset("Boom", typeof(Rigidbody2D), typeof(CircleCollider2D)).AddComponent<Boom>();
+            GameObject barrier = Asset("Barrier", typeof(Rigidbody2D), typeof(BoxCollider2D));
+            barrier.layer = 15;
+            Child(barrier, "Sprite", typeof(SpriteRenderer));
+            pool.obj_barrier = barrier.AddComponent<Barrier>();
+            pool.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D)).AddComponent<HealBullet>();
+            pool.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D)).AddComponent<BoomOBJ>();
+            pool.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D)).AddComponent<BoomEffect>();
+            pool.obj_healEffect = Asset("HealEffect", typeof(ParticleSystem));
+            pool.obj_invincible = Asset("Invincible", typeof(SpriteRenderer)).AddComponent<Invincible>();
+            pool.obj_rushEffect = Asset("RushEffect", typeof(SpriteRenderer)).AddComponent<RushEffect>();
+            pool.obj_jumpEffect = Asset("JumpEffect", typeof(SpriteRenderer)).AddComponent<JumpEffect>();
+            pool.obj_dustEffect = Asset("DustEffect", typeof(SpriteRenderer)).AddComponent<DustEffect>();
+            pool.dustImage = Sprites(3);
+            b.skills = skills.AddComponent<SkilleZip>();
+            b.skills.shiledImage = Sprites(2);
+            GameObject ufo = new GameObject("Ufo", typeof(Animator), typeof(TelPo));
+            ufo.SetActive(false);
+            b.skills.ufo = ufo.GetComponent<TelPo>();
+
+            // The map: child 0 the splinter pool; buildings, props, ground with its two edge markers.
+            GameObject map = new GameObject("MapCreate");
+            OBJDestroidPool splinters = Child(map, "OBJDestroidPool").AddComponent<OBJDestroidPool>();
+            splinters.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D)).AddComponent<OBJSplinter>();
+            splinters.objImage = Sprites(4);
+            splinters.obj_Size = 4;
+            b.skills.oBJDestroidPool = splinters;
+            GameObject ground = new GameObject("Ground", typeof(BoxCollider2D));
+            ground.tag = "Ground";
+            ground.layer = 8;
+            Child(ground, "Floor");
+            Child(ground, "LeftEdge").transform.localPosition = new Vector3(-1f, 0f, 0f);
+            Child(ground, "RightEdge").transform.localPosition = new Vector3(1f, 0f, 0f);
+            GameObject players = new GameObject("PlayersManager");
+            GameObject bg = new GameObject("BgBuilding");
+            // Props: fifteen kinds (one a drum that blows up), as MapCreate's height table lists them.
+            OBJFunction Prop(int kind)
+            {
+                GameObject prop = Asset("Prop" + kind, typeof(Rigidbody2D), typeof(BoxCollider2D));
+                prop.layer = 14;
+                if (kind != 5) return Add<NormalOBJ>(prop, "hp", 50f);
+                Child(prop, "Sprite", typeof(SpriteRenderer));
+                GameObject blast = Child(prop, "Boom", typeof(CircleCollider2D), typeof(BoomOBJ));
+                blast.tag = "BOOMOBJ";
+                blast.SetActive(false);
+                return Add<DrumOBJ>(prop, "hp", 30f);
+            }
+            b.map = map.AddComponent<MapCreate>();
+            b.map.building = new[] { 180, 200, 160, 220, 240, 260, 280, 300, 320, 400 }.Select((w, i) => Building(i, w * 0.01f).transform).ToArray();
+            b.map.obj = Enumerable.Range(0, 15).Select(Prop).ToArray();
+            b.map.ground = ground.transform;
+            b.map.players = players.transform;
+            b.map.bgBuilding = bg.transform;
+            b.map.bgBuildings = Enumerable.Range(0, 8).Select(i => Asset("BG" + i, typeof(SpriteRenderer))).ToArray();
+
+            // Cameras: the main camera with its audio listener child and the grey filter.
+            GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster));
+            canvas.tag = "Canvas";
+            GameObject redBar = Child(canvas, "RedBar", typeof(Animator), typeof(ObjActiveOff));
+            redBar.SetActive(false);
+            GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale));
+            camera.tag = "MainCamera";
+            Child(camera, "Listener");
+            b.cam = camera.AddComponent<CameraMove>();
+            b.cam.enabled = false;
+            b.cam.map = b.map;
+            b.cam.redBar = redBar.GetComponent<ObjActiveOff>();
+
+            // Revive zones.
+            LifePool lives = new GameObject("LifePool").AddComponent<LifePool>();
+            lives.obj_zone = Asset("LifeZone", typeof(BoxCollider2D)).AddComponent<LifeZone>();
+            lives.obj_circle = Circle(Asset("LifeCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+            lives.circleCase = Child(canvas, "Circles", typeof(RectTransform)).transform;
+            lives.obj_helpArrow = Asset("HelpArrow", typeof(Animator)).AddComponent<HelpArrow>();
+            lives.obj_size = 3;
+            SafeLife safeLife = lives.gameObject.AddComponent<SafeLife>();
+            safeLife.lifePool = lives;
+
+            // The squad: children 0 and 1 the two leader seats (six leaders each, by leader number), 2 the troops.
+            GameObject autoTarget = new GameObject("AutoTarget", typeof(SpriteRenderer));
+            autoTarget.SetActive(false);
+            for (int seat = 0; seat < 2; seat++)
+            {
+                GameObject leaders = Child(players, "Seat" + seat);
+                for (int n = 0; n < 6; n++)
+                {
+                    GameObject leader = Child(leaders, GameInfo.commdersName[n]);
+                    leader.SetActive(false);
+                    if (seat == 0)
+                    {
+                        Player p = Unit<Player>(leader, (CharacterType)n, "Player", 9);
+                        p.safeLife = safeLife;
+                        p.autoTarget = autoTarget.transform;
+                    }
+                    else Unit<Commander>(leader, (CharacterType)n, "Commander", 9).safeLife = safeLife;
+                }
+            }
+            Child(players, "Troops");
+            b.squad = players.AddComponent<PlayersManager>();
+            b.squad.hpBar = new[] { Bar(Child(Child(hpCanvas, "Bar0"), "Bar", typeof(RectTransform))).transform.parent.gameObject,
+                Bar(Child(Child(hpCanvas, "Bar1"), "Bar", typeof(RectTransform))).transform.parent.gameObject };
+            Inspector.Set(b.squad, "gunLocker", b.guns);
+            Inspector.Set(b.squad, "skilleZip", b.skills);
+            b.squad._camera = b.cam;
+            b.squad.damageTextPool = DamageTextPool._instence;
+            GameObject life = Asset("InGameLife", typeof(RectTransform), typeof(Image));
+            Child(life, "Unit", typeof(Image));
+            b.squad.unitLifeObj = life.AddComponent<InGameLife>();
+            b.squad.unitLife = Child(canvas, "UnitLife", typeof(RectTransform)).transform;
+            b.squad.unitLifeImage = Sprites(12);
+            MercenaryPool hires = new GameObject("MercenaryPool").AddComponent<MercenaryPool>();
+            hires.hpCanvas = hpCanvas.transform;
+            hires.obj_mercenary = Enumerable.Range(0, 6).Select(t => Unit<Mercenary>(Asset("Troop" + t), CharacterType.RIFLEMAN + t, "Mercenary", 9)).ToArray();
+            foreach (Mercenary m in hires.obj_mercenary) m.safeLife = safeLife;
+            hires.gunLocker = b.guns;
+            hires.skilleZip = b.skills;
+            hires.barImage = Bar(Asset("TroopBar", typeof(RectTransform))).transform;
+            hires.damageTextPool = DamageTextPool._instence;
+            hires.safeLife = safeLife;
+            b.squad.mercenaryPool = hires;
+
+            // The canvas: pause menu (GameUI, enabled by the squad), the input schemes under uiSelect
+            // (0 mouse and keys, 1 gamepad, shown by the squad), the gamepad cursor, the touch inputs.
+            GameObject uis = Child(canvas, "Uis", typeof(RectTransform));
+            Child(uis, "Scheme0", typeof(RectTransform)).SetActive(false);
+            Child(uis, "Scheme1", typeof(RectTransform)).SetActive(false);
+            b.ui = canvas.AddComponent<GameUI>();
+            b.ui.enabled = false;
+            b.ui.uis = uis.GetComponent<RectTransform>();
+            b.ui.ui_Image = Sprites(2);
+            b.ui.showUI = Child(canvas, "ShowUI", typeof(Image)).GetComponent<Image>();
+            b.ui.back = Child(canvas, "Bgm", typeof(Slider)).GetComponent<Slider>();
+            b.ui.effect = Child(canvas, "Effect", typeof(Slider)).GetComponent<Slider>();
+            b.ui.beShotEffect = Child(canvas, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
+            b.ui.showButtonInfo = Child(canvas, "ShowButtonInfo");
+            b.ui.buttonInfo = Child(canvas, "ButtonInfo");
+            b.ui.menu = Child(canvas, "Menu");
+            b.ui.btns = new[] { Child(b.ui.menu, "Continue", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>() };
+            b.ui.btns[0].transform.position = new Vector3(960f, 540f, 0f);
+            b.ui.btns[0].onClick.AddListener(() => b.ui.ShowMenu(false));
+            b.ui.menu.SetActive(false);
+            b.ui.CheckGiveMassage = Child(canvas, "GiveUp");
+            b.ui.CheckGiveMassage.SetActive(false);
+            b.squad.uis = b.ui;
+            GameObject select = Child(canvas, "UiSelect");
+            GameObject pc = Child(select, "PC");
+            pc.SetActive(false);
+            b.pc = pc.AddComponent<PCInput>();
+            b.pc.menu = b.ui;
+            b.pc.players = players.transform;
+            GameObject pad = Child(select, "Pad");
+            pad.SetActive(false);
+            b.pad = pad.AddComponent<InputKebord>();
+            b.pad.menu = b.ui;
+            b.pad.players = players.transform;
+            b.squad.uiSelect = select.transform;
+            b.squad.pCInput = b.pc;
+            GameObject cursor = Child(canvas, "Cursor", typeof(RectTransform), typeof(JoyStick_UI));
+            cursor.transform.position = new Vector3(960f, 540f, 0f);
+            cursor.GetComponent<JoyStick_UI>().moveSpeed = 10f;
+
+            // The touch controls: the jump, skill and drop buttons, and four layouts of pads (0 slide pad and aim
+            // slider, 1 pad with fire button, 2 pad and aiming stick, 3 auto fire), one shown at a time.
+            GameObject touch = Child(canvas, "Touch", typeof(RectTransform));
+            touch.SetActive(false);
+            b.touch = touch.transform;
+            GameObject downJump = Child(touch, "DownJump", typeof(RectTransform), typeof(Image));
+            void TouchButton(GameObject go, int setCount)
+            {
+                ButtonInput button = go.AddComponent<ButtonInput>();
+                button.setCount = setCount;
+                button.aniButton = Child(go, "Ani", typeof(Animator)).transform;
+            }
+            TouchButton(Child(touch, "Jump", typeof(RectTransform), typeof(Image)), 0);
+            TouchButton(Child(touch, "Skille", typeof(RectTransform), typeof(Image)), 1);
+            TouchButton(downJump, 2);
+            GameObject[] layouts = Enumerable.Range(0, 4).Select(i => Child(touch, "Layout" + i, typeof(RectTransform))).ToArray();
+            foreach (GameObject layout in layouts) layout.SetActive(false);
+            RectTransform Handle(GameObject pad) { return Child(pad, "Handle", typeof(RectTransform)).GetComponent<RectTransform>(); }
+            GameObject move = Child(layouts[0], "Move", typeof(RectTransform));
+            Child(move, "Left", typeof(Animator));
+            Child(move, "Right", typeof(Animator));
+            move.AddComponent<MoveInPut>().downJump = downJump;
+            GameObject aim = Child(layouts[0], "Aim", typeof(RectTransform));
+            Child(aim, "Track", typeof(RectTransform)).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 200f);
+            ShootInPut shoot = aim.AddComponent<ShootInPut>();
+            shoot.handle = Handle(aim);
+            shoot.aniButton = Child(aim, "Ani", typeof(Animator)).transform;
+            GameObject fire = Child(layouts[1], "Fire", typeof(RectTransform));
+            ShootInPutPad firePad = fire.AddComponent<ShootInPutPad>();
+            firePad.aniButton = Child(fire, "Ani", typeof(Animator)).transform;
+            PadMoveInPut padAim = Child(layouts[1], "PadMoveInPut", typeof(RectTransform)).AddComponent<PadMoveInPut>();
+            padAim.handle = Handle(padAim.gameObject);
+            padAim.shootInPutPad = firePad;
+            padAim.downJump = downJump;
+            PadMove padMove = Child(layouts[2], "PadMove", typeof(RectTransform)).AddComponent<PadMove>();
+            padMove.handle = Handle(padMove.gameObject);
+            padMove.downJump = downJump;
+            ShootStick stick = Child(layouts[2], "Stick", typeof(RectTransform)).AddComponent<ShootStick>();
+            stick.handle = Handle(stick.gameObject);
+            GameObject auto = Child(layouts[3], "AutoShoot", typeof(RectTransform));
+            auto.AddComponent<AutoShootInPut>().aniButton = Child(auto, "Ani", typeof(Animator)).transform;
+
+            // Enemies: pools of soldiers (six kinds) and leaders (six and the big one), hp bars on the hp canvas.
+            GameObject bossHp = Child(canvas, "ShowBossHp", typeof(RectTransform), typeof(ShowBossHp));
+            bossHp.GetComponent<ShowBossHp>().bossHead = Child(bossHp, "Head", typeof(Image)).GetComponent<Image>();
+            bossHp.GetComponent<ShowBossHp>().bossImages = Sprites(13);
+            bossHp.SetActive(false);
+            Image showHp = Child(canvas, "ShowHp", typeof(Image)).GetComponent<Image>();
+            GameObject createEnemy = new GameObject("CreateEnemy");
+            b.enemyPool = Child(createEnemy, "EnemyPool").AddComponent<EnemyPool>();
+            Inspector.Set(b.enemyPool, "gunLocker", b.guns);
+            Inspector.Set(b.enemyPool, "skilleZip", b.skills);
+            Inspector.Set(b.enemyPool, "obj_hp", Bar(Asset("EnemyBar", typeof(RectTransform), typeof(Image))).GetComponent<Image>());
+            Inspector.Set(b.enemyPool, "hpCanvas", hpCanvas.transform);
+            Inspector.Set(b.enemyPool, "obj_enemy", Enumerable.Range(0, 6).Select(t => Unit<Enemy>(Asset("Enemy" + t), CharacterType.E_RIFLEMAN + t, "Enemy", 10)).ToArray());
+            Inspector.Set(b.enemyPool, "obj_enemyCommander", Enumerable.Range(0, 7).Select(t => Unit<Enemy>(Asset("EnemyLeader" + t), t < 6 ? CharacterType.TONY + t : CharacterType.BIGTONY, "Enemy", 10)).ToArray());
+            Inspector.Set(b.enemyPool, "showBoss", bossHp.GetComponent<ShowBossHp>());
+            Inspector.Set(b.enemyPool, "showHp", showHp);
+            b.createEnemy = createEnemy.AddComponent<CreateEnemy>();
+            b.createEnemy.enemyPool = b.enemyPool;
+
+            // Bosses go under CreateBoss (bossZip), whose ClearCheck reads each one's life child.
+            GameObject createBoss = new GameObject("CreateBoss");
+            b.bossPool = new GameObject("BossPool").AddComponent<BossPool>();
+            b.bossPool.bulletPool = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
+            b.bossPool.bulletPool.effectPool = effects;
+            b.bossPool.bulletPool.obj_beShot2Piece = Asset("BossPiece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D)).AddComponent<BossParticlePiece>();
+            b.bossPool.bossHpCanvas = hpCanvas.transform;
+            b.bossPool.bossHp = Asset("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+            b.bossPool.obj_boss = Bosses.Select((t, i) => Boss(t, (BossName)i)).ToArray();
+            b.bossPool.bossZip = createBoss.transform;
+            b.bossPool.damageTextPool = DamageTextPool._instence;
+            b.bossPool.showBoss = bossHp.GetComponent<ShowBossHp>();
+            b.bossPool.showHp = showHp;
+            b.createBoss = createBoss.AddComponent<CreateBoss>();
+            b.createBoss.bossPool = b.bossPool;
+
+            // Captives and gold bars (the rescue manager is off until a rescue mission turns it on), the exit.
+            b.portal = new GameObject("Portal", typeof(BoxCollider2D)).AddComponent<Portal>();
+            b.portal.gameObject.SetActive(false);
+            GameObject gold = new GameObject("BigGoldBar", typeof(BoxCollider2D));
+            gold.SetActive(false);
+            b.gold = gold.AddComponent<BigGoldBar>();
+            RescuePool rescues = new GameObject("RescuePool").AddComponent<RescuePool>();
+            GameObject captive = Asset("Captive", typeof(SpriteRenderer));
+            Child(captive, "Help", typeof(SpriteRenderer));
+            rescues.obj_rescue = captive.AddComponent<RescuePlayer>();
+            rescues.obj_circle = Circle(Asset("GoldCircle", typeof(RectTransform), typeof(Image))).GetComponent<Image>();
+            rescues.obj_circle2 = Circle(Asset("HelpCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+            rescues.circleCase = Child(canvas, "RescueCircles", typeof(RectTransform)).transform;
+            rescues.rescuePlayers = Sprites(12);
+            rescues.bigGoldBar = b.gold;
+            rescues.obj_goldBar = Asset("GoldBar", typeof(SpriteRenderer)).transform;
+            GameObject rescue = new GameObject("RescueManager");
+            rescue.SetActive(false);
+            b.rescue = rescue.AddComponent<RescueManager>();
+            b.rescue.rescuePool = rescues;
+            b.rescue.bigGold = b.gold;
+            b.rescue.playersManager = b.squad;
+            b.rescue.escape = Child(canvas, "Escape");
+            b.rescue.escape.SetActive(false);
+            b.rescue.currentMember = Child(canvas, "CurrentMember", typeof(Text)).GetComponent<Text>();
+            b.rescue.escape_Arrow = Child(canvas, "EscapeArrow");
+            b.rescue.portal = b.portal;
+            b.gold.rescueManager = b.rescue;
+
+            b.mission = new GameObject("MissionCreate").AddComponent<MissionCreate>();
+            b.mission.createBoss = b.createBoss;
+            b.mission.createEnemy = b.createEnemy;
+            b.mission.rescueManager = b.rescue;
+            b.mission.map = b.map;
+            b.mission.portal = b.portal;
+            b.bossPool.missionCreate = b.mission;
+            new GameObject("InGameEvent").AddComponent<InGameEvent>();
+        });
+        return b;
+    }
+}
