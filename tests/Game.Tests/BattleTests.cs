@@ -153,14 +153,17 @@ public class BattleTests : GameTest
         OpenCity(3);
         BattleScene.Pick(7, 3, 0, -1);
         BattleScene.Battle b = BattleScene.Build();
+        b.createEnemy.transform.position = b.mission.transform.position = new Vector3(0f, -4f, 0f);
         PlayerLoop.Frame();
         Enemy[] first = Units.enemys.OfType<Enemy>().ToArray();
         PlayerLoop.Frames(46, 1f);
 
+        // One more soldier, at day 0's level, dropped in at either edge 5 to 12 above the spawner.
         Enemy late = Units.enemys.OfType<Enemy>().Except(first).Single();
         Assert.True(late.playGame);
         Assert.Equal(1, Get(late.Data, "level"));
         Assert.InRange(Mathf.Abs(late.transform.position.x), 14f * 0.9f, 14f * 0.98f);
+        Assert.InRange(late.transform.position.y, 1f + 0.575f, 8f + 0.575f);
         foreach (Enemy e in first) e.DamageCheck(-e.HP, e.transform.position);
         PlayerLoop.Frames(5, 1f);
         Assert.All(first, e => Assert.False(e.gameObject.activeSelf));
