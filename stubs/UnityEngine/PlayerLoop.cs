@@ -135,7 +135,6 @@ namespace UnityEngine
                 if (b.started && b.isActiveAndEnabled && !b.destroyed) Send(b, message);
         }
 
-
         internal static void Send(Component c, string message)
         {
             if (!(c is MonoBehaviour)) return;
