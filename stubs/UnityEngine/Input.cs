@@ -25,7 +25,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        class State { public bool held; public int downFrame = -1, upFrame = -1; }
+        class State { public bool held; public int downFrame = -1; }
 
         static readonly Dictionary<KeyCode, State> keys = new Dictionary<KeyCode, State>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -33,14 +33,13 @@ namespace UnityEngine
         // Host side: the pointer's position in screen pixels.
         public static Vector3 mousePosition { get; set; }
 
-        // Host side: presses (true) or releases (false) a key; GetKeyDown/GetKeyUp answer true during the next frame.
+        // Host side: presses (true) or releases (false) a key; GetKeyDown answers true during the next frame.
         public static void SetKey(KeyCode key, bool down)
         {
             if (!keys.TryGetValue(key, out State s)) keys[key] = s = new State();
             if (s.held == down) return;
             s.held = down;
             if (down) s.downFrame = Time.frameCount + 1;
-            else s.upFrame = Time.frameCount + 1;
         }
 
         // Host side: mouse button 0 (left), 1 (right) or 2 (middle), kept as KeyCode.Mouse0..Mouse2.
@@ -63,30 +62,17 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { State s = Get(key); return s != null && s.downFrame == Time.frameCount; }
 
-        public static bool GetKeyUp(KeyCode key) { State s = Get(key); return s != null && s.upFrame == Time.frameCount; }
-
         public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
         public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            float v = GetAxis(axisName);
-            return v > 0f ? 1f : v < 0f ? -1f : 0f;
-        }
     }
 
     public struct Resolution
     {
         public int width;
         public int height;
-        public int refreshRate;
-
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
     }
 
     public static class Screen
@@ -96,7 +82,7 @@ namespace UnityEngine
         public static bool fullScreen = true;
 
         // The display's resolution; a host may set another one.
-        public static Resolution currentResolution = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+        public static Resolution currentResolution = new Resolution { width = 1920, height = 1080 };
 
         public static Rect safeArea { get { return new Rect(0f, 0f, width, height); } }
 

@@ -241,9 +241,7 @@ namespace UnityEngine
         public Collider2D otherCollider { get; }
         public Vector2 relativeVelocity { get; }
         public ContactPoint2D[] contacts { get; }
-        public int contactCount { get { return contacts.Length; } }
         public Rigidbody2D rigidbody { get { return collider ? collider.attachedRigidbody : null; } }
-        public Rigidbody2D otherRigidbody { get { return otherCollider ? otherCollider.attachedRigidbody : null; } }
         public Transform transform { get { return rigidbody ? rigidbody.transform : collider ? collider.transform : null; } }
         public GameObject gameObject { get { return rigidbody ? rigidbody.gameObject : collider ? collider.gameObject : null; } }
     }
@@ -270,7 +268,6 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public const int AllLayers = -1;
         public const int DefaultRaycastLayers = ~(1 << 2);
 
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();

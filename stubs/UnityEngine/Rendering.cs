@@ -1,6 +1,6 @@
 // Stand-in for Unity's renderer-side parts (Renderer, SpriteRenderer, Sprite, Texture2D, Material, Font, Light,
 // ParticleSystem, Animator, Camera), written from what src/ calls. They keep their values only; nothing is drawn.
-// Camera does the orthographic (and plain perspective) maths of the screen, viewport and world spaces.
+// Camera does the orthographic maths of the screen, viewport and world spaces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,7 +42,6 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material() { name = "Default-Material"; }
 
@@ -50,26 +49,17 @@ namespace UnityEngine
         {
             name = source.name;
             foreach (var c in source.colors) colors[c.Key] = c.Value;
-            foreach (var f in source.floats) floats[f.Key] = f.Value;
         }
-
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
         public void SetColor(string name, Color value) { colors[name] = value; }
 
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.white; }
-
-        public void SetFloat(string name, float value) { floats[name] = value; }
-
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float f) ? f : 0f; }
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public Material sharedMaterial;
+        Material sharedMaterial;
         [NonSerialized] bool ownsMaterial;
 
         // As in Unity, reading material gives this renderer its own copy of the shared material.
@@ -96,45 +86,31 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public class Light : Behaviour
     {
         public float intensity = 1f;
         public Color color = Color.white;
-        public float range = 10f;
     }
 
     public class ParticleSystem : Component
     {
-        public bool playOnAwake = true;
-        [NonSerialized] int state; // 0: as on awake, 1: playing, 2: paused, 3: stopped
+        [field: NonSerialized] public bool isPlaying { get; private set; } = true;
 
-        public bool isPlaying { get { return state == 0 ? playOnAwake : state == 1; } }
-        public bool isPaused { get { return state == 2; } }
-        public bool isStopped { get { return !isPlaying && !isPaused; } }
+        public void Play() { isPlaying = true; }
 
-        public void Play() { state = 1; }
-
-        public void Pause() { state = 2; }
-
-        public void Stop() { state = 3; }
+        public void Stop() { isPlaying = false; }
     }
 
     public class Animator : Behaviour
     {
-        // Parameters and played states, readable by a host; animation events are SendMessage calls the host makes.
-        public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        public readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public readonly HashSet<string> triggers = new HashSet<string>();
-        public readonly List<string> playedStates = new List<string>();
+        // Parameters and the played state, readable by a host; animation events are SendMessage calls the host makes.
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public float speed = 1f;
 
         [field: NonSerialized] public string currentState { get; private set; }
-        [field: NonSerialized] public int currentLayer { get; private set; }
-        [field: NonSerialized] public float currentNormalizedTime { get; private set; }
 
         public void SetBool(string name, bool value) { bools[name] = value; }
 
@@ -144,25 +120,9 @@ namespace UnityEngine
 
         public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
+        public void Play(string stateName) { currentState = stateName; }
 
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
-
-        public void SetTrigger(string name) { triggers.Add(name); }
-
-        public void ResetTrigger(string name) { triggers.Remove(name); }
-
-        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-
-        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            currentState = stateName;
-            currentLayer = layer;
-            currentNormalizedTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
-            playedStates.Add(stateName);
-        }
+        public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
     }
 
     public class Camera : Behaviour
