@@ -23,25 +23,16 @@ public abstract class BattleTest : GameTest
     protected Transform hpCanvas;
     protected GameObject hpBar;
 
-    protected static GameObject Prefab(string name, params Type[] types) { return PlayerLoop.NewAsset(name, types); }
-
-    protected static GameObject Part(GameObject parent, string name, params Type[] types)
-    {
-        GameObject part = PlayerLoop.NewAsset(name, types);
-        part.transform.SetParent(parent.transform, false);
-        return part;
-    }
-
     /// <summary>A character prefab: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body.</summary>
     protected static T UnitPrefab<T>(CharacterType type, string tag, string layer) where T : NewCharaterBase
     {
-        GameObject root = Prefab(type.ToString(), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T));
+        GameObject root = Asset(type.ToString(), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T));
         root.tag = tag;
         root.layer = LayerMask.NameToLayer(layer);
-        Part(Part(root, "Gun"), "Muzzle");
-        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
-        Part(root, "Foot", typeof(CapsuleCollider2D));
-        Part(root, "Body");
+        Child(Child(root, "Gun"), "Muzzle");
+        Child(Child(root, "Life"), "Heal", typeof(ParticleSystem));
+        Child(root, "Foot", typeof(CapsuleCollider2D));
+        Child(root, "Body");
         T unit = root.GetComponent<T>();
         Inspector.Set(unit, "characterType", type);
         return unit;
@@ -50,9 +41,9 @@ public abstract class BattleTest : GameTest
     /// <summary>A help circle: 0 ring, 1 bar (0 text).</summary>
     protected static ObjActiveOff CirclePrefab()
     {
-        GameObject circle = Prefab("HelpCircle", typeof(Animator), typeof(ObjActiveOff));
-        Part(circle, "Ring");
-        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
+        GameObject circle = Asset("HelpCircle", typeof(Animator), typeof(ObjActiveOff));
+        Child(circle, "Ring");
+        Child(Child(circle, "Bar", typeof(Image)), "Text", typeof(Text));
         return circle.GetComponent<ObjActiveOff>();
     }
 
@@ -88,21 +79,21 @@ public abstract class BattleTest : GameTest
     {
         Bullet BulletPrefab(string name)
         {
-            GameObject b = Prefab(name, typeof(BoxCollider2D), typeof(Bullet));
+            GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
             b.layer = LayerMask.NameToLayer("Attack");
-            Part(b, "Sprite", typeof(SpriteRenderer));
-            Part(b, "Glow", typeof(SpriteRenderer));
+            Child(b, "Sprite", typeof(SpriteRenderer));
+            Child(b, "Glow", typeof(SpriteRenderer));
             return b.GetComponent<Bullet>();
         }
-        GameObject bar = hpBar = Prefab("HpBar", typeof(RectTransform));
-        Part(bar, "Hp", typeof(Image));
-        Part(bar, "Bullets", typeof(Image));
-        Part(bar, "Reload");
-        Part(bar, "Skill", typeof(Image));
+        GameObject bar = hpBar = Asset("HpBar", typeof(RectTransform));
+        Child(bar, "Hp", typeof(Image));
+        Child(bar, "Bullets", typeof(Image));
+        Child(bar, "Reload");
+        Child(bar, "Skill", typeof(Image));
         Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
 
         DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
-        Inspector.Set(texts, "obj_text", Prefab("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+        Inspector.Set(texts, "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
 
         gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
         gunLocker.gunSprite = sprites;
@@ -114,21 +105,21 @@ public abstract class BattleTest : GameTest
             p.obj_bullet3 = BulletPrefab("Bullet3");
             p.obj_bullet4 = BulletPrefab("Bullet4");
             p.bullet_size = 4;
-            p.obj_EmptyCartridge = Prefab("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
+            p.obj_EmptyCartridge = Asset("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
             p.emptyCartridge_size = 4;
         });
         Pool<EffectPool>(gunLocker.transform, "EffectPool", p =>
         {
-            p.obj_damageEffect = Prefab("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+            p.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
             p.obj_damageEffect.material = new[] { new Material(), new Material() };
-            p.obj_damagePiece = Prefab("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-            p.obj_fireEffect = Prefab("Fire");
+            p.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+            p.obj_fireEffect = Asset("Fire");
             p.obj_size = 4;
         });
 
         splinters = Pool<OBJDestroidPool>(null, "OBJDestroidPool", p =>
         {
-            p.obj = Prefab("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
+            p.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
             p.objImage = sprites;
             p.obj_Size = 2;
         });
@@ -138,28 +129,28 @@ public abstract class BattleTest : GameTest
         Pool<SkillePool>(skilleZip.transform, "SkillePool", p =>
         {
             p.boom_size = 2;
-            p.obj_boom = Prefab("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
-            GameObject barrier = Prefab("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
-            Part(barrier, "Sprite", typeof(SpriteRenderer));
+            p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
+            GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
+            Child(barrier, "Sprite", typeof(SpriteRenderer));
             p.obj_barrier = barrier.GetComponent<Barrier>();
-            p.obj_healBullet = Prefab("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
-            p.obj_boomEffect = Prefab("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
-            p.obj_boomEffect2 = Prefab("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
-            p.obj_healEffect = Prefab("HealEffect");
-            p.obj_invincible = Prefab("Invincible", typeof(Invincible)).GetComponent<Invincible>();
-            p.obj_rushEffect = Prefab("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
-            p.obj_jumpEffect = Prefab("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
-            p.obj_dustEffect = Prefab("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
+            p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
+            p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
+            p.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
+            p.obj_healEffect = Asset("HealEffect");
+            p.obj_invincible = Asset("Invincible", typeof(Invincible)).GetComponent<Invincible>();
+            p.obj_rushEffect = Asset("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
+            p.obj_jumpEffect = Asset("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
+            p.obj_dustEffect = Asset("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
             p.dustImage = sprites.Take(3).ToArray();
         });
 
         hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
         LifePool lifePool = Pool<LifePool>(null, "LifePool", p =>
         {
-            p.obj_zone = Prefab("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
+            p.obj_zone = Asset("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
             p.obj_circle = CirclePrefab();
-            GameObject arrow = Prefab("HelpArrow");
-            Part(arrow, "Arrow", typeof(Animator));
+            GameObject arrow = Asset("HelpArrow");
+            Child(arrow, "Arrow", typeof(Animator));
             p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
             p.circleCase = hpCanvas;
             p.obj_size = 2;
@@ -263,18 +254,18 @@ public abstract class BattleTest : GameTest
         RescueManager manager = null;
         PlayerLoop.Load(() =>
         {
-            GameObject captive = Prefab("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
-            Part(captive, "Help");
-            GameObject ring = Prefab("GoldCircle", typeof(Image));
-            Part(ring, "Ring");
-            Part(Part(ring, "Bar", typeof(Image)), "Text", typeof(Text));
+            GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
+            Child(captive, "Help");
+            GameObject ring = Asset("GoldCircle", typeof(Image));
+            Child(ring, "Ring");
+            Child(Child(ring, "Bar", typeof(Image)), "Text", typeof(Text));
             RescuePool pool = new GameObject("RescuePool").AddComponent<RescuePool>();
             pool.obj_rescue = captive.GetComponent<RescuePlayer>();
             pool.obj_circle2 = CirclePrefab();
             pool.obj_circle = ring.GetComponent<Image>();
             pool.circleCase = hpCanvas;
             pool.rescuePlayers = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray();
-            pool.obj_goldBar = Prefab("GoldBar", typeof(SpriteRenderer)).transform;
+            pool.obj_goldBar = Asset("GoldBar", typeof(SpriteRenderer)).transform;
             GameObject gold = new GameObject("BigGoldBar", typeof(BoxCollider2D), typeof(BigGoldBar));
             gold.SetActive(false);
             pool.bigGoldBar = gold.GetComponent<BigGoldBar>();
@@ -461,7 +452,7 @@ public class AllyEnemyTests : BattleTest
     {
         Battle();
         Enemy enemy = Spawn(new Vector3(20f, 0f));
-        NormalOBJ crate = Prop(Prefab("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>(), new Vector3(19f, 0f));
+        NormalOBJ crate = Prop(Asset("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>(), new Vector3(19f, 0f));
         crate.gameObject.layer = LayerMask.NameToLayer("OBJ");
         crate._rigidbody2D.velocity = new Vector2(speed, 0f);
         float full = enemy.HP;
@@ -473,9 +464,9 @@ public class AllyEnemyTests : BattleTest
 
     DrumOBJ DrumPrefab()
     {
-        GameObject drum = Prefab("Drum", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DrumOBJ));
-        Part(drum, "Sprite", typeof(SpriteRenderer));
-        Part(drum, "Blast", typeof(CircleCollider2D), typeof(BoomOBJ)).SetActive(false);
+        GameObject drum = Asset("Drum", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(DrumOBJ));
+        Child(drum, "Sprite", typeof(SpriteRenderer));
+        Child(drum, "Blast", typeof(CircleCollider2D), typeof(BoomOBJ)).SetActive(false);
         DrumOBJ d = drum.GetComponent<DrumOBJ>();
         d.hp = 10f;
         d.effectCount = 2;
@@ -505,7 +496,7 @@ public class AllyEnemyTests : BattleTest
     public void PropBrokenIntoMoreSplintersThanThePoolHoldsShowsThemAll()
     {
         Battle();
-        NormalOBJ crate = Prefab("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>();
+        NormalOBJ crate = Asset("Crate", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(NormalOBJ)).GetComponent<NormalOBJ>();
         crate.hp = 10f;
         crate.effectCount = 4;
         crate = Prop(crate, new Vector3(2f, 0f));
@@ -633,7 +624,7 @@ public class AllyEnemyTests : BattleTest
     public void JumpPadLaunchesOnlyWhoLandsOnIt(float height, float launch)
     {
         Battle();
-        JumpOBJ pad = Prefab("JumpPad", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(JumpOBJ)).GetComponent<JumpOBJ>();
+        JumpOBJ pad = Asset("JumpPad", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(JumpOBJ)).GetComponent<JumpOBJ>();
         pad.jumpPower = 12f;
         pad = Prop(pad, new Vector3(0f, 0f));
         Enemy enemy = Spawn(new Vector3(0f, height));

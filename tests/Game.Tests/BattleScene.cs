@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static GameTest;
 
 /// <summary>
 /// The battle scene ("Stage"/"SubMission") as the engine loads it: its objects with their inspector values, and
@@ -65,23 +66,12 @@ internal static class BattleScene
         }
     }
 
-    static GameObject Asset(string name, params Type[] components) { return PlayerLoop.NewAsset(name, components); }
-
-    static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        GameObject go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
     static T Add<T>(GameObject go, string field, object value) where T : Component
     {
         T c = go.GetComponent<T>() ?? go.AddComponent<T>();
         Inspector.Set(c, field, value);
         return c;
     }
-
-    static Sprite[] Sprites(int n) { return Enumerable.Range(0, n).Select(i => new Sprite("s" + i)).ToArray(); }
 
     /// <summary>A fill bar as the hp prefabs hold it: 0 HP fill, 1 bullet gauge, 2 reload icon, 3 skill fill.</summary>
     static GameObject Bar(GameObject bar)

@@ -14,10 +14,8 @@ public class BattleTests : GameTest
     static void OpenCity(int city)
     {
         Boot();
-        Save.LoadEvent(0);
-        Save.LoadCustom(0);
-        Save.LoadWorld(0);
-        for (int i = 0; i < Save.eventScene.Length; i++) Save.eventScene[i].event_Scene = true;
+        LoadSlot(0);
+        SeenStory();
         WorldData world = Save.worldDatas[city];
         world.enemyInfo.enemyLevel = 2;
         world.enemyInfo.enemyCount = 3;
@@ -181,13 +179,6 @@ public class BattleTests : GameTest
         return b;
     }
 
-    static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        PlayerLoop.Frame();
-        Input.SetKey(key, false);
-    }
-
     static PointerEventData Touch(Component pad, float dx, float dy)
     {
         return new PointerEventData(EventSystem.current) { position = (Vector2)pad.transform.position + new Vector2(dx, dy) };
@@ -226,13 +217,13 @@ public class BattleTests : GameTest
         PlayerLoop.Frame();
         Assert.False(p.shotOn);
 
-        Press(KeyCode.Space);
+        PressKey(KeyCode.Space);
         PlayerLoop.Frames(2);
         Assert.Equal(2, p.jumping);
         Assert.Equal((float)Get(p.Data, "jumpPower"), p.Rigid2D.velocity.y);
 
         float y = p.transform.position.y;
-        Press(KeyCode.S);
+        PressKey(KeyCode.S);
         Assert.Equal(y - 0.05f, p.transform.position.y, 4);
 
         PlayerLoop.Frames(300);
@@ -303,11 +294,11 @@ public class BattleTests : GameTest
     public void EscapeInThePauseMenuAsksToGiveUp()
     {
         BattleScene.Battle b = Calm(0);
-        Press(KeyCode.Q);
+        PressKey(KeyCode.Q);
         Assert.True(b.ui.menu.activeSelf);
         Assert.Equal(0f, Time.timeScale);
 
-        Press(KeyCode.Escape);
+        PressKey(KeyCode.Escape);
         Assert.True(b.ui.CheckGiveMassage.activeSelf);
         Assert.Equal(2, b.ui.menuStop);
     }
@@ -333,17 +324,17 @@ public class BattleTests : GameTest
         Assert.Equal(45f, GunAngle(p), 3);
         Assert.InRange(p.GetBulletCount(), 26, 29);
         Input.SetAxis("Joy RT_XBox", 0f);
-        Press(KeyCode.JoystickButton0);
+        PressKey(KeyCode.JoystickButton0);
         PlayerLoop.Frames(2);
         Assert.Equal(2, p.jumping);
 
         // In the menu the stick steers the cursor back over the continue button, and A presses it.
-        Press(KeyCode.JoystickButton3);
+        PressKey(KeyCode.JoystickButton3);
         Assert.True(b.ui.menu.activeSelf);
         Input.SetAxis("Joy LStick_H", -1f);
         PlayerLoop.Frames(20);
         Input.SetAxis("Joy LStick_H", 0f);
-        Press(KeyCode.JoystickButton0);
+        PressKey(KeyCode.JoystickButton0);
         Assert.False(b.ui.menu.activeSelf);
         Assert.Equal(1f, Time.timeScale);
     }

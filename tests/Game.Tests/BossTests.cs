@@ -25,13 +25,13 @@ public class BossTests : GameTest
         PlayerLoop.Load(() =>
         {
             DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
-            Inspector.Set(texts, "obj_text", PlayerLoop.NewAsset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
+            Inspector.Set(texts, "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
 
             EffectPool effects = new GameObject("EffectPool").AddComponent<EffectPool>();
-            effects.obj_damageEffect = PlayerLoop.NewAsset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
+            effects.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
             effects.obj_damageEffect.material = new[] { new Material(), new Material() };
-            effects.obj_damagePiece = PlayerLoop.NewAsset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-            effects.obj_fireEffect = PlayerLoop.NewAsset("Fire");
+            effects.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
+            effects.obj_fireEffect = Asset("Fire");
             effects.obj_size = 5;
 
             bullets = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
@@ -64,7 +64,7 @@ public class BossTests : GameTest
             pool.showBoss = show;
             pool.showHp = new GameObject("ShowHp").AddComponent<Image>();
             pool.bossHpCanvas = new GameObject("BossHpCanvas").transform;
-            pool.bossHp = PlayerLoop.NewAsset("BossHp", typeof(Image)).GetComponent<Image>();
+            pool.bossHp = Asset("BossHp", typeof(Image)).GetComponent<Image>();
             pool.bossZip = new GameObject("BossZip").transform;
             pool.obj_boss = Enumerable.Range(0, Kinds.Length).Select(n => Prefab((BossName)n)).ToArray();
 
@@ -88,16 +88,11 @@ public class BossTests : GameTest
         });
     }
 
-    static T Asset<T>(string name, params Type[] more) where T : Component
-    {
-        return PlayerLoop.NewAsset(name, more.Append(typeof(T)).ToArray()).GetComponent<T>();
-    }
-
     // A boss prefab: the body with its collider, then the children BossBase reads (0 weak spot, 1 life, 2 foot,
     // 3 attack box) and the extra ones each boss reads.
     static BossBase Prefab(BossName name)
     {
-        GameObject go = PlayerLoop.NewAsset(name.ToString(), typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), Kinds[(int)name]);
+        GameObject go = Asset(name.ToString(), typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), Kinds[(int)name]);
         go.tag = "Boss";
         go.GetComponent<BossBase>().bossName = name;
         Child(go, "WeakSpot", typeof(BoxCollider2D), typeof(BossWeakNess));
@@ -116,11 +111,6 @@ public class BossTests : GameTest
         if (name == BossName.Armadillo) Child(go, "CircleFoot", typeof(CircleCollider2D));
         if (name == BossName.HermitCrab) Child(go, "Shell", typeof(BoxCollider2D));
         return go.GetComponent<BossBase>();
-    }
-
-    static void Child(GameObject parent, string name, params Type[] components)
-    {
-        new GameObject(name, components).transform.SetParent(parent.transform, false);
     }
 
     // Spawns as MissionCreate does, then lets the game play.

@@ -13,13 +13,6 @@ public class MenuTests : GameTest
 
     static SaveData Save { get { return Singleton<UserData>._instence.saveData; } }
 
-    static GameObject Child(Transform parent, string name, params Type[] components)
-    {
-        GameObject child = new GameObject(name, components);
-        child.transform.SetParent(parent, false);
-        return child;
-    }
-
     static void Click(Component screen, string button)
     {
         screen.GetComponentsInChildren<Button>(true).First(b => b.name == button).onClick.Invoke();
@@ -29,13 +22,6 @@ public class MenuTests : GameTest
     {
         SteamUserStats.GetAchievement(achievement, out bool achieved);
         return achieved;
-    }
-
-    static void PressKey(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        PlayerLoop.Frame();
-        Input.SetKey(key, false);
     }
 
     // What the boot scene's Awake reads back from the save folder.
@@ -51,21 +37,21 @@ public class MenuTests : GameTest
     {
         return Make<Menu>("Menu", menu =>
         {
-            menu.option = Child(menu.transform, "Option");
+            menu.option = Child(menu.gameObject, "Option");
             foreach (string name in new[] { "Done", "LanguageLeftBtn", "LanguageRightBtn", "ControlLeftBtn", "ControlRightBtn" })
-                Child(menu.option.transform, name, typeof(Button));
-            Child(menu.option.transform, "window", typeof(Toggle));
-            Child(menu.option.transform, "full", typeof(Toggle));
-            menu.text = Child(menu.option.transform, "Language", typeof(Text)).GetComponent<Text>();
-            menu.back = Child(menu.option.transform, "BGM", typeof(Slider)).GetComponent<Slider>();
-            menu.effect = Child(menu.option.transform, "Effect", typeof(Slider)).GetComponent<Slider>();
-            menu.showUI = Child(menu.option.transform, "Control", typeof(Image)).GetComponent<Image>();
-            menu.showButtonInfo = Child(menu.option.transform, "ShowButtonInfo");
-            menu.buttonInfo = Child(menu.option.transform, "ButtonInfo");
-            menu.joyStick = Child(menu.transform, "JoyStick");
+                Child(menu.option, name, typeof(Button));
+            Child(menu.option, "window", typeof(Toggle));
+            Child(menu.option, "full", typeof(Toggle));
+            menu.text = Child(menu.option, "Language", typeof(Text)).GetComponent<Text>();
+            menu.back = Child(menu.option, "BGM", typeof(Slider)).GetComponent<Slider>();
+            menu.effect = Child(menu.option, "Effect", typeof(Slider)).GetComponent<Slider>();
+            menu.showUI = Child(menu.option, "Control", typeof(Image)).GetComponent<Image>();
+            menu.showButtonInfo = Child(menu.option, "ShowButtonInfo");
+            menu.buttonInfo = Child(menu.option, "ButtonInfo");
+            menu.joyStick = Child(menu.gameObject, "JoyStick");
             menu.ui_Image = new[] { new Sprite("Keyboard"), new Sprite("Pad") };
-            Child(menu.transform, "CampaignBtn", typeof(Button));
-            Child(menu.transform, "OptionBtn", typeof(Button));
+            Child(menu.gameObject, "CampaignBtn", typeof(Button));
+            Child(menu.gameObject, "OptionBtn", typeof(Button));
             menu.showButtonInfo.SetActive(false);
             menu.joyStick.SetActive(false);
             menu.option.SetActive(false);
@@ -77,15 +63,15 @@ public class MenuTests : GameTest
     {
         return Make<LoadGame>("LoadGame", load =>
         {
-            Child(load.transform, "Title");
+            Child(load.gameObject, "Title");
             load.resetButton = new GameObject[3];
             for (int i = 0; i < 3; i++)
             {
-                Transform slot = Child(load.transform, "Slot" + i).transform;
+                GameObject slot = Child(load.gameObject, "Slot" + i);
                 foreach (string text in new[] { "New", "Day", "Progress" }) Child(slot, text, typeof(Text));
                 load.resetButton[i] = Child(slot, "Reset", typeof(Button));
             }
-            load.resetCheck = Child(load.transform, "ResetCheck");
+            load.resetCheck = Child(load.gameObject, "ResetCheck");
             load.resetCheck.SetActive(false);
         });
     }
@@ -119,10 +105,10 @@ public class MenuTests : GameTest
             player.enabled = false;
             player.gameObject.AddComponent<SpriteRenderer>();
             player.gameObject.AddComponent<BoxCollider2D>();
-            Child(Child(player.transform, "Gun").transform, "Muzzle");
-            Child(Child(player.transform, "Life").transform, "Heal", typeof(ParticleSystem));
-            Child(player.transform, "Foot", typeof(CapsuleCollider2D));
-            Child(player.transform, "Body");
+            Child(Child(player.gameObject, "Gun"), "Muzzle");
+            Child(Child(player.gameObject, "Life"), "Heal", typeof(ParticleSystem));
+            Child(player.gameObject, "Foot", typeof(CapsuleCollider2D));
+            Child(player.gameObject, "Body");
             UnitData data = Singleton<DataManager>._instence.unitDatas[0];
             Inspector.Set(player, "unitData", data);
             player.currentBullet = (int)Get(data, "maxBullet");
@@ -130,18 +116,18 @@ public class MenuTests : GameTest
         GameUI ui = Make<GameUI>("Canvas", gameUI =>
         {
             gameUI.gameObject.AddComponent<RectTransform>();
-            gameUI.uis = (RectTransform)Child(gameUI.transform, "Controls", typeof(RectTransform)).transform;
-            Child(gameUI.uis, "Keyboard", typeof(RectTransform));
-            Child(gameUI.uis, "Pad", typeof(RectTransform)).SetActive(false);
-            gameUI.beShotEffect = (RectTransform)Child(gameUI.transform, "BeShot", typeof(RectTransform)).transform;
-            gameUI.menu = Child(gameUI.transform, "Menu");
-            gameUI.btns = new[] { Child(gameUI.menu.transform, "Resume", typeof(Button)).GetComponent<Button>() };
-            gameUI.back = Child(gameUI.menu.transform, "BGM", typeof(Slider)).GetComponent<Slider>();
-            gameUI.effect = Child(gameUI.menu.transform, "Effect", typeof(Slider)).GetComponent<Slider>();
-            gameUI.showUI = Child(gameUI.menu.transform, "Control", typeof(Image)).GetComponent<Image>();
-            gameUI.showButtonInfo = Child(gameUI.menu.transform, "ShowButtonInfo");
-            gameUI.buttonInfo = Child(gameUI.menu.transform, "ButtonInfo");
-            gameUI.CheckGiveMassage = Child(gameUI.menu.transform, "GiveUp");
+            gameUI.uis = (RectTransform)Child(gameUI.gameObject, "Controls", typeof(RectTransform)).transform;
+            Child(gameUI.uis.gameObject, "Keyboard", typeof(RectTransform));
+            Child(gameUI.uis.gameObject, "Pad", typeof(RectTransform)).SetActive(false);
+            gameUI.beShotEffect = (RectTransform)Child(gameUI.gameObject, "BeShot", typeof(RectTransform)).transform;
+            gameUI.menu = Child(gameUI.gameObject, "Menu");
+            gameUI.btns = new[] { Child(gameUI.menu, "Resume", typeof(Button)).GetComponent<Button>() };
+            gameUI.back = Child(gameUI.menu, "BGM", typeof(Slider)).GetComponent<Slider>();
+            gameUI.effect = Child(gameUI.menu, "Effect", typeof(Slider)).GetComponent<Slider>();
+            gameUI.showUI = Child(gameUI.menu, "Control", typeof(Image)).GetComponent<Image>();
+            gameUI.showButtonInfo = Child(gameUI.menu, "ShowButtonInfo");
+            gameUI.buttonInfo = Child(gameUI.menu, "ButtonInfo");
+            gameUI.CheckGiveMassage = Child(gameUI.menu, "GiveUp");
             gameUI.ui_Image = new[] { new Sprite("Keyboard"), new Sprite("Pad") };
             gameUI.showButtonInfo.SetActive(false);
             gameUI.menu.SetActive(false);
@@ -149,7 +135,7 @@ public class MenuTests : GameTest
         Make<Exit>("Exit", exit =>
         {
             exit.gameUI = ui;
-            exit.exit = exitName == "Menu" ? ui.menu : Child(ui.transform, exitName);
+            exit.exit = exitName == "Menu" ? ui.menu : Child(ui.gameObject, exitName);
             exit.exit.SetActive(false);
             ui.btns[0].onClick.AddListener(exit.OpenMenu);
         });
@@ -413,9 +399,9 @@ public class MenuTests : GameTest
         Singleton<UserData>._instence.customerData.unlockBoss.Add(0);
         EnemyBook book = Make<EnemyBook>("EnemyBook", b =>
         {
-            Child(b.transform, "Title");
-            Child(Child(b.transform, "Frame").transform, "Picture", typeof(Image));
-            b.showInfo = new[] { "File", "Name", "Stats", "About" }.Select(n => Child(b.transform, n, typeof(Text)).GetComponent<Text>()).ToArray();
+            Child(b.gameObject, "Title");
+            Child(Child(b.gameObject, "Frame"), "Picture", typeof(Image));
+            b.showInfo = new[] { "File", "Name", "Stats", "About" }.Select(n => Child(b.gameObject, n, typeof(Text)).GetComponent<Text>()).ToArray();
             b.enemysImage = Enumerable.Range(0, 18).Select(i => new Sprite("Enemy" + i)).ToArray();
         });
         PlayerLoop.Frame();

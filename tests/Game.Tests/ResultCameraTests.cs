@@ -12,31 +12,22 @@ public class ResultCameraTests : BattleTest
     RescueManager rescue;
     SkeletonGraphic result;
 
-    static Transform Node(string name, Transform parent = null)
-    {
-        Transform node = new GameObject(name, typeof(RectTransform)).transform;
-        if (parent != null) node.SetParent(parent, false);
-        return node;
-    }
-
-    static T Ui<T>(string name, Transform parent = null) where T : Component { return Node(name, parent).gameObject.AddComponent<T>(); }
-
     /// <summary>A result panel: 0 title, 1 small monsters (0 contents); each slot 0 (1 level), 1 (0 name), 2 bar, 3 damage, 4, 5 badges.</summary>
     static UnitZip ResultPanel(Transform parent)
     {
-        GameObject slot = Prefab("Slot", typeof(RectTransform), typeof(Image));
-        GameObject level = Part(slot, "Level", typeof(RectTransform));
-        Part(level, "Icon", typeof(RectTransform));
-        Part(level, "Text", typeof(RectTransform), typeof(Text));
-        Part(Part(slot, "Name", typeof(RectTransform)), "Text", typeof(RectTransform), typeof(Text));
-        Part(slot, "Bar", typeof(RectTransform), typeof(Image));
-        Part(slot, "Damage", typeof(RectTransform), typeof(Text));
-        Part(slot, "LevelUp", typeof(RectTransform)).SetActive(false);
-        Part(slot, "Dead", typeof(RectTransform)).SetActive(false);
+        GameObject slot = Asset("Slot", typeof(RectTransform), typeof(Image));
+        GameObject level = Child(slot, "Level", typeof(RectTransform));
+        Child(level, "Icon", typeof(RectTransform));
+        Child(level, "Text", typeof(RectTransform), typeof(Text));
+        Child(Child(slot, "Name", typeof(RectTransform)), "Text", typeof(RectTransform), typeof(Text));
+        Child(slot, "Bar", typeof(RectTransform), typeof(Image));
+        Child(slot, "Damage", typeof(RectTransform), typeof(Text));
+        Child(slot, "LevelUp", typeof(RectTransform)).SetActive(false);
+        Child(slot, "Dead", typeof(RectTransform)).SetActive(false);
         GameObject panel = new GameObject("UnitZip", typeof(RectTransform));
         panel.transform.SetParent(parent, false);
-        Ui<Text>("Title", panel.transform);
-        Node("Contents", Node("SmallMonsters", panel.transform));
+        UI<Text>("Title", panel.transform);
+        UI("Contents", UI("SmallMonsters", panel.transform).transform);
         UnitZip zip = panel.AddComponent<UnitZip>();
         zip.small = slot.GetComponent<Image>();
         zip.unitImages = Enumerable.Range(0, 30).Select(i => new Sprite()).ToArray();
@@ -46,12 +37,12 @@ public class ResultCameraTests : BattleTest
     /// <summary>A city hp bar: 0 the chasing bar (an Image and ImageFill, its 0 the fill), 1 the hp text.</summary>
     static ImageFill Fill(Transform parent)
     {
-        ImageFill fill = Ui<ImageFill>("CityHp", parent);
-        Transform chase = Node("Chase", fill.transform);
+        ImageFill fill = UI<ImageFill>("CityHp", parent);
+        Transform chase = UI("Chase", fill.transform).transform;
         chase.gameObject.AddComponent<Image>();
-        Ui<Image>("Fill", chase);
+        UI<Image>("Fill", chase);
         chase.gameObject.AddComponent<ImageFill>();
-        Ui<Text>("Hp", fill.transform);
+        UI<Text>("Hp", fill.transform);
         return fill;
     }
 
@@ -79,33 +70,33 @@ public class ResultCameraTests : BattleTest
             mission.map = map.AddComponent<MapCreate>();
 
             Transform canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" }.transform;
-            result = Ui<SkeletonGraphic>("Result", canvas);
+            result = UI<SkeletonGraphic>("Result", canvas);
             result.gameObject.SetActive(false);
-            GameObject lost = Node("Failed", canvas).gameObject, won = Node("Complete", canvas).gameObject;
-            Ui<Text>("Title", won.transform);
-            Ui<Image>("Reward", won.transform);
+            GameObject lost = UI("Failed", canvas), won = UI("Complete", canvas);
+            UI<Text>("Title", won.transform);
+            UI<Image>("Reward", won.transform);
             lost.SetActive(false);
             won.SetActive(false);
             check = new GameObject("PlayCheck").AddComponent<PlayCheck>();
             check.enemys = mission;
-            check.texts = Enumerable.Range(0, 4).Select(i => Ui<Text>("Text" + i, canvas)).ToArray();
+            check.texts = Enumerable.Range(0, 4).Select(i => UI<Text>("Text" + i, canvas)).ToArray();
             check.cityHp = Fill(lost.transform);
             check.recoveryCityHp = Fill(won.transform);
             check.bigGoldBar = rescue.bigGold;
             check.messages = new[] { lost, won };
-            check.specialReward = Node("SpecialReward", won.transform).gameObject;
+            check.specialReward = UI("SpecialReward", won.transform);
             check.unitZip = ResultPanel(won.transform);
             check.unitZipDie = new[] { ResultPanel(lost.transform), ResultPanel(won.transform) };
             check.playersManager = playersManager;
             check.skeletonGraphic = result;
             check.portal = rescue.portal;
-            check.title_Text = Ui<Text>("MissionTitle", canvas);
-            check.mission_Text = Ui<Text>("MissionProgress", canvas);
-            check.Fade = Ui<FadeOut>("Fade", canvas);
+            check.title_Text = UI<Text>("MissionTitle", canvas);
+            check.mission_Text = UI<Text>("MissionProgress", canvas);
+            check.Fade = UI<FadeOut>("Fade", canvas);
             check.Fade.gameObject.AddComponent<Image>();
-            check.recoveryImage = Node("RecoveryImage", won.transform).gameObject;
+            check.recoveryImage = UI("RecoveryImage", won.transform);
             check.recoveryResult = new Sprite();
-            check.joyStick_UI = Ui<JoyStick_UI>("JoyStick", Ui<GraphicRaycaster>("PadCanvas").transform);
+            check.joyStick_UI = UI<JoyStick_UI>("JoyStick", UI<GraphicRaycaster>("PadCanvas", null).transform);
         });
         mission.targetSize = targetSize;
         rescue.gameObject.SetActive(kind >= 7);
@@ -263,23 +254,23 @@ public class ResultCameraTests : BattleTest
             view.enabled = false;
             view.map = City();
             Pools();
-            GameObject chick = Prefab("Chick", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(Boss_Chick));
+            GameObject chick = Asset("Chick", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(Boss_Chick));
             chick.tag = "Boss";
             chick.layer = LayerMask.NameToLayer("Boss");
-            Part(chick, "WeakNess");
-            Part(chick, "Life");
-            Part(chick, "Foot", typeof(BoxCollider2D));
-            Part(chick, "Dust");
-            Part(chick, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
-            Part(chick, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
+            Child(chick, "WeakNess");
+            Child(chick, "Life");
+            Child(chick, "Foot", typeof(BoxCollider2D));
+            Child(chick, "Dust");
+            Child(chick, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
+            Child(chick, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
             chick.GetComponent<Boss_Chick>().bossName = BossName.Chick;
             BossPool bosses = new GameObject("BossPool").AddComponent<BossPool>();
             bosses.obj_boss = new BossBase[] { null, chick.GetComponent<Boss_Chick>() };
-            bosses.bossHp = Prefab("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+            bosses.bossHp = Asset("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
             bosses.bossHpCanvas = hpCanvas;
             bosses.bossZip = new GameObject("Bosses").transform;
             bosses.bulletPool = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
-            bosses.bulletPool.obj_beShot2Piece = Prefab("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D), typeof(BossParticlePiece)).GetComponent<BossParticlePiece>();
+            bosses.bulletPool.obj_beShot2Piece = Asset("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D), typeof(BossParticlePiece)).GetComponent<BossParticlePiece>();
             MainEnemy boss = new GameObject("MainEnemy").AddComponent<MainEnemy>();
             boss.createBoss = new GameObject("CreateBoss").AddComponent<CreateBoss>();
             boss.createBoss.bossPool = bosses;

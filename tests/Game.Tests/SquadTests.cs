@@ -2,43 +2,12 @@ using System;
 using System.Linq;
 using Steamworks;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class SquadTests : GameTest
 {
-    // ---- scene pieces (also used by WorldMapTests) ----
-
-    internal static GameObject UI(string name, Transform parent, params Type[] components)
-    {
-        GameObject go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
-        if (parent != null) go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    internal static T UI<T>(string name, Transform parent) where T : Component { return UI(name, parent, typeof(T)).GetComponent<T>(); }
-
-    internal static Text Txt(Transform parent) { return UI<Text>("Text", parent); }
-
-    internal static Sprite[] Sprites(int count, string name) { return Enumerable.Range(0, count).Select(i => new Sprite(name + i)).ToArray(); }
-
-    /// <summary>Loads a slot as LoadGame.LoadGameData does.</summary>
-    internal static void LoadSlot(int slot)
-    {
-        UserData._instence.LoadEvent(slot);
-        UserData._instence.LoadCustom(slot);
-        UserData._instence.LoadWorld(slot);
-        GameInfo._instence.currentGameInfo = slot;
-    }
-
-    /// <summary>A slot past the story's first steps: every dialogue already seen.</summary>
-    internal static void SeenStory()
-    {
-        foreach (EventScene e in UserData._instence.eventScene) e.event_Scene = true;
-    }
-
     /// <summary>The view that shows a status panel: child 2 is its text.</summary>
     static GameObject Status(Transform parent)
     {
@@ -47,38 +16,6 @@ public class SquadTests : GameTest
         UI("Title", status.transform);
         Txt(status.transform);
         return status;
-    }
-
-    /// <summary>The shop tab: choice mark, product list, state panel and a product prefab.</summary>
-    internal static Shop MakeShop(Transform parent)
-    {
-        GameObject product = PlayerLoop.NewAsset("Product", typeof(RectTransform), typeof(SHopChoice));
-        UI("Image", product.transform, typeof(Image));
-        Txt(UI("Level", product.transform, typeof(Text)).transform);
-        UI("Sold", product.transform);
-        Shop shop = UI<Shop>("Shop", parent);
-        UI("Choice", shop.transform, typeof(Image));
-        UI("List", shop.transform);
-        UI("State", shop.transform);
-        shop.product = product.GetComponent<SHopChoice>();
-        shop.sprite = Sprites(6, "Unit");
-        shop.gratSprite = Sprites(6, "Grey");
-        shop.statusExplanation = Txt(shop.transform);
-        shop.priceText = Txt(shop.transform);
-        shop.myGold = Txt(shop.transform);
-        shop.memberName = Txt(shop.transform);
-        shop.notBuyMessage = UI<ObjActiveOff>("NotBuy", shop.transform);
-        Txt(UI("Box", shop.notBuyMessage.transform).transform);
-        shop.notBuyMessage.gameObject.SetActive(false);
-        shop.notification = UI("Notification", shop.transform);
-        return shop;
-    }
-
-    internal static void Tap(Component c)
-    {
-        PointerEventData e = new PointerEventData(EventSystem.current) { position = c.transform.position };
-        ((IPointerDownHandler)c).OnPointerDown(e);
-        (c as IPointerUpHandler)?.OnPointerUp(e);
     }
 
     static Shop Shop()
@@ -136,7 +73,7 @@ public class SquadTests : GameTest
             data.possessCount = Txt(null);
             data.memberName = Txt(null);
             data.talkEvent2 = UI<TalkEvent2>("TalkEvent", null);
-            GameObject entry = PlayerLoop.NewAsset("Mercenary", typeof(RectTransform), typeof(ChiceMercenarys));
+            GameObject entry = Asset("Mercenary", typeof(RectTransform), typeof(ChiceMercenarys));
             UI("Image", entry.transform, typeof(Image));
             Txt(entry.transform);
             list = UI<AddContents>("Contents", null);
@@ -325,7 +262,7 @@ public class SquadTests : GameTest
             UI("Mark", panel.transform, typeof(Image));
             panel.unitStatus = Status(null);
             panel.memberName = Txt(null);
-            GameObject slot = PlayerLoop.NewAsset("Member", typeof(RectTransform), typeof(Image), typeof(OwnChoiceMember));
+            GameObject slot = Asset("Member", typeof(RectTransform), typeof(Image), typeof(OwnChoiceMember));
             UI("Portrait", slot.transform, typeof(Image));
             Txt(slot.transform);
             Txt(slot.transform);

@@ -104,14 +104,6 @@ public class StoryTests : GameTest
         return fade;
     }
 
-    static GameObject Hidden(string name, Transform parent = null)
-    {
-        GameObject made = new GameObject(name);
-        made.transform.SetParent(parent, false);
-        made.SetActive(false);
-        return made;
-    }
-
     // The world map's (and a battle's) story object: TalkEvent2 and its dialogue box, the gamepad cursor it
     // borrows, the tutorial hand over a city button.
     static TalkEvent2 MakeStory()
@@ -125,7 +117,7 @@ public class StoryTests : GameTest
             story = new GameObject("TalkEvent").AddComponent<TalkEvent2>();
             story.talkSystem = MakeTalk(story.transform);
             story.joyStick = joy;
-            story.EndingImage = Hidden("EndingImage");
+            story.EndingImage = Hidden(null, "EndingImage");
         });
         return story;
     }
@@ -140,17 +132,14 @@ public class StoryTests : GameTest
             scene = new GameObject("Event").AddComponent<Talk_Event3>();
             scene.talkSystem = MakeTalk(scene.transform);
             scene.fadeOut = MakeFade();
-            scene.airShip = Hidden("AirShip").AddComponent<Ailien>();
+            scene.airShip = Hidden(null, "AirShip").AddComponent<Ailien>();
             scene.airShip.ailienRea = new GameObject("AlienRea", typeof(Animator));
-            scene.eventObj = Enumerable.Range(0, 4).Select(i => Hidden("Set" + i)).ToArray();
-            Transform leaders = new GameObject("Leaders").transform;
-            leaders.SetParent(scene.eventObj[0].transform, false);
-            for (int i = 0; i < 6; i++) Hidden("Leader" + i, leaders);
+            scene.eventObj = Enumerable.Range(0, 4).Select(i => Hidden(null, "Set" + i)).ToArray();
+            GameObject leaders = Child(scene.eventObj[0], "Leaders");
+            for (int i = 0; i < 6; i++) Hidden(leaders, "Leader" + i);
         });
         return scene;
     }
-
-    static void Seconds(float s, float dt = 1f / 60f) { PlayerLoop.Frames((int)(s / dt) + 1, dt); }
 
     [Fact]
     public void J28_EndingPlaysBothPagesPostsTheCampaignScoreAndReturnsToMain()
@@ -208,9 +197,9 @@ public class StoryTests : GameTest
         {
             intro = new GameObject("Opening").AddComponent<TalkEvent>();
             new GameObject("Crash").transform.SetParent(intro.transform, false);
-            Hidden("Office", intro.transform);
+            Hidden(intro.gameObject, "Office");
             intro.mark = new GameObject("Mark", typeof(Animator));
-            intro.rea = Hidden("Rea");
+            intro.rea = Hidden(null, "Rea");
             intro.fadeOut = MakeFade();
             intro.talkSystem = MakeTalk(intro.transform);
         });
@@ -295,15 +284,6 @@ public class StoryTests : GameTest
 
     // ---- The tutorial scene: a battle scene (squad, pools, camera, pause menu) with the tutorial's own objects ----
 
-    static GameObject Asset(string name, params System.Type[] types) { return PlayerLoop.NewAsset(name, types); }
-
-    static GameObject Part(GameObject parent, string name, params System.Type[] types)
-    {
-        GameObject part = new GameObject(name, types);
-        part.transform.SetParent(parent.transform, false);
-        return part;
-    }
-
     // A character as its prefab is laid out: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body. Made
     // inside a scene load (a prefab when asset).
     static T Unit<T>(string name, CharacterType type, string layer, bool asset = false, Transform parent = null) where T : NewCharaterBase
@@ -312,10 +292,10 @@ public class StoryTests : GameTest
         GameObject root = asset ? Asset(name, types) : new GameObject(name, types);
         root.transform.SetParent(parent, false);
         root.layer = LayerMask.NameToLayer(layer);
-        Part(Part(root, "Gun"), "Muzzle");
-        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
-        Part(root, "Foot", typeof(CapsuleCollider2D));
-        Part(root, "Body");
+        Child(Child(root, "Gun"), "Muzzle");
+        Child(Child(root, "Life"), "Heal", typeof(ParticleSystem));
+        Child(root, "Foot", typeof(CapsuleCollider2D));
+        Child(root, "Body");
         T unit = root.GetComponent<T>();
         typeof(NewCharaterBase).GetField("characterType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, type);
         return unit;
@@ -324,18 +304,18 @@ public class StoryTests : GameTest
     // A help circle: 0 ring, 1 bar (0 text).
     static GameObject Circle(GameObject circle)
     {
-        Part(circle, "Ring");
-        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
+        Child(circle, "Ring");
+        Child(Child(circle, "Bar", typeof(Image)), "Text", typeof(Text));
         return circle;
     }
 
     // An HP bar: 0 hp, 1 bullets, 2 reload, 3 skill.
     static GameObject Bar(GameObject bar)
     {
-        Part(bar, "Hp", typeof(Image));
-        Part(bar, "Bullets", typeof(Image));
-        Part(bar, "Reload");
-        Part(bar, "Skill", typeof(Image));
+        Child(bar, "Hp", typeof(Image));
+        Child(bar, "Bullets", typeof(Image));
+        Child(bar, "Reload");
+        Child(bar, "Skill", typeof(Image));
         return bar;
     }
 
@@ -373,13 +353,13 @@ public class StoryTests : GameTest
             {
                 GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
                 b.layer = LayerMask.NameToLayer("Attack");
-                Part(b, "Sprite", typeof(SpriteRenderer));
-                Part(b, "Glow", typeof(SpriteRenderer));
+                Child(b, "Sprite", typeof(SpriteRenderer));
+                Child(b, "Glow", typeof(SpriteRenderer));
                 return b.GetComponent<Bullet>();
             }
 
             GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
-            Part(cam, "Listener");
+            Child(cam, "Listener");
             CameraMove cameraMove = cam.AddComponent<CameraMove>();
             cameraMove.enabled = false;
             cameraMove.redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
@@ -420,7 +400,7 @@ public class StoryTests : GameTest
                 p.boom_size = 1;
                 p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
                 GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
-                Part(barrier, "Sprite", typeof(SpriteRenderer));
+                Child(barrier, "Sprite", typeof(SpriteRenderer));
                 p.obj_barrier = barrier.GetComponent<Barrier>();
                 p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
                 p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
@@ -435,7 +415,7 @@ public class StoryTests : GameTest
 
             Transform hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
             GameObject arrow = Asset("HelpArrow");
-            Part(arrow, "Arrow", typeof(Animator));
+            Child(arrow, "Arrow", typeof(Animator));
             SafeLife safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
             safeLife.lifePool = Pool<LifePool>("LifePool", p =>
             {
@@ -450,24 +430,24 @@ public class StoryTests : GameTest
             GameUI menu = ui.AddComponent<GameUI>();
             menu.enabled = false;
             menu.ui_Image = sprites;
-            menu.showUI = Part(ui, "ShowUI", typeof(Image)).GetComponent<Image>();
-            menu.uis = Part(ui, "Uis", typeof(RectTransform)).GetComponent<RectTransform>();
-            Part(menu.uis.gameObject, "Keys", typeof(RectTransform));
-            Part(menu.uis.gameObject, "Pad", typeof(RectTransform));
-            menu.back = Part(ui, "Bgm", typeof(Slider)).GetComponent<Slider>();
-            menu.effect = Part(ui, "Effect", typeof(Slider)).GetComponent<Slider>();
-            menu.beShotEffect = Part(ui, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
-            menu.showButtonInfo = Part(ui, "ShowButtonInfo");
-            menu.buttonInfo = Part(ui, "ButtonInfo");
-            menu.menu = Hidden("Menu", ui.transform);
-            menu.CheckGiveMassage = Hidden("GiveUp", ui.transform);
+            menu.showUI = Child(ui, "ShowUI", typeof(Image)).GetComponent<Image>();
+            menu.uis = Child(ui, "Uis", typeof(RectTransform)).GetComponent<RectTransform>();
+            Child(menu.uis.gameObject, "Keys", typeof(RectTransform));
+            Child(menu.uis.gameObject, "Pad", typeof(RectTransform));
+            menu.back = Child(ui, "Bgm", typeof(Slider)).GetComponent<Slider>();
+            menu.effect = Child(ui, "Effect", typeof(Slider)).GetComponent<Slider>();
+            menu.beShotEffect = Child(ui, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
+            menu.showButtonInfo = Child(ui, "ShowButtonInfo");
+            menu.buttonInfo = Child(ui, "ButtonInfo");
+            menu.menu = Hidden(ui.gameObject, "Menu");
+            menu.CheckGiveMassage = Hidden(ui.gameObject, "GiveUp");
             PCInput pcInput = new GameObject("PCInput").AddComponent<PCInput>();
             pcInput.menu = menu;
 
             PlayersManager squad = new GameObject("PlayersManager").AddComponent<PlayersManager>();
             for (int slot = 0; slot < 2; slot++)
             {
-                Transform leaders = Part(squad.gameObject, "Leaders" + slot).transform;
+                Transform leaders = Child(squad.gameObject, "Leaders" + slot).transform;
                 for (int i = 0; i < 6; i++)
                 {
                     NewCharaterBase leader = slot == 0
@@ -477,12 +457,12 @@ public class StoryTests : GameTest
                     leader.gameObject.SetActive(false);
                 }
             }
-            Part(squad.gameObject, "Mercenarys");
+            Child(squad.gameObject, "Mercenarys");
             squad.hpBar = new[] { new GameObject("HpBars0"), new GameObject("HpBars1") };
-            foreach (GameObject bars in squad.hpBar) Bar(Part(bars, "Bar"));
+            foreach (GameObject bars in squad.hpBar) Bar(Child(bars, "Bar"));
             squad.uiSelect = new GameObject("UiSelect").transform;
-            Hidden("Keys", squad.uiSelect);
-            Hidden("Pad", squad.uiSelect);
+            Hidden(squad.uiSelect.gameObject, "Keys");
+            Hidden(squad.uiSelect.gameObject, "Pad");
             squad.uis = menu;
             squad._camera = cameraMove;
             squad.pCInput = pcInput;
@@ -490,7 +470,7 @@ public class StoryTests : GameTest
             Inspector.Set(squad, "skilleZip", skilleZip);
             t.mark = squad.transform.GetChild(0).GetChild(0).GetComponent<Player>();
             t.mark.safeLife = safeLife;
-            t.mark.autoTarget = Hidden("AutoTarget").transform;
+            t.mark.autoTarget = Hidden(null, "AutoTarget").transform;
             squad.mercenaryPool = Pool<MercenaryPool>("MercenaryPool", p =>
             {
                 p.obj_mercenary = new[] { Unit<Mercenary>("Rifleman", CharacterType.RIFLEMAN, "Player", true) };
@@ -521,22 +501,22 @@ public class StoryTests : GameTest
             Inspector.Set(t.rea, "unitData", reaData);
 
             t.tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
-            Part(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
-            t.tutorial.tutoObj = Hidden("Bubble").transform;
-            t.tutorial.tutoText = Part(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
+            Child(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
+            t.tutorial.tutoObj = Hidden(null, "Bubble").transform;
+            t.tutorial.tutoText = Child(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
 
             t.action = new GameObject("TutorialAction").AddComponent<TutorialAction>();
             RescueManager rescue = new GameObject("RescueManager").AddComponent<RescueManager>();
-            t.gold = Hidden("BigGoldBar").AddComponent<BigGoldBar>();
+            t.gold = Hidden(null, "BigGoldBar").AddComponent<BigGoldBar>();
             t.gold.gameObject.AddComponent<BoxCollider2D>();
             t.gold.rescueManager = rescue;
-            t.portal = Hidden("Portal").AddComponent<Portal>();
+            t.portal = Hidden(null, "Portal").AddComponent<Portal>();
             t.portal.gameObject.AddComponent<BoxCollider2D>();
             t.portal.transform.position = new Vector3(30f, 0f);
             rescue.rescuePool = Pool<RescuePool>("RescuePool", p =>
             {
                 GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
-                Part(captive, "Help");
+                Child(captive, "Help");
                 p.obj_rescue = captive.GetComponent<RescuePlayer>();
                 p.obj_circle = Circle(Asset("GoldCircle", typeof(Image))).GetComponent<Image>();
                 p.obj_circle2 = Circle(Asset("RescueCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
@@ -547,9 +527,9 @@ public class StoryTests : GameTest
             });
             rescue.bigGold = t.gold;
             rescue.playersManager = squad;
-            rescue.escape = Hidden("Escape");
+            rescue.escape = Hidden(null, "Escape");
             rescue.currentMember = new GameObject("Members", typeof(Text)).GetComponent<Text>();
-            rescue.escape_Arrow = Hidden("EscapeArrow");
+            rescue.escape_Arrow = Hidden(null, "EscapeArrow");
             rescue.portal = t.portal;
             t.tutorial.rescueManager = rescue;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static SquadTests;
 
 public class WorldMapTests : GameTest
 {
@@ -89,7 +88,7 @@ public class WorldMapTests : GameTest
             GameObject small = UI("Small", map.unitZip.transform);
             UI("Contents", small.transform);
             small.SetActive(false);
-            map.unitZip.small = PlayerLoop.NewAsset("Unit", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+            map.unitZip.small = Asset("Unit", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
             map.unitZip.unitImages = Sprites(40, "Unit");
             map.missionName = Txt(briefing.transform);
             map.missionExplanation = Txt(briefing.transform);
