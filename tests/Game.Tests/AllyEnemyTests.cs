@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BattleScene;
 
 /// <summary>
 /// The parts of a battle scene that units, pools and props read, made as the scene holds them: prefabs are assets
@@ -23,29 +24,7 @@ public abstract class BattleTest : GameTest
     protected Transform hpCanvas;
     protected GameObject hpBar;
 
-    /// <summary>A character prefab: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body.</summary>
-    protected static T UnitPrefab<T>(CharacterType type, string tag, string layer) where T : NewCharaterBase
-    {
-        GameObject root = Asset(type.ToString(), typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T));
-        root.tag = tag;
-        root.layer = LayerMask.NameToLayer(layer);
-        Child(Child(root, "Gun"), "Muzzle");
-        Child(Child(root, "Life"), "Heal", typeof(ParticleSystem));
-        Child(root, "Foot", typeof(CapsuleCollider2D));
-        Child(root, "Body");
-        T unit = root.GetComponent<T>();
-        Inspector.Set(unit, "characterType", type);
-        return unit;
-    }
-
-    /// <summary>A help circle: 0 ring, 1 bar (0 text).</summary>
-    protected static ObjActiveOff CirclePrefab()
-    {
-        GameObject circle = Asset("HelpCircle", typeof(Animator), typeof(ObjActiveOff));
-        Child(circle, "Ring");
-        Child(Child(circle, "Bar", typeof(Image)), "Text", typeof(Text));
-        return circle.GetComponent<ObjActiveOff>();
-    }
+    protected static ObjActiveOff CirclePrefab() { return Circle(Asset("HelpCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>(); }
 
     static T Pool<T>(Transform parent, string name, Action<T> setUp) where T : Component
     {
@@ -61,11 +40,7 @@ public abstract class BattleTest : GameTest
         Boot();
         PlayerLoop.Load(() =>
         {
-            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
-            new GameObject("Listener").transform.SetParent(cam.transform, false);
-            ObjActiveOff redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
-            cameraMove = cam.AddComponent<CameraMove>();
-            cameraMove.redBar = redBar;
+            cameraMove = MainCamera(null);
             Pools();
             leader = Instantiate(UnitPrefab<Player>(CharacterType.MARK, "Player", "Player"), playersManager.transform.GetChild(0));
             leader.safeLife = safeLife;
@@ -85,11 +60,7 @@ public abstract class BattleTest : GameTest
             Child(b, "Glow", typeof(SpriteRenderer));
             return b.GetComponent<Bullet>();
         }
-        GameObject bar = hpBar = Asset("HpBar", typeof(RectTransform));
-        Child(bar, "Hp", typeof(Image));
-        Child(bar, "Bullets", typeof(Image));
-        Child(bar, "Reload");
-        Child(bar, "Skill", typeof(Image));
+        GameObject bar = hpBar = Bar(Asset("HpBar", typeof(RectTransform)));
         Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
 
         DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
@@ -256,13 +227,10 @@ public abstract class BattleTest : GameTest
         {
             GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
             Child(captive, "Help");
-            GameObject ring = Asset("GoldCircle", typeof(Image));
-            Child(ring, "Ring");
-            Child(Child(ring, "Bar", typeof(Image)), "Text", typeof(Text));
             RescuePool pool = new GameObject("RescuePool").AddComponent<RescuePool>();
             pool.obj_rescue = captive.GetComponent<RescuePlayer>();
             pool.obj_circle2 = CirclePrefab();
-            pool.obj_circle = ring.GetComponent<Image>();
+            pool.obj_circle = Circle(Asset("GoldCircle", typeof(RectTransform), typeof(Image))).GetComponent<Image>();
             pool.circleCase = hpCanvas;
             pool.rescuePlayers = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray();
             pool.obj_goldBar = Asset("GoldBar", typeof(SpriteRenderer)).transform;

@@ -74,14 +74,14 @@ internal static class BattleScene
     }
 
     /// <summary>A fill bar as the hp prefabs hold it: 0 HP fill, 1 bullet gauge, 2 reload icon, 3 skill fill.</summary>
-    static GameObject Bar(GameObject bar)
+    internal static GameObject Bar(GameObject bar)
     {
         foreach (string part in new[] { "Hp", "Bullet", "ReRoad", "Skille" }) Child(bar, part, typeof(RectTransform), typeof(Image));
         return bar;
     }
 
     /// <summary>A help circle: child 1 is the fill Image with the Text as its child 0.</summary>
-    static GameObject Circle(GameObject circle)
+    internal static GameObject Circle(GameObject circle)
     {
         Child(circle, "Back", typeof(Image));
         Child(Child(circle, "Fill", typeof(Image)), "Text", typeof(Text));
@@ -90,10 +90,10 @@ internal static class BattleScene
 
     /// <summary>A soldier as NewCharaterBase reads it: 0 gun pivot (its child 0 the muzzle), 1 life (its child 0
     /// the heal particle), 2 foot capsule, 3 body.</summary>
-    static T Unit<T>(GameObject go, CharacterType type, string tag, int layer) where T : NewCharaterBase
+    internal static T Unit<T>(GameObject go, CharacterType type, string tag, string layer) where T : NewCharaterBase
     {
         go.tag = tag;
-        go.layer = layer;
+        go.layer = LayerMask.NameToLayer(layer);
         foreach (Type t in new[] { typeof(Animator), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D) }) go.AddComponent(t);
         Child(Child(go, "Gun"), "Muzzle");
         Child(Child(go, "Life"), "Zen", typeof(ParticleSystem));
@@ -102,6 +102,19 @@ internal static class BattleScene
         T unit = go.AddComponent<T>();
         Inspector.Set(unit, "characterType", type);
         return unit;
+    }
+
+    internal static T UnitPrefab<T>(CharacterType type, string tag, string layer) where T : NewCharaterBase { return Unit<T>(Asset(type.ToString()), type, tag, layer); }
+
+    /// <summary>The main camera with its audio listener child and the grey filter; it shows the red bar (hidden,
+    /// under <paramref name="canvas"/>) as it shakes.</summary>
+    internal static CameraMove MainCamera(GameObject canvas)
+    {
+        GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
+        Child(camera, "Listener");
+        CameraMove move = camera.AddComponent<CameraMove>();
+        move.redBar = Hidden(canvas, "RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
+        return move;
     }
 
     static BossBase Boss(Type type, BossName name)
@@ -256,15 +269,9 @@ internal static class BattleScene
             // Cameras: the main camera with its audio listener child and the grey filter.
             GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster));
             canvas.tag = "Canvas";
-            GameObject redBar = Child(canvas, "RedBar", typeof(Animator), typeof(ObjActiveOff));
-            redBar.SetActive(false);
-            GameObject camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale));
-            camera.tag = "MainCamera";
-            Child(camera, "Listener");
-            b.cam = camera.AddComponent<CameraMove>();
+            b.cam = MainCamera(canvas);
             b.cam.enabled = false;
             b.cam.map = b.map;
-            b.cam.redBar = redBar.GetComponent<ObjActiveOff>();
 
             // Revive zones.
             LifePool lives = new GameObject("LifePool").AddComponent<LifePool>();
@@ -288,11 +295,11 @@ internal static class BattleScene
                     leader.SetActive(false);
                     if (seat == 0)
                     {
-                        Player p = Unit<Player>(leader, (CharacterType)n, "Player", 9);
+                        Player p = Unit<Player>(leader, (CharacterType)n, "Player", "Player");
                         p.safeLife = safeLife;
                         p.autoTarget = autoTarget.transform;
                     }
-                    else Unit<Commander>(leader, (CharacterType)n, "Commander", 9).safeLife = safeLife;
+                    else Unit<Commander>(leader, (CharacterType)n, "Commander", "Player").safeLife = safeLife;
                 }
             }
             Child(players, "Troops");
@@ -310,7 +317,7 @@ internal static class BattleScene
             b.squad.unitLifeImage = Sprites(12);
             MercenaryPool hires = new GameObject("MercenaryPool").AddComponent<MercenaryPool>();
             hires.hpCanvas = hpCanvas.transform;
-            hires.obj_mercenary = Enumerable.Range(0, 6).Select(t => Unit<Mercenary>(Asset("Troop" + t), CharacterType.RIFLEMAN + t, "Mercenary", 9)).ToArray();
+            hires.obj_mercenary = Enumerable.Range(0, 6).Select(t => UnitPrefab<Mercenary>(CharacterType.RIFLEMAN + t, "Mercenary", "Player")).ToArray();
             foreach (Mercenary m in hires.obj_mercenary) m.safeLife = safeLife;
             hires.gunLocker = b.guns;
             hires.skilleZip = b.skills;
@@ -413,8 +420,8 @@ internal static class BattleScene
             Inspector.Set(b.enemyPool, "skilleZip", b.skills);
             Inspector.Set(b.enemyPool, "obj_hp", Bar(Asset("EnemyBar", typeof(RectTransform), typeof(Image))).GetComponent<Image>());
             Inspector.Set(b.enemyPool, "hpCanvas", hpCanvas.transform);
-            Inspector.Set(b.enemyPool, "obj_enemy", Enumerable.Range(0, 6).Select(t => Unit<Enemy>(Asset("Enemy" + t), CharacterType.E_RIFLEMAN + t, "Enemy", 10)).ToArray());
-            Inspector.Set(b.enemyPool, "obj_enemyCommander", Enumerable.Range(0, 7).Select(t => Unit<Enemy>(Asset("EnemyLeader" + t), t < 6 ? CharacterType.TONY + t : CharacterType.BIGTONY, "Enemy", 10)).ToArray());
+            Inspector.Set(b.enemyPool, "obj_enemy", Enumerable.Range(0, 6).Select(t => UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN + t, "Enemy", "Enemy")).ToArray());
+            Inspector.Set(b.enemyPool, "obj_enemyCommander", Enumerable.Range(0, 7).Select(t => UnitPrefab<Enemy>(t < 6 ? CharacterType.TONY + t : CharacterType.BIGTONY, "Enemy", "Enemy")).ToArray());
             Inspector.Set(b.enemyPool, "showBoss", bossHp.GetComponent<ShowBossHp>());
             Inspector.Set(b.enemyPool, "showHp", showHp);
             b.createEnemy = createEnemy.AddComponent<CreateEnemy>();

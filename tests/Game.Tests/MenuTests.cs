@@ -99,16 +99,10 @@ public class MenuTests : GameTest
     // The battle's pause menu: the player (a unit with a full magazine), the GameUI canvas and the Exit that Escape drives.
     static GameUI PauseMenu(string exitName = "Menu")
     {
-        Make<Player>("Player", player =>
+        PlayerLoop.Load(() =>
         {
-            player.tag = "Player";
+            Player player = BattleScene.Unit<Player>(new GameObject("Player"), CharacterType.MARK, "Player", "Player");
             player.enabled = false;
-            player.gameObject.AddComponent<SpriteRenderer>();
-            player.gameObject.AddComponent<BoxCollider2D>();
-            Child(Child(player.gameObject, "Gun"), "Muzzle");
-            Child(Child(player.gameObject, "Life"), "Heal", typeof(ParticleSystem));
-            Child(player.gameObject, "Foot", typeof(CapsuleCollider2D));
-            Child(player.gameObject, "Body");
             UnitData data = Singleton<DataManager>._instence.unitDatas[0];
             Inspector.Set(player, "unitData", data);
             player.currentBullet = (int)Get(data, "maxBullet");

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static BattleScene;
 
 public class ResultCameraTests : BattleTest
 {

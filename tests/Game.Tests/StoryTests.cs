@@ -4,6 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BattleScene;
 
 public class StoryTests : GameTest
 {
@@ -284,41 +285,6 @@ public class StoryTests : GameTest
 
     // ---- The tutorial scene: a battle scene (squad, pools, camera, pause menu) with the tutorial's own objects ----
 
-    // A character as its prefab is laid out: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body. Made
-    // inside a scene load (a prefab when asset).
-    static T Unit<T>(string name, CharacterType type, string layer, bool asset = false, Transform parent = null) where T : NewCharaterBase
-    {
-        System.Type[] types = { typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T) };
-        GameObject root = asset ? Asset(name, types) : new GameObject(name, types);
-        root.transform.SetParent(parent, false);
-        root.layer = LayerMask.NameToLayer(layer);
-        Child(Child(root, "Gun"), "Muzzle");
-        Child(Child(root, "Life"), "Heal", typeof(ParticleSystem));
-        Child(root, "Foot", typeof(CapsuleCollider2D));
-        Child(root, "Body");
-        T unit = root.GetComponent<T>();
-        typeof(NewCharaterBase).GetField("characterType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, type);
-        return unit;
-    }
-
-    // A help circle: 0 ring, 1 bar (0 text).
-    static GameObject Circle(GameObject circle)
-    {
-        Child(circle, "Ring");
-        Child(Child(circle, "Bar", typeof(Image)), "Text", typeof(Text));
-        return circle;
-    }
-
-    // An HP bar: 0 hp, 1 bullets, 2 reload, 3 skill.
-    static GameObject Bar(GameObject bar)
-    {
-        Child(bar, "Hp", typeof(Image));
-        Child(bar, "Bullets", typeof(Image));
-        Child(bar, "Reload");
-        Child(bar, "Skill", typeof(Image));
-        return bar;
-    }
-
     static T Pool<T>(string name, System.Action<T> setUp, Transform parent = null) where T : Component
     {
         T pool = new GameObject(name).AddComponent<T>();
@@ -358,11 +324,8 @@ public class StoryTests : GameTest
                 return b.GetComponent<Bullet>();
             }
 
-            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
-            Child(cam, "Listener");
-            CameraMove cameraMove = cam.AddComponent<CameraMove>();
+            CameraMove cameraMove = MainCamera(null);
             cameraMove.enabled = false;
-            cameraMove.redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
             Inspector.Set(new GameObject("DamageTextPool").AddComponent<DamageTextPool>(), "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
 
             GunLocker gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
@@ -447,14 +410,12 @@ public class StoryTests : GameTest
             PlayersManager squad = new GameObject("PlayersManager").AddComponent<PlayersManager>();
             for (int slot = 0; slot < 2; slot++)
             {
-                Transform leaders = Child(squad.gameObject, "Leaders" + slot).transform;
+                GameObject leaders = Child(squad.gameObject, "Leaders" + slot);
                 for (int i = 0; i < 6; i++)
                 {
-                    NewCharaterBase leader = slot == 0
-                        ? (NewCharaterBase)Unit<Player>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders)
-                        : Unit<Commander>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders);
-                    leader.gameObject.tag = slot == 0 ? "Player" : "Commander";
-                    leader.gameObject.SetActive(false);
+                    GameObject leader = Hidden(leaders, ((CharacterType)i).ToString());
+                    if (slot == 0) Unit<Player>(leader, (CharacterType)i, "Player", "Player");
+                    else Unit<Commander>(leader, (CharacterType)i, "Commander", "Player");
                 }
             }
             Child(squad.gameObject, "Mercenarys");
@@ -473,7 +434,7 @@ public class StoryTests : GameTest
             t.mark.autoTarget = Hidden(null, "AutoTarget").transform;
             squad.mercenaryPool = Pool<MercenaryPool>("MercenaryPool", p =>
             {
-                p.obj_mercenary = new[] { Unit<Mercenary>("Rifleman", CharacterType.RIFLEMAN, "Player", true) };
+                p.obj_mercenary = new[] { UnitPrefab<Mercenary>(CharacterType.RIFLEMAN, "Untagged", "Player") };
                 p.gunLocker = gunLocker;
                 p.skilleZip = skilleZip;
                 p.barImage = hpBar.transform;
@@ -488,12 +449,10 @@ public class StoryTests : GameTest
                 Inspector.Set(p, "skilleZip", skilleZip);
                 Inspector.Set(p, "obj_hp", hpBar.GetComponent<Image>());
                 Inspector.Set(p, "hpCanvas", hpCanvas);
-                Enemy soldier = Unit<Enemy>("Soldier", CharacterType.E_RIFLEMAN, "Enemy", true);
-                soldier.gameObject.tag = "Enemy";
-                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(soldier, 6).ToArray());
+                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
             });
 
-            t.rea = Unit<Rea>("Rea", CharacterType.RIFLEMAN, "Player");
+            t.rea = Unit<Rea>(new GameObject("Rea"), CharacterType.RIFLEMAN, "Untagged", "Player");
             t.rea.transform.position = new Vector3(1f, 0f);
             t.rea.player = t.mark;
             UnitData reaData = new UnitData();
