@@ -52,82 +52,12 @@ public abstract class BattleTest : GameTest
     /// <summary>The pools and squad holders a fight scene has (made inside a scene load).</summary>
     protected void Pools()
     {
-        Bullet BulletPrefab(string name)
-        {
-            GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
-            b.layer = LayerMask.NameToLayer("Attack");
-            Child(b, "Sprite", typeof(SpriteRenderer));
-            Child(b, "Glow", typeof(SpriteRenderer));
-            return b.GetComponent<Bullet>();
-        }
+        hpCanvas = HpCanvas().transform.parent;
         GameObject bar = hpBar = Bar(Asset("HpBar", typeof(RectTransform)));
-        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
-
-        DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
-        Inspector.Set(texts, "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
-
-        gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
-        gunLocker.gunSprite = sprites;
-        gunLocker.gunEffect = sprites.Take(4).ToArray();
-        Pool<BulletPool>(gunLocker.transform, "BulletPool", p =>
-        {
-            p.obj_bullet1 = BulletPrefab("Bullet1");
-            p.obj_bullet2 = BulletPrefab("Bullet2");
-            p.obj_bullet3 = BulletPrefab("Bullet3");
-            p.obj_bullet4 = BulletPrefab("Bullet4");
-            p.bullet_size = 4;
-            p.obj_EmptyCartridge = Asset("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
-            p.emptyCartridge_size = 4;
-        });
-        Pool<EffectPool>(gunLocker.transform, "EffectPool", p =>
-        {
-            p.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
-            p.obj_damageEffect.material = new[] { new Material(), new Material() };
-            p.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-            p.obj_fireEffect = Asset("Fire");
-            p.obj_size = 4;
-        });
-
-        splinters = Pool<OBJDestroidPool>(null, "OBJDestroidPool", p =>
-        {
-            p.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
-            p.objImage = sprites;
-            p.obj_Size = 2;
-        });
-        skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
-        skilleZip.oBJDestroidPool = splinters;
-        skilleZip.shiledImage = sprites.Take(2).ToArray();
-        Pool<SkillePool>(skilleZip.transform, "SkillePool", p =>
-        {
-            p.boom_size = 2;
-            p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
-            GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
-            Child(barrier, "Sprite", typeof(SpriteRenderer));
-            p.obj_barrier = barrier.GetComponent<Barrier>();
-            p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
-            p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
-            p.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
-            p.obj_healEffect = Asset("HealEffect");
-            p.obj_invincible = Asset("Invincible", typeof(Invincible)).GetComponent<Invincible>();
-            p.obj_rushEffect = Asset("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
-            p.obj_jumpEffect = Asset("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
-            p.obj_dustEffect = Asset("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
-            p.dustImage = sprites.Take(3).ToArray();
-        });
-
-        hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
-        LifePool lifePool = Pool<LifePool>(null, "LifePool", p =>
-        {
-            p.obj_zone = Asset("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
-            p.obj_circle = CirclePrefab();
-            GameObject arrow = Asset("HelpArrow");
-            Child(arrow, "Arrow", typeof(Animator));
-            p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
-            p.circleCase = hpCanvas;
-            p.obj_size = 2;
-        });
-        safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
-        safeLife.lifePool = lifePool;
+        gunLocker = Guns();
+        splinters = Splinters(null);
+        skilleZip = Skills(splinters);
+        safeLife = Lives(hpCanvas);
 
         GameObject squad = new GameObject("PlayersManager");
         squad.SetActive(false);

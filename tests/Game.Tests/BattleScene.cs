@@ -170,9 +170,99 @@ internal static class BattleScene
     static Bullet BulletAsset(int n)
     {
         GameObject go = Asset("Bullet" + n, typeof(BoxCollider2D));
+        go.layer = LayerMask.NameToLayer("Attack");
         Child(go, "Sprite", typeof(SpriteRenderer));
         Child(go, "Effect", typeof(SpriteRenderer));
         return go.AddComponent<Bullet>();
+    }
+
+    /// <summary>The hp canvas the bars go on, holding the damage numbers' pool.</summary>
+    internal static DamageTextPool HpCanvas()
+    {
+        DamageTextPool texts = Child(new GameObject("HpCanvas", typeof(RectTransform)), "DamageTextPool").AddComponent<DamageTextPool>();
+        Inspector.Set(texts, "obj_text", Asset("DamageText", typeof(RectTransform), typeof(Text), typeof(DamageText)).GetComponent<Text>());
+        return texts;
+    }
+
+    internal static EffectPool Effects(GameObject parent)
+    {
+        EffectPool effects = Child(parent, "EffectPool").AddComponent<EffectPool>();
+        effects.obj_damageEffect = Asset<DamageEffect>("DamageEffect");
+        effects.obj_damageEffect.material = new[] { new Material(), new Material() };
+        effects.obj_damagePiece = Asset<DamagePiece>("DamagePiece", typeof(SpriteRenderer));
+        effects.obj_fireEffect = Asset("FireEffect", typeof(SpriteRenderer));
+        effects.obj_size = 5;
+        return effects;
+    }
+
+    /// <summary>The guns: child 0 the bullet pool, child 1 the effect pool.</summary>
+    internal static GunLocker Guns()
+    {
+        GameObject guns = new GameObject("GunLocker");
+        BulletPool bullets = Child(guns, "BulletPool").AddComponent<BulletPool>();
+        bullets.obj_bullet1 = BulletAsset(1);
+        bullets.obj_bullet2 = BulletAsset(2);
+        bullets.obj_bullet3 = BulletAsset(3);
+        bullets.obj_bullet4 = BulletAsset(4);
+        bullets.bullet_size = 5;
+        bullets.obj_EmptyCartridge = Asset<EmptyCartridge>("EmptyCartridge", typeof(Rigidbody2D), typeof(SpriteRenderer));
+        bullets.emptyCartridge_size = 5;
+        Effects(guns);
+        GunLocker locker = guns.AddComponent<GunLocker>();
+        locker.gunSprite = Sprites(8);
+        locker.gunEffect = Sprites(4);
+        return locker;
+    }
+
+    /// <summary>The pool of splinters broken props throw (two, fewer than a prop may throw).</summary>
+    internal static OBJDestroidPool Splinters(GameObject parent)
+    {
+        OBJDestroidPool splinters = Child(parent, "OBJDestroidPool").AddComponent<OBJDestroidPool>();
+        splinters.obj = Asset<OBJSplinter>("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D));
+        splinters.objImage = Sprites(4);
+        splinters.obj_Size = 2;
+        return splinters;
+    }
+
+    /// <summary>The skills: child 0 the skill pool; the teleport ufo and the prop splinters.</summary>
+    internal static SkilleZip Skills(OBJDestroidPool splinters)
+    {
+        GameObject skills = new GameObject("SkilleZip");
+        SkillePool pool = Child(skills, "SkillePool").AddComponent<SkillePool>();
+        pool.boom_size = 2;
+        pool.obj_boom = Asset<Boom>("Boom", typeof(Rigidbody2D), typeof(CircleCollider2D));
+        GameObject barrier = Asset("Barrier", typeof(Rigidbody2D), typeof(BoxCollider2D));
+        barrier.layer = LayerMask.NameToLayer("Shield");
+        Child(barrier, "Sprite", typeof(SpriteRenderer));
+        pool.obj_barrier = barrier.AddComponent<Barrier>();
+        pool.obj_healBullet = Asset<HealBullet>("HealBullet", typeof(CircleCollider2D));
+        pool.obj_boomEffect = Asset<BoomOBJ>("BoomOBJ", typeof(CircleCollider2D));
+        pool.obj_boomEffect2 = Asset<BoomEffect>("BoomEffect", typeof(CircleCollider2D));
+        pool.obj_healEffect = Asset("HealEffect", typeof(ParticleSystem));
+        pool.obj_invincible = Asset<Invincible>("Invincible", typeof(SpriteRenderer));
+        pool.obj_rushEffect = Asset<RushEffect>("RushEffect", typeof(SpriteRenderer));
+        pool.obj_jumpEffect = Asset<JumpEffect>("JumpEffect", typeof(SpriteRenderer));
+        pool.obj_dustEffect = Asset<DustEffect>("DustEffect", typeof(SpriteRenderer));
+        pool.dustImage = Sprites(3);
+        SkilleZip zip = skills.AddComponent<SkilleZip>();
+        zip.shiledImage = Sprites(2);
+        zip.ufo = Hidden(null, "Ufo", typeof(Animator), typeof(TelPo)).GetComponent<TelPo>();
+        zip.oBJDestroidPool = splinters;
+        return zip;
+    }
+
+    /// <summary>The revive zones' pool, the safe-life keeper on it; the help circles go under <paramref name="circleCase"/>.</summary>
+    internal static SafeLife Lives(Transform circleCase)
+    {
+        LifePool lives = new GameObject("LifePool").AddComponent<LifePool>();
+        lives.obj_zone = Asset<LifeZone>("LifeZone", typeof(BoxCollider2D));
+        lives.obj_circle = Circle(Asset("LifeCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+        lives.circleCase = circleCase;
+        lives.obj_helpArrow = Asset<HelpArrow>("HelpArrow", typeof(Animator));
+        lives.obj_size = 2;
+        SafeLife safeLife = lives.gameObject.AddComponent<SafeLife>();
+        safeLife.lifePool = lives;
+        return safeLife;
     }
 
     /// <summary>Loads the battle scene for what Pick() left in GameInfo; nothing runs Start until a frame.</summary>
@@ -182,62 +272,15 @@ internal static class BattleScene
         PlayerLoop.Load(() =>
         {
             new GameObject("EventSystem", typeof(EventSystem));
-            GameObject hpCanvas = new GameObject("HpCanvas", typeof(RectTransform));
+            DamageTextPool texts = HpCanvas();
+            GameObject hpCanvas = texts.transform.parent.gameObject;
             b.hpCanvas = hpCanvas.transform;
-            GameObject damageText = Asset("DamageText", typeof(RectTransform), typeof(Text), typeof(DamageText));
-            Add<DamageTextPool>(Child(hpCanvas, "DamageTextPool"), "obj_text", damageText.GetComponent<Text>());
-
-            // Guns: child 0 the bullet pool, child 1 the effect pool.
-            GameObject guns = new GameObject("GunLocker");
-            BulletPool bullets = Child(guns, "BulletPool").AddComponent<BulletPool>();
-            bullets.obj_bullet1 = BulletAsset(1);
-            bullets.obj_bullet2 = BulletAsset(2);
-            bullets.obj_bullet3 = BulletAsset(3);
-            bullets.obj_bullet4 = BulletAsset(4);
-            bullets.bullet_size = 5;
-            bullets.obj_EmptyCartridge = Asset("EmptyCartridge", typeof(Rigidbody2D), typeof(SpriteRenderer)).AddComponent<EmptyCartridge>();
-            bullets.emptyCartridge_size = 5;
-            EffectPool effects = Child(guns, "EffectPool").AddComponent<EffectPool>();
-            effects.obj_damageEffect = Asset("DamageEffect").AddComponent<DamageEffect>();
-            effects.obj_damageEffect.material = new[] { new Material(), new Material() };
-            effects.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer)).AddComponent<DamagePiece>();
-            effects.obj_fireEffect = Asset("FireEffect", typeof(SpriteRenderer));
-            effects.obj_size = 5;
-            b.guns = guns.AddComponent<GunLocker>();
-            b.guns.gunSprite = Sprites(8);
-            b.guns.gunEffect = Sprites(4);
-
-            // Skills: child 0 the skill pool; the teleport ufo and the prop splinters.
-            GameObject skills = new GameObject("SkilleZip");
-            SkillePool pool = Child(skills, "SkillePool").AddComponent<SkillePool>();
-            pool.boom_size = 3;
-            pool.obj_boom = Asset("Boom", typeof(Rigidbody2D), typeof(CircleCollider2D)).AddComponent<Boom>();
-            GameObject barrier = Asset("Barrier", typeof(Rigidbody2D), typeof(BoxCollider2D));
-            barrier.layer = 15;
-            Child(barrier, "Sprite", typeof(SpriteRenderer));
-            pool.obj_barrier = barrier.AddComponent<Barrier>();
-            pool.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D)).AddComponent<HealBullet>();
-            pool.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D)).AddComponent<BoomOBJ>();
-            pool.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D)).AddComponent<BoomEffect>();
-            pool.obj_healEffect = Asset("HealEffect", typeof(ParticleSystem));
-            pool.obj_invincible = Asset("Invincible", typeof(SpriteRenderer)).AddComponent<Invincible>();
-            pool.obj_rushEffect = Asset("RushEffect", typeof(SpriteRenderer)).AddComponent<RushEffect>();
-            pool.obj_jumpEffect = Asset("JumpEffect", typeof(SpriteRenderer)).AddComponent<JumpEffect>();
-            pool.obj_dustEffect = Asset("DustEffect", typeof(SpriteRenderer)).AddComponent<DustEffect>();
-            pool.dustImage = Sprites(3);
-            b.skills = skills.AddComponent<SkilleZip>();
-            b.skills.shiledImage = Sprites(2);
-            GameObject ufo = new GameObject("Ufo", typeof(Animator), typeof(TelPo));
-            ufo.SetActive(false);
-            b.skills.ufo = ufo.GetComponent<TelPo>();
+            b.guns = Guns();
+            EffectPool effects = b.guns.GetComponentInChildren<EffectPool>();
 
             // The map: child 0 the splinter pool; buildings, props, ground with its two edge markers.
             GameObject map = new GameObject("MapCreate");
-            OBJDestroidPool splinters = Child(map, "OBJDestroidPool").AddComponent<OBJDestroidPool>();
-            splinters.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D)).AddComponent<OBJSplinter>();
-            splinters.objImage = Sprites(4);
-            splinters.obj_Size = 4;
-            b.skills.oBJDestroidPool = splinters;
+            b.skills = Skills(Splinters(map));
             GameObject ground = new GameObject("Ground", typeof(BoxCollider2D));
             ground.tag = "Ground";
             ground.layer = 8;
@@ -273,15 +316,7 @@ internal static class BattleScene
             b.cam.enabled = false;
             b.cam.map = b.map;
 
-            // Revive zones.
-            LifePool lives = new GameObject("LifePool").AddComponent<LifePool>();
-            lives.obj_zone = Asset("LifeZone", typeof(BoxCollider2D)).AddComponent<LifeZone>();
-            lives.obj_circle = Circle(Asset("LifeCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
-            lives.circleCase = Child(canvas, "Circles", typeof(RectTransform)).transform;
-            lives.obj_helpArrow = Asset("HelpArrow", typeof(Animator)).AddComponent<HelpArrow>();
-            lives.obj_size = 3;
-            SafeLife safeLife = lives.gameObject.AddComponent<SafeLife>();
-            safeLife.lifePool = lives;
+            SafeLife safeLife = Lives(Child(canvas, "Circles", typeof(RectTransform)).transform);
 
             // The squad: children 0 and 1 the two leader seats (six leaders each, by leader number), 2 the troops.
             GameObject autoTarget = new GameObject("AutoTarget", typeof(SpriteRenderer));
@@ -309,7 +344,7 @@ internal static class BattleScene
             Inspector.Set(b.squad, "gunLocker", b.guns);
             Inspector.Set(b.squad, "skilleZip", b.skills);
             b.squad._camera = b.cam;
-            b.squad.damageTextPool = DamageTextPool._instence;
+            b.squad.damageTextPool = texts;
             GameObject life = Asset("InGameLife", typeof(RectTransform), typeof(Image));
             Child(life, "Unit", typeof(Image));
             b.squad.unitLifeObj = life.AddComponent<InGameLife>();
@@ -322,7 +357,7 @@ internal static class BattleScene
             hires.gunLocker = b.guns;
             hires.skilleZip = b.skills;
             hires.barImage = Bar(Asset("TroopBar", typeof(RectTransform))).transform;
-            hires.damageTextPool = DamageTextPool._instence;
+            hires.damageTextPool = texts;
             hires.safeLife = safeLife;
             b.squad.mercenaryPool = hires;
 
@@ -437,7 +472,7 @@ internal static class BattleScene
             b.bossPool.bossHp = Asset("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
             b.bossPool.obj_boss = Bosses.Select((t, i) => Boss(t, (BossName)i)).ToArray();
             b.bossPool.bossZip = createBoss.transform;
-            b.bossPool.damageTextPool = DamageTextPool._instence;
+            b.bossPool.damageTextPool = texts;
             b.bossPool.showBoss = bossHp.GetComponent<ShowBossHp>();
             b.bossPool.showHp = showHp;
             b.createBoss = createBoss.AddComponent<CreateBoss>();

@@ -24,18 +24,9 @@ public class BossTests : GameTest
         Boot();
         PlayerLoop.Load(() =>
         {
-            DamageTextPool texts = new GameObject("DamageTextPool").AddComponent<DamageTextPool>();
-            Inspector.Set(texts, "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
-
-            EffectPool effects = new GameObject("EffectPool").AddComponent<EffectPool>();
-            effects.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
-            effects.obj_damageEffect.material = new[] { new Material(), new Material() };
-            effects.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-            effects.obj_fireEffect = Asset("Fire");
-            effects.obj_size = 5;
-
+            DamageTextPool texts = BattleScene.HpCanvas();
             bullets = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
-            bullets.effectPool = effects;
+            bullets.effectPool = BattleScene.Effects(null);
             bullets.bullet_size = 10;
             bullets.obj_moleStone = Asset<Mole_Stone>("Stone", typeof(Rigidbody2D));
             bullets.obj_needle = Asset<Hedgehog_Needle>("Needle");
@@ -63,7 +54,7 @@ public class BossTests : GameTest
             pool.missionCreate = mission;
             pool.showBoss = show;
             pool.showHp = new GameObject("ShowHp").AddComponent<Image>();
-            pool.bossHpCanvas = new GameObject("BossHpCanvas").transform;
+            pool.bossHpCanvas = texts.transform.parent;
             pool.bossHp = Asset("BossHp", typeof(Image)).GetComponent<Image>();
             pool.bossZip = new GameObject("BossZip").transform;
             pool.obj_boss = Enumerable.Range(0, Kinds.Length).Select(n => Prefab((BossName)n)).ToArray();

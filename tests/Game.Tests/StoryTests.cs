@@ -315,79 +315,12 @@ public class StoryTests : GameTest
         PlayerLoop.Load(() =>
         {
             GameObject hpBar = Bar(Asset("HpBar", typeof(RectTransform), typeof(Image)));
-            Bullet Shot(string name)
-            {
-                GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
-                b.layer = LayerMask.NameToLayer("Attack");
-                Child(b, "Sprite", typeof(SpriteRenderer));
-                Child(b, "Glow", typeof(SpriteRenderer));
-                return b.GetComponent<Bullet>();
-            }
-
             CameraMove cameraMove = MainCamera(null);
             cameraMove.enabled = false;
-            Inspector.Set(new GameObject("DamageTextPool").AddComponent<DamageTextPool>(), "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
-
-            GunLocker gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
-            gunLocker.gunSprite = sprites;
-            gunLocker.gunEffect = sprites.Take(4).ToArray();
-            Pool<BulletPool>("BulletPool", p =>
-            {
-                p.obj_bullet1 = Shot("Bullet1");
-                p.obj_bullet2 = Shot("Bullet2");
-                p.obj_bullet3 = Shot("Bullet3");
-                p.obj_bullet4 = Shot("Bullet4");
-                p.bullet_size = 4;
-                p.obj_EmptyCartridge = Asset("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
-                p.emptyCartridge_size = 4;
-            }, gunLocker.transform);
-            Pool<EffectPool>("EffectPool", p =>
-            {
-                p.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
-                p.obj_damageEffect.material = new[] { new Material(), new Material() };
-                p.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-                p.obj_fireEffect = Asset("Fire");
-                p.obj_size = 4;
-            }, gunLocker.transform);
-            OBJDestroidPool splinters = Pool<OBJDestroidPool>("OBJDestroidPool", p =>
-            {
-                p.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
-                p.objImage = sprites;
-                p.obj_Size = 2;
-            });
-            SkilleZip skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
-            skilleZip.oBJDestroidPool = splinters;
-            skilleZip.shiledImage = sprites.Take(2).ToArray();
-            Pool<SkillePool>("SkillePool", p =>
-            {
-                p.boom_size = 1;
-                p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
-                GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
-                Child(barrier, "Sprite", typeof(SpriteRenderer));
-                p.obj_barrier = barrier.GetComponent<Barrier>();
-                p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
-                p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
-                p.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
-                p.obj_healEffect = Asset("HealEffect");
-                p.obj_invincible = Asset("Invincible", typeof(Invincible)).GetComponent<Invincible>();
-                p.obj_rushEffect = Asset("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
-                p.obj_jumpEffect = Asset("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
-                p.obj_dustEffect = Asset("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
-                p.dustImage = sprites.Take(3).ToArray();
-            }, skilleZip.transform);
-
-            Transform hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
-            GameObject arrow = Asset("HelpArrow");
-            Child(arrow, "Arrow", typeof(Animator));
-            SafeLife safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
-            safeLife.lifePool = Pool<LifePool>("LifePool", p =>
-            {
-                p.obj_zone = Asset("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
-                p.obj_circle = Circle(Asset("HelpCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
-                p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
-                p.circleCase = hpCanvas;
-                p.obj_size = 2;
-            });
+            Transform hpCanvas = HpCanvas().transform.parent;
+            GunLocker gunLocker = Guns();
+            SkilleZip skilleZip = Skills(Splinters(null));
+            SafeLife safeLife = Lives(hpCanvas);
 
             GameObject ui = new GameObject("GameUI", typeof(RectTransform));
             GameUI menu = ui.AddComponent<GameUI>();
