@@ -22,19 +22,10 @@ public abstract class BattleTest : GameTest
     protected CameraMove cameraMove;
     protected Player leader;
     protected Transform hpCanvas;
-    protected GameObject hpBar;
 
     protected static ObjActiveOff CirclePrefab() { return Circle(Asset("HelpCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>(); }
 
-    static T Pool<T>(Transform parent, string name, Action<T> setUp) where T : Component
-    {
-        T pool = new GameObject(name).AddComponent<T>();
-        if (parent != null) pool.transform.SetParent(parent, false);
-        setUp(pool);
-        return pool;
-    }
-
-    /// <summary>Boots, then makes the battle scene's camera, pools, leader (players[0]) and unit pools.</summary>
+    /// <summary>Boots, then makes the battle scene's camera, pools, squad (its first leader deployed, players[0]) and enemy pool.</summary>
     protected void Battle(Vector3 leaderAt = default)
     {
         Boot();
@@ -42,61 +33,33 @@ public abstract class BattleTest : GameTest
         {
             cameraMove = MainCamera(null);
             Pools();
-            leader = Instantiate(UnitPrefab<Player>(CharacterType.MARK, "Player", "Player"), playersManager.transform.GetChild(0));
-            leader.safeLife = safeLife;
+            leader = playersManager.transform.GetChild(0).GetChild(0).GetComponent<Player>();
+            leader.gameObject.SetActive(true);
         });
         leader.transform.position = leaderAt;
         Deploy(leader);
     }
 
-    /// <summary>The pools and squad holders a fight scene has (made inside a scene load).</summary>
+    /// <summary>The pools and the squad a fight scene has (made inside a scene load).</summary>
     protected void Pools()
     {
-        hpCanvas = HpCanvas().transform.parent;
-        GameObject bar = hpBar = Bar(Asset("HpBar", typeof(RectTransform)));
+        DamageTextPool texts = HpCanvas();
+        hpCanvas = texts.transform.parent;
         gunLocker = Guns();
         splinters = Splinters(null);
         skilleZip = Skills(splinters);
         safeLife = Lives(hpCanvas);
-
-        GameObject squad = new GameObject("PlayersManager");
-        squad.SetActive(false);
-        playersManager = squad.AddComponent<PlayersManager>();
+        playersManager = Squad(new GameObject("PlayersManager"), UI("Canvas", null), texts, gunLocker, skilleZip, safeLife, cameraMove);
         playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
-        new GameObject("Leaders").transform.SetParent(squad.transform, false);
-        new GameObject("Leaders2").transform.SetParent(squad.transform, false);
-        new GameObject("Mercenarys").transform.SetParent(squad.transform, false);
-        squad.SetActive(true);
-        mercenaryPool = Pool<MercenaryPool>(null, "MercenaryPool", p =>
-        {
-            p.obj_mercenary = Enumerable.Range((int)CharacterType.RIFLEMAN, 6).Select(t => UnitPrefab<Mercenary>((CharacterType)t, "Mercenary", "Player")).ToArray();
-            p.gunLocker = gunLocker;
-            p.skilleZip = skilleZip;
-            p.barImage = bar.transform;
-            p.hpCanvas = hpCanvas;
-            p.safeLife = safeLife;
-        });
-        playersManager.mercenaryPool = mercenaryPool;
-
-        enemyPool = Pool<EnemyPool>(null, "EnemyPool", p =>
-        {
-            Inspector.Set(p, "gunLocker", gunLocker);
-            Inspector.Set(p, "skilleZip", skilleZip);
-            Inspector.Set(p, "obj_hp", bar.AddComponent<Image>());
-            Inspector.Set(p, "hpCanvas", hpCanvas);
-            Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
-            Inspector.Set(p, "obj_enemyCommander", new[] { UnitPrefab<Enemy>(CharacterType.BIGTONY, "Enemy", "Enemy") });
-        });
-        createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
-        createEnemy.enemyPool = enemyPool;
+        mercenaryPool = playersManager.mercenaryPool;
+        createEnemy = Enemies(hpCanvas, gunLocker, skilleZip, 1, CharacterType.BIGTONY);
+        enemyPool = createEnemy.enemyPool;
     }
-
-    static T Instantiate<T>(T prefab, Transform parent) where T : UnityEngine.Object { return UnityEngine.Object.Instantiate(prefab, parent); }
 
     /// <summary>Deploys a leader as PlayersManager.Start does.</summary>
     protected void Deploy(NewCharaterBase unit)
     {
-        unit.SetGaugeImage(UnityEngine.Object.Instantiate(hpBar.transform, hpCanvas));
+        unit.SetGaugeImage(UnityEngine.Object.Instantiate(mercenaryPool.barImage, hpCanvas));
         unit.SetAttackElement(gunLocker, skilleZip);
         unit.SetData<UnitData>(Singleton<DataManager>._instence.unitDatas[(int)unit.CharacterType]);
         unit.SetLevel(1);

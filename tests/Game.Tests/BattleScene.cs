@@ -19,7 +19,6 @@ internal static class BattleScene
         public MapCreate map;
         public PlayersManager squad;
         public PCInput pc;
-        public InputKebord pad;
         public GameUI ui;
         public CameraMove cam;
         public CreateEnemy createEnemy;
@@ -265,6 +264,101 @@ internal static class BattleScene
         return safeLife;
     }
 
+    /// <summary>The pause menu (GameUI) on <paramref name="canvas"/>: the two control schemes (hidden until shown), the
+    /// scheme picture, the volume sliders, the hidden menu with its continue button and the hidden give-up question.</summary>
+    internal static GameUI PauseMenu(GameObject canvas)
+    {
+        GameUI ui = canvas.AddComponent<GameUI>();
+        ui.uis = UI("Uis", canvas.transform).GetComponent<RectTransform>();
+        Hidden(ui.uis.gameObject, "Scheme0", typeof(RectTransform));
+        Hidden(ui.uis.gameObject, "Scheme1", typeof(RectTransform));
+        ui.ui_Image = new[] { new Sprite("Keyboard"), new Sprite("Pad") };
+        ui.showUI = Child(canvas, "ShowUI", typeof(Image)).GetComponent<Image>();
+        ui.back = Child(canvas, "Bgm", typeof(Slider)).GetComponent<Slider>();
+        ui.effect = Child(canvas, "Effect", typeof(Slider)).GetComponent<Slider>();
+        ui.beShotEffect = UI("BeShot", canvas.transform).GetComponent<RectTransform>();
+        ui.showButtonInfo = Child(canvas, "ShowButtonInfo");
+        ui.buttonInfo = Child(canvas, "ButtonInfo");
+        ui.menu = Hidden(canvas, "Menu");
+        ui.btns = new[] { UI("Continue", ui.menu.transform, typeof(Image), typeof(Button)).GetComponent<Button>() };
+        ui.btns[0].transform.position = new Vector3(960f, 540f, 0f);
+        ui.CheckGiveMassage = Hidden(canvas, "GiveUp");
+        return ui;
+    }
+
+    /// <summary>The squad (PlayersManager on <paramref name="players"/>): children 0 and 1 the two leader seats (six
+    /// leaders each, by leader number, hidden until picked), 2 the troops; the leaders' bars, the hires' pool and life
+    /// icons, and on <paramref name="canvas"/> the pause menu and the input schemes under uiSelect (0 mouse and keys,
+    /// 1 gamepad), which the squad turns on.</summary>
+    internal static PlayersManager Squad(GameObject players, GameObject canvas, DamageTextPool texts, GunLocker guns, SkilleZip skills, SafeLife safeLife, CameraMove cam)
+    {
+        Transform autoTarget = Hidden(null, "AutoTarget", typeof(SpriteRenderer)).transform;
+        for (int seat = 0; seat < 2; seat++)
+        {
+            GameObject leaders = Child(players, "Seat" + seat);
+            for (int n = 0; n < 6; n++)
+            {
+                GameObject leader = Hidden(leaders, GameInfo.commdersName[n]);
+                if (seat == 0)
+                {
+                    Player p = Unit<Player>(leader, (CharacterType)n, "Player", "Player");
+                    p.safeLife = safeLife;
+                    p.autoTarget = autoTarget;
+                }
+                else Unit<Commander>(leader, (CharacterType)n, "Commander", "Player").safeLife = safeLife;
+            }
+        }
+        Child(players, "Troops");
+        Transform hpCanvas = texts.transform.parent;
+        PlayersManager squad = players.AddComponent<PlayersManager>();
+        squad.hpBar = Enumerable.Range(0, 2).Select(i => Bar(UI("Bar", Child(hpCanvas.gameObject, "Bar" + i).transform)).transform.parent.gameObject).ToArray();
+        Inspector.Set(squad, "gunLocker", guns);
+        Inspector.Set(squad, "skilleZip", skills);
+        squad._camera = cam;
+        squad.damageTextPool = texts;
+        GameObject life = Asset("InGameLife", typeof(RectTransform), typeof(Image));
+        Child(life, "Unit", typeof(Image));
+        squad.unitLifeObj = life.AddComponent<InGameLife>();
+        squad.unitLife = UI("UnitLife", canvas.transform).transform;
+        squad.unitLifeImage = Sprites(12);
+        MercenaryPool hires = squad.mercenaryPool = new GameObject("MercenaryPool").AddComponent<MercenaryPool>();
+        hires.hpCanvas = hpCanvas;
+        hires.obj_mercenary = Enumerable.Range(0, 6).Select(t => UnitPrefab<Mercenary>(CharacterType.RIFLEMAN + t, "Mercenary", "Player")).ToArray();
+        foreach (Mercenary m in hires.obj_mercenary) m.safeLife = safeLife;
+        hires.gunLocker = guns;
+        hires.skilleZip = skills;
+        hires.barImage = Bar(Asset("TroopBar", typeof(RectTransform))).transform;
+        hires.damageTextPool = texts;
+        hires.safeLife = safeLife;
+        squad.uis = PauseMenu(canvas);
+        squad.uis.enabled = false;
+        squad.uiSelect = Child(canvas, "UiSelect").transform;
+        squad.pCInput = Hidden(squad.uiSelect.gameObject, "PC").AddComponent<PCInput>();
+        squad.pCInput.menu = squad.uis;
+        squad.pCInput.players = players.transform;
+        InputKebord pad = Hidden(squad.uiSelect.gameObject, "Pad").AddComponent<InputKebord>();
+        pad.menu = squad.uis;
+        pad.players = players.transform;
+        return squad;
+    }
+
+    /// <summary>The soldiers' spawner with its pool (child 0): soldiers of <paramref name="kinds"/> kinds (the pool
+    /// draws among six at random), the enemy leaders by number, their bars on <paramref name="hpCanvas"/>.</summary>
+    internal static CreateEnemy Enemies(Transform hpCanvas, GunLocker guns, SkilleZip skills, int kinds, params CharacterType[] leaders)
+    {
+        GameObject createEnemy = new GameObject("CreateEnemy");
+        EnemyPool pool = Child(createEnemy, "EnemyPool").AddComponent<EnemyPool>();
+        Inspector.Set(pool, "gunLocker", guns);
+        Inspector.Set(pool, "skilleZip", skills);
+        Inspector.Set(pool, "obj_hp", Bar(Asset("EnemyBar", typeof(RectTransform), typeof(Image))).GetComponent<Image>());
+        Inspector.Set(pool, "hpCanvas", hpCanvas);
+        Inspector.Set(pool, "obj_enemy", Enumerable.Range(0, 6).Select(t => UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN + t % kinds, "Enemy", "Enemy")).ToArray());
+        Inspector.Set(pool, "obj_enemyCommander", leaders.Select(t => UnitPrefab<Enemy>(t, "Enemy", "Enemy")).ToArray());
+        CreateEnemy create = createEnemy.AddComponent<CreateEnemy>();
+        create.enemyPool = pool;
+        return create;
+    }
+
     /// <summary>Loads the battle scene for what Pick() left in GameInfo; nothing runs Start until a frame.</summary>
     internal static Battle Build()
     {
@@ -318,85 +412,10 @@ internal static class BattleScene
 
             SafeLife safeLife = Lives(Child(canvas, "Circles", typeof(RectTransform)).transform);
 
-            // The squad: children 0 and 1 the two leader seats (six leaders each, by leader number), 2 the troops.
-            GameObject autoTarget = new GameObject("AutoTarget", typeof(SpriteRenderer));
-            autoTarget.SetActive(false);
-            for (int seat = 0; seat < 2; seat++)
-            {
-                GameObject leaders = Child(players, "Seat" + seat);
-                for (int n = 0; n < 6; n++)
-                {
-                    GameObject leader = Child(leaders, GameInfo.commdersName[n]);
-                    leader.SetActive(false);
-                    if (seat == 0)
-                    {
-                        Player p = Unit<Player>(leader, (CharacterType)n, "Player", "Player");
-                        p.safeLife = safeLife;
-                        p.autoTarget = autoTarget.transform;
-                    }
-                    else Unit<Commander>(leader, (CharacterType)n, "Commander", "Player").safeLife = safeLife;
-                }
-            }
-            Child(players, "Troops");
-            b.squad = players.AddComponent<PlayersManager>();
-            b.squad.hpBar = new[] { Bar(Child(Child(hpCanvas, "Bar0"), "Bar", typeof(RectTransform))).transform.parent.gameObject,
-                Bar(Child(Child(hpCanvas, "Bar1"), "Bar", typeof(RectTransform))).transform.parent.gameObject };
-            Inspector.Set(b.squad, "gunLocker", b.guns);
-            Inspector.Set(b.squad, "skilleZip", b.skills);
-            b.squad._camera = b.cam;
-            b.squad.damageTextPool = texts;
-            GameObject life = Asset("InGameLife", typeof(RectTransform), typeof(Image));
-            Child(life, "Unit", typeof(Image));
-            b.squad.unitLifeObj = life.AddComponent<InGameLife>();
-            b.squad.unitLife = Child(canvas, "UnitLife", typeof(RectTransform)).transform;
-            b.squad.unitLifeImage = Sprites(12);
-            MercenaryPool hires = new GameObject("MercenaryPool").AddComponent<MercenaryPool>();
-            hires.hpCanvas = hpCanvas.transform;
-            hires.obj_mercenary = Enumerable.Range(0, 6).Select(t => UnitPrefab<Mercenary>(CharacterType.RIFLEMAN + t, "Mercenary", "Player")).ToArray();
-            foreach (Mercenary m in hires.obj_mercenary) m.safeLife = safeLife;
-            hires.gunLocker = b.guns;
-            hires.skilleZip = b.skills;
-            hires.barImage = Bar(Asset("TroopBar", typeof(RectTransform))).transform;
-            hires.damageTextPool = texts;
-            hires.safeLife = safeLife;
-            b.squad.mercenaryPool = hires;
-
-            // The canvas: pause menu (GameUI, enabled by the squad), the input schemes under uiSelect
-            // (0 mouse and keys, 1 gamepad, shown by the squad), the gamepad cursor, the touch inputs.
-            GameObject uis = Child(canvas, "Uis", typeof(RectTransform));
-            Child(uis, "Scheme0", typeof(RectTransform)).SetActive(false);
-            Child(uis, "Scheme1", typeof(RectTransform)).SetActive(false);
-            b.ui = canvas.AddComponent<GameUI>();
-            b.ui.enabled = false;
-            b.ui.uis = uis.GetComponent<RectTransform>();
-            b.ui.ui_Image = Sprites(2);
-            b.ui.showUI = Child(canvas, "ShowUI", typeof(Image)).GetComponent<Image>();
-            b.ui.back = Child(canvas, "Bgm", typeof(Slider)).GetComponent<Slider>();
-            b.ui.effect = Child(canvas, "Effect", typeof(Slider)).GetComponent<Slider>();
-            b.ui.beShotEffect = Child(canvas, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
-            b.ui.showButtonInfo = Child(canvas, "ShowButtonInfo");
-            b.ui.buttonInfo = Child(canvas, "ButtonInfo");
-            b.ui.menu = Child(canvas, "Menu");
-            b.ui.btns = new[] { Child(b.ui.menu, "Continue", typeof(RectTransform), typeof(Image), typeof(Button)).GetComponent<Button>() };
-            b.ui.btns[0].transform.position = new Vector3(960f, 540f, 0f);
+            b.squad = Squad(players, canvas, texts, b.guns, b.skills, safeLife, b.cam);
+            b.ui = b.squad.uis;
             b.ui.btns[0].onClick.AddListener(() => b.ui.ShowMenu(false));
-            b.ui.menu.SetActive(false);
-            b.ui.CheckGiveMassage = Child(canvas, "GiveUp");
-            b.ui.CheckGiveMassage.SetActive(false);
-            b.squad.uis = b.ui;
-            GameObject select = Child(canvas, "UiSelect");
-            GameObject pc = Child(select, "PC");
-            pc.SetActive(false);
-            b.pc = pc.AddComponent<PCInput>();
-            b.pc.menu = b.ui;
-            b.pc.players = players.transform;
-            GameObject pad = Child(select, "Pad");
-            pad.SetActive(false);
-            b.pad = pad.AddComponent<InputKebord>();
-            b.pad.menu = b.ui;
-            b.pad.players = players.transform;
-            b.squad.uiSelect = select.transform;
-            b.squad.pCInput = b.pc;
+            b.pc = b.squad.pCInput;
             GameObject cursor = Child(canvas, "Cursor", typeof(RectTransform), typeof(JoyStick_UI));
             cursor.transform.position = new Vector3(960f, 540f, 0f);
             cursor.GetComponent<JoyStick_UI>().moveSpeed = 10f;
@@ -449,18 +468,11 @@ internal static class BattleScene
             bossHp.GetComponent<ShowBossHp>().bossImages = Sprites(13);
             bossHp.SetActive(false);
             Image showHp = Child(canvas, "ShowHp", typeof(Image)).GetComponent<Image>();
-            GameObject createEnemy = new GameObject("CreateEnemy");
-            b.enemyPool = Child(createEnemy, "EnemyPool").AddComponent<EnemyPool>();
-            Inspector.Set(b.enemyPool, "gunLocker", b.guns);
-            Inspector.Set(b.enemyPool, "skilleZip", b.skills);
-            Inspector.Set(b.enemyPool, "obj_hp", Bar(Asset("EnemyBar", typeof(RectTransform), typeof(Image))).GetComponent<Image>());
-            Inspector.Set(b.enemyPool, "hpCanvas", hpCanvas.transform);
-            Inspector.Set(b.enemyPool, "obj_enemy", Enumerable.Range(0, 6).Select(t => UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN + t, "Enemy", "Enemy")).ToArray());
-            Inspector.Set(b.enemyPool, "obj_enemyCommander", Enumerable.Range(0, 7).Select(t => UnitPrefab<Enemy>(t < 6 ? CharacterType.TONY + t : CharacterType.BIGTONY, "Enemy", "Enemy")).ToArray());
+            b.createEnemy = Enemies(hpCanvas.transform, b.guns, b.skills, 6, CharacterType.TONY, CharacterType.AMILLY, CharacterType.JIN,
+                CharacterType.TEONA, CharacterType.KAZ, CharacterType.ALLICE, CharacterType.BIGTONY);
+            b.enemyPool = b.createEnemy.enemyPool;
             Inspector.Set(b.enemyPool, "showBoss", bossHp.GetComponent<ShowBossHp>());
             Inspector.Set(b.enemyPool, "showHp", showHp);
-            b.createEnemy = createEnemy.AddComponent<CreateEnemy>();
-            b.createEnemy.enemyPool = b.enemyPool;
 
             // Bosses go under CreateBoss (bossZip), whose ClearCheck reads each one's life child.
             GameObject createBoss = new GameObject("CreateBoss");

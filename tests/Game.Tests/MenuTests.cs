@@ -99,6 +99,7 @@ public class MenuTests : GameTest
     // The battle's pause menu: the player (a unit with a full magazine), the GameUI canvas and the Exit that Escape drives.
     static GameUI PauseMenu(string exitName = "Menu")
     {
+        GameUI ui = null;
         PlayerLoop.Load(() =>
         {
             Player player = BattleScene.Unit<Player>(new GameObject("Player"), CharacterType.MARK, "Player", "Player");
@@ -106,31 +107,10 @@ public class MenuTests : GameTest
             UnitData data = Singleton<DataManager>._instence.unitDatas[0];
             Inspector.Set(player, "unitData", data);
             player.currentBullet = (int)Get(data, "maxBullet");
-        });
-        GameUI ui = Make<GameUI>("Canvas", gameUI =>
-        {
-            gameUI.gameObject.AddComponent<RectTransform>();
-            gameUI.uis = (RectTransform)Child(gameUI.gameObject, "Controls", typeof(RectTransform)).transform;
-            Child(gameUI.uis.gameObject, "Keyboard", typeof(RectTransform));
-            Child(gameUI.uis.gameObject, "Pad", typeof(RectTransform)).SetActive(false);
-            gameUI.beShotEffect = (RectTransform)Child(gameUI.gameObject, "BeShot", typeof(RectTransform)).transform;
-            gameUI.menu = Child(gameUI.gameObject, "Menu");
-            gameUI.btns = new[] { Child(gameUI.menu, "Resume", typeof(Button)).GetComponent<Button>() };
-            gameUI.back = Child(gameUI.menu, "BGM", typeof(Slider)).GetComponent<Slider>();
-            gameUI.effect = Child(gameUI.menu, "Effect", typeof(Slider)).GetComponent<Slider>();
-            gameUI.showUI = Child(gameUI.menu, "Control", typeof(Image)).GetComponent<Image>();
-            gameUI.showButtonInfo = Child(gameUI.menu, "ShowButtonInfo");
-            gameUI.buttonInfo = Child(gameUI.menu, "ButtonInfo");
-            gameUI.CheckGiveMassage = Child(gameUI.menu, "GiveUp");
-            gameUI.ui_Image = new[] { new Sprite("Keyboard"), new Sprite("Pad") };
-            gameUI.showButtonInfo.SetActive(false);
-            gameUI.menu.SetActive(false);
-        });
-        Make<Exit>("Exit", exit =>
-        {
+            ui = BattleScene.PauseMenu(UI("Canvas", null));
+            Exit exit = new GameObject("Exit").AddComponent<Exit>();
             exit.gameUI = ui;
-            exit.exit = exitName == "Menu" ? ui.menu : Child(ui.gameObject, exitName);
-            exit.exit.SetActive(false);
+            exit.exit = exitName == "Menu" ? ui.menu : Hidden(ui.gameObject, exitName);
             ui.btns[0].onClick.AddListener(exit.OpenMenu);
         });
         return ui;

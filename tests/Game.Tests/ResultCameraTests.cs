@@ -289,7 +289,7 @@ public class ResultCameraTests : BattleTest
             new GameObject("Mercenarys").transform.SetParent(squad.transform);
             for (int i = 0; i < 6; i++) UnityEngine.Object.Instantiate(UnitPrefab<Commander>((CharacterType)i, "Commander", "Player"), leaders).safeLife = safeLife;
             squad.hpBar = new[] { new GameObject("HpBars") };
-            UnityEngine.Object.Instantiate(hpBar, squad.hpBar[0].transform);
+            UnityEngine.Object.Instantiate(mercenaryPool.barImage, squad.hpBar[0].transform);
             squad.mercenaryPool = mercenaryPool;
             squad.mapcreate = view.map;
             Inspector.Set(squad, "gunLocker", gunLocker);

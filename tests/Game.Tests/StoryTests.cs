@@ -314,76 +314,15 @@ public class StoryTests : GameTest
         Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
         PlayerLoop.Load(() =>
         {
-            GameObject hpBar = Bar(Asset("HpBar", typeof(RectTransform), typeof(Image)));
             CameraMove cameraMove = MainCamera(null);
             cameraMove.enabled = false;
-            Transform hpCanvas = HpCanvas().transform.parent;
+            DamageTextPool texts = HpCanvas();
+            Transform hpCanvas = texts.transform.parent;
             GunLocker gunLocker = Guns();
             SkilleZip skilleZip = Skills(Splinters(null));
-            SafeLife safeLife = Lives(hpCanvas);
-
-            GameObject ui = new GameObject("GameUI", typeof(RectTransform));
-            GameUI menu = ui.AddComponent<GameUI>();
-            menu.enabled = false;
-            menu.ui_Image = sprites;
-            menu.showUI = Child(ui, "ShowUI", typeof(Image)).GetComponent<Image>();
-            menu.uis = Child(ui, "Uis", typeof(RectTransform)).GetComponent<RectTransform>();
-            Child(menu.uis.gameObject, "Keys", typeof(RectTransform));
-            Child(menu.uis.gameObject, "Pad", typeof(RectTransform));
-            menu.back = Child(ui, "Bgm", typeof(Slider)).GetComponent<Slider>();
-            menu.effect = Child(ui, "Effect", typeof(Slider)).GetComponent<Slider>();
-            menu.beShotEffect = Child(ui, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
-            menu.showButtonInfo = Child(ui, "ShowButtonInfo");
-            menu.buttonInfo = Child(ui, "ButtonInfo");
-            menu.menu = Hidden(ui.gameObject, "Menu");
-            menu.CheckGiveMassage = Hidden(ui.gameObject, "GiveUp");
-            PCInput pcInput = new GameObject("PCInput").AddComponent<PCInput>();
-            pcInput.menu = menu;
-
-            PlayersManager squad = new GameObject("PlayersManager").AddComponent<PlayersManager>();
-            for (int slot = 0; slot < 2; slot++)
-            {
-                GameObject leaders = Child(squad.gameObject, "Leaders" + slot);
-                for (int i = 0; i < 6; i++)
-                {
-                    GameObject leader = Hidden(leaders, ((CharacterType)i).ToString());
-                    if (slot == 0) Unit<Player>(leader, (CharacterType)i, "Player", "Player");
-                    else Unit<Commander>(leader, (CharacterType)i, "Commander", "Player");
-                }
-            }
-            Child(squad.gameObject, "Mercenarys");
-            squad.hpBar = new[] { new GameObject("HpBars0"), new GameObject("HpBars1") };
-            foreach (GameObject bars in squad.hpBar) Bar(Child(bars, "Bar"));
-            squad.uiSelect = new GameObject("UiSelect").transform;
-            Hidden(squad.uiSelect.gameObject, "Keys");
-            Hidden(squad.uiSelect.gameObject, "Pad");
-            squad.uis = menu;
-            squad._camera = cameraMove;
-            squad.pCInput = pcInput;
-            Inspector.Set(squad, "gunLocker", gunLocker);
-            Inspector.Set(squad, "skilleZip", skilleZip);
+            PlayersManager squad = Squad(new GameObject("PlayersManager"), UI("Canvas", null), texts, gunLocker, skilleZip, Lives(hpCanvas), cameraMove);
             t.mark = squad.transform.GetChild(0).GetChild(0).GetComponent<Player>();
-            t.mark.safeLife = safeLife;
-            t.mark.autoTarget = Hidden(null, "AutoTarget").transform;
-            squad.mercenaryPool = Pool<MercenaryPool>("MercenaryPool", p =>
-            {
-                p.obj_mercenary = new[] { UnitPrefab<Mercenary>(CharacterType.RIFLEMAN, "Untagged", "Player") };
-                p.gunLocker = gunLocker;
-                p.skilleZip = skilleZip;
-                p.barImage = hpBar.transform;
-                p.hpCanvas = hpCanvas;
-                p.safeLife = safeLife;
-            });
-
-            CreateEnemy createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
-            createEnemy.enemyPool = Pool<EnemyPool>("EnemyPool", p =>
-            {
-                Inspector.Set(p, "gunLocker", gunLocker);
-                Inspector.Set(p, "skilleZip", skilleZip);
-                Inspector.Set(p, "obj_hp", hpBar.GetComponent<Image>());
-                Inspector.Set(p, "hpCanvas", hpCanvas);
-                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(UnitPrefab<Enemy>(CharacterType.E_RIFLEMAN, "Enemy", "Enemy"), 6).ToArray());
-            });
+            CreateEnemy createEnemy = Enemies(hpCanvas, gunLocker, skilleZip, 1);
 
             t.rea = Unit<Rea>(new GameObject("Rea"), CharacterType.RIFLEMAN, "Untagged", "Player");
             t.rea.transform.position = new Vector3(1f, 0f);
@@ -439,7 +378,7 @@ public class StoryTests : GameTest
             t.action.player = t.mark;
             t.action.rea = t.rea;
             t.action.rescueWall = new GameObject("RescueWall");
-            t.action.pCInput = pcInput;
+            t.action.pCInput = squad.pCInput;
             Inspector.Set(t.action, "attribute", new Transform[0]);
             Inspector.Set(t.action, "schanze", new Transform[0]);
             t.boxes = new[] { 5, 6, 7, 8, 9, 10, 13, 14 }.Select(n =>
