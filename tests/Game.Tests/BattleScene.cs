@@ -116,25 +116,71 @@ internal static class BattleScene
         return move;
     }
 
-    static BossBase Boss(Type type, BossName name)
-    {
-        GameObject go = Asset(name.ToString(), typeof(Animator), typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(BoxCollider2D));
-        go.tag = "Boss";
-        go.layer = 16;
-        Child(go, "WeakNess");
-        Child(go, "Life");
-        Child(go, "Foot", typeof(BoxCollider2D));
-        for (int i = 3; i < 6; i++) Child(go, "Attack" + i, typeof(BoxCollider2D), typeof(EmptyAttack));
-        BossBase boss = (BossBase)go.AddComponent(type);
-        boss.bossName = name;
-        return boss;
-    }
-
-    static readonly Type[] Bosses =
+    /// <summary>The boss classes by BossName.</summary>
+    internal static readonly Type[] BossKinds =
     {
         typeof(Boss_Mole), typeof(Boss_Chick), typeof(Boss_Sheep), typeof(Boss_Hedgehog), typeof(Boss_Shark), typeof(Boss_Husky),
         typeof(Boss_Diestrammena), typeof(Boss_Rabbit), typeof(Boss_Starfish), typeof(Boss_Mantis), typeof(Boss_Armadillo), typeof(Boss_HermitCrab),
     };
+
+    /// <summary>A boss prefab: the body with its collider, then the children BossBase reads (0 weak spot, 1 life,
+    /// 2 foot, 3 attack box) and the extra ones each boss reads.</summary>
+    internal static BossBase Boss(BossName name)
+    {
+        GameObject go = Asset(name.ToString(), typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D));
+        go.tag = "Boss";
+        go.layer = LayerMask.NameToLayer("Boss");
+        Child(go, "WeakSpot", typeof(BoxCollider2D), typeof(BossWeakNess));
+        Child(go, "Life");
+        Child(go, "Foot", typeof(BoxCollider2D));
+        if (name == BossName.Chick)
+        {
+            Child(go, "Dust");
+            Child(go, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
+            Child(go, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
+        }
+        else Child(go, "Attack", typeof(BoxCollider2D), typeof(EmptyAttack));
+        if (name == BossName.Shark) Child(go, "WeakSpot2", typeof(BoxCollider2D), typeof(BossWeakNess));
+        if (name == BossName.Sheep || name == BossName.Mantis) Child(go, "Attack2", typeof(BoxCollider2D), typeof(EmptyAttack));
+        if (name == BossName.Armadillo) Child(go, "CircleFoot", typeof(CircleCollider2D));
+        if (name == BossName.HermitCrab) Child(go, "Shell", typeof(BoxCollider2D));
+        BossBase boss = (BossBase)go.AddComponent(BossKinds[(int)name]);
+        boss.bossName = name;
+        return boss;
+    }
+
+    /// <summary>The bosses' pool: every boss, going under <paramref name="bossZip"/> as they spawn; the boss bullet pool
+    /// with every projectile; the bosses' hp bars on the hp canvas; the boss portrait (hidden) and hp fill on
+    /// <paramref name="canvas"/>.</summary>
+    internal static BossPool Bosses(GameObject canvas, DamageTextPool texts, EffectPool effects, Transform bossZip)
+    {
+        BossBulletPool bullets = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
+        bullets.effectPool = effects;
+        bullets.bullet_size = 10;
+        bullets.obj_moleStone = Asset<Mole_Stone>("Stone", typeof(Rigidbody2D));
+        bullets.obj_needle = Asset<Hedgehog_Needle>("Needle");
+        bullets.obj_bone = Asset<Husky_Bone>("Bone", typeof(Rigidbody2D));
+        bullets.obj_knife = Asset<Mantis_Knife>("Knife");
+        bullets.obj_water = Asset<HermitCrab_Water>("Water");
+        bullets.obj_beShot = Asset<BossBeShot>("BeShot");
+        bullets.obj_beShot2 = Asset<BossParticle>("Particle");
+        bullets.obj_beShot2Piece = Asset<BossParticlePiece>("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D));
+        bullets.obj_dustEffect = Asset<DustEffect>("Dust", typeof(SpriteRenderer));
+        bullets.dustImage = Sprites(3);
+        bullets.particleImage = Sprites(4);
+        BossPool pool = new GameObject("BossPool").AddComponent<BossPool>();
+        pool.bulletPool = bullets;
+        pool.damageTextPool = texts;
+        pool.showBoss = Hidden(canvas, "ShowBossHp", typeof(RectTransform), typeof(ShowBossHp)).GetComponent<ShowBossHp>();
+        pool.showBoss.bossHead = Child(pool.showBoss.gameObject, "Head", typeof(Image)).GetComponent<Image>();
+        pool.showBoss.bossImages = Sprites(13, "Boss");
+        pool.showHp = Child(canvas, "ShowHp", typeof(Image)).GetComponent<Image>();
+        pool.bossHpCanvas = texts.transform.parent;
+        pool.bossHp = Asset("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        pool.bossZip = bossZip;
+        pool.obj_boss = Enumerable.Range(0, BossKinds.Length).Select(n => Boss((BossName)n)).ToArray();
+        return pool;
+    }
 
     /// <summary>A building as BuildingCol and FloorCol read it, its pivot at the left edge of the roof: walls on the
     /// Building layer at both sides, 0 the body, 1-2 cover, 3 the floors, each an edge with a probe at either end.</summary>
@@ -463,30 +509,15 @@ internal static class BattleScene
             auto.AddComponent<AutoShootInPut>().aniButton = Child(auto, "Ani", typeof(Animator)).transform;
 
             // Enemies: pools of soldiers (six kinds) and leaders (six and the big one), hp bars on the hp canvas.
-            GameObject bossHp = Child(canvas, "ShowBossHp", typeof(RectTransform), typeof(ShowBossHp));
-            bossHp.GetComponent<ShowBossHp>().bossHead = Child(bossHp, "Head", typeof(Image)).GetComponent<Image>();
-            bossHp.GetComponent<ShowBossHp>().bossImages = Sprites(13);
-            bossHp.SetActive(false);
-            Image showHp = Child(canvas, "ShowHp", typeof(Image)).GetComponent<Image>();
             b.createEnemy = Enemies(hpCanvas.transform, b.guns, b.skills, 6, CharacterType.TONY, CharacterType.AMILLY, CharacterType.JIN,
                 CharacterType.TEONA, CharacterType.KAZ, CharacterType.ALLICE, CharacterType.BIGTONY);
             b.enemyPool = b.createEnemy.enemyPool;
-            Inspector.Set(b.enemyPool, "showBoss", bossHp.GetComponent<ShowBossHp>());
-            Inspector.Set(b.enemyPool, "showHp", showHp);
 
             // Bosses go under CreateBoss (bossZip), whose ClearCheck reads each one's life child.
             GameObject createBoss = new GameObject("CreateBoss");
-            b.bossPool = new GameObject("BossPool").AddComponent<BossPool>();
-            b.bossPool.bulletPool = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
-            b.bossPool.bulletPool.effectPool = effects;
-            b.bossPool.bulletPool.obj_beShot2Piece = Asset("BossPiece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D)).AddComponent<BossParticlePiece>();
-            b.bossPool.bossHpCanvas = hpCanvas.transform;
-            b.bossPool.bossHp = Asset("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-            b.bossPool.obj_boss = Bosses.Select((t, i) => Boss(t, (BossName)i)).ToArray();
-            b.bossPool.bossZip = createBoss.transform;
-            b.bossPool.damageTextPool = texts;
-            b.bossPool.showBoss = bossHp.GetComponent<ShowBossHp>();
-            b.bossPool.showHp = showHp;
+            b.bossPool = Bosses(canvas, texts, effects, createBoss.transform);
+            Inspector.Set(b.enemyPool, "showBoss", b.bossPool.showBoss);
+            Inspector.Set(b.enemyPool, "showHp", b.bossPool.showHp);
             b.createBoss = createBoss.AddComponent<CreateBoss>();
             b.createBoss.bossPool = b.bossPool;
 

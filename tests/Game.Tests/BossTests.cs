@@ -3,11 +3,11 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BattleScene;
 
 public class BossTests : GameTest
 {
-    // The boss classes by BossName, and the state number each one's Death animation event sends.
-    static readonly Type[] Kinds = { typeof(Boss_Mole), typeof(Boss_Chick), typeof(Boss_Sheep), typeof(Boss_Hedgehog), typeof(Boss_Shark), typeof(Boss_Husky), typeof(Boss_Diestrammena), typeof(Boss_Rabbit), typeof(Boss_Starfish), typeof(Boss_Mantis), typeof(Boss_Armadillo), typeof(Boss_HermitCrab) };
+    // The state number each boss's Death animation event sends, by BossName.
     static readonly int[] DeathState = { 6, 8, 7, 7, 5, 7, 6, 6, 7, 7, 6, 6 };
 
     BossPool pool;
@@ -24,40 +24,11 @@ public class BossTests : GameTest
         Boot();
         PlayerLoop.Load(() =>
         {
-            DamageTextPool texts = BattleScene.HpCanvas();
-            bullets = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
-            bullets.effectPool = BattleScene.Effects(null);
-            bullets.bullet_size = 10;
-            bullets.obj_moleStone = Asset<Mole_Stone>("Stone", typeof(Rigidbody2D));
-            bullets.obj_needle = Asset<Hedgehog_Needle>("Needle");
-            bullets.obj_bone = Asset<Husky_Bone>("Bone", typeof(Rigidbody2D));
-            bullets.obj_knife = Asset<Mantis_Knife>("Knife");
-            bullets.obj_water = Asset<HermitCrab_Water>("Water");
-            bullets.obj_beShot = Asset<BossBeShot>("BeShot");
-            bullets.obj_beShot2 = Asset<BossParticle>("Particle");
-            bullets.obj_beShot2Piece = Asset<BossParticlePiece>("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D));
-            bullets.obj_dustEffect = Asset<DustEffect>("Dust", typeof(SpriteRenderer));
-            bullets.dustImage = new[] { new Sprite(), new Sprite(), new Sprite() };
-            bullets.particleImage = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
-
-            ShowBossHp show = new GameObject("ShowBossHp").AddComponent<ShowBossHp>();
-            show.bossImages = Kinds.Select(k => new Sprite(k.Name)).ToArray();
-            show.bossHead = new GameObject("BossHead").AddComponent<Image>();
-            show.gameObject.SetActive(false);
-
+            pool = Bosses(UI("Canvas", null), HpCanvas(), Effects(null), new GameObject("BossZip").transform);
+            bullets = pool.bulletPool;
             mission = new GameObject("MissionCreate").AddComponent<MissionCreate>();
             mission.enabled = false;
-
-            pool = new GameObject("BossPool").AddComponent<BossPool>();
-            pool.bulletPool = bullets;
-            pool.damageTextPool = texts;
             pool.missionCreate = mission;
-            pool.showBoss = show;
-            pool.showHp = new GameObject("ShowHp").AddComponent<Image>();
-            pool.bossHpCanvas = texts.transform.parent;
-            pool.bossHp = Asset("BossHp", typeof(Image)).GetComponent<Image>();
-            pool.bossZip = new GameObject("BossZip").transform;
-            pool.obj_boss = Enumerable.Range(0, Kinds.Length).Select(n => Prefab((BossName)n)).ToArray();
 
             player = new GameObject("Player", typeof(SpriteRenderer), typeof(UnitBase)).GetComponent<UnitBase>();
             player.tag = "Player";
@@ -77,31 +48,6 @@ public class BossTests : GameTest
             wall = new GameObject("Wall", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
             wall.tag = "Wall";
         });
-    }
-
-    // A boss prefab: the body with its collider, then the children BossBase reads (0 weak spot, 1 life, 2 foot,
-    // 3 attack box) and the extra ones each boss reads.
-    static BossBase Prefab(BossName name)
-    {
-        GameObject go = Asset(name.ToString(), typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), Kinds[(int)name]);
-        go.tag = "Boss";
-        go.GetComponent<BossBase>().bossName = name;
-        Child(go, "WeakSpot", typeof(BoxCollider2D), typeof(BossWeakNess));
-        Child(go, "Life");
-        Child(go, "Foot", typeof(BoxCollider2D));
-        if (name == BossName.Chick)
-        {
-            Child(go, "Dust");
-            Child(go, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
-            Child(go, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
-            return go.GetComponent<BossBase>();
-        }
-        Child(go, "Attack", typeof(BoxCollider2D), typeof(EmptyAttack));
-        if (name == BossName.Shark) Child(go, "WeakSpot2", typeof(BoxCollider2D), typeof(BossWeakNess));
-        if (name == BossName.Sheep || name == BossName.Mantis) Child(go, "Attack2", typeof(BoxCollider2D), typeof(EmptyAttack));
-        if (name == BossName.Armadillo) Child(go, "CircleFoot", typeof(CircleCollider2D));
-        if (name == BossName.HermitCrab) Child(go, "Shell", typeof(BoxCollider2D));
-        return go.GetComponent<BossBase>();
     }
 
     // Spawns as MissionCreate does, then lets the game play.
@@ -151,7 +97,7 @@ public class BossTests : GameTest
     {
         Battle();
         BossBase boss = Spawn(name, 1);
-        Assert.IsType(Kinds[(int)name], boss);
+        Assert.IsType(BossKinds[(int)name], boss);
         Assert.Equal(Get(Singleton<DataManager>._instence.bossDatas[(int)name], "maxHp"), boss.HP);
 
         string first = StateOf(boss);

@@ -255,26 +255,10 @@ public class ResultCameraTests : BattleTest
             view.enabled = false;
             view.map = City();
             Pools();
-            GameObject chick = Asset("Chick", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(Boss_Chick));
-            chick.tag = "Boss";
-            chick.layer = LayerMask.NameToLayer("Boss");
-            Child(chick, "WeakNess");
-            Child(chick, "Life");
-            Child(chick, "Foot", typeof(BoxCollider2D));
-            Child(chick, "Dust");
-            Child(chick, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
-            Child(chick, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
-            chick.GetComponent<Boss_Chick>().bossName = BossName.Chick;
-            BossPool bosses = new GameObject("BossPool").AddComponent<BossPool>();
-            bosses.obj_boss = new BossBase[] { null, chick.GetComponent<Boss_Chick>() };
-            bosses.bossHp = Asset("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-            bosses.bossHpCanvas = hpCanvas;
-            bosses.bossZip = new GameObject("Bosses").transform;
-            bosses.bulletPool = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
-            bosses.bulletPool.obj_beShot2Piece = Asset("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D), typeof(BossParticlePiece)).GetComponent<BossParticlePiece>();
             MainEnemy boss = new GameObject("MainEnemy").AddComponent<MainEnemy>();
             boss.createBoss = new GameObject("CreateBoss").AddComponent<CreateBoss>();
-            boss.createBoss.bossPool = bosses;
+            boss.createBoss.bossPool = Bosses(UI("Canvas", null), hpCanvas.GetComponentInChildren<DamageTextPool>(),
+                gunLocker.GetComponentInChildren<EffectPool>(), new GameObject("Bosses").transform);
             boss.createEnemy = createEnemy;
             boss.map = view.map;
             boss.c = view;
