@@ -22,8 +22,7 @@ public abstract class BattleTest : GameTest
     protected CameraMove cameraMove;
     protected Player leader;
     protected Transform hpCanvas;
-
-    protected static ObjActiveOff CirclePrefab() { return Circle(Asset("HelpCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>(); }
+    protected GameObject canvas;
 
     /// <summary>Boots, then makes the battle scene's camera, pools, squad (its first leader deployed, players[0]) and enemy pool.</summary>
     protected void Battle(Vector3 leaderAt = default)
@@ -49,7 +48,8 @@ public abstract class BattleTest : GameTest
         splinters = Splinters(null);
         skilleZip = Skills(splinters);
         safeLife = Lives(hpCanvas);
-        playersManager = Squad(new GameObject("PlayersManager"), UI("Canvas", null), texts, gunLocker, skilleZip, safeLife, cameraMove);
+        canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" };
+        playersManager = Squad(new GameObject("PlayersManager"), canvas, texts, gunLocker, skilleZip, safeLife, cameraMove);
         playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
         mercenaryPool = playersManager.mercenaryPool;
         createEnemy = Enemies(hpCanvas, gunLocker, skilleZip, 1, CharacterType.BIGTONY);
@@ -116,36 +116,8 @@ public abstract class BattleTest : GameTest
     protected RescueManager Rescue(Vector3 portalAt)
     {
         RescueManager manager = null;
-        PlayerLoop.Load(() =>
-        {
-            GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
-            Child(captive, "Help");
-            RescuePool pool = new GameObject("RescuePool").AddComponent<RescuePool>();
-            pool.obj_rescue = captive.GetComponent<RescuePlayer>();
-            pool.obj_circle2 = CirclePrefab();
-            pool.obj_circle = Circle(Asset("GoldCircle", typeof(RectTransform), typeof(Image))).GetComponent<Image>();
-            pool.circleCase = hpCanvas;
-            pool.rescuePlayers = Enumerable.Range(0, 12).Select(i => new Sprite()).ToArray();
-            pool.obj_goldBar = Asset("GoldBar", typeof(SpriteRenderer)).transform;
-            GameObject gold = new GameObject("BigGoldBar", typeof(BoxCollider2D), typeof(BigGoldBar));
-            gold.SetActive(false);
-            pool.bigGoldBar = gold.GetComponent<BigGoldBar>();
-            Portal portal = new GameObject("Portal", typeof(BoxCollider2D), typeof(Portal)).GetComponent<Portal>();
-            portal.transform.position = portalAt;
-            portal.gameObject.SetActive(false);
-            GameObject rescue = new GameObject("RescueManager");
-            rescue.SetActive(false);
-            manager = rescue.AddComponent<RescueManager>();
-            manager.rescuePool = pool;
-            manager.bigGold = pool.bigGoldBar;
-            manager.bigGold.rescueManager = manager;
-            manager.playersManager = playersManager;
-            manager.escape = new GameObject("Escape");
-            manager.escape.SetActive(false);
-            manager.currentMember = new GameObject("Members").AddComponent<Text>();
-            manager.escape_Arrow = new GameObject("EscapeArrow");
-            manager.portal = portal;
-        });
+        PlayerLoop.Load(() => manager = BattleScene.Rescue(canvas, playersManager));
+        manager.portal.transform.position = portalAt;
         return manager;
     }
 }

@@ -405,6 +405,33 @@ internal static class BattleScene
         return create;
     }
 
+    /// <summary>The rescue manager (off until a rescue mission turns it on) with the captives' pool, the gold-bar stack
+    /// and the exit portal (both hidden), their circles and texts on <paramref name="canvas"/>.</summary>
+    internal static RescueManager Rescue(GameObject canvas, PlayersManager squad)
+    {
+        BigGoldBar gold = Hidden(null, "BigGoldBar", typeof(BoxCollider2D)).AddComponent<BigGoldBar>();
+        RescuePool rescues = new GameObject("RescuePool").AddComponent<RescuePool>();
+        GameObject captive = Asset("Captive", typeof(SpriteRenderer));
+        Child(captive, "Help", typeof(SpriteRenderer));
+        rescues.obj_rescue = captive.AddComponent<RescuePlayer>();
+        rescues.obj_circle = Circle(Asset("GoldCircle", typeof(RectTransform), typeof(Image))).GetComponent<Image>();
+        rescues.obj_circle2 = Circle(Asset("HelpCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
+        rescues.circleCase = UI("RescueCircles", canvas.transform).transform;
+        rescues.rescuePlayers = Sprites(12);
+        rescues.bigGoldBar = gold;
+        rescues.obj_goldBar = Asset("GoldBar", typeof(SpriteRenderer)).transform;
+        RescueManager rescue = Hidden(null, "RescueManager").AddComponent<RescueManager>();
+        rescue.rescuePool = rescues;
+        rescue.bigGold = gold;
+        rescue.playersManager = squad;
+        rescue.escape = Hidden(canvas, "Escape");
+        rescue.currentMember = Child(canvas, "CurrentMember", typeof(Text)).GetComponent<Text>();
+        rescue.escape_Arrow = Child(canvas, "EscapeArrow");
+        rescue.portal = Hidden(null, "Portal", typeof(BoxCollider2D)).AddComponent<Portal>();
+        gold.rescueManager = rescue;
+        return rescue;
+    }
+
     /// <summary>Loads the battle scene for what Pick() left in GameInfo; nothing runs Start until a frame.</summary>
     internal static Battle Build()
     {
@@ -521,34 +548,9 @@ internal static class BattleScene
             b.createBoss = createBoss.AddComponent<CreateBoss>();
             b.createBoss.bossPool = b.bossPool;
 
-            // Captives and gold bars (the rescue manager is off until a rescue mission turns it on), the exit.
-            b.portal = new GameObject("Portal", typeof(BoxCollider2D)).AddComponent<Portal>();
-            b.portal.gameObject.SetActive(false);
-            GameObject gold = new GameObject("BigGoldBar", typeof(BoxCollider2D));
-            gold.SetActive(false);
-            b.gold = gold.AddComponent<BigGoldBar>();
-            RescuePool rescues = new GameObject("RescuePool").AddComponent<RescuePool>();
-            GameObject captive = Asset("Captive", typeof(SpriteRenderer));
-            Child(captive, "Help", typeof(SpriteRenderer));
-            rescues.obj_rescue = captive.AddComponent<RescuePlayer>();
-            rescues.obj_circle = Circle(Asset("GoldCircle", typeof(RectTransform), typeof(Image))).GetComponent<Image>();
-            rescues.obj_circle2 = Circle(Asset("HelpCircle", typeof(RectTransform), typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
-            rescues.circleCase = Child(canvas, "RescueCircles", typeof(RectTransform)).transform;
-            rescues.rescuePlayers = Sprites(12);
-            rescues.bigGoldBar = b.gold;
-            rescues.obj_goldBar = Asset("GoldBar", typeof(SpriteRenderer)).transform;
-            GameObject rescue = new GameObject("RescueManager");
-            rescue.SetActive(false);
-            b.rescue = rescue.AddComponent<RescueManager>();
-            b.rescue.rescuePool = rescues;
-            b.rescue.bigGold = b.gold;
-            b.rescue.playersManager = b.squad;
-            b.rescue.escape = Child(canvas, "Escape");
-            b.rescue.escape.SetActive(false);
-            b.rescue.currentMember = Child(canvas, "CurrentMember", typeof(Text)).GetComponent<Text>();
-            b.rescue.escape_Arrow = Child(canvas, "EscapeArrow");
-            b.rescue.portal = b.portal;
-            b.gold.rescueManager = b.rescue;
+            b.rescue = Rescue(canvas, b.squad);
+            b.gold = b.rescue.bigGold;
+            b.portal = b.rescue.portal;
 
             b.mission = new GameObject("MissionCreate").AddComponent<MissionCreate>();
             b.mission.createBoss = b.createBoss;

@@ -70,7 +70,7 @@ public class ResultCameraTests : BattleTest
             map.SetActive(false);
             mission.map = map.AddComponent<MapCreate>();
 
-            Transform canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" }.transform;
+            Transform canvas = this.canvas.transform;
             result = UI<SkeletonGraphic>("Result", canvas);
             result.gameObject.SetActive(false);
             GameObject lost = UI("Failed", canvas), won = UI("Complete", canvas);
@@ -257,7 +257,7 @@ public class ResultCameraTests : BattleTest
             Pools();
             MainEnemy boss = new GameObject("MainEnemy").AddComponent<MainEnemy>();
             boss.createBoss = new GameObject("CreateBoss").AddComponent<CreateBoss>();
-            boss.createBoss.bossPool = Bosses(UI("Canvas", null), hpCanvas.GetComponentInChildren<DamageTextPool>(),
+            boss.createBoss.bossPool = Bosses(canvas, hpCanvas.GetComponentInChildren<DamageTextPool>(),
                 gunLocker.GetComponentInChildren<EffectPool>(), new GameObject("Bosses").transform);
             boss.createEnemy = createEnemy;
             boss.map = view.map;

@@ -285,14 +285,6 @@ public class StoryTests : GameTest
 
     // ---- The tutorial scene: a battle scene (squad, pools, camera, pause menu) with the tutorial's own objects ----
 
-    static T Pool<T>(string name, System.Action<T> setUp, Transform parent = null) where T : Component
-    {
-        T pool = new GameObject(name).AddComponent<T>();
-        pool.transform.SetParent(parent, false);
-        setUp(pool);
-        return pool;
-    }
-
     sealed class TutorialScene
     {
         public TutorialAction action;
@@ -311,7 +303,6 @@ public class StoryTests : GameTest
     static TutorialScene MakeTutorial()
     {
         TutorialScene t = new TutorialScene();
-        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
         PlayerLoop.Load(() =>
         {
             CameraMove cameraMove = MainCamera(null);
@@ -320,7 +311,8 @@ public class StoryTests : GameTest
             Transform hpCanvas = texts.transform.parent;
             GunLocker gunLocker = Guns();
             SkilleZip skilleZip = Skills(Splinters(null));
-            PlayersManager squad = Squad(new GameObject("PlayersManager"), UI("Canvas", null), texts, gunLocker, skilleZip, Lives(hpCanvas), cameraMove);
+            GameObject canvas = UI("Canvas", null);
+            PlayersManager squad = Squad(new GameObject("PlayersManager"), canvas, texts, gunLocker, skilleZip, Lives(hpCanvas), cameraMove);
             t.mark = squad.transform.GetChild(0).GetChild(0).GetComponent<Player>();
             CreateEnemy createEnemy = Enemies(hpCanvas, gunLocker, skilleZip, 1);
 
@@ -337,31 +329,11 @@ public class StoryTests : GameTest
             t.tutorial.tutoText = Child(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
 
             t.action = new GameObject("TutorialAction").AddComponent<TutorialAction>();
-            RescueManager rescue = new GameObject("RescueManager").AddComponent<RescueManager>();
-            t.gold = Hidden(null, "BigGoldBar").AddComponent<BigGoldBar>();
-            t.gold.gameObject.AddComponent<BoxCollider2D>();
-            t.gold.rescueManager = rescue;
-            t.portal = Hidden(null, "Portal").AddComponent<Portal>();
-            t.portal.gameObject.AddComponent<BoxCollider2D>();
+            RescueManager rescue = Rescue(canvas, squad);
+            rescue.gameObject.SetActive(true);
+            t.gold = rescue.bigGold;
+            t.portal = rescue.portal;
             t.portal.transform.position = new Vector3(30f, 0f);
-            rescue.rescuePool = Pool<RescuePool>("RescuePool", p =>
-            {
-                GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
-                Child(captive, "Help");
-                p.obj_rescue = captive.GetComponent<RescuePlayer>();
-                p.obj_circle = Circle(Asset("GoldCircle", typeof(Image))).GetComponent<Image>();
-                p.obj_circle2 = Circle(Asset("RescueCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
-                p.circleCase = hpCanvas;
-                p.rescuePlayers = sprites;
-                p.bigGoldBar = t.gold;
-                p.obj_goldBar = Asset("GoldBar").transform;
-            });
-            rescue.bigGold = t.gold;
-            rescue.playersManager = squad;
-            rescue.escape = Hidden(null, "Escape");
-            rescue.currentMember = new GameObject("Members", typeof(Text)).GetComponent<Text>();
-            rescue.escape_Arrow = Hidden(null, "EscapeArrow");
-            rescue.portal = t.portal;
             t.tutorial.rescueManager = rescue;
 
             TutorialPlay play = new GameObject("TutorialPlay").AddComponent<TutorialPlay>();
