@@ -13,40 +13,6 @@ public class ResultCameraTests : BattleTest
     RescueManager rescue;
     SkeletonGraphic result;
 
-    /// <summary>A result panel: 0 title, 1 small monsters (0 contents); each slot 0 (1 level), 1 (0 name), 2 bar, 3 damage, 4, 5 badges.</summary>
-    static UnitZip ResultPanel(Transform parent)
-    {
-        GameObject slot = Asset("Slot", typeof(RectTransform), typeof(Image));
-        GameObject level = Child(slot, "Level", typeof(RectTransform));
-        Child(level, "Icon", typeof(RectTransform));
-        Child(level, "Text", typeof(RectTransform), typeof(Text));
-        Child(Child(slot, "Name", typeof(RectTransform)), "Text", typeof(RectTransform), typeof(Text));
-        Child(slot, "Bar", typeof(RectTransform), typeof(Image));
-        Child(slot, "Damage", typeof(RectTransform), typeof(Text));
-        Child(slot, "LevelUp", typeof(RectTransform)).SetActive(false);
-        Child(slot, "Dead", typeof(RectTransform)).SetActive(false);
-        GameObject panel = new GameObject("UnitZip", typeof(RectTransform));
-        panel.transform.SetParent(parent, false);
-        UI<Text>("Title", panel.transform);
-        UI("Contents", UI("SmallMonsters", panel.transform).transform);
-        UnitZip zip = panel.AddComponent<UnitZip>();
-        zip.small = slot.GetComponent<Image>();
-        zip.unitImages = Enumerable.Range(0, 30).Select(i => new Sprite()).ToArray();
-        return zip;
-    }
-
-    /// <summary>A city hp bar: 0 the chasing bar (an Image and ImageFill, its 0 the fill), 1 the hp text.</summary>
-    static ImageFill Fill(Transform parent)
-    {
-        ImageFill fill = UI<ImageFill>("CityHp", parent);
-        Transform chase = UI("Chase", fill.transform).transform;
-        chase.gameObject.AddComponent<Image>();
-        UI<Image>("Fill", chase);
-        chase.gameObject.AddComponent<ImageFill>();
-        UI<Text>("Hp", fill.transform);
-        return fill;
-    }
-
     /// <summary>A battle of the given mission kind with its result checker, as the battle scene holds it.</summary>
     void Mission(int kind, int targetSize = 0)
     {
@@ -81,13 +47,13 @@ public class ResultCameraTests : BattleTest
             check = new GameObject("PlayCheck").AddComponent<PlayCheck>();
             check.enemys = mission;
             check.texts = Enumerable.Range(0, 4).Select(i => UI<Text>("Text" + i, canvas)).ToArray();
-            check.cityHp = Fill(lost.transform);
-            check.recoveryCityHp = Fill(won.transform);
+            check.cityHp = CityHp(lost.transform);
+            check.recoveryCityHp = CityHp(won.transform);
             check.bigGoldBar = rescue.bigGold;
             check.messages = new[] { lost, won };
             check.specialReward = UI("SpecialReward", won.transform);
-            check.unitZip = ResultPanel(won.transform);
-            check.unitZipDie = new[] { ResultPanel(lost.transform), ResultPanel(won.transform) };
+            check.unitZip = UnitList(won.transform);
+            check.unitZipDie = new[] { UnitList(lost.transform), UnitList(won.transform) };
             check.playersManager = playersManager;
             check.skeletonGraphic = result;
             check.portal = rescue.portal;

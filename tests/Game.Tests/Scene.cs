@@ -171,4 +171,66 @@ public abstract class GameTest : IDisposable
         ((IPointerDownHandler)c).OnPointerDown(e);
         (c as IPointerUpHandler)?.OnPointerUp(e);
     }
+
+    /// <summary>The dialogue box a story object holds under <paramref name="owner"/>, hidden until a talk starts: two
+    /// speaker panels (portrait, frame, name, line, next mark), the typewriter with the event texts (and any older
+    /// per-event <paramref name="scripts"/>), a Skip button.</summary>
+    internal static TalkSystem MakeTalk(Transform owner, params Type[] scripts)
+    {
+        GameObject box = Hidden(owner.gameObject, "TalkSystem");
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject panel = Hidden(box, "Chat" + i, typeof(Animator), typeof(ChatSystem));
+            foreach (Type part in new[] { typeof(Image), typeof(Image), typeof(Text), typeof(Text), typeof(Button) }) Child(panel, part.Name, part);
+            panel.GetComponent<ChatSystem>().btn = panel.transform.GetChild(4).GetComponent<Button>();
+        }
+        TalkSystem talk = box.AddComponent<TalkSystem>();
+        talk.humanImage = Sprites(11, "Face");
+        talk.textSaveCotroller = Child(owner.gameObject, "TextSave", new[] { typeof(Text_Event), typeof(TextSaveCotroller) }.Concat(scripts).ToArray()).GetComponent<TextSaveCotroller>();
+        talk.skipButton = Child(owner.gameObject, "Skip", typeof(Button));
+        return talk;
+    }
+
+    /// <summary>The story object (TalkEvent2) of the world map and the battles: its dialogue box, the gamepad cursor it
+    /// borrows and the hidden ending page, on a canvas.</summary>
+    internal static TalkEvent2 Dialogue()
+    {
+        GameObject canvas = UI("Canvas", null, typeof(GraphicRaycaster));
+        TalkEvent2 story = UI<TalkEvent2>("TalkEvent", canvas.transform);
+        story.talkSystem = MakeTalk(story.transform);
+        story.joyStick = UI<JoyStick_UI>("JoyStick", canvas.transform);
+        story.EndingImage = Hidden(canvas, "EndingImage");
+        return story;
+    }
+
+    /// <summary>A city's hp bar: 0 the trailing bar (an Image and ImageFill, its 0 the fill), 1 the hp text.</summary>
+    internal static ImageFill CityHp(Transform parent)
+    {
+        ImageFill bar = UI<ImageFill>("CityHp", parent);
+        UI("Fill", UI("Trail", bar.transform, typeof(Image), typeof(ImageFill)).transform, typeof(Image));
+        Txt(bar.transform);
+        return bar;
+    }
+
+    /// <summary>A list of units (UnitZip): 0 a title, 1 the small units' row (0 its contents), hidden; its slot prefab
+    /// holds 0 the level (1 its text), 1 the name (0 its text), 2 a bar, 3 the damage, 4 and 5 the hidden level-up and
+    /// dead badges.</summary>
+    internal static UnitZip UnitList(Transform parent)
+    {
+        GameObject slot = Asset("Slot", typeof(RectTransform), typeof(Image));
+        GameObject level = UI("Level", slot.transform);
+        UI("Icon", level.transform);
+        Txt(level.transform);
+        Txt(UI("Name", slot.transform).transform);
+        UI("Bar", slot.transform, typeof(Image));
+        Txt(slot.transform);
+        Hidden(slot, "LevelUp", typeof(RectTransform));
+        Hidden(slot, "Dead", typeof(RectTransform));
+        UnitZip zip = UI<UnitZip>("UnitZip", parent);
+        Txt(zip.transform);
+        UI("Contents", Hidden(zip.gameObject, "SmallMonsters", typeof(RectTransform)).transform);
+        zip.small = slot.GetComponent<Image>();
+        zip.unitImages = Sprites(40, "Unit");
+        return zip;
+    }
 }

@@ -8,32 +8,6 @@ using static BattleScene;
 
 public class StoryTests : GameTest
 {
-    // The dialogue box a story scene holds under its event object: two speaker panels (portrait, frame, name,
-    // line, next mark), the typewriter with the event texts (and any older per-event scripts), a Skip button.
-    static TalkSystem MakeTalk(Transform owner, params System.Type[] scripts)
-    {
-        GameObject box = new GameObject("TalkSystem");
-        box.transform.SetParent(owner, false);
-        box.SetActive(false);
-        for (int i = 0; i < 2; i++)
-        {
-            GameObject panel = new GameObject("Chat" + i, typeof(Animator), typeof(ChatSystem));
-            panel.transform.SetParent(box.transform, false);
-            foreach (System.Type part in new[] { typeof(Image), typeof(Image), typeof(Text), typeof(Text), typeof(Button) })
-                new GameObject(part.Name, part).transform.SetParent(panel.transform, false);
-            panel.GetComponent<ChatSystem>().btn = panel.transform.GetChild(4).GetComponent<Button>();
-            panel.SetActive(false);
-        }
-        TalkSystem talk = box.AddComponent<TalkSystem>();
-        talk.humanImage = Enumerable.Range(0, 11).Select(i => new Sprite("Face" + i)).ToArray();
-        GameObject texts = new GameObject("TextSave", new[] { typeof(Text_Event), typeof(TextSaveCotroller) }.Concat(scripts).ToArray());
-        texts.transform.SetParent(owner, false);
-        talk.textSaveCotroller = texts.GetComponent<TextSaveCotroller>();
-        talk.skipButton = new GameObject("Skip", typeof(Button));
-        talk.skipButton.transform.SetParent(owner, false);
-        return talk;
-    }
-
     static ChatSystem Panel(TalkSystem talk, int i) { return talk.transform.GetChild(i).GetComponent<ChatSystem>(); }
 
     static string Face(ChatSystem panel) { return panel.transform.GetChild(0).GetComponent<Image>().sprite.name; }
@@ -105,20 +79,14 @@ public class StoryTests : GameTest
         return fade;
     }
 
-    // The world map's (and a battle's) story object: TalkEvent2 and its dialogue box, the gamepad cursor it
-    // borrows, the tutorial hand over a city button.
+    // The world map's (and a battle's) story object, and the tutorial hand over a city button.
     static TalkEvent2 MakeStory()
     {
         TalkEvent2 story = null;
         PlayerLoop.Load(() =>
         {
-            JoyStick_UI joy = new GameObject("JoyStick", typeof(JoyStick_UI)).GetComponent<JoyStick_UI>();
-            joy.transform.SetParent(new GameObject("Canvas").transform, false);
+            story = Dialogue();
             new GameObject("TutoHand").AddComponent<TutoHand>().tutoObj = new[] { new GameObject("CityButton").transform };
-            story = new GameObject("TalkEvent").AddComponent<TalkEvent2>();
-            story.talkSystem = MakeTalk(story.transform);
-            story.joyStick = joy;
-            story.EndingImage = Hidden(null, "EndingImage");
         });
         return story;
     }

@@ -6,40 +6,6 @@ using Xunit;
 
 public class WorldMapTests : GameTest
 {
-    /// <summary>An HP bar: a fill that a trailing fill follows (child 0), and a value text (child 1).</summary>
-    static ImageFill Bar(Transform parent)
-    {
-        ImageFill bar = UI<ImageFill>("Hp", parent);
-        UI("Fill", UI("Trail", bar.transform, typeof(Image), typeof(ImageFill)).transform, typeof(Image));
-        Txt(bar.transform);
-        return bar;
-    }
-
-    /// <summary>The dialogue box the world map's story events play in.</summary>
-    static TalkEvent2 Dialogue()
-    {
-        GameObject canvas = UI("Canvas", null, typeof(GraphicRaycaster));
-        TalkEvent2 talk = UI<TalkEvent2>("TalkEvent", canvas.transform);
-        talk.joyStick = UI<JoyStick_UI>("Cursor", canvas.transform);
-        talk.EndingImage = UI("Ending", canvas.transform);
-        talk.EndingImage.SetActive(false);
-        talk.talkSystem = UI<TalkSystem>("Talk", talk.transform);
-        for (int i = 0; i < 2; i++)
-        {
-            ChatSystem chat = UI("Chat", talk.talkSystem.transform, typeof(Animator), typeof(ChatSystem)).GetComponent<ChatSystem>();
-            UI("Portrait", chat.transform, typeof(Image));
-            UI("Frame", chat.transform);
-            Txt(chat.transform);
-            Txt(chat.transform);
-            chat.btn = UI<Button>("Next", chat.transform);
-        }
-        talk.talkSystem.humanImage = Sprites(11, "Face");
-        talk.talkSystem.skipButton = UI("Skip", talk.transform);
-        talk.talkSystem.textSaveCotroller = UI("Lines", talk.transform, typeof(TextSaveCotroller), typeof(Text_Event)).GetComponent<TextSaveCotroller>();
-        talk.talkSystem.gameObject.SetActive(false);
-        return talk;
-    }
-
     /// <summary>The world map scene: the objects ChoiceMission and its MissionInfo read, then one frame.</summary>
     static ChoiceMission WorldMap()
     {
@@ -70,7 +36,7 @@ public class WorldMapTests : GameTest
                 UI("Heads", choice.transform);
                 Txt(choice.transform);
                 choice.gameObject.SetActive(false);
-                Bar(city.transform);
+                CityHp(city.transform);
                 GameObject anchors = UI("Anchors", city.transform);
                 for (int j = 0; j < 4; j++) ((RectTransform)UI("Anchor", anchors.transform).transform).anchoredPosition = new Vector2(100 * j + 10, 10 * i + 5);
                 UI("O", city.transform).SetActive(false);
@@ -83,13 +49,7 @@ public class WorldMapTests : GameTest
             UI("Deco", briefing.transform);
             UI("Info", briefing.transform);
 
-            map.unitZip = UI<UnitZip>("UnitZip", briefing.transform);
-            UI("Deco", map.unitZip.transform);
-            GameObject small = UI("Small", map.unitZip.transform);
-            UI("Contents", small.transform);
-            small.SetActive(false);
-            map.unitZip.small = Asset("Unit", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-            map.unitZip.unitImages = Sprites(40, "Unit");
+            map.unitZip = UnitList(briefing.transform);
             map.missionName = Txt(briefing.transform);
             map.missionExplanation = Txt(briefing.transform);
             map.missionShow = Txt(briefing.transform);
@@ -99,7 +59,7 @@ public class WorldMapTests : GameTest
             map.missionNameObj = (RectTransform)map.missionName.transform;
             map.missionExplanationObj = (RectTransform)map.missionExplanation.transform;
             GameObject recovery = UI("Recovery", briefing.transform);
-            map.cityRecovery = new[] { Bar(recovery.transform), Bar(recovery.transform) };
+            map.cityRecovery = new[] { CityHp(recovery.transform), CityHp(recovery.transform) };
             recovery.SetActive(false);
             map.supplyGold = Txt(UI("Supply", briefing.transform).transform);
             map.myGold = Txt(null);
