@@ -9,7 +9,8 @@ using static GameTest;
 /// The battle scene ("Stage"/"SubMission") as the engine loads it: its objects with their inspector values, and
 /// the prefabs they instantiate (made with PlayerLoop.NewAsset, children in the order the classes read them).
 /// Pick() leaves GameInfo as the world map, leader pick and troop pick do; Build() loads the scene (Awake and
-/// OnEnable run); frames then run Start and the game.
+/// OnEnable run); frames then run Start and the game. Its pieces (soldiers, pools, squad, pause menu, enemies, bosses,
+/// rescue) are built here for every test that makes part of a battle.
 /// </summary>
 internal static class BattleScene
 {
@@ -332,11 +333,9 @@ internal static class BattleScene
         return ui;
     }
 
-    /// <summary>The squad (PlayersManager on <paramref name="players"/>): children 0 and 1 the two leader seats (six
-    /// leaders each, by leader number, hidden until picked), 2 the troops; the leaders' bars, the hires' pool and life
-    /// icons, and on <paramref name="canvas"/> the pause menu and the input schemes under uiSelect (0 mouse and keys,
-    /// 1 gamepad), which the squad turns on.</summary>
-    internal static PlayersManager Squad(GameObject players, GameObject canvas, DamageTextPool texts, GunLocker guns, SkilleZip skills, SafeLife safeLife, CameraMove cam)
+    /// <summary>The squad's children: 0 and 1 the two leader seats (six leaders each, by leader number, hidden until
+    /// picked: the players, then the commanders), 2 the troops.</summary>
+    internal static void Seats(GameObject players, SafeLife safeLife)
     {
         Transform autoTarget = Hidden(null, "AutoTarget", typeof(SpriteRenderer)).transform;
         for (int seat = 0; seat < 2; seat++)
@@ -355,6 +354,14 @@ internal static class BattleScene
             }
         }
         Child(players, "Troops");
+    }
+
+    /// <summary>The squad (PlayersManager on <paramref name="players"/>, its seats and troops); the leaders' bars, the
+    /// hires' pool and life icons, and on <paramref name="canvas"/> the pause menu and the input schemes under uiSelect
+    /// (0 mouse and keys, 1 gamepad), which the squad turns on.</summary>
+    internal static PlayersManager Squad(GameObject players, GameObject canvas, DamageTextPool texts, GunLocker guns, SkilleZip skills, SafeLife safeLife, CameraMove cam)
+    {
+        Seats(players, safeLife);
         Transform hpCanvas = texts.transform.parent;
         PlayersManager squad = players.AddComponent<PlayersManager>();
         squad.hpBar = Enumerable.Range(0, 2).Select(i => Bar(UI("Bar", Child(hpCanvas.gameObject, "Bar" + i).transform)).transform.parent.gameObject).ToArray();

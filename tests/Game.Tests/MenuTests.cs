@@ -376,7 +376,7 @@ public class MenuTests : GameTest
             Child(b.gameObject, "Title");
             Child(Child(b.gameObject, "Frame"), "Picture", typeof(Image));
             b.showInfo = new[] { "File", "Name", "Stats", "About" }.Select(n => Child(b.gameObject, n, typeof(Text)).GetComponent<Text>()).ToArray();
-            b.enemysImage = Enumerable.Range(0, 18).Select(i => new Sprite("Enemy" + i)).ToArray();
+            b.enemysImage = Sprites(18, "Enemy");
         });
         PlayerLoop.Frame();
         Image picture = book.transform.GetChild(1).GetChild(0).GetComponent<Image>();

@@ -199,9 +199,9 @@ public class ResultCameraTests : BattleTest
         map.SetActive(false);
         MapCreate city = map.AddComponent<MapCreate>();
         city.ground = new GameObject("Ground").transform;
-        new GameObject("Floor").transform.SetParent(city.ground);
-        new GameObject("LeftEnd").transform.SetParent(city.ground);
-        new GameObject("RightEnd").transform.SetParent(city.ground);
+        Child(city.ground.gameObject, "Floor");
+        Child(city.ground.gameObject, "LeftEnd");
+        Child(city.ground.gameObject, "RightEnd");
         city.ground.GetChild(1).position = new Vector3(-20f, 0f);
         city.ground.GetChild(2).position = new Vector3(20f, 0f);
         return city;
@@ -233,11 +233,7 @@ public class ResultCameraTests : BattleTest
             Inspector.Set(follow, "unitData", Singleton<DataManager>._instence.unitDatas[0]);
             guide = boss.player = follow.gameObject;
             squad = new GameObject("MainPlayer").AddComponent<MainPlayer>();
-            new GameObject("Leaders").transform.SetParent(squad.transform);
-            Transform leaders = new GameObject("Leaders2").transform;
-            leaders.SetParent(squad.transform);
-            new GameObject("Mercenarys").transform.SetParent(squad.transform);
-            for (int i = 0; i < 6; i++) UnityEngine.Object.Instantiate(UnitPrefab<Commander>((CharacterType)i, "Commander", "Player"), leaders).safeLife = safeLife;
+            Seats(squad.gameObject, safeLife);
             squad.hpBar = new[] { new GameObject("HpBars") };
             UnityEngine.Object.Instantiate(mercenaryPool.barImage, squad.hpBar[0].transform);
             squad.mercenaryPool = mercenaryPool;

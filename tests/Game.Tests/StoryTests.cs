@@ -165,7 +165,7 @@ public class StoryTests : GameTest
         PlayerLoop.Load(() =>
         {
             intro = new GameObject("Opening").AddComponent<TalkEvent>();
-            new GameObject("Crash").transform.SetParent(intro.transform, false);
+            Child(intro.gameObject, "Crash");
             Hidden(intro.gameObject, "Office");
             intro.mark = new GameObject("Mark", typeof(Animator));
             intro.rea = Hidden(null, "Rea");
@@ -213,7 +213,7 @@ public class StoryTests : GameTest
         Singleton<UserData>._instence.customerData.missionCount = 1;
         Singleton<GameInfo>._instence.missionInfo[0] = 1;
         TalkEvent2 story = MakeStory();
-        NewCharaterBase leader = PlayerLoop.NewAsset("Leader", typeof(NewCharaterBase)).GetComponent<NewCharaterBase>();
+        NewCharaterBase leader = Asset<NewCharaterBase>("Leader");
         Singleton<UnitManager>._instence.character.Add(leader);
         PlayerLoop.Load(() => new GameObject("InGameEvent").AddComponent<InGameEvent>().talkEvent2 = story);
         Seconds(0.6f);
