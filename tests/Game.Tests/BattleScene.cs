@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using static BattleScene;
 using static GameTest;
 
 /// <summary>
@@ -452,7 +453,7 @@ internal static class BattleScene
             b.guns = Guns();
             EffectPool effects = b.guns.GetComponentInChildren<EffectPool>();
 
-            // The map: child 0 the splinter pool; buildings, props, ground with its two edge markers.
+            // The map: child 0 the splinter pool (the skills' too); buildings, props, ground with its two edge markers.
             GameObject map = new GameObject("MapCreate");
             b.skills = Skills(Splinters(map));
             GameObject ground = new GameObject("Ground", typeof(BoxCollider2D));
@@ -483,15 +484,12 @@ internal static class BattleScene
             b.map.bgBuilding = bg.transform;
             b.map.bgBuildings = Enumerable.Range(0, 8).Select(i => Asset("BG" + i, typeof(SpriteRenderer))).ToArray();
 
-            // Cameras: the main camera with its audio listener child and the grey filter.
-            GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster));
-            canvas.tag = "Canvas";
+            // The canvas, the camera (enabled by the squad), the revive zones, the squad with its pause menu, the cursor.
+            GameObject canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" };
             b.cam = MainCamera(canvas);
             b.cam.enabled = false;
             b.cam.map = b.map;
-
             SafeLife safeLife = Lives(Child(canvas, "Circles", typeof(RectTransform)).transform);
-
             b.squad = Squad(players, canvas, texts, b.guns, b.skills, safeLife, b.cam);
             b.ui = b.squad.uis;
             b.ui.btns[0].onClick.AddListener(() => b.ui.ShowMenu(false));
@@ -569,5 +567,122 @@ internal static class BattleScene
             new GameObject("InGameEvent").AddComponent<InGameEvent>();
         });
         return b;
+    }
+}
+
+/// <summary>
+/// The parts of a battle scene that units, pools and props read, made as the scene holds them: prefabs are assets
+/// with their children in the order the code reads them, scene objects are made in one load.
+/// </summary>
+public abstract class BattleTest : GameTest
+{
+    protected GunLocker gunLocker;
+    protected SkilleZip skilleZip;
+    protected OBJDestroidPool splinters;
+    protected SafeLife safeLife;
+    protected MercenaryPool mercenaryPool;
+    protected PlayersManager playersManager;
+    protected EnemyPool enemyPool;
+    protected CreateEnemy createEnemy;
+    protected CameraMove cameraMove;
+    protected Player leader;
+    protected Transform hpCanvas;
+    protected GameObject canvas;
+
+    /// <summary>Boots, then makes the battle scene's camera, pools, squad (its first leader deployed, players[0]) and enemy pool.</summary>
+    protected void Battle(Vector3 leaderAt = default)
+    {
+        Boot();
+        PlayerLoop.Load(() =>
+        {
+            cameraMove = MainCamera(null);
+            Pools();
+            leader = playersManager.transform.GetChild(0).GetChild(0).GetComponent<Player>();
+            leader.gameObject.SetActive(true);
+        });
+        leader.transform.position = leaderAt;
+        Deploy(leader);
+    }
+
+    /// <summary>The pools and the squad a fight scene has (made inside a scene load).</summary>
+    protected void Pools()
+    {
+        DamageTextPool texts = HpCanvas();
+        hpCanvas = texts.transform.parent;
+        gunLocker = Guns();
+        splinters = Splinters(null);
+        skilleZip = Skills(splinters);
+        safeLife = Lives(hpCanvas);
+        canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" };
+        playersManager = Squad(new GameObject("PlayersManager"), canvas, texts, gunLocker, skilleZip, safeLife, cameraMove);
+        playersManager.enabled = false; // its deploy (Start) is the set-up's; this scene deploys by hand
+        mercenaryPool = playersManager.mercenaryPool;
+        createEnemy = Enemies(hpCanvas, gunLocker, skilleZip, 1, CharacterType.BIGTONY);
+        enemyPool = createEnemy.enemyPool;
+    }
+
+    /// <summary>Deploys a leader as PlayersManager.Start does.</summary>
+    protected void Deploy(NewCharaterBase unit)
+    {
+        unit.SetGaugeImage(UnityEngine.Object.Instantiate(mercenaryPool.barImage, hpCanvas));
+        unit.SetAttackElement(gunLocker, skilleZip);
+        unit.SetData<UnitData>(Singleton<DataManager>._instence.unitDatas[(int)unit.CharacterType]);
+        unit.SetLevel(1);
+        Singleton<UnitManager>._instence.players.Add(unit);
+        Singleton<UnitManager>._instence.character.Add(unit);
+        unit.SetAdversary(Singleton<UnitManager>._instence.enemys);
+    }
+
+    /// <summary>Hires a mercenary as PlayersManager.Start does: a saved member, deployed through the pool.</summary>
+    protected Mercenary Hire(Vector3 at)
+    {
+        Singleton<UserData>._instence.customerData.msData.Add(new MercenaryData { msLevel = 1 });
+        mercenaryPool.Mercenary_Create(0, playersManager.transform.GetChild(2), Singleton<UnitManager>._instence.players, Singleton<UserData>._instence.customerData.msData.Count - 1, playersManager, new GameObject("LifeIcon").AddComponent<Image>());
+        Mercenary m = (Mercenary)Singleton<UnitManager>._instence.players.Last();
+        m.transform.position = at;
+        return m;
+    }
+
+    /// <summary>Spawns a soldier as CreateEnemy does for a reinforcement.</summary>
+    protected Enemy Spawn(Vector3 at)
+    {
+        createEnemy.SpawnEnemy(1f, at, true);
+        return (Enemy)Singleton<UnitManager>._instence.enemys.Last();
+    }
+
+    protected static float Stat(NewCharaterBase unit, string field) { return Convert.ToSingle(Get(unit.Data, field)); }
+
+    /// <summary>Delivers the contact of a shot tagged <paramref name="tag"/> from <paramref name="owner"/> to <paramref name="target"/>.</summary>
+    protected static GameObject Hit(Component target, UnitBase owner, float damage, string tag = "EnemyBullet", string name = "Shot")
+    {
+        GameObject shot = new GameObject(name, typeof(BoxCollider2D), typeof(AttackDamage)) { tag = tag };
+        shot.GetComponent<AttackDamage>().SetDamage(owner, damage, damage);
+        shot.transform.position = target.transform.position;
+        target.SendMessage("OnTriggerEnter2D", shot.GetComponent<Collider2D>());
+        return shot;
+    }
+
+    protected static int Achievement(int index) { return Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[index].condition; }
+
+    /// <summary>Places a prop as MapCreate does.</summary>
+    protected T Prop<T>(T prefab, Vector3 at) where T : OBJFunction
+    {
+        T prop = null;
+        PlayerLoop.Load(() => prop = UnityEngine.Object.Instantiate(prefab));
+        prop.SetSplinter(splinters);
+        prop.transform.position = at;
+        Singleton<UnitManager>._instence.attributes.Add(prop.transform);
+        return prop;
+    }
+
+    protected static int Active<T>() where T : Component { return UnityEngine.Object.FindObjectsOfType<T>().Length; }
+
+    /// <summary>The rescue manager with its pool, gold-bar stack, exit and portal, inactive until a mission turns it on.</summary>
+    protected RescueManager Rescue(Vector3 portalAt)
+    {
+        RescueManager manager = null;
+        PlayerLoop.Load(() => manager = BattleScene.Rescue(canvas, playersManager));
+        manager.portal.transform.position = portalAt;
+        return manager;
     }
 }
