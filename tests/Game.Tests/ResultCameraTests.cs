@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static BattleScene;
 
 public class ResultCameraTests : BattleTest
 {
@@ -11,49 +12,6 @@ public class ResultCameraTests : BattleTest
     MissionCreate mission;
     RescueManager rescue;
     SkeletonGraphic result;
-
-    static Transform Node(string name, Transform parent = null)
-    {
-        Transform node = new GameObject(name, typeof(RectTransform)).transform;
-        if (parent != null) node.SetParent(parent, false);
-        return node;
-    }
-
-    static T Ui<T>(string name, Transform parent = null) where T : Component { return Node(name, parent).gameObject.AddComponent<T>(); }
-
-    /// <summary>A result panel: 0 title, 1 small monsters (0 contents); each slot 0 (1 level), 1 (0 name), 2 bar, 3 damage, 4, 5 badges.</summary>
-    static UnitZip ResultPanel(Transform parent)
-    {
-        GameObject slot = Prefab("Slot", typeof(RectTransform), typeof(Image));
-        GameObject level = Part(slot, "Level", typeof(RectTransform));
-        Part(level, "Icon", typeof(RectTransform));
-        Part(level, "Text", typeof(RectTransform), typeof(Text));
-        Part(Part(slot, "Name", typeof(RectTransform)), "Text", typeof(RectTransform), typeof(Text));
-        Part(slot, "Bar", typeof(RectTransform), typeof(Image));
-        Part(slot, "Damage", typeof(RectTransform), typeof(Text));
-        Part(slot, "LevelUp", typeof(RectTransform)).SetActive(false);
-        Part(slot, "Dead", typeof(RectTransform)).SetActive(false);
-        GameObject panel = new GameObject("UnitZip", typeof(RectTransform));
-        panel.transform.SetParent(parent, false);
-        Ui<Text>("Title", panel.transform);
-        Node("Contents", Node("SmallMonsters", panel.transform));
-        UnitZip zip = panel.AddComponent<UnitZip>();
-        zip.small = slot.GetComponent<Image>();
-        zip.unitImages = Enumerable.Range(0, 30).Select(i => new Sprite()).ToArray();
-        return zip;
-    }
-
-    /// <summary>A city hp bar: 0 the chasing bar (an Image and ImageFill, its 0 the fill), 1 the hp text.</summary>
-    static ImageFill Fill(Transform parent)
-    {
-        ImageFill fill = Ui<ImageFill>("CityHp", parent);
-        Transform chase = Node("Chase", fill.transform);
-        chase.gameObject.AddComponent<Image>();
-        Ui<Image>("Fill", chase);
-        chase.gameObject.AddComponent<ImageFill>();
-        Ui<Text>("Hp", fill.transform);
-        return fill;
-    }
 
     /// <summary>A battle of the given mission kind with its result checker, as the battle scene holds it.</summary>
     void Mission(int kind, int targetSize = 0)
@@ -78,34 +36,34 @@ public class ResultCameraTests : BattleTest
             map.SetActive(false);
             mission.map = map.AddComponent<MapCreate>();
 
-            Transform canvas = new GameObject("Canvas", typeof(RectTransform), typeof(GraphicRaycaster)) { tag = "Canvas" }.transform;
-            result = Ui<SkeletonGraphic>("Result", canvas);
+            Transform canvas = this.canvas.transform;
+            result = UI<SkeletonGraphic>("Result", canvas);
             result.gameObject.SetActive(false);
-            GameObject lost = Node("Failed", canvas).gameObject, won = Node("Complete", canvas).gameObject;
-            Ui<Text>("Title", won.transform);
-            Ui<Image>("Reward", won.transform);
+            GameObject lost = UI("Failed", canvas), won = UI("Complete", canvas);
+            UI<Text>("Title", won.transform);
+            UI<Image>("Reward", won.transform);
             lost.SetActive(false);
             won.SetActive(false);
             check = new GameObject("PlayCheck").AddComponent<PlayCheck>();
             check.enemys = mission;
-            check.texts = Enumerable.Range(0, 4).Select(i => Ui<Text>("Text" + i, canvas)).ToArray();
-            check.cityHp = Fill(lost.transform);
-            check.recoveryCityHp = Fill(won.transform);
+            check.texts = Enumerable.Range(0, 4).Select(i => UI<Text>("Text" + i, canvas)).ToArray();
+            check.cityHp = CityHp(lost.transform);
+            check.recoveryCityHp = CityHp(won.transform);
             check.bigGoldBar = rescue.bigGold;
             check.messages = new[] { lost, won };
-            check.specialReward = Node("SpecialReward", won.transform).gameObject;
-            check.unitZip = ResultPanel(won.transform);
-            check.unitZipDie = new[] { ResultPanel(lost.transform), ResultPanel(won.transform) };
+            check.specialReward = UI("SpecialReward", won.transform);
+            check.unitZip = UnitList(won.transform);
+            check.unitZipDie = new[] { UnitList(lost.transform), UnitList(won.transform) };
             check.playersManager = playersManager;
             check.skeletonGraphic = result;
             check.portal = rescue.portal;
-            check.title_Text = Ui<Text>("MissionTitle", canvas);
-            check.mission_Text = Ui<Text>("MissionProgress", canvas);
-            check.Fade = Ui<FadeOut>("Fade", canvas);
+            check.title_Text = UI<Text>("MissionTitle", canvas);
+            check.mission_Text = UI<Text>("MissionProgress", canvas);
+            check.Fade = UI<FadeOut>("Fade", canvas);
             check.Fade.gameObject.AddComponent<Image>();
-            check.recoveryImage = Node("RecoveryImage", won.transform).gameObject;
+            check.recoveryImage = UI("RecoveryImage", won.transform);
             check.recoveryResult = new Sprite();
-            check.joyStick_UI = Ui<JoyStick_UI>("JoyStick", Ui<GraphicRaycaster>("PadCanvas").transform);
+            check.joyStick_UI = UI<JoyStick_UI>("JoyStick", UI<GraphicRaycaster>("PadCanvas", null).transform);
         });
         mission.targetSize = targetSize;
         rescue.gameObject.SetActive(kind >= 7);
@@ -241,9 +199,9 @@ public class ResultCameraTests : BattleTest
         map.SetActive(false);
         MapCreate city = map.AddComponent<MapCreate>();
         city.ground = new GameObject("Ground").transform;
-        new GameObject("Floor").transform.SetParent(city.ground);
-        new GameObject("LeftEnd").transform.SetParent(city.ground);
-        new GameObject("RightEnd").transform.SetParent(city.ground);
+        Child(city.ground.gameObject, "Floor");
+        Child(city.ground.gameObject, "LeftEnd");
+        Child(city.ground.gameObject, "RightEnd");
         city.ground.GetChild(1).position = new Vector3(-20f, 0f);
         city.ground.GetChild(2).position = new Vector3(20f, 0f);
         return city;
@@ -263,26 +221,10 @@ public class ResultCameraTests : BattleTest
             view.enabled = false;
             view.map = City();
             Pools();
-            GameObject chick = Prefab("Chick", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(Boss_Chick));
-            chick.tag = "Boss";
-            chick.layer = LayerMask.NameToLayer("Boss");
-            Part(chick, "WeakNess");
-            Part(chick, "Life");
-            Part(chick, "Foot", typeof(BoxCollider2D));
-            Part(chick, "Dust");
-            Part(chick, "Rush", typeof(BoxCollider2D), typeof(EmptyAttack));
-            Part(chick, "Peak", typeof(BoxCollider2D), typeof(EmptyAttack));
-            chick.GetComponent<Boss_Chick>().bossName = BossName.Chick;
-            BossPool bosses = new GameObject("BossPool").AddComponent<BossPool>();
-            bosses.obj_boss = new BossBase[] { null, chick.GetComponent<Boss_Chick>() };
-            bosses.bossHp = Prefab("BossHp", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
-            bosses.bossHpCanvas = hpCanvas;
-            bosses.bossZip = new GameObject("Bosses").transform;
-            bosses.bulletPool = new GameObject("BossBulletPool").AddComponent<BossBulletPool>();
-            bosses.bulletPool.obj_beShot2Piece = Prefab("Piece", typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CapsuleCollider2D), typeof(BossParticlePiece)).GetComponent<BossParticlePiece>();
             MainEnemy boss = new GameObject("MainEnemy").AddComponent<MainEnemy>();
             boss.createBoss = new GameObject("CreateBoss").AddComponent<CreateBoss>();
-            boss.createBoss.bossPool = bosses;
+            boss.createBoss.bossPool = Bosses(canvas, hpCanvas.GetComponentInChildren<DamageTextPool>(),
+                gunLocker.GetComponentInChildren<EffectPool>(), new GameObject("Bosses").transform);
             boss.createEnemy = createEnemy;
             boss.map = view.map;
             boss.c = view;
@@ -291,13 +233,9 @@ public class ResultCameraTests : BattleTest
             Inspector.Set(follow, "unitData", Singleton<DataManager>._instence.unitDatas[0]);
             guide = boss.player = follow.gameObject;
             squad = new GameObject("MainPlayer").AddComponent<MainPlayer>();
-            new GameObject("Leaders").transform.SetParent(squad.transform);
-            Transform leaders = new GameObject("Leaders2").transform;
-            leaders.SetParent(squad.transform);
-            new GameObject("Mercenarys").transform.SetParent(squad.transform);
-            for (int i = 0; i < 6; i++) UnityEngine.Object.Instantiate(UnitPrefab<Commander>((CharacterType)i, "Commander", "Player"), leaders).safeLife = safeLife;
+            Seats(squad.gameObject, safeLife);
             squad.hpBar = new[] { new GameObject("HpBars") };
-            UnityEngine.Object.Instantiate(hpBar, squad.hpBar[0].transform);
+            UnityEngine.Object.Instantiate(mercenaryPool.barImage, squad.hpBar[0].transform);
             squad.mercenaryPool = mercenaryPool;
             squad.mapcreate = view.map;
             Inspector.Set(squad, "gunLocker", gunLocker);

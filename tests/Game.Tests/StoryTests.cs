@@ -4,35 +4,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static BattleScene;
 
 public class StoryTests : GameTest
 {
-    // The dialogue box a story scene holds under its event object: two speaker panels (portrait, frame, name,
-    // line, next mark), the typewriter with the event texts (and any older per-event scripts), a Skip button.
-    static TalkSystem MakeTalk(Transform owner, params System.Type[] scripts)
-    {
-        GameObject box = new GameObject("TalkSystem");
-        box.transform.SetParent(owner, false);
-        box.SetActive(false);
-        for (int i = 0; i < 2; i++)
-        {
-            GameObject panel = new GameObject("Chat" + i, typeof(Animator), typeof(ChatSystem));
-            panel.transform.SetParent(box.transform, false);
-            foreach (System.Type part in new[] { typeof(Image), typeof(Image), typeof(Text), typeof(Text), typeof(Button) })
-                new GameObject(part.Name, part).transform.SetParent(panel.transform, false);
-            panel.GetComponent<ChatSystem>().btn = panel.transform.GetChild(4).GetComponent<Button>();
-            panel.SetActive(false);
-        }
-        TalkSystem talk = box.AddComponent<TalkSystem>();
-        talk.humanImage = Enumerable.Range(0, 11).Select(i => new Sprite("Face" + i)).ToArray();
-        GameObject texts = new GameObject("TextSave", new[] { typeof(Text_Event), typeof(TextSaveCotroller) }.Concat(scripts).ToArray());
-        texts.transform.SetParent(owner, false);
-        talk.textSaveCotroller = texts.GetComponent<TextSaveCotroller>();
-        talk.skipButton = new GameObject("Skip", typeof(Button));
-        talk.skipButton.transform.SetParent(owner, false);
-        return talk;
-    }
-
     static ChatSystem Panel(TalkSystem talk, int i) { return talk.transform.GetChild(i).GetComponent<ChatSystem>(); }
 
     static string Face(ChatSystem panel) { return panel.transform.GetChild(0).GetComponent<Image>().sprite.name; }
@@ -104,28 +79,14 @@ public class StoryTests : GameTest
         return fade;
     }
 
-    static GameObject Hidden(string name, Transform parent = null)
-    {
-        GameObject made = new GameObject(name);
-        made.transform.SetParent(parent, false);
-        made.SetActive(false);
-        return made;
-    }
-
-    // The world map's (and a battle's) story object: TalkEvent2 and its dialogue box, the gamepad cursor it
-    // borrows, the tutorial hand over a city button.
+    // The world map's (and a battle's) story object, and the tutorial hand over a city button.
     static TalkEvent2 MakeStory()
     {
         TalkEvent2 story = null;
         PlayerLoop.Load(() =>
         {
-            JoyStick_UI joy = new GameObject("JoyStick", typeof(JoyStick_UI)).GetComponent<JoyStick_UI>();
-            joy.transform.SetParent(new GameObject("Canvas").transform, false);
+            story = Dialogue();
             new GameObject("TutoHand").AddComponent<TutoHand>().tutoObj = new[] { new GameObject("CityButton").transform };
-            story = new GameObject("TalkEvent").AddComponent<TalkEvent2>();
-            story.talkSystem = MakeTalk(story.transform);
-            story.joyStick = joy;
-            story.EndingImage = Hidden("EndingImage");
         });
         return story;
     }
@@ -140,17 +101,14 @@ public class StoryTests : GameTest
             scene = new GameObject("Event").AddComponent<Talk_Event3>();
             scene.talkSystem = MakeTalk(scene.transform);
             scene.fadeOut = MakeFade();
-            scene.airShip = Hidden("AirShip").AddComponent<Ailien>();
+            scene.airShip = Hidden(null, "AirShip").AddComponent<Ailien>();
             scene.airShip.ailienRea = new GameObject("AlienRea", typeof(Animator));
-            scene.eventObj = Enumerable.Range(0, 4).Select(i => Hidden("Set" + i)).ToArray();
-            Transform leaders = new GameObject("Leaders").transform;
-            leaders.SetParent(scene.eventObj[0].transform, false);
-            for (int i = 0; i < 6; i++) Hidden("Leader" + i, leaders);
+            scene.eventObj = Enumerable.Range(0, 4).Select(i => Hidden(null, "Set" + i)).ToArray();
+            GameObject leaders = Child(scene.eventObj[0], "Leaders");
+            for (int i = 0; i < 6; i++) Hidden(leaders, "Leader" + i);
         });
         return scene;
     }
-
-    static void Seconds(float s, float dt = 1f / 60f) { PlayerLoop.Frames((int)(s / dt) + 1, dt); }
 
     [Fact]
     public void J28_EndingPlaysBothPagesPostsTheCampaignScoreAndReturnsToMain()
@@ -207,10 +165,10 @@ public class StoryTests : GameTest
         PlayerLoop.Load(() =>
         {
             intro = new GameObject("Opening").AddComponent<TalkEvent>();
-            new GameObject("Crash").transform.SetParent(intro.transform, false);
-            Hidden("Office", intro.transform);
+            Child(intro.gameObject, "Crash");
+            Hidden(intro.gameObject, "Office");
             intro.mark = new GameObject("Mark", typeof(Animator));
-            intro.rea = Hidden("Rea");
+            intro.rea = Hidden(null, "Rea");
             intro.fadeOut = MakeFade();
             intro.talkSystem = MakeTalk(intro.transform);
         });
@@ -255,7 +213,7 @@ public class StoryTests : GameTest
         Singleton<UserData>._instence.customerData.missionCount = 1;
         Singleton<GameInfo>._instence.missionInfo[0] = 1;
         TalkEvent2 story = MakeStory();
-        NewCharaterBase leader = PlayerLoop.NewAsset("Leader", typeof(NewCharaterBase)).GetComponent<NewCharaterBase>();
+        NewCharaterBase leader = Asset<NewCharaterBase>("Leader");
         Singleton<UnitManager>._instence.character.Add(leader);
         PlayerLoop.Load(() => new GameObject("InGameEvent").AddComponent<InGameEvent>().talkEvent2 = story);
         Seconds(0.6f);
@@ -295,58 +253,6 @@ public class StoryTests : GameTest
 
     // ---- The tutorial scene: a battle scene (squad, pools, camera, pause menu) with the tutorial's own objects ----
 
-    static GameObject Asset(string name, params System.Type[] types) { return PlayerLoop.NewAsset(name, types); }
-
-    static GameObject Part(GameObject parent, string name, params System.Type[] types)
-    {
-        GameObject part = new GameObject(name, types);
-        part.transform.SetParent(parent.transform, false);
-        return part;
-    }
-
-    // A character as its prefab is laid out: 0 gun (0 muzzle), 1 life (0 heal particles), 2 foot, 3 body. Made
-    // inside a scene load (a prefab when asset).
-    static T Unit<T>(string name, CharacterType type, string layer, bool asset = false, Transform parent = null) where T : NewCharaterBase
-    {
-        System.Type[] types = { typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Animator), typeof(SpriteRenderer), typeof(T) };
-        GameObject root = asset ? Asset(name, types) : new GameObject(name, types);
-        root.transform.SetParent(parent, false);
-        root.layer = LayerMask.NameToLayer(layer);
-        Part(Part(root, "Gun"), "Muzzle");
-        Part(Part(root, "Life"), "Heal", typeof(ParticleSystem));
-        Part(root, "Foot", typeof(CapsuleCollider2D));
-        Part(root, "Body");
-        T unit = root.GetComponent<T>();
-        typeof(NewCharaterBase).GetField("characterType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, type);
-        return unit;
-    }
-
-    // A help circle: 0 ring, 1 bar (0 text).
-    static GameObject Circle(GameObject circle)
-    {
-        Part(circle, "Ring");
-        Part(Part(circle, "Bar", typeof(Image)), "Text", typeof(Text));
-        return circle;
-    }
-
-    // An HP bar: 0 hp, 1 bullets, 2 reload, 3 skill.
-    static GameObject Bar(GameObject bar)
-    {
-        Part(bar, "Hp", typeof(Image));
-        Part(bar, "Bullets", typeof(Image));
-        Part(bar, "Reload");
-        Part(bar, "Skill", typeof(Image));
-        return bar;
-    }
-
-    static T Pool<T>(string name, System.Action<T> setUp, Transform parent = null) where T : Component
-    {
-        T pool = new GameObject(name).AddComponent<T>();
-        pool.transform.SetParent(parent, false);
-        setUp(pool);
-        return pool;
-    }
-
     sealed class TutorialScene
     {
         public TutorialAction action;
@@ -365,155 +271,20 @@ public class StoryTests : GameTest
     static TutorialScene MakeTutorial()
     {
         TutorialScene t = new TutorialScene();
-        Sprite[] sprites = Enumerable.Range(0, 8).Select(i => new Sprite()).ToArray();
         PlayerLoop.Load(() =>
         {
-            GameObject hpBar = Bar(Asset("HpBar", typeof(RectTransform), typeof(Image)));
-            Bullet Shot(string name)
-            {
-                GameObject b = Asset(name, typeof(BoxCollider2D), typeof(Bullet));
-                b.layer = LayerMask.NameToLayer("Attack");
-                Part(b, "Sprite", typeof(SpriteRenderer));
-                Part(b, "Glow", typeof(SpriteRenderer));
-                return b.GetComponent<Bullet>();
-            }
-
-            GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraFilterPack_Color_GrayScale)) { tag = "MainCamera" };
-            Part(cam, "Listener");
-            CameraMove cameraMove = cam.AddComponent<CameraMove>();
+            CameraMove cameraMove = MainCamera(null);
             cameraMove.enabled = false;
-            cameraMove.redBar = new GameObject("RedBar", typeof(Animator), typeof(ObjActiveOff)).GetComponent<ObjActiveOff>();
-            Inspector.Set(new GameObject("DamageTextPool").AddComponent<DamageTextPool>(), "obj_text", Asset("DamageText", typeof(Text), typeof(DamageText)).GetComponent<Text>());
-
-            GunLocker gunLocker = new GameObject("GunLocker").AddComponent<GunLocker>();
-            gunLocker.gunSprite = sprites;
-            gunLocker.gunEffect = sprites.Take(4).ToArray();
-            Pool<BulletPool>("BulletPool", p =>
-            {
-                p.obj_bullet1 = Shot("Bullet1");
-                p.obj_bullet2 = Shot("Bullet2");
-                p.obj_bullet3 = Shot("Bullet3");
-                p.obj_bullet4 = Shot("Bullet4");
-                p.bullet_size = 4;
-                p.obj_EmptyCartridge = Asset("Cartridge", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(EmptyCartridge)).GetComponent<EmptyCartridge>();
-                p.emptyCartridge_size = 4;
-            }, gunLocker.transform);
-            Pool<EffectPool>("EffectPool", p =>
-            {
-                p.obj_damageEffect = Asset("DamageEffect", typeof(DamageEffect)).GetComponent<DamageEffect>();
-                p.obj_damageEffect.material = new[] { new Material(), new Material() };
-                p.obj_damagePiece = Asset("DamagePiece", typeof(SpriteRenderer), typeof(DamagePiece)).GetComponent<DamagePiece>();
-                p.obj_fireEffect = Asset("Fire");
-                p.obj_size = 4;
-            }, gunLocker.transform);
-            OBJDestroidPool splinters = Pool<OBJDestroidPool>("OBJDestroidPool", p =>
-            {
-                p.obj = Asset("Splinter", typeof(Rigidbody2D), typeof(SpriteRenderer), typeof(CapsuleCollider2D), typeof(OBJSplinter)).GetComponent<OBJSplinter>();
-                p.objImage = sprites;
-                p.obj_Size = 2;
-            });
-            SkilleZip skilleZip = new GameObject("SkilleZip").AddComponent<SkilleZip>();
-            skilleZip.oBJDestroidPool = splinters;
-            skilleZip.shiledImage = sprites.Take(2).ToArray();
-            Pool<SkillePool>("SkillePool", p =>
-            {
-                p.boom_size = 1;
-                p.obj_boom = Asset("Boom", typeof(CircleCollider2D), typeof(Rigidbody2D), typeof(Boom)).GetComponent<Boom>();
-                GameObject barrier = Asset("Barrier", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(Barrier));
-                Part(barrier, "Sprite", typeof(SpriteRenderer));
-                p.obj_barrier = barrier.GetComponent<Barrier>();
-                p.obj_healBullet = Asset("HealBullet", typeof(CircleCollider2D), typeof(HealBullet)).GetComponent<HealBullet>();
-                p.obj_boomEffect = Asset("BoomOBJ", typeof(CircleCollider2D), typeof(BoomOBJ)).GetComponent<BoomOBJ>();
-                p.obj_boomEffect2 = Asset("BoomEffect", typeof(CircleCollider2D), typeof(BoomEffect)).GetComponent<BoomEffect>();
-                p.obj_healEffect = Asset("HealEffect");
-                p.obj_invincible = Asset("Invincible", typeof(Invincible)).GetComponent<Invincible>();
-                p.obj_rushEffect = Asset("Rush", typeof(SpriteRenderer), typeof(RushEffect)).GetComponent<RushEffect>();
-                p.obj_jumpEffect = Asset("JumpFx", typeof(SpriteRenderer), typeof(JumpEffect)).GetComponent<JumpEffect>();
-                p.obj_dustEffect = Asset("Dust", typeof(SpriteRenderer), typeof(DustEffect)).GetComponent<DustEffect>();
-                p.dustImage = sprites.Take(3).ToArray();
-            }, skilleZip.transform);
-
-            Transform hpCanvas = new GameObject("HpCanvas", typeof(RectTransform)).transform;
-            GameObject arrow = Asset("HelpArrow");
-            Part(arrow, "Arrow", typeof(Animator));
-            SafeLife safeLife = new GameObject("SafeLife").AddComponent<SafeLife>();
-            safeLife.lifePool = Pool<LifePool>("LifePool", p =>
-            {
-                p.obj_zone = Asset("LifeZone", typeof(CircleCollider2D), typeof(LifeZone)).GetComponent<LifeZone>();
-                p.obj_circle = Circle(Asset("HelpCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
-                p.obj_helpArrow = arrow.AddComponent<HelpArrow>();
-                p.circleCase = hpCanvas;
-                p.obj_size = 2;
-            });
-
-            GameObject ui = new GameObject("GameUI", typeof(RectTransform));
-            GameUI menu = ui.AddComponent<GameUI>();
-            menu.enabled = false;
-            menu.ui_Image = sprites;
-            menu.showUI = Part(ui, "ShowUI", typeof(Image)).GetComponent<Image>();
-            menu.uis = Part(ui, "Uis", typeof(RectTransform)).GetComponent<RectTransform>();
-            Part(menu.uis.gameObject, "Keys", typeof(RectTransform));
-            Part(menu.uis.gameObject, "Pad", typeof(RectTransform));
-            menu.back = Part(ui, "Bgm", typeof(Slider)).GetComponent<Slider>();
-            menu.effect = Part(ui, "Effect", typeof(Slider)).GetComponent<Slider>();
-            menu.beShotEffect = Part(ui, "BeShot", typeof(RectTransform)).GetComponent<RectTransform>();
-            menu.showButtonInfo = Part(ui, "ShowButtonInfo");
-            menu.buttonInfo = Part(ui, "ButtonInfo");
-            menu.menu = Hidden("Menu", ui.transform);
-            menu.CheckGiveMassage = Hidden("GiveUp", ui.transform);
-            PCInput pcInput = new GameObject("PCInput").AddComponent<PCInput>();
-            pcInput.menu = menu;
-
-            PlayersManager squad = new GameObject("PlayersManager").AddComponent<PlayersManager>();
-            for (int slot = 0; slot < 2; slot++)
-            {
-                Transform leaders = Part(squad.gameObject, "Leaders" + slot).transform;
-                for (int i = 0; i < 6; i++)
-                {
-                    NewCharaterBase leader = slot == 0
-                        ? (NewCharaterBase)Unit<Player>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders)
-                        : Unit<Commander>(((CharacterType)i).ToString(), (CharacterType)i, "Player", false, leaders);
-                    leader.gameObject.tag = slot == 0 ? "Player" : "Commander";
-                    leader.gameObject.SetActive(false);
-                }
-            }
-            Part(squad.gameObject, "Mercenarys");
-            squad.hpBar = new[] { new GameObject("HpBars0"), new GameObject("HpBars1") };
-            foreach (GameObject bars in squad.hpBar) Bar(Part(bars, "Bar"));
-            squad.uiSelect = new GameObject("UiSelect").transform;
-            Hidden("Keys", squad.uiSelect);
-            Hidden("Pad", squad.uiSelect);
-            squad.uis = menu;
-            squad._camera = cameraMove;
-            squad.pCInput = pcInput;
-            Inspector.Set(squad, "gunLocker", gunLocker);
-            Inspector.Set(squad, "skilleZip", skilleZip);
+            DamageTextPool texts = HpCanvas();
+            Transform hpCanvas = texts.transform.parent;
+            GunLocker gunLocker = Guns();
+            SkilleZip skilleZip = Skills(Splinters(null));
+            GameObject canvas = UI("Canvas", null);
+            PlayersManager squad = Squad(new GameObject("PlayersManager"), canvas, texts, gunLocker, skilleZip, Lives(hpCanvas), cameraMove);
             t.mark = squad.transform.GetChild(0).GetChild(0).GetComponent<Player>();
-            t.mark.safeLife = safeLife;
-            t.mark.autoTarget = Hidden("AutoTarget").transform;
-            squad.mercenaryPool = Pool<MercenaryPool>("MercenaryPool", p =>
-            {
-                p.obj_mercenary = new[] { Unit<Mercenary>("Rifleman", CharacterType.RIFLEMAN, "Player", true) };
-                p.gunLocker = gunLocker;
-                p.skilleZip = skilleZip;
-                p.barImage = hpBar.transform;
-                p.hpCanvas = hpCanvas;
-                p.safeLife = safeLife;
-            });
+            CreateEnemy createEnemy = Enemies(hpCanvas, gunLocker, skilleZip, 1);
 
-            CreateEnemy createEnemy = new GameObject("CreateEnemy").AddComponent<CreateEnemy>();
-            createEnemy.enemyPool = Pool<EnemyPool>("EnemyPool", p =>
-            {
-                Inspector.Set(p, "gunLocker", gunLocker);
-                Inspector.Set(p, "skilleZip", skilleZip);
-                Inspector.Set(p, "obj_hp", hpBar.GetComponent<Image>());
-                Inspector.Set(p, "hpCanvas", hpCanvas);
-                Enemy soldier = Unit<Enemy>("Soldier", CharacterType.E_RIFLEMAN, "Enemy", true);
-                soldier.gameObject.tag = "Enemy";
-                Inspector.Set(p, "obj_enemy", Enumerable.Repeat(soldier, 6).ToArray());
-            });
-
-            t.rea = Unit<Rea>("Rea", CharacterType.RIFLEMAN, "Player");
+            t.rea = Unit<Rea>(new GameObject("Rea"), CharacterType.RIFLEMAN, "Untagged", "Player");
             t.rea.transform.position = new Vector3(1f, 0f);
             t.rea.player = t.mark;
             UnitData reaData = new UnitData();
@@ -521,36 +292,16 @@ public class StoryTests : GameTest
             Inspector.Set(t.rea, "unitData", reaData);
 
             t.tutorial = new GameObject("Tutorial").AddComponent<Tutorial>();
-            Part(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
-            t.tutorial.tutoObj = Hidden("Bubble").transform;
-            t.tutorial.tutoText = Part(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
+            Child(t.tutorial.gameObject, "TutorialText", typeof(TutorialText));
+            t.tutorial.tutoObj = Hidden(null, "Bubble").transform;
+            t.tutorial.tutoText = Child(t.tutorial.tutoObj.gameObject, "Text", typeof(Text)).GetComponent<Text>();
 
             t.action = new GameObject("TutorialAction").AddComponent<TutorialAction>();
-            RescueManager rescue = new GameObject("RescueManager").AddComponent<RescueManager>();
-            t.gold = Hidden("BigGoldBar").AddComponent<BigGoldBar>();
-            t.gold.gameObject.AddComponent<BoxCollider2D>();
-            t.gold.rescueManager = rescue;
-            t.portal = Hidden("Portal").AddComponent<Portal>();
-            t.portal.gameObject.AddComponent<BoxCollider2D>();
+            RescueManager rescue = Rescue(canvas, squad);
+            rescue.gameObject.SetActive(true);
+            t.gold = rescue.bigGold;
+            t.portal = rescue.portal;
             t.portal.transform.position = new Vector3(30f, 0f);
-            rescue.rescuePool = Pool<RescuePool>("RescuePool", p =>
-            {
-                GameObject captive = Asset("Captive", typeof(SpriteRenderer), typeof(RescuePlayer));
-                Part(captive, "Help");
-                p.obj_rescue = captive.GetComponent<RescuePlayer>();
-                p.obj_circle = Circle(Asset("GoldCircle", typeof(Image))).GetComponent<Image>();
-                p.obj_circle2 = Circle(Asset("RescueCircle", typeof(Animator), typeof(ObjActiveOff))).GetComponent<ObjActiveOff>();
-                p.circleCase = hpCanvas;
-                p.rescuePlayers = sprites;
-                p.bigGoldBar = t.gold;
-                p.obj_goldBar = Asset("GoldBar").transform;
-            });
-            rescue.bigGold = t.gold;
-            rescue.playersManager = squad;
-            rescue.escape = Hidden("Escape");
-            rescue.currentMember = new GameObject("Members", typeof(Text)).GetComponent<Text>();
-            rescue.escape_Arrow = Hidden("EscapeArrow");
-            rescue.portal = t.portal;
             t.tutorial.rescueManager = rescue;
 
             TutorialPlay play = new GameObject("TutorialPlay").AddComponent<TutorialPlay>();
@@ -567,7 +318,7 @@ public class StoryTests : GameTest
             t.action.player = t.mark;
             t.action.rea = t.rea;
             t.action.rescueWall = new GameObject("RescueWall");
-            t.action.pCInput = pcInput;
+            t.action.pCInput = squad.pCInput;
             Inspector.Set(t.action, "attribute", new Transform[0]);
             Inspector.Set(t.action, "schanze", new Transform[0]);
             t.boxes = new[] { 5, 6, 7, 8, 9, 10, 13, 14 }.Select(n =>
