@@ -1,28 +1,23 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 public class EngineTests : GameTest
 {
-    class Probe : MonoBehaviour
-    {
-        public static readonly List<string> calls = new List<string>();
-        void Awake() { calls.Add("Awake"); }
-        void OnEnable() { calls.Add("OnEnable"); }
-        void Start() { calls.Add("Start"); }
-        void Update() { calls.Add("Update"); }
-        void OnDisable() { calls.Add("OnDisable"); }
-    }
-
     [Fact]
-    public void GameComponentGetsItsMessagesInUnitysOrder()
+    public void SoundPoolIsMadeInAwakeFilledInStartAndItsPlayersTurnOffInUpdate()
     {
-        Probe.calls.Clear();
-        Probe probe = Make<Probe>();
-        PlayerLoop.Frames(2);
-        probe.gameObject.SetActive(false);
+        GameObject prefab = PlayerLoop.NewAsset("AudioPlay", typeof(AudioSource), typeof(AudioPlay));
+        SoundPool pool = Make<SoundPool>("SoundPool", p => p.obj_audio = prefab.GetComponent<AudioPlay>());
+
+        AudioPlay first = pool.Pop_Audio();
+        Assert.Equal(1, pool.transform.childCount);
         PlayerLoop.Frame();
-        Assert.Equal(new[] { "Awake", "OnEnable", "Start", "Update", "Update", "OnDisable" }, Probe.calls);
+        Assert.Equal(151, pool.transform.childCount);
+
+        first.SetObjOff(prefab.GetComponent<AudioSource>(), new AudioClip("E_Button", 0.5f), 0.5f);
+        Assert.True(first.gameObject.activeSelf);
+        PlayerLoop.Frames(40);
+        Assert.False(first.gameObject.activeSelf);
     }
 
     [Fact]
