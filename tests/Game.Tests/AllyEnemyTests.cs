@@ -258,8 +258,8 @@ public class AllyEnemyTests : BattleTest
         Assert.Equal(40f, blast.GetMaxDamage());
         Assert.Same(leader, blast.GetOwner());
     }
-    [Fact]
-    public void CaptiveFreedWhileTheLeaderStaysJoinsTheSquadAndTheExitOpens()
+    // A captive waiting at x = 3 with the leader beside it, the exit at x = 10.
+    RescueManager CaptiveBesideTheLeader()
     {
         Battle();
         RescueManager rescue = Rescue(new Vector3(10f, 0f));
@@ -268,6 +268,13 @@ public class AllyEnemyTests : BattleTest
         rescue.OnRescue();
         PlayerLoop.Frames(2);
         leader.transform.position = new Vector3(3.1f, 0f);
+        return rescue;
+    }
+
+    [Fact]
+    public void CaptiveFreedWhileTheLeaderStaysJoinsTheSquadAndTheExitOpens()
+    {
+        RescueManager rescue = CaptiveBesideTheLeader();
 
         PlayerLoop.Frames(320);
 
@@ -287,13 +294,7 @@ public class AllyEnemyTests : BattleTest
     [Fact]
     public void CaptiveLeftAloneIsNotFreed()
     {
-        Battle();
-        RescueManager rescue = Rescue(new Vector3(10f, 0f));
-        rescue.gameObject.SetActive(true);
-        rescue.CreateRescueSqud(6, new Vector3(3f, 0f), 2);
-        rescue.OnRescue();
-        PlayerLoop.Frames(2);
-        leader.transform.position = new Vector3(3.1f, 0f);
+        RescueManager rescue = CaptiveBesideTheLeader();
         PlayerLoop.Frames(200);
         leader.transform.position = new Vector3(0f, 0f);
 
