@@ -150,9 +150,15 @@ public class MenuTests : GameTest
         PlayerLoop.Frame();
         Assert.Equal("汉语", menu.text.text);
         Assert.Equal(0.4f, SingletonOBJ<SoundSystem>._instence.sound[0].volume, 3);
+        SceneManager.scenes["Loading"] = () => new GameObject("Loading", typeof(SceneChange)).GetComponent<SceneChange>().bar = new GameObject("Bar", typeof(Image)).GetComponent<Image>();
+        SceneManager.scenes["IntroScene"] = BootScene.Build;
         Click(menu, "Done");
-        PlayerLoop.Frame();
-        Assert.Equal("IntroScene", Singleton<GameInfo>._instence.sceneName);
+        PlayerLoop.Frames(6);
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
+        Assert.Equal("CN.json", Singleton<UserData>._instence.saveData.currentLanguage);
+        Text label = new GameObject("Label", typeof(Text)).GetComponent<Text>();
+        Singleton<LanguageManager>._instence.GetFont(label);
+        Assert.Equal("NotoSansSC-Regular", label.font.name);
 
         UserData read = ReadBack();
         Assert.Equal("CN.json", read.saveData.currentLanguage);
