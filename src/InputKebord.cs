@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Gamepad input mapped for Xbox. stop: 0 in play, 1 menu open, 2 give-up prompt.
+/// Gamepad input mapped for Xbox. menu.menuStop: 0 in play, 1 menu open, 2 give-up prompt.
 /// </summary>
 public class InputKebord : MonoBehaviour
 {
@@ -26,7 +26,6 @@ public class InputKebord : MonoBehaviour
 	public float b;
 	CallBack.CallBackVoid shootCall;
 	public GameUI menu;
-	int stop = 0;
 
 	private void OnEnable()
 	{
@@ -43,7 +42,7 @@ public class InputKebord : MonoBehaviour
 	void InputJoyStick()
 	{
 		// In state 4 all input is blocked; in state 5 only moving and aiming work.
-		if (stop == 0 && player.GetCurrentState() != 4)
+		if (menu.menuStop == 0 && player.GetCurrentState() != 4)
 		{
 			MoveStick();
 			GunAngleStick();
@@ -158,15 +157,15 @@ public class InputKebord : MonoBehaviour
 	{
 		if (Input.GetKeyDown(Y) || Input.GetKeyDown(Y))
 		{
-			if (stop == 0)
+			if (menu.menuStop == 0)
 			{
 				menu.ShowMenu(on);
-				stop = 1;
+				menu.menuStop = 1;
 			}
-			else if (stop == 1)
+			else if (menu.menuStop == 1)
 			{
 				menu.ShowMenu(false);
-				stop = 0;
+				menu.menuStop = 0;
 			}
 		}
 
@@ -175,23 +174,23 @@ public class InputKebord : MonoBehaviour
 
 	void EndGame()
 	{
-		if (stop >= 1)
+		if (menu.menuStop >= 1)
 		{
 			// The first A press shows the give-up prompt and a second A confirms it; B goes back
 			// to the menu.
 			if (Input.GetKeyDown(A) || Input.GetKeyDown(A))
 			{
-				if (stop == 2)
+				if (menu.menuStop == 2)
 				{
 					menu.SetGiveUp();
 				}
 				menu.CheckGiveUp(true);
-				stop = 2;
+				menu.menuStop = 2;
 			}
 			if (Input.GetKeyDown(B) || Input.GetKeyDown(B))
 			{
 				menu.CheckGiveUp(false);
-				stop = 1;
+				menu.menuStop = 1;
 			}
 		}
 	}

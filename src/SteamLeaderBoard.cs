@@ -30,7 +30,7 @@ public class SteamLeaderBoard
     {
         if (!initialized)
         {
-            Debug.Log("Can't upload to the leaderboard " + leaderBoardName + " because it isn't loaded yet");
+            Debug.Log(leaderBoardName + " Not Loaded");
             return;
         }
         // KeepBest: Steam keeps the higher of the stored and the new score.
@@ -42,7 +42,7 @@ public class SteamLeaderBoard
     {
         if (failure || result.m_bLeaderboardFound == 0)
         {
-            Debug.Log("Steam leaderboard " + leaderBoardName + " not found");
+            Debug.Log(leaderBoardName + " Not Found");
             return;
         }
         steamLeaderboard = result.m_hSteamLeaderboard;
@@ -51,6 +51,6 @@ public class SteamLeaderBoard
 
     void OnLeaderboardUploadResult(LeaderboardScoreUploaded_t result, bool failure)
     {
-        Debug.Log("Steam leaderboard " + leaderBoardName + ": success " + (result.m_bSuccess != 0 && !failure) + ", score " + result.m_nScore + ", changed " + (result.m_bScoreChanged != 0) + ", rank " + result.m_nGlobalRankNew);
+        Debug.Log(leaderBoardName + " Score " + result.m_nScore + (result.m_bSuccess != 0 && !failure ? " Upload Success" : " Upload Fail"));
     }
 }

@@ -155,6 +155,8 @@ public class TalkEvent2 : MonoBehaviour
     {
         int current = Singleton<GameInfo>._instence.currentGameInfo;
         // The save slot is reset before the scene change, so the intro starts with a fresh save.
+        Singleton<UserData>._instence.saveData.loadDay[current] = "";
+        Singleton<UserData>._instence.saveData.loadProgress[current] = 0;
         Singleton<UserData>._instence.ResetData(current);
         SingletonOBJ<SceneSystem>._instence.SetSceneName("IntroScene");
     }

@@ -122,7 +122,7 @@ public class AllyEnemyTests : BattleTest
         Assert.True(enemy.GetDie());
         Assert.Equal(3, Singleton<GameInfo>._instence.gold);
         Assert.Equal(3, Achievement(15));
-        Assert.Contains("Gold Rank: success True, score 3,", log);
+        Assert.Contains("Gold Rank Score 3 Upload Success", log);
         PlayerLoop.Frames(60, 0.05f);
         Assert.False(enemy.gameObject.activeSelf);
     }

@@ -337,6 +337,11 @@ public class BattleTests : GameTest
         PressKey(KeyCode.JoystickButton0);
         Assert.False(b.ui.menu.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        // The menu closed by its button leaves the pad in play: the stick moves the leader again.
+        x = p.transform.position.x;
+        Input.SetAxis("Joy LStick_H", 1f);
+        PlayerLoop.Frames(20);
+        Assert.True(p.transform.position.x > x + 0.3f);
     }
 
     [Fact]

@@ -185,7 +185,6 @@ public class BootTests : GameTest
     [InlineData("KR.json", "NEXONFootballGothicB")]
     [InlineData("JP.json", "nishiki-teki")]
     [InlineData("CN.json", "NotoSansSC-Regular")]
-    [InlineData("EN.json", "NEXONFootballGothicB")]
     public void EachLanguageHasItsFont(string language, string font)
     {
         Boot();

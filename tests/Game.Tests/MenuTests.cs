@@ -317,9 +317,9 @@ public class MenuTests : GameTest
             PlayerLoop.Frame();
         });
 
-        Assert.Contains("Gold Rank: success True, score 700, changed True", log);
-        Assert.Contains("Gold Rank: success True, score 300, changed False", log);
-        Assert.Contains("Campaign Rank: success True, score 12, changed True", log);
+        Assert.Contains("Gold Rank Score 700 Upload Success", log);
+        Assert.Contains("Gold Rank Score 300 Upload Success", log);
+        Assert.Contains("Campaign Rank Score 12 Upload Success", log);
     }
 
     [Fact]
@@ -335,8 +335,8 @@ public class MenuTests : GameTest
             PlayerLoop.Frame();
         });
 
-        Assert.Contains("isn't loaded yet", log);
-        Assert.DoesNotContain("score 500", log);
+        Assert.Contains("Gold Rank Not Loaded", log);
+        Assert.DoesNotContain("Score 500", log);
     }
 
     [Theory]

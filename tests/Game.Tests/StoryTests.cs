@@ -131,7 +131,7 @@ public class StoryTests : GameTest
             PlayerLoop.Frames(2);
         });
         Assert.True(scene.eventObj[3].activeSelf);
-        Assert.Contains("Campaign Rank: success True, score 17", log);
+        Assert.Contains("Campaign Rank Score 17 Upload Success", log);
         Assert.True(SteamUserStats.GetAchievement("CI_CLEAR", out bool clear) && clear);
         Seconds(6f);
         Assert.Equal(("Loading", "Main"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
@@ -231,6 +231,8 @@ public class StoryTests : GameTest
         Boot();
         Singleton<UserData>._instence.eventScene[1].event_Scene = true;
         Singleton<UserData>._instence.customerData.dayCount = 9;
+        Singleton<UserData>._instence.saveData.loadDay[0] = "2026-12-13";
+        Singleton<UserData>._instence.saveData.loadProgress[0] = 40;
         TalkEvent2 story = MakeStory();
         PlayerLoop.Frame();
         story.SetEvents(27, new[] { -1, 6, 9 }, 0.5f);
@@ -246,8 +248,10 @@ public class StoryTests : GameTest
         UserData saved = new UserData();
         saved.LoadEvent(0);
         saved.LoadCustom(0);
+        saved.LoadEtc();
         Assert.False(saved.eventScene[26].event_Scene);
         Assert.NotEqual(9, saved.customerData.dayCount);
+        Assert.Equal(("", 0), (saved.saveData.loadDay[0], saved.saveData.loadProgress[0]));
         Assert.Equal(("Loading", "IntroScene"), (SceneManager.GetActiveScene().name, Singleton<GameInfo>._instence.sceneName));
     }
 
