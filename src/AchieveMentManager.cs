@@ -67,7 +67,8 @@ public class AchieveMentManager : Singleton<AchieveMentManager>
 
         string[] _Split = dataStr.Split(layoutSplitChar);
 
-        int dataLength = achieveMentInfo.achieveMentDatas.Length;
+        // 저장 당시보다 업적이 늘었으면 저장된 만큼만 읽음
+        int dataLength = Mathf.Min(achieveMentInfo.achieveMentDatas.Length, _Split.Length / 3);
 
         for (int i = 0; i < dataLength; i++)
         {
@@ -104,7 +105,7 @@ public class AchieveMentManager : Singleton<AchieveMentManager>
         BinaryFormatter formatter = new BinaryFormatter();
 
         eventPath = Application.persistentDataPath + "/AchieveMent";
-        FileStream stream = File.Open(eventPath, FileMode.Open);
+        using FileStream stream = File.Open(eventPath, FileMode.Open);
 
         achieveMentInfo = formatter.Deserialize(stream) as AchieveMentInfo;
         stream.Close();

@@ -20,7 +20,7 @@ public class BaseSave : MonoBehaviour
         string fileName_ = string.Format("{0}/{1}", Application.persistentDataPath, fileName);
         if (File.Exists(fileName_))
         {
-            FileStream _file = File.Open(fileName_, FileMode.Open);
+            using FileStream _file = File.Open(fileName_, FileMode.Open);
 
             if (_file != null && _file.Length > 0)
             {

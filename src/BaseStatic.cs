@@ -374,6 +374,8 @@ public class LanguageManager : Singleton<LanguageManager>
                 Singleton<UserData>._instence.saveData.currentLanguage = "JP.json";
                 break;
             case SystemLanguage.Chinese:
+            case SystemLanguage.ChineseSimplified:
+            case SystemLanguage.ChineseTraditional:
                 Singleton<UserData>._instence.saveData.currentLanguage = "CN.json";
                 break;
             case SystemLanguage.Korean:

@@ -56,6 +56,7 @@ public class SaveJson : MonoBehaviour
 
         }
         Interpret(www.downloadHandler.text, num);
+        www.Dispose();
     }
 
     void Interpret(string dataText, int num)
@@ -121,8 +122,10 @@ public class SaveJson : MonoBehaviour
 
         }
 
-        string savePath = Application.persistentDataPath + string.Format("/{1}", filePath, data.ToString());
-        File.WriteAllBytes(savePath, www.downloadHandler.data);
+        string savePath = Application.persistentDataPath + string.Format("/{1}.json", filePath, data.ToString());
+        if (!File.Exists(savePath))
+            File.WriteAllBytes(savePath, www.downloadHandler.data);
+        www.Dispose();
         if (File.Exists(savePath))
         {
             return JsonUtility.FromJson<T>(File.ReadAllText(savePath));
@@ -147,8 +150,10 @@ public class SaveJson : MonoBehaviour
 
         }
 
-        string savePath = Application.persistentDataPath + string.Format("/{1}", filePath, data.ToString());
-        File.WriteAllBytes(savePath, www.downloadHandler.data);
+        string savePath = Application.persistentDataPath + string.Format("/{1}.json", filePath, data.ToString());
+        if (!File.Exists(savePath))
+            File.WriteAllBytes(savePath, www.downloadHandler.data);
+        www.Dispose();
         if (File.Exists(savePath))
         {
             return JsonHelper.FromJson<T>(File.ReadAllText(savePath));

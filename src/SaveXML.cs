@@ -63,6 +63,7 @@ public class SaveXML : MonoBehaviour
 
         }
         Interpret(www.downloadHandler.text, num);
+        www.Dispose();
     }
 
     /// <summary>

@@ -69,9 +69,8 @@ public class TextSaveCotroller : MonoBehaviour
                 //다음행을 실행하기 위한 시작점
                 current_Start_Text += current_Length_Text + 1;
 
-                // Length restarts at 1, not 0, because the first character is shown on the very
-                // next frame.
-                current_Length_Text = 1;
+                // Length restarts at 0, so the next frame shows the line's first character alone.
+                current_Length_Text = 0;
 
                 talk_on = false;
             }
@@ -162,6 +161,7 @@ public class TextSaveCotroller : MonoBehaviour
         current_Name = textSave_case[id].text_Names[line];
         show_Name.text = textSave_case[id].text_Names[line];
         current_Start_Text = textSave_case[id].line_Start_Text[line] + 1;
+        current_Length_Text = 0;
         talk_End_Count = t_Ecount;
         talk_on = on;
         talk_end = false;

@@ -13,7 +13,7 @@ public class Text_Event26 : TextSave
         Set_Line_Start_Text(15);
         SetTextSaveCotroller(id_num);
 
-        text_Name = "레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_";
+        text_Name = "레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_레아_분대장_";
 
         for (int i = 0; i < text_Name.Length; i++)
         {

@@ -106,6 +106,8 @@ public class UserData : Singleton<UserData>
 					 eventScene = (EventScene[])binaryFormatter.Deserialize(cfile);
 					 cfile.Close();
 				}
+				else
+					eventScene = JsonHelper.FromJson<EventScene>(thumbnailByte.ToString());
 				BaseSave.SaveBinary(("EventData_" + i), SetEventDataStringEncoding());
 			}
 			eventDataType = 1;
@@ -164,6 +166,8 @@ public class UserData : Singleton<UserData>
 					 worldDatas = (WorldData[])binaryFormatter.Deserialize(cfile);
 					 cfile.Close();
 				}
+				else
+					worldDatas = JsonHelper.FromJson<WorldData>(thumbnailByte.ToString());
 				BaseSave.SaveBinary(("WorldInfo_" + i), SetWorldDataStringEncoding());
 			}
 			worldDataType = 1;
@@ -190,6 +194,8 @@ public class UserData : Singleton<UserData>
 					 customerData = (CustomerData)binaryFormatter.Deserialize(cfile);
 					 cfile.Close();
 				}
+				else
+					customerData = JsonUtility.FromJson<CustomerData>(thumbnailByte.ToString());
 				BaseSave.SaveBinary(("CustomInfo_" + i), SetCustomDataStringEncoding());
 			}
 			customDataType = 1;

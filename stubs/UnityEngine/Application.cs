@@ -13,7 +13,7 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Class)] public class CreateAssetMenuAttribute : Attribute { }
 
-    public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, Unknown = 43 }
+    public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 43 }
 
     public static class Debug
     {

@@ -16,7 +16,7 @@ namespace UnityEngine.Networking
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public string url { get; set; }
         public bool isDone { get; private set; }
@@ -41,6 +41,9 @@ namespace UnityEngine.Networking
             }
             isDone = true;
         }
+
+        // The engine frees the request's native buffers here; the stand-in holds none.
+        public void Dispose() { }
 
         // "file:///C:/x" -> "C:/x"; "file:///home/x" and "file:////home/x" -> "/home/x".
         static string LocalPath(string uri)

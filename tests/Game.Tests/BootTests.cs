@@ -63,6 +63,41 @@ public class BootTests : GameTest
         Assert.Equal("Main", ActiveScene);
     }
 
+    // Files of the older save form exist for slot 0 only: slot 0 takes them over, slots 1 and 2 start new.
+    [Fact]
+    public void AFirstBootTakesOverTheOlderSaveFilesOfTheirSlotOnly()
+    {
+        EventScene[] events = JsonHelper.FromJson<EventScene>(Resources.Load("Data/Event").ToString());
+        events[0].event_Scene = true;
+        BaseSave.SaveBinary("Event0", events);
+        WorldData[] world = JsonHelper.FromJson<WorldData>(Resources.Load("Data/WorldData").ToString());
+        world[0].cityHp = 20;
+        BaseSave.SaveBinary("WorldData0", world);
+        CustomerData custom = JsonUtility.FromJson<CustomerData>(Resources.Load("Data/CustomerData").ToString());
+        custom.gold = 999;
+        BaseSave.SaveBinary("CustomerData0", custom);
+
+        Boot();
+
+        UserData data = Singleton<UserData>._instence;
+        foreach (int slot in new[] { 0, 1 })
+        {
+            data.LoadEvent(slot);
+            data.LoadWorld(slot);
+            data.LoadCustom(slot);
+            Assert.Equal((slot == 0, slot == 0 ? 20 : 100, slot == 0 ? 999 : 300), (data.eventScene[0].event_Scene, data.worldDatas[0].cityHp, data.customerData.gold));
+        }
+    }
+
+    // Data kept in the streaming location reads back what was saved there.
+    [Fact]
+    public void JsonDataSavedInTheStreamingLocationReadsBack()
+    {
+        SaveJson.SaveData(new CustomerData { gold = 450 }, SaveLocateType.Streaming);
+
+        Assert.Equal(450, SaveJson.LoadData(new CustomerData(), SaveLocateType.Streaming).gold);
+    }
+
     // J4
     [Fact]
     public void SetSceneNameGoesThroughLoadingToTheTarget()
@@ -197,15 +232,18 @@ public class BootTests : GameTest
         Assert.Equal(font, text.font.name);
     }
 
-    [Fact]
-    public void AFirstBootOnAnUnmappedSystemLanguageTakesEnglish()
+    [Theory]
+    [InlineData(SystemLanguage.Unknown, "EN.json")]
+    [InlineData(SystemLanguage.ChineseSimplified, "CN.json")]
+    [InlineData(SystemLanguage.ChineseTraditional, "CN.json")]
+    public void AFirstBootTakesTheSystemLanguageOrEnglish(SystemLanguage language, string file)
     {
         SystemLanguage system = Application.systemLanguage;
-        Application.systemLanguage = SystemLanguage.Unknown;
+        Application.systemLanguage = language;
         try { Boot(); }
         finally { Application.systemLanguage = system; }
 
-        Assert.Equal("EN.json", Singleton<UserData>._instence.saveData.currentLanguage);
+        Assert.Equal(file, Singleton<UserData>._instence.saveData.currentLanguage);
         Assert.Equal("Gold", Singleton<LanguageManager>._instence.GetLocalizedValue("Gold"));
     }
 }

@@ -300,6 +300,13 @@ public class MenuTests : GameTest
         Assert.True(achievements.AchieveMentDatas(5).achieve);
         Assert.Equal(2, achievements.AchieveMentDatas(6).condition);
         Assert.False(achievements.AchieveMentDatas(6).achieve);
+
+        // A save written when the game had only eight achievements keeps them and starts the later ones new.
+        string saved = BaseSave.LoadBinary<string>("AchiveDatas");
+        BaseSave.SaveBinary("AchiveDatas", string.Join("_", saved.Split('_').Take(8 * 3)) + "_");
+        achievements.InitAchiveMentSave();
+        Assert.Equal(2, achievements.AchieveMentDatas(6).condition);
+        Assert.Equal(0, achievements.AchieveMentDatas(15).condition);
     }
 
     [Fact]

@@ -62,6 +62,7 @@ public class StoryTests : GameTest
     [InlineData(typeof(Text_Event24), 24, 10, "Alien Rea", "Face9", "정답이다")]
     [InlineData(typeof(Text_Event25), 25, 2, "Kate", "Face4", "결과를")]
     [InlineData(typeof(Text_Event26), 26, 11, "Mark", "Face1", "목적")]
+    [InlineData(typeof(Text_Event26), 26, 13, "Mark", "Face1", "그래")]
     [InlineData(typeof(Text_Event28), 28, 0, "Rea", "Face2", "더 이상")]
     public void J27_OlderEventScriptShowsItsLineWithItsSpeaker(System.Type script, int eventNumber, int line, string name, string face, string words)
     {
