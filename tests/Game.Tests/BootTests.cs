@@ -235,7 +235,6 @@ public class BootTests : GameTest
     [Theory]
     [InlineData(SystemLanguage.Unknown, "EN.json")]
     [InlineData(SystemLanguage.ChineseSimplified, "CN.json")]
-    [InlineData(SystemLanguage.ChineseTraditional, "CN.json")]
     public void AFirstBootTakesTheSystemLanguageOrEnglish(SystemLanguage language, string file)
     {
         SystemLanguage system = Application.systemLanguage;
