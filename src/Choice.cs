@@ -11,7 +11,7 @@ public class Choice : ButtonBase,IPointerDownHandler
     Text levelText;
     Text missionText;
     bool haveChar;
-    Color color;
+    Color color = Color.white;
     public Vector3 pt;
     public Sprite graySprite;
     bool use;
@@ -26,7 +26,7 @@ public class Choice : ButtonBase,IPointerDownHandler
         levelText = transform.GetChild(2).GetComponent<Text>();
         missionText = transform.GetChild(3).GetComponent<Text>();
         myImage = transform.GetChild(0).GetComponent<Image>();
-        // Color is never assigned, so the mission text gets the default colour, transparent black.
+        // The mission text is drawn opaque white once SetHaveChar shows it.
         missionText.color = color;
     }
  

@@ -520,9 +520,9 @@ public class ChoiceMission : MissionInfo
             }
         }
         // Number of attacks grows with the day. For example, on day 10 this is (1 + 2) * 0.2..1,
-        // which rounds to 1..3.
+        // which rounds to 1..3. Attacks stop once no free city is left.
         randMissionValue = (int)Mathf.Round((1 + (day / (float)5)) * UnityEngine.Random.Range(0.2f, 1));
-        for (int i = 0; i < randMissionValue; i++)
+        for (int i = 0; i < randMissionValue && randWorld.Count > 0; i++)
         {
             num = UnityEngine.Random.Range(0, randWorld.Count);
             // Random.Range with integers excludes the upper bound, so the result is 3, 4 or 5.

@@ -80,9 +80,9 @@ public class ContentMember : MonoBehaviour
 
         size = Singleton<UserData>._instence.customerData.msData.Count;
 
-        // Only slots beyond the previous capacity are added; existing slots are reused, and the
-        // list never shrinks when capacity drops.
-        for (int i = previoisPossess; i < possessMercenaryCount; ++i)
+        // Only slots beyond those already made are added, up to the capacity or the owned count if
+        // larger; existing slots are reused, and the list never shrinks when capacity drops.
+        for (int i = m_Case.Count; i < Mathf.Max(possessMercenaryCount, size); ++i)
         {
             OwnChoiceMember m_Object = Instantiate(mercenary, this.transform);
             m_Object.SetScroll(this.transform);

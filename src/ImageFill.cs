@@ -120,6 +120,7 @@ public class ImageFill : MonoBehaviour
 			myImage = transform.GetChild(num).GetComponent<Image>();
 		}
 		myImage.fillAmount = _start * 0.01f;
+		time = 0f;
 		waitTime = 0.5f;
 		maxTime = 2f;
 		start = _start * 0.01f;

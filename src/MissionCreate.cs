@@ -174,9 +174,8 @@ public class MissionCreate : MonoBehaviour
                     pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 0f);
                     // Divides the city's remaining scale among the bosses left, with a minimum of
                     // 1. The stored enemyScale is lowered for each boss, so the saved world data
-                    // changes. The beforeScale subtraction takes the previous share off again, so
-                    // later shares come out smaller.
-                    scale = (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale - beforeScale) / t;
+                    // changes.
+                    scale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale / t;
                     if(scale < 1)
                     {
                         scale = 1;
@@ -305,19 +304,17 @@ public class MissionCreate : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns a random level from 1 up to a value taken from the first six commanders. highLevel
-    /// takes the last earlier level that is higher than its next neighbour, which is not always the
-    /// maximum.
+    /// Returns a random level from 1 up to the highest level of the first six commanders.
     /// </summary>
     int HighLevelLeader()
     {
         int highLevel = 1;
 
-        for (int i = 1; i < 6; i++)
+        for (int i = 0; i < 6; i++)
         {
-            if (Singleton<UserData>._instence.customerData.cmData[i - 1].cmLevel > Singleton<UserData>._instence.customerData.cmData[i].cmLevel)
+            if (Singleton<UserData>._instence.customerData.cmData[i].cmLevel > highLevel)
             {
-                highLevel = Singleton<UserData>._instence.customerData.cmData[i - 1].cmLevel;
+                highLevel = Singleton<UserData>._instence.customerData.cmData[i].cmLevel;
             }
         }
 

@@ -169,6 +169,9 @@ public class MissionInfo : MonoBehaviour {
                 mission_Explanation = Singleton<LanguageManager>._instence.GetLocalizedValue("Number of squad members");//NPC총수
                 unitZip.TogetherUnit(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes, Singleton<UserData>._instence.worldDatas[orderNum].targetCount, 6);
                 break;
+            default:
+                mission_Explanation = "";
+                break;
         }
 
         return mission_Explanation;
@@ -315,6 +318,9 @@ public class MissionInfo : MonoBehaviour {
                 break;
             case 9:
                 mission_Explanation = Singleton<UserData>._instence.worldDatas[orderNum].targetCount.ToString();
+                break;
+            default:
+                mission_Explanation = "";
                 break;
         }
 

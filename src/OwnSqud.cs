@@ -145,7 +145,7 @@ public class OwnSqud : MonoBehaviour {
 			Singleton<UserData>._instence.customerData.gold -= cmLvUpGold;
 			Singleton<UserData>._instence.customerData.cmData[choiceNum].cmLevel += 1;
 			Singleton<UserData>._instence.customerData.cmData[choiceNum].possessCount = SetHold(Singleton<UserData>._instence.customerData.cmData[choiceNum].cmLevel);
-			gold.text = Singleton<UserData>._instence.customerData.gold.ToString();
+			gold.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Gold") + " : "+ Singleton<UserData>._instence.customerData.gold.ToString();
 			choices[choiceNum].SetLevel(Singleton<UserData>._instence.customerData.cmData[choiceNum].cmLevel);
 			Singleton<UserData>._instence.SaveCustom(Singleton<GameInfo>._instence.currentGameInfo);
 			// Refreshed after the level rises so the displayed cost and next-level stats match the

@@ -104,7 +104,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
     }
 
     /// <summary>
-    /// The stored priceGold is not updated here, so GetPrice still returns the earlier price.
+    /// The stored priceGold is updated too, so GetPrice returns the new item's price.
     /// </summary>
     public void SetReSet(int _charType, Sprite _image, int _imageNum, int price, Sprite _sprite)
     {
@@ -115,6 +115,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
         buy = false;
         myImage.material = null;
         p.text = price.ToString();
+        priceGold = price;
         transform.GetChild(1).gameObject.SetActive(true);
         sold.gameObject.SetActive(false);
     }

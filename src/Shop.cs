@@ -55,6 +55,8 @@ public class Shop : MonoBehaviour
         Singleton<LanguageManager>._instence.GetFont(memberName);
 
         // A cmCount above -1 marks an owned team member; only those add to the hiring limit.
+        // OnEnable has already counted it once, so the count starts again from 0.
+        possessMercenaryCount = 0;
         for ( int i = 0; i < 6; i ++)
         {
             if (Singleton<UserData>._instence.customerData.cmData[i].cmCount > -1)
@@ -195,7 +197,8 @@ public class Shop : MonoBehaviour
                         mask++;
                 }
 
-                price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
+                // A local price, so the selected slot's price that PurChase charges is kept.
+                int price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
 
                 products[i].SetPrice(price);
             }
@@ -320,9 +323,15 @@ public class Shop : MonoBehaviour
         }
         for(int i = 0; i< 10; i++)
         {
-            // The reset price uses (level-1)*level*45, a different formula from SetPrice; SetPrice
-            // overwrites it on the next enable or purchase.
-            price = (Singleton<UserData>._instence.customerData.shopData[i].level -1) * Singleton<UserData>._instence.customerData.shopData[i].level * 45;
+            // The reset price uses the same formula as SetPrice and ShowState, the price that is
+            // charged.
+            float mask = 0;
+            for (int k = 0; k < Singleton<UserData>._instence.customerData.msData.Count; k++)
+            {
+                if (Singleton<UserData>._instence.customerData.shopData[i].type == Singleton<UserData>._instence.customerData.msData[k].msCount)
+                    mask++;
+            }
+            int price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
             products[i].SetReSet(Singleton<UserData>._instence.customerData.shopData[i].type,
                 sprite[Singleton<UserData>._instence.customerData.shopData[i].type], i,
                 price, gratSprite[Singleton<UserData>._instence.customerData.shopData[i].type]);
@@ -356,15 +365,17 @@ public class Shop : MonoBehaviour
             myGold.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Gold") + " : " + Singleton<UserData>._instence.customerData.gold.ToString();
 
             int soldOutCount = 0;
+            int mySoldCount = 0;
             for (int i = 0; i < 10; i++)
             {
                 if (!products[i].GetBuy() && products[i].GetPrice() > Singleton<UserData>._instence.customerData.gold)
                     soldOutCount++;
 
-      
+                if (products[i].GetBuy())
+                    mySoldCount++;
             }
 
-            if (Singleton<UserData>._instence.customerData.msData.Count < possessMercenaryCount && soldOutCount == 0)
+            if (Singleton<UserData>._instence.customerData.msData.Count < possessMercenaryCount && soldOutCount == 0 && mySoldCount != 10)
                 notification.SetActive(true);
             else if (soldOutCount != 0 || possessMercenaryCount >= Singleton<UserData>._instence.customerData.msData.Count)
                 notification.SetActive(false);

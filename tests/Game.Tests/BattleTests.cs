@@ -87,6 +87,33 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AHerdSharesTheCitysScaleEvenly()
+    {
+        OpenCity(3);
+        Save.worldDatas[3].enemyInfo.enemyCount = 2;
+        Save.worldDatas[3].enemyInfo.enemyScale = 10;
+        BattleScene.Pick(4, 3, 0, -1);
+        BattleScene.Build();
+        PlayerLoop.Frame();
+
+        Assert.Equal(new[] { 5, 5 }, Units.boss.Select(boss => boss.myScale));
+    }
+
+    [Fact]
+    public void RescuedSoldiersTakeLevelsUpToTheBestLeaders()
+    {
+        OpenCity(3);
+        Save.customerData.cmData[5].cmCount = 1;
+        Save.customerData.cmData[5].cmLevel = 30;
+        BattleScene.Pick(9, 3, 0, -1);
+        BattleScene.Battle b = BattleScene.Build();
+        PlayerLoop.Frame();
+
+        Assert.All(b.rescue.rescuePlayers, r => Assert.InRange(r.GetLevel(), 1, 30));
+        Assert.Contains(b.rescue.rescuePlayers, r => r.GetLevel() > 1);
+    }
+
+    [Fact]
     public void ALoneLeaderTakesTheInputAndTheHiresFollowIt()
     {
         OpenCity(3);

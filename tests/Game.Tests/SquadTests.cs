@@ -145,6 +145,9 @@ public class SquadTests : GameTest
 
         Tap(data.transform.GetChild(3 + 4).GetComponent<Choice>());
         Assert.Equal(new[] { -1, -1 }, GameInfo._instence.attendLeader);
+        Text onMission = data.transform.GetChild(3 + 4).GetChild(3).GetComponent<Text>();
+        Assert.True(onMission.gameObject.activeSelf);
+        Assert.Equal(1f, onMission.color.a);
         Tap(data.transform.GetChild(3 + 0).GetComponent<Choice>());
         Tap(data.transform.GetChild(3 + 2).GetComponent<Choice>());
         Tap(data.transform.GetChild(3 + 0).GetComponent<Choice>());
@@ -279,7 +282,7 @@ public class SquadTests : GameTest
         Assert.Equal("505", leaders.cmLv_NeedGold.text);
         leaders.LevelUp();
         Assert.Equal(10, UserData._instence.customerData.cmData[3].cmLevel);
-        Assert.Equal("95", leaders.gold.text);
+        Assert.Equal("Gold : 95", leaders.gold.text);
         SteamUserStats.GetAchievement("CI_LEVEL", out bool officer);
         Assert.True(officer);
 
@@ -290,6 +293,13 @@ public class SquadTests : GameTest
         Assert.Equal(LanguageManager._instence.GetNames(0, 0), members.choiceData.memberName.text);
         Tap(first);
         Assert.False(members.choiceData.unitStatus.activeSelf);
+
+        // More members than slots: the list grows to hold them all when it is shown again.
+        Members(Enumerable.Range(0, 20).Select(i => (i % 6, 1)).ToArray());
+        members.gameObject.SetActive(false);
+        members.gameObject.SetActive(true);
+        Assert.Equal("20/18", members.possessCount.text);
+        Assert.Equal(20, members.GetComponentsInChildren<OwnChoiceMember>().Count(m => m.haveChar));
     }
 
     // ---- J16 ----
@@ -319,10 +329,18 @@ public class SquadTests : GameTest
         UserData._instence.Clear();
         LoadSlot(0);
         Assert.False(UserData._instence.customerData.shopData[2].soldOut);
+
+        // A stock rolled for a level-10 leader prices its last slots above the 100 gold left: no notification.
+        UserData._instence.customerData.cmData[0].cmLevel = 10;
+        UserData._instence.customerData.gold = 100;
+        shop.ReSetStore();
+        Tap(Product(shop, 0));
+        shop.PurChase();
+        Assert.False(shop.notification.activeSelf);
     }
 
     [Fact]
-    public void ShopRefusesAMemberWithoutEnoughGold()
+    public void ShopRefusesAMemberWithoutEnoughGoldOrRoom()
     {
         Slot();
         UserData._instence.customerData.gold = 24;
@@ -332,6 +350,23 @@ public class SquadTests : GameTest
         Assert.True(shop.notBuyMessage.gameObject.activeSelf);
         Assert.Empty(UserData._instence.customerData.msData);
         Assert.Equal(24, UserData._instence.customerData.gold);
+
+        // Tried again, the member still costs its own price (two of its kind owned: 30), not the last slot's (25).
+        CustomerData c = UserData._instence.customerData;
+        int slot = Enumerable.Range(3, 6).First(i => c.shopData[i].type != c.shopData[9].type);
+        Members((c.shopData[slot].type, 1), (c.shopData[slot].type, 1));
+        c.gold = 27;
+        Tap(Product(shop, slot));
+        Assert.Equal("30", shop.priceText.text);
+        shop.PurChase();
+        shop.PurChase();
+        Assert.Equal((2, 27), (c.msData.Count, c.gold));
+
+        // With as many members as the one leader holds (2 x 3), even a free one is refused.
+        Members(Enumerable.Range(0, 6).Select(i => (i % 6, 1)).ToArray());
+        Tap(Product(shop, 0));
+        shop.PurChase();
+        Assert.Equal(6, c.msData.Count);
     }
 
     [Fact]

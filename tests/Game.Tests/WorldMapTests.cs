@@ -217,6 +217,23 @@ public class WorldMapTests : GameTest
         Assert.DoesNotContain(kinds, k => k == 1 || k == 3 || k == 4 || k == 8);
     }
 
+    [Fact]
+    public void LateDaysAttackNoMoreCitiesThanAreFree()
+    {
+        Slot(50);
+        ChoiceMission map = WorldMap();
+        map.NextDayInButton(true);
+        PlayerLoop.Frames(70);
+
+        int[] kinds = Kinds();
+        Assert.Equal(1, kinds.Count(k => k == 1));
+        Assert.DoesNotContain(0, kinds);
+        UserData._instence.Clear();
+        LoadSlot(0);
+        Assert.Equal(51, UserData._instence.customerData.dayCount);
+        Assert.Equal(kinds, Kinds());
+    }
+
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
