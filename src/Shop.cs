@@ -323,21 +323,16 @@ public class Shop : MonoBehaviour
         }
         for(int i = 0; i< 10; i++)
         {
-            // The reset price uses the same formula as SetPrice and ShowState, the price that is
-            // charged.
-            float mask = 0;
-            for (int k = 0; k < Singleton<UserData>._instence.customerData.msData.Count; k++)
-            {
-                if (Singleton<UserData>._instence.customerData.shopData[i].type == Singleton<UserData>._instence.customerData.msData[k].msCount)
-                    mask++;
-            }
-            int price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
+            // The reset price uses (level-1)*level*45, a different formula from SetPrice; SetPrice
+            // below overwrites it with the price that is charged.
+            int price = (Singleton<UserData>._instence.customerData.shopData[i].level -1) * Singleton<UserData>._instence.customerData.shopData[i].level * 45;
             products[i].SetReSet(Singleton<UserData>._instence.customerData.shopData[i].type,
                 sprite[Singleton<UserData>._instence.customerData.shopData[i].type], i,
                 price, gratSprite[Singleton<UserData>._instence.customerData.shopData[i].type]);
 
             products[i].SetLevel(Singleton<UserData>._instence.customerData.shopData[i].level.ToString());
         }
+        SetPrice();
         // Saved right away so a reroll cannot be undone by leaving the shop.
         Singleton<UserData>._instence.SaveCustom(Singleton<GameInfo>._instence.currentGameInfo);
 
