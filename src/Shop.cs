@@ -55,6 +55,8 @@ public class Shop : MonoBehaviour
         Singleton<LanguageManager>._instence.GetFont(memberName);
 
         // A cmCount above -1 marks an owned team member; only those add to the hiring limit.
+        // OnEnable has already counted it once, so the count starts again from 0.
+        possessMercenaryCount = 0;
         for ( int i = 0; i < 6; i ++)
         {
             if (Singleton<UserData>._instence.customerData.cmData[i].cmCount > -1)
@@ -195,7 +197,8 @@ public class Shop : MonoBehaviour
                         mask++;
                 }
 
-                price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
+                // A local price, so the selected slot's price that PurChase charges is kept.
+                int price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
 
                 products[i].SetPrice(price);
             }
@@ -321,14 +324,15 @@ public class Shop : MonoBehaviour
         for(int i = 0; i< 10; i++)
         {
             // The reset price uses (level-1)*level*45, a different formula from SetPrice; SetPrice
-            // overwrites it on the next enable or purchase.
-            price = (Singleton<UserData>._instence.customerData.shopData[i].level -1) * Singleton<UserData>._instence.customerData.shopData[i].level * 45;
+            // below overwrites it with the price that is charged.
+            int price = (Singleton<UserData>._instence.customerData.shopData[i].level -1) * Singleton<UserData>._instence.customerData.shopData[i].level * 45;
             products[i].SetReSet(Singleton<UserData>._instence.customerData.shopData[i].type,
                 sprite[Singleton<UserData>._instence.customerData.shopData[i].type], i,
                 price, gratSprite[Singleton<UserData>._instence.customerData.shopData[i].type]);
 
             products[i].SetLevel(Singleton<UserData>._instence.customerData.shopData[i].level.ToString());
         }
+        SetPrice();
         // Saved right away so a reroll cannot be undone by leaving the shop.
         Singleton<UserData>._instence.SaveCustom(Singleton<GameInfo>._instence.currentGameInfo);
 
@@ -356,15 +360,17 @@ public class Shop : MonoBehaviour
             myGold.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Gold") + " : " + Singleton<UserData>._instence.customerData.gold.ToString();
 
             int soldOutCount = 0;
+            int mySoldCount = 0;
             for (int i = 0; i < 10; i++)
             {
                 if (!products[i].GetBuy() && products[i].GetPrice() > Singleton<UserData>._instence.customerData.gold)
                     soldOutCount++;
 
-      
+                if (products[i].GetBuy())
+                    mySoldCount++;
             }
 
-            if (Singleton<UserData>._instence.customerData.msData.Count < possessMercenaryCount && soldOutCount == 0)
+            if (Singleton<UserData>._instence.customerData.msData.Count < possessMercenaryCount && soldOutCount == 0 && mySoldCount != 10)
                 notification.SetActive(true);
             else if (soldOutCount != 0 || possessMercenaryCount >= Singleton<UserData>._instence.customerData.msData.Count)
                 notification.SetActive(false);
