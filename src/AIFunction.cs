@@ -320,7 +320,10 @@ public class AIFunction : NewCharaterBase
             if(e)
             {
                 if(80 < Random.Range(1,100))
+                {
                     dir = Vector2.zero;
+                    previousDirX = 0;
+                }
             }
         }
     }

@@ -40,7 +40,8 @@ public class BigEnemy : EnemyBase
 
 	void FixedUpdate()
 	{
-		// Ends a jump once downward speed is not yet clearly negative.
+		// A requested jump (jumping 1) is launched in the physics step, only while the body is not
+		// already falling; Jump sets jumping to 2.
 		if (jumping == 1 && Rigid2D.velocity.y > -0.1f)
 		{
 			Jump(0);

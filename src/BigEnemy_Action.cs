@@ -67,12 +67,13 @@ public class BigEnemy_Action
         public override void Update(BigEnemy obj)
         {
             delay += Time.deltaTime;
-            // BigEnemy waits 2 seconds before acting; delay is never reset, so a later reuse of
-            // this shared state passes at once.
+            // BigEnemy waits 2 seconds before acting; delay is reset as it ends, since SetEnemy
+            // re-enters this shared state without calling Start.
             if (delay> 2)
             {
                 obj.SetState((int)CurrentState.IDLE);
                 obj.playOn = true;
+                delay = 0;
             }
         }
         public override void End(BigEnemy obj)

@@ -326,7 +326,11 @@ public class BossBase : UnitBase
         SingletonOBJ<DamageTextPool>._instence.ShowDamage(-d, _pt, weakNessDamaged);
         KnockBack(attackDamage, d);
         hp -= d;
-        ShowBoss();
+        // A dead boss's panel stays hidden when further hits land.
+        if (lifeOn)
+        {
+            ShowBoss();
+        }
         myHpbar.fillAmount = hp / maxHp;
         // Hits over 5% of maxHp stagger the boss, but not while airborne or on the killing blow.
         if (d > maxHp * 0.05f && jumping==0 && hp > 0)

@@ -126,6 +126,7 @@ public class Boss_Armadillo_Action
             // retreat.
             obj.SetMoveSpeed((int)obj.Speed[1], (int)obj.Speed[1]);
             delay = 0f;
+            delay2 = 0f;
             angle = 0f;
             rotSpeed = 50f;
             obj.BodyAttack(true);
@@ -141,7 +142,6 @@ public class Boss_Armadillo_Action
         }
         public override void Update(Boss_Armadillo obj)
         {
-            // delay2 is not reset in Start, so the first dust puff may come early.
             delay2 += Time.deltaTime;
             if (delay2 > 0.05f)
             {

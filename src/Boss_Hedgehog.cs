@@ -201,8 +201,7 @@ public class Boss_Hedgehog : BossBase {
 
         needlePt = this.transform.GetChild(1).position;
         i.SetDamage(Data.damage);
-        // Speed is fixed at 160 here; the _speed argument is not passed on.
-        i.SetPosition(needlePt, this.transform.eulerAngles, myScale, 160, _angle);
+        i.SetPosition(needlePt, this.transform.eulerAngles, myScale, _speed, _angle);
     }
 
     //벽이랑 부딪칠 시 상태 변경

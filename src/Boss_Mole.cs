@@ -22,7 +22,9 @@ public class Boss_Mole : BossBase
         action = new Boss_Mole_Action();
         stateMachine.SetCurrentState(Action().BEFOREAPPEAR());
 
-        SetDamageCheck(true);
+        // It starts underground in BeforeAppear, whose Start is not run here, so hits stay off
+        // until Appear.
+        SetDamageCheck(false);
         bodyAttack = transform.GetChild(3).GetComponent<EmptyAttack>();
         bodyAttack.SetKnockBackValue(knockBackValue);
         bodyAttack.SetDamage(Damage);

@@ -24,6 +24,9 @@ public class Boss_Shark_Action
             targetPosition.x = Random.Range(4f, 8f);
             targetPosition.y = Random.Range(2.5f, 4f);
             obj.FIndEnemy();
+            // With no enemy in view the facing is still the last move's aim; SetDir makes it a
+            // unit step again.
+            obj.SetDir();
             // A 20% chance (roll 81 to 100 of 1 to 100) to turn around before the target is fixed.
             if (Random.Range(1, 101) > 80) { obj.dir *= -1f; obj.SetDir(); }
             targetPosition.x = obj.transform.position.x + targetPosition.x * obj.dir.x;
@@ -105,14 +108,15 @@ public class Boss_Shark_Action
         float dirX;
         Vector3 targetPosition;
         /// <summary>
-        /// delay is not reset in Start. It is cleared only after the 3-second timeout fires, so a
-        /// rush cut short by another state leaves its leftover time for the next rush.
+        /// delay is reset in Start, so a rush cut short by another state leaves no leftover time
+        /// for the next rush.
         /// </summary>
         float delay;
     public override void Start(Boss_Shark obj)
         {
             obj.SetRandPattenValue(100, 0, 0, 0);
             obj.Ani.SetBool("Rush", true);
+            delay = 0f;
             obj.SetMoveSpeed((int)obj.Speed[2], (int)obj.Speed[2]);
             obj.FIndEnemy();
             // Vertical direction is cleared so the rush is aimed only along x at the enemy's

@@ -170,9 +170,10 @@ public class Boss_Starfish : BossBase
                 RandState();
             }
             #endregion
-            // Attack1 ends when the boss touches ground while falling. A hit while rising or
-            // standing still does not end it.
-            if(starfishState == StarfishState.Attack1 && collision.transform.CompareTag("Ground") && LifeCheck() && Rigid2D.velocity.y < 0f)
+            // Attack1 ends when the boss touches ground while heading down. A hit while rising or
+            // moving level does not end it. The spin moves the body along dir with gravity off, so
+            // dir, not the body's velocity, tells which way it is going.
+            if(starfishState == StarfishState.Attack1 && collision.transform.CompareTag("Ground") && LifeCheck() && dir.y < 0f)
             {
                 RandState();
             }

@@ -119,11 +119,12 @@ public class Commander_Action
 
 		public override void Update(Commander obj)
 		{
-			// There is no return after switching to Shoot, so Movement and the direction checks
-			// below still run this frame.
+			// Switching to Shoot ends this frame's run, so Movement and the direction checks below
+			// do not override it.
 			if (obj.TargetOn())
 			{
 				obj.SetState(2);
+				return;
 			}
 			obj.Movement();
 			if (obj.GetDir().x == 0f && obj.GetDir().y == 0f)

@@ -74,7 +74,7 @@ public class EnemyPool : MonoBehaviour
     // 일반적은인 몬스터 생성.
     public void Enemy_CreateM(int amount_M, int type)
     {
-        obj_size = amount_M;
+        obj_size += amount_M;
 
         for (int i = 0; i < amount_M; i++)
         {
@@ -94,7 +94,6 @@ public class EnemyPool : MonoBehaviour
     // 손상될 몬스터 생성.
     public void Enemy_CreateC(int amount_C, int[] randArrC)
     {
-        objCommander_size = 0;
         for (int i = 0; i < amount_C; i++)
         {
             if (randArrC[i] > -1)

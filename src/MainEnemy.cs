@@ -25,7 +25,7 @@ public class MainEnemy : MonoBehaviour
 
         size = map.MapSize();
         pt.Set(0, 3.5f, 0);
-        createBoss.bossPool.CreateBoss(8, pt, Random.Range(boss[0],boss[boss.Count-1]));
+        createBoss.bossPool.CreateBoss(8, pt, Random.Range(boss[0],boss[boss.Count-1] + 1));
 
         UnitManager._instence.PlayGame(true);
 

@@ -48,7 +48,8 @@ public class Mercenary : PlayerBase
 
 	private void FixedUpdate()
 	{
-		// Ends the rising part of a jump once upward speed has fallen off.
+		// A requested jump (jumping 1) is launched in the physics step, only while the body is not
+		// already falling; Jump sets jumping to 2.
 		if (this.jumping == 1 && this.Rigid2D.velocity.y > -0.1f)
 		{
 			this.Jump(0f);

@@ -62,16 +62,16 @@ public class UnitManager : Singleton<UnitManager>
     }
 
     /// <summary>
-    /// The loop starts at index 1, so players[0] is never chosen unless nothing qualifies. Only
-    /// units closer than 100 units that are alive and not being rescued count. With no match it
-    /// falls back to players[0], which may be the caller itself. players must not be empty.
+    /// Picks the nearest other player. Only units closer than 100 units that are alive and not
+    /// being rescued count. With no match it falls back to players[0], which may be the caller
+    /// itself. players must not be empty.
     /// </summary>
     public NewCharaterBase GetClosePlayerObject(UnitBase unitBase)
     {
         int n = 0;
         float distance = 100.0f;
 
-        for (int i = 1; i < players.Count; i++)
+        for (int i = 0; i < players.Count; i++)
         {
             if (players[i] != unitBase)
             {

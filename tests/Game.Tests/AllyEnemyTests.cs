@@ -43,6 +43,7 @@ public class AllyEnemyTests : BattleTest
     {
         Battle();
         Mercenary mercenary = Hire(new Vector3(-1f, 0f));
+        Hire(new Vector3(40f, 0f));
         Singleton<UnitManager>._instence.PlayGame(true);
         PlayerLoop.Frames(130);
         Hit(mercenary, leader, 10000f);
@@ -56,6 +57,7 @@ public class AllyEnemyTests : BattleTest
         Mercenary mercenary = DownedMercenary();
         LifeZone zone = UnityEngine.Object.FindObjectOfType<LifeZone>();
         Assert.Same(mercenary, zone.playerChar);
+        Assert.Same(leader, mercenary.unit); // the nearest of the squad, not the hire far off
 
         zone.SendMessage("OnTriggerEnter2D", leader.BCol());
         PlayerLoop.Frames(60);

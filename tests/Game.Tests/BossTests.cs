@@ -146,6 +146,7 @@ public class BossTests : GameTest
     {
         Battle();
         BossBase boss = Spawn(BossName.Mole, 3);
+        PlayerLoop.Frames(40); // the mole surfaces
         Assert.Equal(800f * 9f, boss.HP);
         Assert.Equal(15f * 2f, boss.Damage);
         Assert.Equal(10f * 9f, boss.Rigid2D.mass);
@@ -178,6 +179,7 @@ public class BossTests : GameTest
     {
         Battle();
         BossBase boss = Spawn(name, scale);
+        PlayerLoop.Frames(40); // the mole surfaces
         Shoot(boss.transform.GetChild(0).gameObject, boss.HP * 0.3f);
 
         BossBase[] made = Singleton<UnitManager>._instence.boss.Where(b => b != boss).ToArray();
@@ -192,6 +194,7 @@ public class BossTests : GameTest
     {
         Battle();
         BossBase boss = Spawn(BossName.Mole, 1);
+        PlayerLoop.Frames(40); // the mole surfaces
         Kill(boss);
         PlayerLoop.Frame();
         Shoot(boss.transform.GetChild(0).gameObject, 100f);
@@ -223,6 +226,25 @@ public class BossTests : GameTest
         float x = shark.transform.position.x;
         PlayerLoop.Frames(30);
         Assert.True(shark.transform.position.x < x);
+
+        // With the player down and the shark far below its cruising height, each new move still aims
+        // 4 to 8 units ahead (over 30 up, so at least a ninth sideways), not a fraction of that.
+        player.transform.GetChild(1).gameObject.SetActive(false);
+        shark.transform.position = new Vector3(0f, -30f, 0f);
+        for (int i = 0; i < 3; i++) shark.gameObject.SendMessage("SetState", 0);
+        Assert.True(Mathf.Abs(shark.dir.x) > 0.1f);
+    }
+
+    [Fact]
+    public void TheStarfishSpinEndsWhenItLandsOnTheGround()
+    {
+        Battle();
+        BossBase starfish = Spawn(BossName.StarFish, 1);
+        starfish.transform.position = new Vector3(0f, 5f, 0f);
+        starfish.gameObject.SendMessage("SetState", 5);
+        PlayerLoop.Frames(80); // winds up, then spins down toward the player
+        starfish.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D(ground, starfish.BCol()));
+        Assert.Equal("Idle", StateOf(starfish));
     }
 
     [Fact]

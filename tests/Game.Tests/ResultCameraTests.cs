@@ -212,6 +212,8 @@ public class ResultCameraTests : BattleTest
     public void MenuBackgroundPutsADemoSquadAgainstADemoBoss()
     {
         Boot();
+        Singleton<UserData>._instence.customerData.unlockBoss.Add(2); // the sheep, unlocked last
+        UnityEngine.Random.InitState(2); // the demo boss's roll comes out in the upper half
         MainCamera view = null;
         MainPlayer squad = null;
         GameObject guide = null;
@@ -255,5 +257,6 @@ public class ResultCameraTests : BattleTest
         Assert.Contains(units.players, p => ((AIFunction)p).charObj == demoBoss);
         Assert.True(view.enabled);
         Assert.InRange(view.transform.position.x, demoBoss.transform.position.x - 10f, demoBoss.transform.position.x + 10f);
+        Assert.Equal(BossName.Sheep, demoBoss.bossName);
     }
 }
