@@ -56,7 +56,8 @@ public class ButtonInput : MonoBehaviour , IPointerDownHandler , IPointerUpHandl
             player.SetButton(gameObject);
         }
 
-        if (player.skilleState == -1)
+        // Only the skill button dims while the skill cools down; its Update turns it white again.
+        if (setCount == 1 && player.skilleState == -1)
         {
             image.color = alpha;
         }

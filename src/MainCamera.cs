@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Follows the Boss in x, leading ahead of its facing and clamped inside the map's ground ends. It
+/// Follows the Boss, leading ahead of its facing in x and clamped inside the map's ground ends. It
 /// also shakes briefly in y on request.
 /// </summary>
 public class MainCamera : MonoBehaviour
@@ -134,9 +134,12 @@ public class MainCamera : MonoBehaviour
         speed2 = GetCameraDisY() / 0.3f;
 
         dir = (p_pt - transform.position).normalized;
-        // Only x is chased here, so shake offsets in y are not pulled back.
+        // x and y are chased each at its own speed, so shake offsets in y are pulled back.
         dir.y = 0;
+        dir2 = (p_pt - transform.position).normalized;
+        dir2.x = 0;
         transform.position += dir * Time.deltaTime * speed;
+        transform.position += dir2 * Time.deltaTime * speed2;
     }
 
     public float GetCameraDisX()

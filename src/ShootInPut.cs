@@ -65,7 +65,7 @@ public class ShootInPut : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,ID
     public void OnPointerUp(PointerEventData eventData)
     {
         // The sniper rifle fires on release rather than while held.
-        if (player.GunType == TypeOfGun.SNIPERRIFLE)
+        if (player.GunType == TypeOfGun.SNIPERRIFLE && player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
             player.ShotBullet();
         player.shotOn = false;
         handle.anchoredPosition = currentHandle;
@@ -82,6 +82,7 @@ public class ShootInPut : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,ID
             // Example: with a height of 100 and a finger 50 pixels above the press point, dir.y is
             // 0.5 and the gun tilts 45 degrees.
             dir = (eventData.position - setPosition) / height;
+            dir.x = 0.0f;
             if (dir.magnitude > 1.0f)
                 dir.Normalize();
             dir.y *= speed;

@@ -59,7 +59,7 @@ public class ShootInPutPad : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (player.GunType == TypeOfGun.SNIPERRIFLE)
+        if (player.GunType == TypeOfGun.SNIPERRIFLE && player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
             player.ShotBullet();
         player.shotOn = false;
         player.SetGun(0f);

@@ -52,7 +52,7 @@ public class ShootStick : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        if (player.GunType == TypeOfGun.SNIPERRIFLE)
+        if (player.GunType == TypeOfGun.SNIPERRIFLE && player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
             player.ShotBullet();
         player.shotOn = false;
         handle.anchoredPosition = currentHandle;

@@ -271,6 +271,12 @@ public class BattleTests : GameTest
         skill.OnPointerDown(Touch(skill, 0f, 0f));
         Assert.Equal(1, Active<Boom>(b.skills));
         Assert.Equal(0.3f, gauge.color.a, 3);
+
+        // The drop button shown while the skill cools down is not dimmed with it.
+        EdgeCollider2D floor = b.map.building_case[0].GetChild(3).GetComponentInChildren<EdgeCollider2D>();
+        p.SendMessage("OnCollisionEnter2D", new Collision2D(floor, p.GetComponent<BoxCollider2D>()));
+        ButtonInput drop = b.touch.GetComponentsInChildren<ButtonInput>().Single(i => i.setCount == 2);
+        Assert.Equal(Color.white, drop.GetComponent<Image>().color);
     }
 
     [Theory]
@@ -381,6 +387,32 @@ public class BattleTests : GameTest
         drop.OnPointerDown(Touch(drop, 0f, 0f));
         Assert.Equal(y - 0.05f, p.transform.position.y, 4);
         Assert.False(drop.gameObject.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void ASniperFiresOnReleaseButNotOnceDowned(int layout)
+    {
+        BattleScene.Battle b = Calm(3);
+        Player p = b.Player;
+        b.UseTouch(layout);
+        PlayerLoop.Frames(120);
+        Component fire = layout == 0 ? b.Touch<ShootInPut>() : layout == 1 ? b.Touch<ShootInPutPad>() : b.Touch<ShootStick>();
+        int bullets = p.GetBulletCount();
+        ((IPointerDownHandler)fire).OnPointerDown(Touch(fire, 0f, 0f));
+        ((IPointerUpHandler)fire).OnPointerUp(Touch(fire, 0f, 0f));
+        Assert.Equal(bullets - 1, p.GetBulletCount());
+
+        // Pressed, then downed before the release: no shot.
+        PlayerLoop.Frames(120);
+        ((IPointerDownHandler)fire).OnPointerDown(Touch(fire, 0f, 0f));
+        p.DamageCheck(-p.HP, p.transform.position);
+        PlayerLoop.Frame();
+        Assert.Equal(CurrentState.Death, (CurrentState)p.GetCurrentState());
+        ((IPointerUpHandler)fire).OnPointerUp(Touch(fire, 0f, 0f));
+        Assert.Equal(bullets - 1, p.GetBulletCount());
     }
 
     [Fact]

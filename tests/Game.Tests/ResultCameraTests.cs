@@ -191,6 +191,18 @@ public class ResultCameraTests : BattleTest
         PlayerLoop.Frame();
         Assert.NotEqual(1f, view.transform.position.y);
         Assert.True(cameraMove.redBar.gameObject.activeSelf);
+
+        // The menu background's camera follows a boss the same way, and its shakes settle back too.
+        MainCamera bossView = null;
+        PlayerLoop.Load(() =>
+        {
+            new GameObject("Boss") { tag = "Boss" };
+            bossView = new GameObject("BossCamera", typeof(Camera)).AddComponent<MainCamera>();
+        });
+        PlayerLoop.Frames(60);
+        for (int i = 0; i < 40; i++) { bossView.SetShake(); PlayerLoop.Frames(6); }
+        PlayerLoop.Frames(300);
+        Assert.Equal(0f, bossView.transform.position.y, 2);
     }
     /// <summary>An inactive city whose ground ends stand at ±20: the camera reads them; the city itself is J17's.</summary>
     static MapCreate City()
