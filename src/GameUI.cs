@@ -42,7 +42,7 @@ public class GameUI : MonoBehaviour
 		// 배경 ui 세팅
 		uis.sizeDelta = canvasRect.sizeDelta;
 		beShotEffect.sizeDelta = canvasRect.sizeDelta;
-		for (int i = 1; i < uis.childCount; i++)
+		for (int i = 0; i < uis.childCount; i++)
 		{
 			uis.GetChild(i).GetComponent<RectTransform>().sizeDelta = uis.sizeDelta;
 		}
@@ -172,7 +172,7 @@ public class GameUI : MonoBehaviour
 		{
 			showButtonInfo.SetActive(true);
 		}
-		else if (showButtonInfo.activeSelf)
+		else if (num != 1 && showButtonInfo.activeSelf)
 		{
 			showButtonInfo.SetActive(false);
 		}
@@ -225,10 +225,12 @@ public class GameUI : MonoBehaviour
 	{
 		// 게임을 포기함.
 		playCheck.GameGiveUp();
-		// Unpauses without going through ShowMenu, so the enter-button binding is not removed
-		// here.
+		// Unpauses without going through ShowMenu, so the menu's flag and enter-button binding
+		// are cleared here.
 		Time.timeScale = 1;
 		menu.SetActive(false);
+		on = false;
+		SingletonOBJ<ConvenientFunction>._instence.DelLastEnterButtonFunc(btns[0]);
 
 	}
 

@@ -108,10 +108,10 @@ public class GunLocker : MonoBehaviour
 			bullet.SetGunSprite(gunSprite[2 + typeGun], gunEffect[1 + typeGun / 2], effectPool.Pop_Effect(), 2, bHp);
 			bullet.gameObject.tag = _tag;
 			bullet.SetTag(_tag);
-			// rt is changed for every pellet, so the spread drifts from the last pellet's angle
-			// rather than from the aim.
-			rt.z = Random.Range(rt.z - _error, rt.z + _error);
-			bullet.SetPosition(pt, rt, b_dis, b_sp, _error, type.ToString());
+			// Each pellet's angle is drawn around the aim.
+			Vector3 pelletRt = rt;
+			pelletRt.z = Random.Range(rt.z - _error, rt.z + _error);
+			bullet.SetPosition(pt, pelletRt, b_dis, b_sp, _error, type.ToString());
 			bullet.SetDamage(obj, _m, _n);
 			bullet.gameObject.SetActive(true);
 		}

@@ -61,6 +61,7 @@ public class JoyStick_UI : MonoBehaviour
             {
                 Cursor.visible = false;
                 delay = 0;
+                currentMousePosition = Input.mousePosition;
             }
         }
         else

@@ -627,10 +627,11 @@ public class Player_Action
             }
 
             // If the die flag has been cleared, for example by a revive, the player comes back at
-            // once.
+            // once, and this state's End has already cleared the grey-out.
             if (!obj.GetDie())
             {
                 obj.SetRevive();
+                return;
             }
 
             if (!die)
