@@ -167,7 +167,6 @@ public class MissionCreate : MonoBehaviour
             case 4:
                 targetSize = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount;
                 int scale = 0;
-                int beforeScale = 0;
                 int t = targetSize;
                 for (int i = 0; i < targetSize; i++)
                 {
@@ -184,7 +183,6 @@ public class MissionCreate : MonoBehaviour
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i]);
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale -= scale;
-                    beforeScale = scale;
                     t--;
                 }
                 break;

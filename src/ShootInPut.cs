@@ -82,6 +82,8 @@ public class ShootInPut : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,ID
             // Example: with a height of 100 and a finger 50 pixels above the press point, dir.y is
             // 0.5 and the gun tilts 45 degrees.
             dir = (eventData.position - setPosition) / height;
+            // x is cleared so only the vertical drag tilts the gun and the handle only moves along
+            // the vertical track.
             dir.x = 0.0f;
             if (dir.magnitude > 1.0f)
                 dir.Normalize();
@@ -97,8 +99,6 @@ public class ShootInPut : MonoBehaviour,IPointerDownHandler,IPointerUpHandler,ID
 
 
             player.SetGun(r);
-            // x is cleared so the handle only moves along the vertical track.
-            dir.x = 0.0f;
             handle.anchoredPosition = currentHandle + (dir * height);
         }
     }
