@@ -37,12 +37,12 @@ public class InGameEvent : MonoBehaviour
         {
             // Event numbers passed to SetEvent are 1-based while eventScene is 0-based, so event
             // 30 is guarded by eventScene[29].
-            if(Singleton<GameInfo>._instence.missionInfo[0] == 1 && !Singleton<UserData>._instence.eventScene[29].event_Scene)
+            if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[29].event_Scene)
             {
                 talkEvent2.SetEvent(30, 0.5f, PlayGame);
                 op = true;
             }
-            else if(Singleton<GameInfo>._instence.missionInfo[0] == 2 && !Singleton<UserData>._instence.eventScene[30].event_Scene)
+            else if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[30].event_Scene)
             {
                 talkEvent2.SetEvent(31, 0.5f, PlayGame);
                 op = true;
@@ -50,12 +50,12 @@ public class InGameEvent : MonoBehaviour
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 2)
         {
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 1 && !Singleton<UserData>._instence.eventScene[31].event_Scene)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[31].event_Scene)
             {
                 talkEvent2.SetEvent(32, 0.5f, PlayGame);
                 op = true;
             }
-            else if (Singleton<GameInfo>._instence.missionInfo[0] == 2 && !Singleton<UserData>._instence.eventScene[32].event_Scene)
+            else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[32].event_Scene)
             {
                 talkEvent2.SetEvent(33, 0.5f, PlayGame);
                 op = true;
@@ -63,12 +63,12 @@ public class InGameEvent : MonoBehaviour
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 3)
         {
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 1 && !Singleton<UserData>._instence.eventScene[33].event_Scene)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[33].event_Scene)
             {
                 talkEvent2.SetEvent(34, 0.5f, PlayGame);
                 op = true;
             }
-            else if (Singleton<GameInfo>._instence.missionInfo[0] == 2 && !Singleton<UserData>._instence.eventScene[34].event_Scene)
+            else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[34].event_Scene)
             {
                 talkEvent2.SetEvent(35, 0.5f, PlayGame);
                 op = true;
@@ -76,7 +76,7 @@ public class InGameEvent : MonoBehaviour
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 4)
         {
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 2 && !Singleton<UserData>._instence.eventScene[35].event_Scene)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[35].event_Scene)
             {
                 talkEvent2.SetEvent(36, 0.5f, PlayGame);
                 op = true;
@@ -84,7 +84,7 @@ public class InGameEvent : MonoBehaviour
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 5)
         {
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 1 && !Singleton<UserData>._instence.eventScene[36].event_Scene)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[36].event_Scene)
             {
                 talkEvent2.SetEvent(37, 0.5f, PlayGame);
                 op = true;
@@ -92,7 +92,7 @@ public class InGameEvent : MonoBehaviour
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 6)
         {
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 1 && !Singleton<UserData>._instence.eventScene[37].event_Scene)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[37].event_Scene)
             {
                 talkEvent2.SetEvent(38, 0.5f, PlayGame);
                 op = true;
@@ -100,7 +100,7 @@ public class InGameEvent : MonoBehaviour
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 10)
         {
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 2 && !Singleton<UserData>._instence.eventScene[38].event_Scene)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[38].event_Scene)
             {
                 talkEvent2.SetEvent(39, 0.5f, PlayGame);
                 op = true;

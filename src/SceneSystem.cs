@@ -53,7 +53,7 @@ public class SceneSystem : SingletonOBJ<SceneSystem>
     {
         // A missionInfo[0] value of 1 selects the main stage; any other value selects a sub
         // mission.
-        if(Singleton<GameInfo>._instence.missionInfo[0] == 1)
+        if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage)
         {
             SceneManager.LoadScene("Stage");
         }else
@@ -64,7 +64,7 @@ public class SceneSystem : SingletonOBJ<SceneSystem>
 
     public void OverNextScene()
     {
-        if(Singleton<GameInfo>._instence.missionInfo[0] == 2 && Singleton<GameInfo>._instence.missionInfo[1] == 0)
+        if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && Singleton<GameInfo>._instence.missionInfo[1] == 0)
         {
             SceneManager.LoadScene("Boss");
         }else

@@ -19,7 +19,7 @@ public class Talk_Event3 : MonoBehaviour
 
     void Start()
     {
-        if (!UserData._instence.eventScene[23].event_Scene && GameInfo._instence.missionInfo[0] == 1)
+        if (!UserData._instence.eventScene[23].event_Scene && GameInfo._instence.missionInfo[0] == (int)Missions.MainStage)
         {
             int[] _talkCount = new int[2];
             _talkCount[0] = -1;
@@ -34,7 +34,7 @@ public class Talk_Event3 : MonoBehaviour
             return;
         }
 
-        if ((!UserData._instence.eventScene[24].event_Scene && GameInfo._instence.missionInfo[0] == 2) || UserData._instence.customerData.missionCount > 10)
+        if ((!UserData._instence.eventScene[24].event_Scene && GameInfo._instence.missionInfo[0] == (int)Missions.MainBoss) || UserData._instence.customerData.missionCount > 10)
         {
             int[] _talkCount = new int[3];
             _talkCount[0] = -1;
