@@ -23,7 +23,7 @@ public class BGAni : MonoBehaviour {
 	void Awake () {
 		bgSlow = transform.GetChild(0);
 		bgFast = transform.GetChild(1);
-		mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraMove>() as CameraMove;
+		mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraMove>();
 	}
 	void Update () {
 		if(mainCamera != null)

@@ -24,8 +24,8 @@ public class SetScreen : Singleton<SetScreen>
 
         // Windowed mode uses 70% of the current resolution, with the cast truncating: 1920x1080
         // gives 1344x756.
-        int i_WF = (int)((float)res.width * i_widthType);
-        int i_HF = (int)((float)res.height * i_heightType);
+        int i_WF = (int)(res.width * i_widthType);
+        int i_HF = (int)(res.height * i_heightType);
         Screen.SetResolution(i_WF, i_HF, fullMode);
     }
 }
