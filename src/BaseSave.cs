@@ -17,10 +17,10 @@ public class BaseSave : MonoBehaviour
     public static T LoadBinary<T>(string fileName)
     {
         BinaryFormatter _bf = new BinaryFormatter();
-        string fileName_ = string.Format("{0}/{1}", Application.persistentDataPath, fileName);
-        if (File.Exists(fileName_))
+        string filePath = string.Format("{0}/{1}", Application.persistentDataPath, fileName);
+        if (File.Exists(filePath))
         {
-            using FileStream _file = File.Open(fileName_, FileMode.Open);
+            using FileStream _file = File.Open(filePath, FileMode.Open);
 
             if (_file != null && _file.Length > 0)
             {

@@ -10,10 +10,10 @@ public class SceneSystem : SingletonOBJ<SceneSystem>
 
     void Awake()
     {
-        var obj = FindObjectsOfType<SceneSystem>();
+        var instances = FindObjectsOfType<SceneSystem>();
         // Only the first instance survives across scene loads; any later copies destroy
         // themselves.
-        if (obj.Length == 1)
+        if (instances.Length == 1)
         {
             DontDestroyOnLoad(gameObject);
         }

@@ -68,14 +68,14 @@ public class UserData : Singleton<UserData>
 	public void ResetData(int slotNum)
 	{
 		//이벤트셋팅
-		TextAsset thumbnailByte = Resources.Load("Data/Event") as TextAsset;
-		eventScene = JsonHelper.FromJson<EventScene>(thumbnailByte.ToString());
+		TextAsset dataText = Resources.Load("Data/Event") as TextAsset;
+		eventScene = JsonHelper.FromJson<EventScene>(dataText.ToString());
 		//월드  셋팅
-		thumbnailByte = Resources.Load("Data/WorldData") as TextAsset;
-		worldDatas = JsonHelper.FromJson<WorldData>(thumbnailByte.ToString());
+		dataText = Resources.Load("Data/WorldData") as TextAsset;
+		worldDatas = JsonHelper.FromJson<WorldData>(dataText.ToString());
 		//커스텀 셋팅
-		thumbnailByte = Resources.Load("Data/CustomerData") as TextAsset;
-		customerData = JsonUtility.FromJson<CustomerData>(thumbnailByte.ToString());
+		dataText = Resources.Load("Data/CustomerData") as TextAsset;
+		customerData = JsonUtility.FromJson<CustomerData>(dataText.ToString());
 		//이벤트 저장
 		BaseSave.SaveBinary(("EventData_" + slotNum), SetEventDataStringEncoding());
 		//Etc 저장
@@ -89,8 +89,8 @@ public class UserData : Singleton<UserData>
 	//처음 이벤트 저장
 	void EventInitSave()
 	{
-		TextAsset thumbnailByte = Resources.Load("Data/Event") as TextAsset;
-		eventScene = JsonHelper.FromJson<EventScene>(thumbnailByte.ToString());
+		TextAsset dataText = Resources.Load("Data/Event") as TextAsset;
+		eventScene = JsonHelper.FromJson<EventScene>(dataText.ToString());
 		if(BaseSave.FileExist("EventData_N"))
 		{
 		}
@@ -107,7 +107,7 @@ public class UserData : Singleton<UserData>
 					 cfile.Close();
 				}
 				else
-					eventScene = JsonHelper.FromJson<EventScene>(thumbnailByte.ToString());
+					eventScene = JsonHelper.FromJson<EventScene>(dataText.ToString());
 				BaseSave.SaveBinary(("EventData_" + i), SetEventDataStringEncoding());
 			}
 			eventDataType = 1;
@@ -117,8 +117,8 @@ public class UserData : Singleton<UserData>
 	//처음 ETC 저장
 	void EtcInitSave()
 	{
-		TextAsset thumbnailByte = Resources.Load("Data/SaveData") as TextAsset;
-		saveData = JsonUtility.FromJson<SaveData>(thumbnailByte.ToString());
+		TextAsset dataText = Resources.Load("Data/SaveData") as TextAsset;
+		saveData = JsonUtility.FromJson<SaveData>(dataText.ToString());
 		if(BaseSave.FileExist("EtcData_N"))
 		{
 			etcDataType = BaseSave.LoadBinary<int>("EtcData_N");
@@ -148,8 +148,8 @@ public class UserData : Singleton<UserData>
 	//처음 월드 셋팅
 	void WorldInitSave()
 	{
-		TextAsset thumbnailByte = Resources.Load("Data/WorldData") as TextAsset;
-		worldDatas = JsonHelper.FromJson<WorldData>(thumbnailByte.ToString());
+		TextAsset dataText = Resources.Load("Data/WorldData") as TextAsset;
+		worldDatas = JsonHelper.FromJson<WorldData>(dataText.ToString());
 
 		if(BaseSave.FileExist("WorldInfo_N"))
 		{
@@ -167,7 +167,7 @@ public class UserData : Singleton<UserData>
 					 cfile.Close();
 				}
 				else
-					worldDatas = JsonHelper.FromJson<WorldData>(thumbnailByte.ToString());
+					worldDatas = JsonHelper.FromJson<WorldData>(dataText.ToString());
 				BaseSave.SaveBinary(("WorldInfo_" + i), SetWorldDataStringEncoding());
 			}
 			worldDataType = 1;
@@ -177,8 +177,8 @@ public class UserData : Singleton<UserData>
 	//처음 커스텀 저장
 	void CustomInitSave()
 	{
-		TextAsset thumbnailByte = Resources.Load("Data/CustomerData") as TextAsset;
-		customerData = JsonUtility.FromJson<CustomerData>(thumbnailByte.ToString());
+		TextAsset dataText = Resources.Load("Data/CustomerData") as TextAsset;
+		customerData = JsonUtility.FromJson<CustomerData>(dataText.ToString());
 		if(BaseSave.FileExist("CustomInfo_N"))
 		{
 		}
@@ -195,7 +195,7 @@ public class UserData : Singleton<UserData>
 					 cfile.Close();
 				}
 				else
-					customerData = JsonUtility.FromJson<CustomerData>(thumbnailByte.ToString());
+					customerData = JsonUtility.FromJson<CustomerData>(dataText.ToString());
 				BaseSave.SaveBinary(("CustomInfo_" + i), SetCustomDataStringEncoding());
 			}
 			customDataType = 1;
