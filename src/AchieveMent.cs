@@ -147,9 +147,9 @@ public class AchieveMent : SingletonOBJ<AchieveMent>
     {
         if (AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[1].condition >= 1)
         {
-            bool Newbee;
-            SteamUserStats.GetAchievement("CI_COMMANDER_1", out Newbee);
-            if (!Newbee)
+            bool unlocked;
+            SteamUserStats.GetAchievement("CI_COMMANDER_1", out unlocked);
+            if (!unlocked)
             {
                 UnlockSteamAchievement("CI_COMMANDER_1");
                 AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[1].achieve = true;
@@ -165,9 +165,9 @@ public class AchieveMent : SingletonOBJ<AchieveMent>
     {
         if (AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[2].condition >= 6)
         {
-            bool Newbee;
-            SteamUserStats.GetAchievement("CI_COMMANDER_2", out Newbee);
-            if (!Newbee)
+            bool unlocked;
+            SteamUserStats.GetAchievement("CI_COMMANDER_2", out unlocked);
+            if (!unlocked)
             {
                 UnlockSteamAchievement("CI_COMMANDER_2");
                 AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[2].achieve = true;
@@ -183,9 +183,9 @@ public class AchieveMent : SingletonOBJ<AchieveMent>
     {
         if (AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[4].condition >= 10)
         {
-            bool Newbee;
-            SteamUserStats.GetAchievement("CI_LEVEL", out Newbee);
-            if (!Newbee)
+            bool unlocked;
+            SteamUserStats.GetAchievement("CI_LEVEL", out unlocked);
+            if (!unlocked)
             {
                 UnlockSteamAchievement("CI_LEVEL");
                 AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[4].achieve = true;
@@ -201,9 +201,9 @@ public class AchieveMent : SingletonOBJ<AchieveMent>
     {
         if (AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[10].condition >= 6)
         {
-            bool Newbee;
-            SteamUserStats.GetAchievement("CI_LOSE", out Newbee);
-            if (!Newbee)
+            bool unlocked;
+            SteamUserStats.GetAchievement("CI_LOSE", out unlocked);
+            if (!unlocked)
             {
                 UnlockSteamAchievement("CI_LOSE");
                 AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[10].achieve = true;
@@ -219,9 +219,9 @@ public class AchieveMent : SingletonOBJ<AchieveMent>
     {
         if (AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[11].condition >= 1)
         {
-            bool Newbee;
-            SteamUserStats.GetAchievement("CI_KIA", out Newbee);
-            if (!Newbee)
+            bool unlocked;
+            SteamUserStats.GetAchievement("CI_KIA", out unlocked);
+            if (!unlocked)
             {
                 UnlockSteamAchievement("CI_KIA");
                 AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[11].achieve = true;
@@ -237,9 +237,9 @@ public class AchieveMent : SingletonOBJ<AchieveMent>
     {
         if (AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[13].condition >= 1)
         {
-            bool Newbee;
-            SteamUserStats.GetAchievement("CI_TUTORIAL", out Newbee);
-            if (!Newbee)
+            bool unlocked;
+            SteamUserStats.GetAchievement("CI_TUTORIAL", out unlocked);
+            if (!unlocked)
             {
                 UnlockSteamAchievement("CI_TUTORIAL");
                 AchieveMentManager._instence.achieveMentInfo.achieveMentDatas[13].achieve = true;

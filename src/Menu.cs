@@ -247,11 +247,11 @@ public class Menu : SimpleUI
 
     void CheckAchieveMentKey()
     {
-        bool f_ck = false;
+        bool unlocked = false;
         // Queries Steam for the unlocked state; if it is not yet unlocked, unlocks it and marks
         // local achievement 14 as done.
-        Steamworks.SteamUserStats.GetAchievement("CI_CONTROLS", out f_ck);
-        if (f_ck == false)
+        Steamworks.SteamUserStats.GetAchievement("CI_CONTROLS", out unlocked);
+        if (unlocked == false)
         {
             SingletonOBJ<AchieveMent>._instence.UnlockSteamAchievement("CI_CONTROLS");
             Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[14].achieve = true;
@@ -261,9 +261,9 @@ public class Menu : SimpleUI
 
     void CheckAchieveMentBGM()
     {
-        bool f_ck = false;
-        Steamworks.SteamUserStats.GetAchievement("CI_BGM", out f_ck);
-        if (f_ck == false)
+        bool unlocked = false;
+        Steamworks.SteamUserStats.GetAchievement("CI_BGM", out unlocked);
+        if (unlocked == false)
         {
             SingletonOBJ<AchieveMent>._instence.UnlockSteamAchievement("CI_BGM");
             Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[12].achieve = true;
