@@ -66,11 +66,11 @@ public class SoundSystem : SingletonOBJ<SoundSystem>
         CoolTime();
     }
 
-    public void SetSoundVolueme(float b, float e)
+    public void SetSoundVolueme(float bgmVolume, float effectVolume)
     {
 
-        sound[0].volume = b;
-        sound[1].volume = e;
+        sound[0].volume = bgmVolume;
+        sound[1].volume = effectVolume;
     }
 
 
