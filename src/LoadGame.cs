@@ -11,7 +11,7 @@ public class LoadGame : MonoBehaviour
     Text[] progressText;
     Transform[] newGame;
     public GameObject[] resetButton;
-    int num;
+    int resetSlot;
     public GameObject resetCheck;
 
     // Start is called before the first frame update
@@ -79,12 +79,12 @@ public class LoadGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Remembers the slot chosen for reset; ResetButton uses num after the confirmation dialog.
+    /// Remembers the slot chosen for reset; ResetButton uses resetSlot after the confirmation dialog.
     /// </summary>
     public void OnREset(int _num)
     {
         resetCheck.gameObject.SetActive(true);
-        num = _num;
+        resetSlot = _num;
     }
 
     public void OffReset()
@@ -95,18 +95,18 @@ public class LoadGame : MonoBehaviour
     public void ResetButton()
     {
         SingletonOBJ<SoundSystem>._instence.PlayUISound("E_Button");
-        Singleton<UserData>._instence.saveData.loadDay[num] = "";
-        Singleton<UserData>._instence.saveData.loadProgress[num] = 0;
+        Singleton<UserData>._instence.saveData.loadDay[resetSlot] = "";
+        Singleton<UserData>._instence.saveData.loadProgress[resetSlot] = 0;
         // Clears the slot's date and progress so Start shows it as a new game next time, then
         // persists the change through SaveEtc.
-        Singleton<UserData>._instence.ResetData(num);
+        Singleton<UserData>._instence.ResetData(resetSlot);
 
         Singleton<UserData>._instence.SaveEtc();
 
-        newText[num].text = Singleton<LanguageManager>._instence.GetLocalizedValue("New Game");
-        dayText[num].text = "";
-        progressText[num].text = "";
-        resetButton[num].SetActive(false);
+        newText[resetSlot].text = Singleton<LanguageManager>._instence.GetLocalizedValue("New Game");
+        dayText[resetSlot].text = "";
+        progressText[resetSlot].text = "";
+        resetButton[resetSlot].SetActive(false);
         resetCheck.gameObject.SetActive(false);
 
     }

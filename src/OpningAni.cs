@@ -5,7 +5,7 @@ public class OpningAni : MonoBehaviour
     public Vector2 dir;
     public float maxDistance;
 
-    private Vector2 currentPosition;
+    private Vector2 startPosition;
 
     private RectTransform rectTransform;
     private float movePosition;
@@ -18,7 +18,7 @@ public class OpningAni : MonoBehaviour
         dir = Vector2.left;
 
         rectTransform = GetComponent<RectTransform>();
-        currentPosition = rectTransform.anchoredPosition;
+        startPosition = rectTransform.anchoredPosition;
 
         // The loop point is one full width left of the start, so the element resets after moving
         // its own width.
@@ -39,7 +39,7 @@ public class OpningAni : MonoBehaviour
 
         if (rectTransform.anchoredPosition.x < maxDistance)
         {
-            rectTransform.anchoredPosition = currentPosition;
+            rectTransform.anchoredPosition = startPosition;
         }
     }
 }

@@ -4,25 +4,25 @@ using UnityEngine.UI;
 public class Tip : MonoBehaviour
 {
     Text text = default;
-    int num;
+    int tipIndex;
 
     void Start()
     {
         text = GetComponent<Text>();
         // Integer Random.Range excludes the maximum, so the start index falls in 0 to size minus
         // one.
-        num = UnityEngine.Random.Range(0, DataManager._instence.tipData.size);
-        text.text = DataManager._instence.tipData.tip_Message[num];
+        tipIndex = UnityEngine.Random.Range(0, DataManager._instence.tipData.size);
+        text.text = DataManager._instence.tipData.tip_Message[tipIndex];
         LanguageManager._instence.GetFont(text);
     }
     public void NextTip()
     {
-        num++;
+        tipIndex++;
         // Wraps to the first tip after the last.
-        if(num >= DataManager._instence.tipData.size)
+        if(tipIndex >= DataManager._instence.tipData.size)
         {
-            num = 0;
+            tipIndex = 0;
         }
-        text.text = DataManager._instence.tipData.tip_Message[num];
+        text.text = DataManager._instence.tipData.tip_Message[tipIndex];
     }
 }

@@ -17,8 +17,8 @@ public class UiAni : MonoBehaviour
 
         // Begins with an x scale of 0, so the panel stays hidden until its animation scales it.
         // ResetScale goes back to this value.
-        pt.Set(0, 1, 1);
-        transform.localScale = pt;
+        startScale.Set(0, 1, 1);
+        transform.localScale = startScale;
     }
 
     public void PlayAni(string _name)
@@ -34,10 +34,10 @@ public class UiAni : MonoBehaviour
         
     }
 
-    Vector3 pt;
+    Vector3 startScale;
     public void ResetScale()
     {
-        transform.localScale = pt;
+        transform.localScale = startScale;
     }
 
     public void Close()
