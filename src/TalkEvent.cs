@@ -1,12 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives the intro cutscene as a state machine on on: 0 waits, 1 waits for fade, 2 swaps objects,
+/// Drives the intro cutscene as a state machine in state: 0 waits, 1 waits for fade, 2 swaps objects,
 /// 3 loads the tutorial, -1 waits for the dialogue.
 /// </summary>
 public class TalkEvent : MonoBehaviour
 {
-    private int on = 0;
+    private int state = 0;
     private float delay = 0f;
 
     public TalkSystem talkSystem;
@@ -18,7 +18,7 @@ public class TalkEvent : MonoBehaviour
     private int currentEventNum;
     private int previousEventNum;
 
-    Animator m;
+    Animator markAnimator;
     public GameObject mark;
     public GameObject rea;
     private int[] chatCount;
@@ -27,7 +27,7 @@ public class TalkEvent : MonoBehaviour
     //--------------------------------------------------------------------------
     void Awake()
     {
-        m = mark.GetComponent<Animator>();
+        markAnimator = mark.GetComponent<Animator>();
         eventObj = new GameObject[2];
         for (int i = 0; i < 2; ++i)
         {
@@ -61,7 +61,7 @@ public class TalkEvent : MonoBehaviour
     //이벤트 오브젝트의 애니메이션이 끝나고 대사를 진행
     void Talking()
     {
-        if (on==0)
+        if (state==0)
         {
             delay += Time.deltaTime;
             if (delay > 2f)
@@ -71,10 +71,10 @@ public class TalkEvent : MonoBehaviour
                     talkSystem.gameObject.SetActive(true);
                 }
                 delay = 0;
-                on = -1;
+                state = -1;
             }
         }
-        else if (on == 1)
+        else if (state == 1)
         {
             // The object swap waits until the fade-out has finished and then a further 0.5
             // seconds.
@@ -89,7 +89,7 @@ public class TalkEvent : MonoBehaviour
                 }
             }
         }
-        else if(on == 2)
+        else if(state == 2)
         {
             delay += Time.deltaTime;
             if(delay > 3f)
@@ -101,25 +101,25 @@ public class TalkEvent : MonoBehaviour
                 delay = 0;
             }
         }
-        else if(on == 3)
+        else if(state == 3)
         {
             delay += Time.deltaTime;
             if(delay > 3f)
             {
                 SingletonOBJ<SceneSystem>._instence.SetSceneName("Tutorial");
-                on = -1;
+                state = -1;
             }
         }
-        else if (on == -1)
+        else if (state == -1)
         {
             // Line 11 lies past the last segment end of 10, so this stops the mark animation once
             // the final line has been reached.
-            if(talkSystem.textSaveCotroller.GetLine() == 11 && m.GetInteger("Play") == 1)
+            if(talkSystem.textSaveCotroller.GetLine() == 11 && markAnimator.GetInteger("Play") == 1)
             {
-                m.SetInteger("Play", 0);
+                markAnimator.SetInteger("Play", 0);
             }
             // Without moving to another state, FadeOn would run every frame while the dialogue end
-            // holds; setting on to 1 or 3 stops that.
+            // holds; setting state to 1 or 3 stops that.
             if (talkSystem.GetTalkEnd())
             {
                 //현재 이벤트는 대사가 끝나면 바로 페이드인-> 아웃이 되는데
@@ -139,11 +139,11 @@ public class TalkEvent : MonoBehaviour
         //대사 진행
         if (talkSystem.ChatEndCheck())
         {
-            on = 3;
+            state = 3;
         }
         else
         {
-            on = 1;
+            state = 1;
         }
     }
 
@@ -153,14 +153,14 @@ public class TalkEvent : MonoBehaviour
         fadeOut.ChangeFade();
         eventObj[previousEventNum].SetActive(false);
         eventObj[currentEventNum].SetActive(true);
-        on = 2;
+        state = 2;
     }
 
     public void EventOn()
     {
-        m.SetInteger("Play", 1);
+        markAnimator.SetInteger("Play", 1);
         rea.gameObject.SetActive(true);
-        on = 0;
+        state = 0;
 
         talkSystem.NextTalk();
         talkSystem.NextChat();

@@ -14,7 +14,7 @@ public class Talk_Event3 : MonoBehaviour
 
     private bool reaChange;
     private float delay;
-    private int on;
+    private int state;
     private float waitTime;
 
     void Start()
@@ -49,26 +49,26 @@ public class Talk_Event3 : MonoBehaviour
 
     void Update()
     {
-        if (on == 1)
+        if (state == 1)
         {
             delay += Time.deltaTime;            
 
             if (delay > waitTime)
             {
                 talkSystem.gameObject.SetActive(true);
-                on = 2;                
+                state = 2;                
                 delay = 0.0f;
             }
         }
-        else if (on < 4)
+        else if (state < 4)
         {
             if (talkSystem.GetTalkEnd())
             {
-                if (on == 2)
+                if (state == 2)
                 {
                     callBackVoid();
                 }
-                else if (on == 3)
+                else if (state == 3)
                 {
                     talkSystem.OffTalkSystem();
                     if (callBackVoid != null)
@@ -77,7 +77,7 @@ public class Talk_Event3 : MonoBehaviour
                     }
                     else if (callBackVoid == null)
                     {
-                        on = -1;
+                        state = -1;
                         fadeOut.ChangeFade();
                     }
                 }
@@ -94,7 +94,7 @@ public class Talk_Event3 : MonoBehaviour
         }
 
         //페이드 종료 후 플레이씬 설정
-        else if (on == 4)
+        else if (state == 4)
         {
             delay += Time.deltaTime;
 
@@ -111,9 +111,9 @@ public class Talk_Event3 : MonoBehaviour
     {
         airShip.gameObject.SetActive(true);
                 
-        on = 0;
+        state = 0;
         fadeOut.waitTime = 2;
-        on = 3;
+        state = 3;
 
         callBackVoid = null;
 
@@ -137,7 +137,7 @@ public class Talk_Event3 : MonoBehaviour
             talkSystem.NextTalk();
             talkSystem.NextChat();
             talkSystem.SetTalking(24);
-            on = 3;
+            state = 3;
             callBackVoid = new CallBack.CallBackVoid(SecondSet);
             talkSystem.ChangeImage();
         }        
@@ -148,7 +148,7 @@ public class Talk_Event3 : MonoBehaviour
         CheckAchieveMentSaver();
         CheckAchieveMentSpecialist();
         SteamData._instence.steamLeaderBoards[1].UpdateScore(UserData._instence.customerData.dayCount);
-        on = 4;
+        state = 4;
         eventObj[2].SetActive(false);
         eventObj[3].SetActive(true);
     }
@@ -160,7 +160,7 @@ public class Talk_Event3 : MonoBehaviour
         talkSystem.SetEventText(eventNumber);
         talkSystem.SetTalkCount(_chat);       
         this.gameObject.SetActive(true);
-        on = 1;
+        state = 1;
         UserData._instence.eventScene[eventNumber - 1].event_Scene = true;
         UserData._instence.SaveEvent(GameInfo._instence.currentGameInfo);
     }
