@@ -29,9 +29,9 @@ public class InGameEvent : MonoBehaviour
 
     private void CheckEvent()
     {
-        // op records whether a dialogue was queued; if none was, the game starts at once rather
-        // than waiting for a dialogue callback.
-        bool op = false;
+        // eventQueued records whether a dialogue was queued; if none was, the game starts at once
+        // rather than waiting for a dialogue callback.
+        bool eventQueued = false;
 
         if(Singleton<UserData>._instence.customerData.missionCount == 1)
         {
@@ -40,12 +40,12 @@ public class InGameEvent : MonoBehaviour
             if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[29].event_Scene)
             {
                 talkEvent2.SetEvent(30, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
             else if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[30].event_Scene)
             {
                 talkEvent2.SetEvent(31, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 2)
@@ -53,12 +53,12 @@ public class InGameEvent : MonoBehaviour
             if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[31].event_Scene)
             {
                 talkEvent2.SetEvent(32, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
             else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[32].event_Scene)
             {
                 talkEvent2.SetEvent(33, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 3)
@@ -66,12 +66,12 @@ public class InGameEvent : MonoBehaviour
             if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[33].event_Scene)
             {
                 talkEvent2.SetEvent(34, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
             else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[34].event_Scene)
             {
                 talkEvent2.SetEvent(35, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 4)
@@ -79,7 +79,7 @@ public class InGameEvent : MonoBehaviour
             if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[35].event_Scene)
             {
                 talkEvent2.SetEvent(36, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 5)
@@ -87,7 +87,7 @@ public class InGameEvent : MonoBehaviour
             if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[36].event_Scene)
             {
                 talkEvent2.SetEvent(37, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 6)
@@ -95,7 +95,7 @@ public class InGameEvent : MonoBehaviour
             if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage && !Singleton<UserData>._instence.eventScene[37].event_Scene)
             {
                 talkEvent2.SetEvent(38, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
         else if (Singleton<UserData>._instence.customerData.missionCount == 10)
@@ -103,11 +103,11 @@ public class InGameEvent : MonoBehaviour
             if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss && !Singleton<UserData>._instence.eventScene[38].event_Scene)
             {
                 talkEvent2.SetEvent(39, 0.5f, PlayGame);
-                op = true;
+                eventQueued = true;
             }
         }
 
-        if (!op)
+        if (!eventQueued)
         {
             PlayGame();
         }

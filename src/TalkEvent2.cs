@@ -19,7 +19,7 @@ public class TalkEvent2 : MonoBehaviour
     private bool on;
     private float waitTime;
     private bool eventOn;
-    private int num;
+    private int eventIndex;
     private bool badEnding;
 
 	void Start ()
@@ -128,8 +128,8 @@ public class TalkEvent2 : MonoBehaviour
         Singleton<UserData>._instence.SaveEvent(Singleton<GameInfo>._instence.currentGameInfo);
         callBackVoid = Wait;
         callEvent = true;
-        // num is the 0-based event slot that SetTalking uses for the ending page.
-        num = eventNumber-1;
+        // eventIndex is the 0-based event slot that SetTalking uses for the ending page.
+        eventIndex = eventNumber-1;
     }
 
     private void Wait()
@@ -144,7 +144,7 @@ public class TalkEvent2 : MonoBehaviour
         EndingImage.SetActive(true);
         talkSystem.NextTalk();
         talkSystem.NextChat();
-        talkSystem.SetTalking(num);
+        talkSystem.SetTalking(eventIndex);
         talkSystem.ChangeImage();
         callBackVoid = GameOver;
         eventOn = true;

@@ -316,16 +316,16 @@ public class TalkSystem : MonoBehaviour
 
     public bool ChatEndCheck()
     {
-        bool on = false;
+        bool chatEnd = false;
 
         // The whole chat ends when the line counter passes the last boundary by one, e.g. last
         // boundary 12 means line 13.
         if (textSaveCotroller.GetLine() == chatCount[chatCount.Length-1]+1)
         {
-            on = true;
+            chatEnd = true;
         }
 
-        return on;
+        return chatEnd;
     }
 
     public void ChangeImage()
@@ -370,70 +370,70 @@ public class TalkSystem : MonoBehaviour
     /// </summary>
     public int GetImageNumber()
     {
-        int num = 0;
+        int imageNumber = 0;
 
         if (textSaveCotroller.show_Name.text == "본부")
         {
-            num = 0;
+            imageNumber = 0;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Headquarters");
           
         }
         else if (textSaveCotroller.show_Name.text == "분대장")
         {
-            num = SetRecentlyLeader(num); 
+            imageNumber = SetRecentlyLeader(imageNumber); 
         }
         else if (textSaveCotroller.show_Name.text == "마크")
         {
-            num = 1;
+            imageNumber = 1;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Leader1");
         }
         else if (textSaveCotroller.show_Name.text == "레아")
         {
-            num = 2;
+            imageNumber = 2;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Rea");
         }
         else if (textSaveCotroller.show_Name.text == "조종사")
         {
-            num = 3;
+            imageNumber = 3;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Pilot");
         }
         else if(textSaveCotroller.show_Name.text == "케이트")
         {
-            num = 4;
+            imageNumber = 4;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Leader2");
         }
         else if (textSaveCotroller.show_Name.text == "딘")
         {
-            num = 5;
+            imageNumber = 5;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Leader3");
         }
         else if (textSaveCotroller.show_Name.text == "수지")
         {
-            num = 6;
+            imageNumber = 6;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Leader4");
         }
         else if (textSaveCotroller.show_Name.text == "터브")
         {
-            num = 7;
+            imageNumber = 7;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Leader5");
         }
         else if (textSaveCotroller.show_Name.text == "니아")
         {
-            num = 8;
+            imageNumber = 8;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Leader6");
         }
         else if (textSaveCotroller.show_Name.text == "외계인 레아")
         {
-            num = 9;
+            imageNumber = 9;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("A_Rea");
         }
         else if (textSaveCotroller.show_Name.text == "토니")
         {
-            num = 10;
+            imageNumber = 10;
             textSaveCotroller.show_Name.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Tony");
         }
 
-        return num;
+        return imageNumber;
     }
 
     /// <summary>

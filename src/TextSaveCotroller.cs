@@ -151,18 +151,18 @@ public class TextSaveCotroller : MonoBehaviour
     }
 
     /// <summary>
-    /// t_Scount picks the first line and t_Ecount the last line of the segment; both index the
+    /// firstLine picks the first line and lastLine the last line of the segment; both index the
     /// per-line tables.
     /// </summary>
-    public void Set_IDNumber(int _id,int t_Scount,int t_Ecount, bool on)
+    public void Set_IDNumber(int _id,int firstLine,int lastLine, bool on)
     {
         id = _id;
-        line = t_Scount;
+        line = firstLine;
         current_Name = textSave_case[id].text_Names[line];
         show_Name.text = textSave_case[id].text_Names[line];
         current_Start_Text = textSave_case[id].line_Start_Text[line] + 1;
         current_Length_Text = 0;
-        talk_End_Count = t_Ecount;
+        talk_End_Count = lastLine;
         talk_on = on;
         talk_end = false;
     }
@@ -189,17 +189,17 @@ public class TextSaveCotroller : MonoBehaviour
 
     public bool GetSameTalker()
     {
-        bool op = false;
+        bool sameTalker = false;
         // This compares the stored speaker with the next line's, letting callers keep the same
         // portrait for a run of lines.
         if(line <= talk_End_Count)
         {
             if(current_Name == textSave_case[id].text_Names[line])
             {
-                op = true;
+                sameTalker = true;
             }
         }
-        return op;
+        return sameTalker;
     }
 
     public bool GetTalk()
