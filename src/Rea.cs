@@ -7,7 +7,7 @@ using UnityEngine;
 public class Rea : AIFunction
 {
     Animator animator;
-    Vector3 pt;
+    Vector3 startPosition;
     public Player player;
 
     public bool moveOn;
@@ -24,7 +24,7 @@ public class Rea : AIFunction
     {
         base.Start();
         
-        pt = transform.position;
+        startPosition = transform.position;
 
         AIStart();
     }

@@ -53,11 +53,11 @@ public class SteamAchievement : SingletonOBJ<SteamAchievement>
     }
 
 
-    public void CheckTrainingAchiveMent(int num,int lv)
+    public void CheckTrainingAchiveMent(int trainingKind,int lv)
     {
         bool isUsed = false;
         // Only training kinds 1, 4 and 6 have achievements; other numbers do nothing.
-        switch(num)
+        switch(trainingKind)
         {
             case 1:
                 SteamUserStats.GetAchievement("LOP_Marathon_runner", out isUsed);
