@@ -35,7 +35,7 @@ public class ChoiceData : MonoBehaviour
         // compares it against size.
         Singleton<GameInfo>._instence.cmCount = 0;
         // Mission 6 needs a fixed number of leaders from save data. Any other mission allows two.
-        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6)
+        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities)
             size = Singleton<UserData>._instence.customerData.needC;
         else
             size = 2;
@@ -116,10 +116,10 @@ public class ChoiceData : MonoBehaviour
                 Singleton<GameInfo>._instence.cmCount++;
                 // Outside mission 6, one pick is enough to lift the blocker. In mission 6 it lifts
                 // only when cmCount reaches size.
-                if (notCleck.activeInHierarchy && Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber != 6)
+                if (notCleck.activeInHierarchy && Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber != (int)Missions.RestorationOfFacilities)
                 {
                     notCleck.SetActive(false); 
-                } else if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6 && Singleton<GameInfo>._instence.cmCount == size)
+                } else if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities && Singleton<GameInfo>._instence.cmCount == size)
                 {
                     notCleck.SetActive(false);
                 }
@@ -145,7 +145,7 @@ public class ChoiceData : MonoBehaviour
                 Singleton<GameInfo>._instence.cmCount--;
                 if (mainCommander.Count == 0)
                     notCleck.SetActive(true);
-                if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6 && Singleton<GameInfo>._instence.cmCount < size)
+                if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities && Singleton<GameInfo>._instence.cmCount < size)
                     notCleck.SetActive(true);
 
             }

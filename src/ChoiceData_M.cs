@@ -35,7 +35,7 @@ public class ChoiceData_M : MonoBehaviour
         // Reads the allowance set by the leader screen's PlayGame. If no leader was picked, this
         // is 0 and no troop can be chosen.
         size = Singleton<GameInfo>._instence.hoidMercenary;
-        if(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6)
+        if(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities)
         {
             // The blocker starts active in mission 6 and lifts only when exactly size troops are
             // picked.
@@ -118,7 +118,7 @@ public class ChoiceData_M : MonoBehaviour
                 Singleton<GameInfo>._instence.mercenaryChoiceinfo[i].num = -1;
                 Singleton<GameInfo>._instence.mercenaryChoiceinfo[i].life = false;
                 Singleton<GameInfo>._instence.msCount--;
-                if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6 && choiceCount < size)
+                if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities && choiceCount < size)
                     bloack.SetActive(true);
             }
         }
@@ -157,7 +157,7 @@ public class ChoiceData_M : MonoBehaviour
                         Singleton<GameInfo>._instence.mercenaryChoiceinfo[i].num = num;
                         Singleton<GameInfo>._instence.mercenaryChoiceinfo[i].life = true;
                         Singleton<GameInfo>._instence.msCount++;
-                        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6 && choiceCount == size)
+                        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities && choiceCount == size)
                             bloack.SetActive(false);
                         break;
                     }
@@ -195,7 +195,7 @@ public class ChoiceData_M : MonoBehaviour
         SingletonOBJ<SoundSystem>._instence.PlayUISound("E_Button");
         // The event scene plays once, on mission 1 at missionCount 10, until eventScene[23] is
         // set.
-        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 1 && Singleton<UserData>._instence.customerData.missionCount == 10 && !Singleton<UserData>._instence.eventScene[23].event_Scene)
+        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.MainStage && Singleton<UserData>._instence.customerData.missionCount == 10 && !Singleton<UserData>._instence.eventScene[23].event_Scene)
         {
             SingletonOBJ<SceneSystem>._instence.SetSceneName("EventScene");
         }

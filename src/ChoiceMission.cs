@@ -286,35 +286,35 @@ public class ChoiceMission : MissionInfo
     /// </summary>
     private void CheckFirstMissionEvent()
     {
-        if (missionObjs[orderNum].GetMission() == 1)
+        if (missionObjs[orderNum].GetMission() == (int)Missions.MainStage)
         {
             talkEvent2.SetEvent(4, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 3)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.BigMonster)
         {
             talkEvent2.SetEvent(7, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 4)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.Monsters)
         {
             talkEvent2.SetEvent(8, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 5)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.Terrorist)
         {
             talkEvent2.SetEvent(9, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 7)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.RescueCommander)
         {
             talkEvent2.SetEvent(10, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 8)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.MaterialSupply)
         {
             talkEvent2.SetEvent(11, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 9)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.RescueMercenary)
         {
             talkEvent2.SetEvent(12, 0, null);
         }
-        else if (missionObjs[orderNum].GetMission() == 6)
+        else if (missionObjs[orderNum].GetMission() == (int)Missions.RestorationOfFacilities)
         {
             talkEvent2.SetEvent(13, 0, null);
         }
@@ -338,8 +338,8 @@ public class ChoiceMission : MissionInfo
             // directly, so it must be below randWorld.Count at this point.
             randWorldNum = DataManager._instence.missionData[UserData._instence.customerData.missionCount - 1].mainMissionInfos.worldNumber - 1;
             SetRandEnemyCommanderNum(randWorld[randWorldNum]);
-            UserData._instence.worldDatas[randWorld[randWorldNum]].missionNumber = 1;
-            UserData._instence.worldDatas[randWorld[randWorldNum]].misstionCircumstances = 1;
+            UserData._instence.worldDatas[randWorld[randWorldNum]].missionNumber = (int)Missions.MainStage;
+            UserData._instence.worldDatas[randWorld[randWorldNum]].misstionCircumstances = (int)Missions.MainStage;
             randWorld.RemoveAt(randWorldNum);
             if (UserData._instence.customerData.missionCount > 1)
                 talkEvent2.SetEvent(18, 1, null);
@@ -384,7 +384,7 @@ public class ChoiceMission : MissionInfo
         {
             checkAttend = -1;
             mission = UserData._instence.worldDatas[i].misstionCircumstances;
-            if (UserData._instence.worldDatas[i].missionNumber == 1)
+            if (UserData._instence.worldDatas[i].missionNumber == (int)Missions.MainStage)
             {
                 mainMissionWorld = i;
             }
@@ -534,14 +534,14 @@ public class ChoiceMission : MissionInfo
             // kind 5.
             if (bossTypeProbability.Length < 1)
             {
-                if (UserData._instence.worldDatas[randWorld[num]].missionNumber < 5)
+                if (UserData._instence.worldDatas[randWorld[num]].missionNumber < (int)Missions.Terrorist)
                 {
-                    UserData._instence.worldDatas[randWorld[num]].missionNumber = 5;
+                    UserData._instence.worldDatas[randWorld[num]].missionNumber = (int)Missions.Terrorist;
                 }
 
             }
             UserData._instence.worldDatas[randWorld[num]].misstionCircumstances = UserData._instence.worldDatas[randWorld[num]].missionNumber;
-            if (UserData._instence.worldDatas[randWorld[num]].missionNumber == 3)
+            if (UserData._instence.worldDatas[randWorld[num]].missionNumber == (int)Missions.BigMonster)
             {
                 UserData._instence.worldDatas[randWorld[num]].monsterTypes[0] = (UserData._instence.customerData.unlockBoss[UnityEngine.Random.Range(0, UserData._instence.customerData.unlockBoss.Count)]);
                 // missionCount / 3 is integer division. For example, missionCount 7 gives (2 + 2)
@@ -554,7 +554,7 @@ public class ChoiceMission : MissionInfo
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyCount = (int)Mathf.Round((5 + (UserData._instence.customerData.missionCount * 0.4f)) * UnityEngine.Random.Range(0.7f, 1.5f));
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyLevel = (int)Mathf.Round((1 + (day * 1.5f)) * UnityEngine.Random.Range(0.7f, 1.5f));
             }
-            else if (UserData._instence.worldDatas[randWorld[num]].missionNumber == 4)
+            else if (UserData._instence.worldDatas[randWorld[num]].missionNumber == (int)Missions.Monsters)
             {
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyCount = (int)Mathf.Round((4 + day / (float)7) * UnityEngine.Random.Range(0.7f, 1.2f));
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyScale = (int)Mathf.Round((UserData._instence.customerData.missionCount - 0.4f) * UnityEngine.Random.Range(1.5f, 2.2f));
@@ -568,7 +568,7 @@ public class ChoiceMission : MissionInfo
                     UserData._instence.worldDatas[randWorld[num]].monsterTypes[j] = (RandBoss());
                 }
             }
-            else if (UserData._instence.worldDatas[randWorld[num]].missionNumber == 5)
+            else if (UserData._instence.worldDatas[randWorld[num]].missionNumber == (int)Missions.Terrorist)
             {
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyCount = (int)Mathf.Round((12 + (UserData._instence.customerData.missionCount * 2.3f)) * UnityEngine.Random.Range(0.7f, 1.5f));
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyLevel = (int)Mathf.Round((1 + (day * 2)) * UnityEngine.Random.Range(0.7f, 2f));
@@ -700,7 +700,7 @@ public class ChoiceMission : MissionInfo
                     70,30
                         })+1;
                         UserData._instence.customerData.needM = UnityEngine.Random.Range(1, 5);
-                        UserData._instence.worldDatas[randWorld[count]].missionNumber = 6;
+                        UserData._instence.worldDatas[randWorld[count]].missionNumber = (int)Missions.RestorationOfFacilities;
                         UserData._instence.worldDatas[randWorld[count]].misstionCircumstances = UserData._instence.worldDatas[randWorld[count]].missionNumber;
                         randWorld.RemoveAt(count);
                     }
@@ -734,7 +734,7 @@ public class ChoiceMission : MissionInfo
                         SetRandEnemyCommanderNum(randWorld[count]);
                         UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyCount = (int)Mathf.Round((3 + (UserData._instence.customerData.missionCount * 2)) * UnityEngine.Random.Range(0.7f, 1.5f));
                         UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyLevel = (int)Mathf.Round((1 + (day * 3)) * UnityEngine.Random.Range(0.3f, 1.5f));
-                        UserData._instence.worldDatas[randWorld[count]].missionNumber = 7;
+                        UserData._instence.worldDatas[randWorld[count]].missionNumber = (int)Missions.RescueCommander;
                         UserData._instence.worldDatas[randWorld[count]].misstionCircumstances = UserData._instence.worldDatas[randWorld[count]].missionNumber;
                         UserData._instence.worldDatas[randWorld[count]].monsterTypes[0] = (comArr[UnityEngine.Random.Range(0, comArr.Count)]);
 
@@ -756,7 +756,7 @@ public class ChoiceMission : MissionInfo
                 UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyScale = (int)Mathf.Round((2 + (UserData._instence.customerData.missionCount / (float)5)) * UnityEngine.Random.Range(0.7f, 1f));
                 UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyCount = (int)Mathf.Round((4 + day / 4) * UnityEngine.Random.Range(0.7f, 1.5f));
                 UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyLevel = (int)Mathf.Round((1 + (UserData._instence.customerData.missionCount)) * UnityEngine.Random.Range(0.7f, 2f));
-                UserData._instence.worldDatas[randWorld[count]].missionNumber = 8;
+                UserData._instence.worldDatas[randWorld[count]].missionNumber = (int)Missions.MaterialSupply;
                 UserData._instence.worldDatas[randWorld[count]].misstionCircumstances = UserData._instence.worldDatas[randWorld[count]].missionNumber;
                 // The first slot is an integer from 2 to 4. The next two slots hold unlocked
                 // bosses.
@@ -779,7 +779,7 @@ public class ChoiceMission : MissionInfo
             count = UnityEngine.Random.Range(0, randWorld.Count);
             UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyCount = (int)Mathf.Round((10 + day * 0.5f) * UnityEngine.Random.Range(0.3f, 2));
             UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyLevel = (int)Mathf.Round((1 + (day * 2)) * UnityEngine.Random.Range(0.3f, 1));
-            UserData._instence.worldDatas[randWorld[count]].missionNumber = 9;
+            UserData._instence.worldDatas[randWorld[count]].missionNumber = (int)Missions.RescueMercenary;
             UserData._instence.worldDatas[randWorld[count]].misstionCircumstances = UserData._instence.worldDatas[randWorld[count]].missionNumber;
             int num = UnityEngine.Random.Range(2, 6);
             for (int j = 0; j < num; j++)
@@ -882,7 +882,7 @@ public class ChoiceMission : MissionInfo
         for (int i = 0; i < 8; i++)
         {
             // A cleared main mission starts a two-day cooldown.
-            if (UserData._instence.worldDatas[i].missionNumber == 1 && UserData._instence.worldDatas[i].misstionCircumstances == -1)
+            if (UserData._instence.worldDatas[i].missionNumber == (int)Missions.MainStage && UserData._instence.worldDatas[i].misstionCircumstances == -1)
             {
                 if (UserData._instence.customerData.missionCoolTime[0] <= 0)
                     UserData._instence.customerData.missionCoolTime[0] = 2;
@@ -894,9 +894,9 @@ public class ChoiceMission : MissionInfo
             }
             // Attack kinds 3 to 5 still at circumstance > -1 were not resolved, so their pending
             // damage is applied now.
-            if (UserData._instence.worldDatas[i].missionNumber >= 3)
+            if (UserData._instence.worldDatas[i].missionNumber >= (int)Missions.BigMonster)
             {
-                if (UserData._instence.worldDatas[i].missionNumber <= 5)
+                if (UserData._instence.worldDatas[i].missionNumber <= (int)Missions.Terrorist)
                 {
                     if (UserData._instence.worldDatas[i].misstionCircumstances > -1)
                     {
@@ -1004,7 +1004,7 @@ public class ChoiceMission : MissionInfo
     {
         for (int i = 0; i < 8; i++)
         {
-            if (UserData._instence.worldDatas[i].missionNumber == 7)
+            if (UserData._instence.worldDatas[i].missionNumber == (int)Missions.RescueCommander)
             {
                 TutoHand._instence.SetPosition(missionObjs[i].transform);
             }

@@ -40,35 +40,35 @@ public class MissionInfo : MonoBehaviour {
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Fail");
         }
-        else if(num == 1)// 비밀 기지
+        else if(num == (int)Missions.MainStage)// 비밀 기지
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Secret Base Assault Operation");
         }
-        else if(num == 3) // 대형 괴수
+        else if(num == (int)Missions.BigMonster) // 대형 괴수
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Giant Monster Suppression Operation");
         }
-        else if (num == 4) //떼 괴수
+        else if (num == (int)Missions.Monsters) //떼 괴수
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Operation to suppress a herd of monsters");
         }
-        else if (num == 5) // 적
+        else if (num == (int)Missions.Terrorist) // 적
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Terrorist suppression operation");
         }
-        else if (num == 6) // 복구
+        else if (num == (int)Missions.RestorationOfFacilities) // 복구
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Facility Recovery Operation");
         }
-        else if (num == 7) // 사령관
+        else if (num == (int)Missions.RescueCommander) // 사령관
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Squad leader rescue operation");
         }
-        else if( num == 8) // 보급
+        else if( num == (int)Missions.MaterialSupply) // 보급
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Supply operation");
         }
-        else if( num == 9) // 구조대
+        else if( num == (int)Missions.RescueMercenary) // 구조대
         {
             missionName = Singleton<LanguageManager>._instence.GetLocalizedValue("Squad rescue operation");
         }
@@ -87,36 +87,36 @@ public class MissionInfo : MonoBehaviour {
     {
         string missionEx;
 
-        if(num == 1)
+        if(num == (int)Missions.MainStage)
         {
             //뻔한 설명
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission1");
         }
-        else if (num == 3) // 대형 괴수
+        else if (num == (int)Missions.BigMonster) // 대형 괴수
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Giant Monster Suppression Operation");
         }
-        else if (num == 4) //떼 괴수
+        else if (num == (int)Missions.Monsters) //떼 괴수
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Operation to suppress a herd of monsters");
         }
-        else if (num == 5) // 적
+        else if (num == (int)Missions.Terrorist) // 적
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Terrorist suppression operation");
         }
-        else if (num == 6) // 복구
+        else if (num == (int)Missions.RestorationOfFacilities) // 복구
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Facility Recovery Operation");
         }
-        else if (num == 7) // 사령관
+        else if (num == (int)Missions.RescueCommander) // 사령관
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Squad leader rescue operation");
         }
-        else if (num == 8) // 보급
+        else if (num == (int)Missions.MaterialSupply) // 보급
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Supply operation");
         }
-        else if (num == 9) // 구조대
+        else if (num == (int)Missions.RescueMercenary) // 구조대
         {
             missionEx = Singleton<LanguageManager>._instence.GetLocalizedValue("Squad rescue operation");
         }
@@ -137,35 +137,35 @@ public class MissionInfo : MonoBehaviour {
     {
         switch (num)
         {
-            case 1:
+            case (int)Missions.MainStage:
                 mission_Explanation = "<size=90>Part.</size>";//돌아가는 횟수
                 break;
-            case 3:
+            case (int)Missions.BigMonster:
                 mission_Explanation = Singleton<LanguageManager>._instence.GetLocalizedValue("Rating (Size)") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Urban Destruction Index");//난이도 타겟총수 도시파괴 수치
                 unitZip.TogetherUnit(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes, 1, 18);
                 break;
 
-            case 4:
+            case (int)Missions.Monsters:
                 mission_Explanation = Singleton<LanguageManager>._instence.GetLocalizedValue("Monster population") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Urban Destruction Index");//괴수총수 난이도 타겟총수 도시파괴 수치
                 unitZip.TogetherUnit(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes, Singleton<UserData>._instence.worldDatas[orderNum].enemyInfo.enemyCount, 18);
                 break;
-            case 5:
+            case (int)Missions.Terrorist:
                 mission_Explanation = Singleton<LanguageManager>._instence.GetLocalizedValue("Enemy personnel") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Level") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Urban Destruction Index");//적 총수 단계 도시파괴 수치
                 unitZip.TogetherUnit(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes, 1, 12);
                 break;
-            case 6:
+            case (int)Missions.RestorationOfFacilities:
                 mission_Explanation = Singleton<LanguageManager>._instence.GetLocalizedValue("Current City HP") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Restoration City HP") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Necessary squad leader") + System.Environment.NewLine + Singleton<LanguageManager>._instence.GetLocalizedValue("Necessary squad member"); //도시 회복 지금 수치, 도시 회복 완료 수치, 필요 사령관, 필요 대원
                 break;
-            case 7:
+            case (int)Missions.RescueCommander:
                 // Cases 7 and 8 show no label text; 7 still fills the unit row using a last
                 // argument of 0.
                 mission_Explanation = ""; //무슨 사령관 (경호)
                 unitZip.TogetherUnit(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes, 1, 0);
                 break;
-            case 8:
+            case (int)Missions.MaterialSupply:
                 mission_Explanation = ""; // 식량 획득 (변경 값)
                 break;
-            case 9:
+            case (int)Missions.RescueMercenary:
                 mission_Explanation = Singleton<LanguageManager>._instence.GetLocalizedValue("Number of squad members");//NPC총수
                 unitZip.TogetherUnit(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes, Singleton<UserData>._instence.worldDatas[orderNum].targetCount, 6);
                 break;
@@ -188,13 +188,13 @@ public class MissionInfo : MonoBehaviour {
 
         switch (num)
         {
-            case 1:
+            case (int)Missions.MainStage:
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
                 pt.Set(0, -30, 0);
                 missionExplanationObj.anchoredPosition = pt;
                 break;
-            case 3:
+            case (int)Missions.BigMonster:
                 missionTargetObj.gameObject.SetActive(true);
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
@@ -203,7 +203,7 @@ public class MissionInfo : MonoBehaviour {
                 pt.Set(0, -135, 0);
                 missionMostersObj.anchoredPosition = pt;
                 break;
-            case 4:
+            case (int)Missions.Monsters:
                 missionTargetObj.gameObject.SetActive(true);
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
@@ -212,7 +212,7 @@ public class MissionInfo : MonoBehaviour {
                 pt.Set(0, -135, 0);
                 missionMostersObj.anchoredPosition = pt;
                 break;
-            case 5:
+            case (int)Missions.Terrorist:
                 missionTargetObj.gameObject.SetActive(true);
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
@@ -221,7 +221,7 @@ public class MissionInfo : MonoBehaviour {
                 pt.Set(0, -135, 0);
                 missionMostersObj.anchoredPosition = pt;
                 break;
-            case 6:
+            case (int)Missions.RestorationOfFacilities:
 
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
@@ -236,7 +236,7 @@ public class MissionInfo : MonoBehaviour {
                 cityRecovery[1].SetFill(1, 2, Singleton<UserData>._instence.worldDatas[orderNum].cityHp + (Singleton<UserData>._instence.customerData.needC * 5 + Singleton<UserData>._instence.customerData.needM * 3));
                 cityRecovery[1].SetText(Singleton<UserData>._instence.worldDatas[orderNum].cityHp + (Singleton<UserData>._instence.customerData.needC * 5 + Singleton<UserData>._instence.customerData.needM * 3));
                 break;
-            case 7:
+            case (int)Missions.RescueCommander:
 
                 missionTargetObj.gameObject.SetActive(true);
                 pt.Set(0, 47, 0);
@@ -246,7 +246,7 @@ public class MissionInfo : MonoBehaviour {
                 pt.Set(0, -78, 0);
                 missionMostersObj.anchoredPosition = pt;
                 break;
-            case 8:
+            case (int)Missions.MaterialSupply:
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
                 supplyGold.transform.parent.gameObject.SetActive(true);
@@ -262,7 +262,7 @@ public class MissionInfo : MonoBehaviour {
                 gold *= 3;
                 supplyGold.text = gold.ToString();
                 break;
-            case 9:
+            case (int)Missions.RescueMercenary:
                 missionTargetObj.gameObject.SetActive(true);
                 pt.Set(0, 180, 0);
                 missionNameObj.anchoredPosition = pt;
@@ -282,41 +282,41 @@ public class MissionInfo : MonoBehaviour {
     {
         switch (num)
         {
-            case 1:
+            case (int)Missions.MainStage:
                 mission_Explanation = "<size=90>" + Singleton<UserData>._instence.customerData.missionCount.ToString() + "</size>";
                 break;
-            case 3:
+            case (int)Missions.BigMonster:
                 mission_Explanation = MonsterSize(Singleton<UserData>._instence.worldDatas[orderNum].enemyInfo.enemyScale) +
                     System.Environment.NewLine
                     + Singleton<UserData>._instence.worldDatas[orderNum].destroyValue.ToString();
                 monsterName.text = BossNames(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes[0]);
                 break;
 
-            case 4:
+            case (int)Missions.Monsters:
                 mission_Explanation = Singleton<UserData>._instence.worldDatas[orderNum].enemyInfo.enemyCount.ToString() + System.Environment.NewLine
                     + Singleton<UserData>._instence.worldDatas[orderNum].destroyValue.ToString();
                 monsterName.text = BossNames(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes[0]);
                 break;
-            case 5:
+            case (int)Missions.Terrorist:
                 // Shown enemy count is enemyCount + 1, so it differs from the raw stored count by
                 // one.
                 mission_Explanation = (Singleton<UserData>._instence.worldDatas[orderNum].enemyInfo.enemyCount + 1).ToString() + System.Environment.NewLine
                     + (Singleton<UserData>._instence.worldDatas[orderNum].enemyInfo.enemyLevel).ToString() + System.Environment.NewLine
                     + Singleton<UserData>._instence.worldDatas[orderNum].destroyValue.ToString();
                 break;
-            case 6:
+            case (int)Missions.RestorationOfFacilities:
                 mission_Explanation = System.Environment.NewLine
                     + System.Environment.NewLine + Singleton<UserData>._instence.customerData.needC.ToString() + System.Environment.NewLine
                     + Singleton<UserData>._instence.customerData.needM.ToString();
                 break;
-            case 7:
+            case (int)Missions.RescueCommander:
                 mission_Explanation = "";
                 monsterName.text = CommanderNames(Singleton<UserData>._instence.worldDatas[orderNum].monsterTypes[0]);
                 break;
-            case 8:
+            case (int)Missions.MaterialSupply:
                 mission_Explanation = "";
                 break;
-            case 9:
+            case (int)Missions.RescueMercenary:
                 mission_Explanation = Singleton<UserData>._instence.worldDatas[orderNum].targetCount.ToString();
                 break;
             default:
@@ -361,11 +361,11 @@ public class MissionInfo : MonoBehaviour {
     /// </summary>
     public void ShowOff(int num)//텍스트 포지션 초기화
     {
-        if(num == 6)
+        if(num == (int)Missions.RestorationOfFacilities)
         {
             cityRecovery[0].transform.parent.gameObject.SetActive(false);
         }    
-        else if (num == 8)
+        else if (num == (int)Missions.MaterialSupply)
         {
             supplyGold.transform.parent.gameObject.SetActive(false);
         }
@@ -386,24 +386,24 @@ public class MissionInfo : MonoBehaviour {
         {
             case -1: // 작전 완료
                 break;
-            case 1: // 거점 파괴 일반
+            case (int)Missions.MainStage: // 거점 파괴 일반
                 break;
-            case 3:
+            case (int)Missions.BigMonster:
                 destroyCityNum = Mathf.RoundToInt((15 + Singleton<UserData>._instence.customerData.dayCount / 3f) * Random.Range(2f, 3f)) + 10;
                 break;
-            case 4:
+            case (int)Missions.Monsters:
                 destroyCityNum = Mathf.RoundToInt((8 + Singleton<UserData>._instence.customerData.missionCount * 1.5f) * Random.Range(1.5f, 2.5f)) + 10;
                 break;
-            case 5:
+            case (int)Missions.Terrorist:
                 destroyCityNum = Mathf.RoundToInt((4 + (Singleton<UserData>._instence.customerData.missionCount + Singleton<UserData>._instence.customerData.dayCount) / 3.5f) * Random.Range(1.5f, 4f)) + 10;
                 break;
-            case 6: // 도시 회복
+            case (int)Missions.RestorationOfFacilities: // 도시 회복
                 break;
-            case 7: // 사령관 모시기
+            case (int)Missions.RescueCommander: // 사령관 모시기
                 break;
-            case 8: // 식량 획득
+            case (int)Missions.MaterialSupply: // 식량 획득
                 break;
-            case 9: // 인명 구조
+            case (int)Missions.RescueMercenary: // 인명 구조
                 break;
             case 2: //서브
             default:

@@ -74,7 +74,7 @@ public class MissionObj : ButtonBase, IPointerDownHandler
     /// </summary>
     public void SetMission(int num, Sprite name, int cityHp, string _missionName)
     {
-        if (cityHp > 0 || num == 1)
+        if (cityHp > 0 || num == (int)Missions.MainStage)
         {
             transform.GetChild(3).gameObject.SetActive(false);//o버튼.
             missionNum = num;
@@ -99,7 +99,7 @@ public class MissionObj : ButtonBase, IPointerDownHandler
     {
         // The o button appears only for a recovery mission whose city would drop to 0 from
         // destroyValue; a city already at 0 instead shows the destroyed mark.
-        if(cityHp-destroyValue <= 0 && cityHp > 0 && missionNum==6)
+        if(cityHp-destroyValue <= 0 && cityHp > 0 && missionNum==(int)Missions.RestorationOfFacilities)
         {
             transform.GetChild(3).gameObject.SetActive(true);
         }
