@@ -585,17 +585,17 @@ public class ChoiceMission : MissionInfo
     /// </summary>
     private void SetRandEnemyCommanderNum(int num)
     {
-        List<int> ttt = new List<int>();
+        List<int> commanderIds = new List<int>();
         for (int i = 0; i < 6; i++)
         {
-            ttt.Add(i);
+            commanderIds.Add(i);
         }
 
         for (int i = 0; i < 6; i++)
         {
-            int koko = UnityEngine.Random.Range(0, ttt.Count);
-            UserData._instence.worldDatas[num].monsterTypes[i] = ttt[koko];
-            ttt.RemoveAt(koko);
+            int pick = UnityEngine.Random.Range(0, commanderIds.Count);
+            UserData._instence.worldDatas[num].monsterTypes[i] = commanderIds[pick];
+            commanderIds.RemoveAt(pick);
         }
     }
 
@@ -712,7 +712,7 @@ public class ChoiceMission : MissionInfo
             // they fall on every 4th day.
             if (day % (cCount + 1) == 0)
             {
-                int comST = 0;
+                int unhiredCount = 0;
                 for (int i = 0; i < 6; i++)
                 {
                     // Only unhired leader slots (cmCount -1) can be offered. comArr is not cleared
@@ -720,14 +720,14 @@ public class ChoiceMission : MissionInfo
                     if (UserData._instence.customerData.cmData[i].cmCount == -1)
                     {
                         comArr.Add(i);
-                        comST++;
+                        unhiredCount++;
                     }
                 }
 
 
                 if (UserData._instence.customerData.missionCoolTime[1] <= 0)
                 {
-                    if (comST > 0 && randWorld.Count > 0)
+                    if (unhiredCount > 0 && randWorld.Count > 0)
                     {
 
                         count = UnityEngine.Random.Range(0, randWorld.Count);

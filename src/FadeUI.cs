@@ -13,7 +13,7 @@ public class FadeUI : MonoBehaviour
 
     Image fadeImage;        // fade 효과를 만들 plane.
     Color fadeColor;
-    float a;
+    float alpha;
     float waitTIme;
     Color textColor;
     public Text t;
@@ -28,7 +28,7 @@ public class FadeUI : MonoBehaviour
         // Only used until Change() sets fadeTime to 0.2.
         fadeTime = 4.6f;
         time = 0.0f;
-        a = 0.99f;
+        alpha = 0.99f;
 
         fadeColor = fadeImage.color;
         textColor = t.color;
@@ -62,7 +62,7 @@ public class FadeUI : MonoBehaviour
         }else if(on == 0)
         {
             // 색의 변동이 있을때만 실행시킴
-            if (a < 1.0f && a > 0.0f)
+            if (alpha < 1.0f && alpha > 0.0f)
             {
                 time += Time.deltaTime;
 
@@ -72,25 +72,25 @@ public class FadeUI : MonoBehaviour
                 if(time>2.0f)
                 {
                     time += Time.deltaTime / fadeTime;
-                    a = Mathf.Lerp(start, end, time-2.0f);
-                    fadeColor.a = a;
+                    alpha = Mathf.Lerp(start, end, time-2.0f);
+                    fadeColor.a = alpha;
                     fadeImage.color = fadeColor;
 
-                    textColor.a = a;
+                    textColor.a = alpha;
                     t.color = textColor;
                 }
             }
-            else if( a == 0.0f ) // 반복 시키면 true
+            else if( alpha == 0.0f ) // 반복 시키면 true
             {
-                a = 0.01f;
+                alpha = 0.01f;
                 // Reaching alpha 0 hides the title and parks the state at 1.
                 gameObject.SetActive(false);
                 on = 1;
             }
-            else if(a == 1.0f)
+            else if(alpha == 1.0f)
             {
                 on = 1;
-                a = 0.99f;
+                alpha = 0.99f;
                 ResetChange();
             }
         }
@@ -105,7 +105,7 @@ public class FadeUI : MonoBehaviour
 
     void Change()
     {
-        a = 0.99f;
+        alpha = 0.99f;
         start = 1.0f;
         end = 0.0f;
         fadeTime = 0.2f;
@@ -121,7 +121,7 @@ public class FadeUI : MonoBehaviour
     }
 
     // day 설정
-    public void SetDayText(CallBack.CallBackVoid _callBackVoid, string a, float _waitTime = 1.0f)
+    public void SetDayText(CallBack.CallBackVoid _callBackVoid, string day, float _waitTime = 1.0f)
     {
         callBackVoid = _callBackVoid;
         gameObject.SetActive(true);
@@ -132,7 +132,7 @@ public class FadeUI : MonoBehaviour
         fadeColor.a = 0.0f;
         fadeImage.color = fadeColor;
         on = -1;
-        t.text = "DAY " + a;
+        t.text = "DAY " + day;
     }
 
 }

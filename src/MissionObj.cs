@@ -21,7 +21,7 @@ public class MissionObj : ButtonBase, IPointerDownHandler
     private Image resultCheck;
     private Vector3[] points;
     private RectTransform rectTransform;
-    private RectTransform rectTransform2;
+    private RectTransform choiceRectTransform;
 
     private Transform contenst;
     private List<Transform> heads; // 부분미션 캐러터들 모음
@@ -39,7 +39,7 @@ public class MissionObj : ButtonBase, IPointerDownHandler
         rectTransform = GetComponent<RectTransform>();
         choice = transform.GetChild(0).GetComponent<Image>();
         contenst = choice.transform.GetChild(1);
-        rectTransform2 = choice.GetComponent<RectTransform>();
+        choiceRectTransform = choice.GetComponent<RectTransform>();
         resultCheck = choice.transform.GetChild(0).GetComponent<Image>();
         // Expects ChoiceMission on the grandparent; a different hierarchy leaves mission null and
         // InputButton throws.
@@ -64,7 +64,7 @@ public class MissionObj : ButtonBase, IPointerDownHandler
 
     public void SetRandPosition(int num)
     {
-        rectTransform2.anchoredPosition = points[num];
+        choiceRectTransform.anchoredPosition = points[num];
     }
 
     /// <summary>
@@ -109,11 +109,11 @@ public class MissionObj : ButtonBase, IPointerDownHandler
         }
     }
 
-    public void SetContents(Transform a)
+    public void SetContents(Transform head)
     {
-        heads.Add(a);
-        a.SetParent(contenst);
-        a.transform.localScale = Vector3.one;
+        heads.Add(head);
+        head.SetParent(contenst);
+        head.transform.localScale = Vector3.one;
     }
 
     public void SetDamageCity(int cityHp)

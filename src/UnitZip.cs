@@ -69,7 +69,7 @@ public class UnitZip : MonoBehaviour
         squdCount++;
     }
 
-    public void ShowSqudUnit(int type, string _name, int kind, int level, float d, float maxDamage,bool _on, string lv = "")
+    public void ShowSqudUnit(int type, string _name, int kind, int level, float damage, float maxDamage,bool _on, string lv = "")
     {
         Singleton<LanguageManager>._instence.GetFont(targetImages[squdCount].transform.GetChild(0).GetChild(1).GetComponent<Text>());
         targetImages[squdCount].transform.GetChild(0).GetChild(1).GetComponent<Text>().text = level.ToString() + "<color=#fcf050>" + lv + "</color>";
@@ -79,9 +79,9 @@ public class UnitZip : MonoBehaviour
 
         // The bar shows damage relative to maxDamage. If maxDamage is 0, the division gives an
         // infinite value or NaN.
-        targetImages[squdCount].transform.GetChild(2).GetComponent<Image>().fillAmount = d / maxDamage;
+        targetImages[squdCount].transform.GetChild(2).GetComponent<Image>().fillAmount = damage / maxDamage;
         Singleton<LanguageManager>._instence.GetFont(targetImages[squdCount].transform.GetChild(3).GetComponent<Text>());
-        targetImages[squdCount].transform.GetChild(3).GetComponent<Text>().text = ((int)d).ToString();
+        targetImages[squdCount].transform.GetChild(3).GetComponent<Text>().text = ((int)damage).ToString();
         targetImages[squdCount].sprite = unitImages[type + kind];
         if (_on)
         {
