@@ -57,7 +57,7 @@ public class ChoiceData : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        int m = 0;
+        int ownedCount = 0;
         for (int k = 0; k < 6; k++)
         {
             pts[k] = choices[k].transform.position;
@@ -69,7 +69,7 @@ public class ChoiceData : MonoBehaviour
             // A cmCount of 1 marks an owned leader. Its HP is refilled to max before it is shown.
             if (Singleton<UserData>._instence.customerData.cmData[k].cmCount == 1)
             {
-                m++;
+                ownedCount++;
                 unitData.SetData(Singleton<DataManager>._instence.unitDatas[k]);
                 unitData.SetLevel(Singleton<UserData>._instence.customerData.cmData[k].cmLevel);
                 Singleton<UserData>._instence.customerData.cmData[k].currentHp = unitData.maxHp;
@@ -87,7 +87,7 @@ public class ChoiceData : MonoBehaviour
         Singleton<GameInfo>._instence.hoidMercenary = 0;
         
         // The tutorial talk event fires only when exactly two leaders are owned.
-        if (m == 2)
+        if (ownedCount == 2)
             talkEvent2.SetEvent(14, 0, null);
             
         // -1 means an empty leader seat. SetCharacter and the status panel toggle both test for

@@ -56,10 +56,10 @@ public class ChoiceData_M : MonoBehaviour
 
         possessCount.text = "(0/" + size.ToString() + ")";
 
-        int a = Singleton<UserData>._instence.customerData.msData.Count;
+        int mercenaryCount = Singleton<UserData>._instence.customerData.msData.Count;
 
         unitData = new UnitData();
-        for(int i = 0; i < a; i++)
+        for(int i = 0; i < mercenaryCount; i++)
         {
             // Troop unit data follows the six leader entries, hence the offset of 6.
             unitData.SetData(Singleton<DataManager>._instence.unitDatas[Singleton<UserData>._instence.customerData.msData[i].msCount + 6]);

@@ -115,18 +115,18 @@ public class Shop : MonoBehaviour
         for (int i = 0; i < 10; i++)
         {
             SHopChoice _product = Instantiate(product as SHopChoice, transform.GetChild(1));
-            float mask = 0;
+            float sameTypeCount = 0;
             for (int k = 0; k < Singleton<UserData>._instence.customerData.msData.Count; k ++)
             {
-                // mask counts owned mercenaries of the same type, so each duplicate raises the
+                // sameTypeCount counts owned mercenaries of the same type, so each duplicate raises the
                 // price.
                 if (Singleton<UserData>._instence.customerData.shopData[i].type == Singleton<UserData>._instence.customerData.msData[k].msCount)
-                    mask++;
+                    sameTypeCount++;
             }
 
             // Example: level 3 with one duplicate gives 20*2 + (int)(2*5*1.5) = 55. Level 1 is
             // always free.
-            price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f)); 
+            price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + sameTypeCount * 0.5f)); 
 
             _product.SetNum(Singleton<UserData>._instence.customerData.shopData[i].type,
                 GetComponent<Shop>(),
@@ -190,15 +190,15 @@ public class Shop : MonoBehaviour
         {
             for (int i = 0; i < 10; i++)
             {
-                float mask = 0;
+                float sameTypeCount = 0;
                 for (int k = 0; k < Singleton<UserData>._instence.customerData.msData.Count; k++)
                 {
                     if (Singleton<UserData>._instence.customerData.shopData[i].type == Singleton<UserData>._instence.customerData.msData[k].msCount)
-                        mask++;
+                        sameTypeCount++;
                 }
 
                 // A local price, so the selected slot's price that PurChase charges is kept.
-                int price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + mask * 0.5f));
+                int price = 20 * (Singleton<UserData>._instence.customerData.shopData[i].level-1) + (int)((Singleton<UserData>._instence.customerData.shopData[i].level-1) * 5 * (1 + sameTypeCount * 0.5f));
 
                 products[i].SetPrice(price);
             }
@@ -265,11 +265,11 @@ public class Shop : MonoBehaviour
         memberName.text = Singleton<LanguageManager>._instence.GetNames(Singleton<UserData>._instence.customerData.shopData[choiceNum].type % 2
             ,Singleton<UserData>._instence.customerData.shopData[choiceNum].nameNumber);
 
-        float mask = 0;
+        float sameTypeCount = 0;
         for (int k = 0; k < Singleton<UserData>._instence.customerData.msData.Count; k++)
         {
             if (type == Singleton<UserData>._instence.customerData.msData[k].msCount)
-                mask++;
+                sameTypeCount++;
         }
 
        
@@ -277,7 +277,7 @@ public class Shop : MonoBehaviour
         // This sets the price field that PurChase charges, so a slot must be selected before
         // buying.
         price = 20 * (Singleton<UserData>._instence.customerData.shopData[choiceNum].level-1) 
-            + (int)((Singleton<UserData>._instence.customerData.shopData[choiceNum].level-1)*5* (1 + mask * 0.5f));
+            + (int)((Singleton<UserData>._instence.customerData.shopData[choiceNum].level-1)*5* (1 + sameTypeCount * 0.5f));
 
         priceText.text = price.ToString();
 
