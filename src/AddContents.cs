@@ -29,7 +29,7 @@ public class AddContents : MonoBehaviour {
 		for(int i = 0 ; i < size; i++)
 		{
 			arrLevel[i].y = i;
-			arrLevel[i].x = (float)Singleton<UserData>._instence.customerData.msData[i].msLevel;
+			arrLevel[i].x = Singleton<UserData>._instence.customerData.msData[i].msLevel;
 			m_Case[i].SetLevel(arrLevel[i].x.ToString());
 		}
 

@@ -521,7 +521,7 @@ public class ChoiceMission : MissionInfo
         }
         // Number of attacks grows with the day. For example, on day 10 this is (1 + 2) * 0.2..1,
         // which rounds to 1..3. Attacks stop once no free city is left.
-        randMissionValue = (int)Mathf.Round((1 + (day / (float)5)) * UnityEngine.Random.Range(0.2f, 1));
+        randMissionValue = (int)Mathf.Round((1 + (day / 5f)) * UnityEngine.Random.Range(0.2f, 1));
         for (int i = 0; i < randMissionValue && randWorld.Count > 0; i++)
         {
             num = UnityEngine.Random.Range(0, randWorld.Count);
@@ -556,7 +556,7 @@ public class ChoiceMission : MissionInfo
             }
             else if (UserData._instence.worldDatas[randWorld[num]].missionNumber == (int)Missions.Monsters)
             {
-                UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyCount = (int)Mathf.Round((4 + day / (float)7) * UnityEngine.Random.Range(0.7f, 1.2f));
+                UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyCount = (int)Mathf.Round((4 + day / 7f) * UnityEngine.Random.Range(0.7f, 1.2f));
                 UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyScale = (int)Mathf.Round((UserData._instence.customerData.missionCount - 0.4f) * UnityEngine.Random.Range(1.5f, 2.2f));
                 // The cap keeps the boss loop below within the first seven monsterTypes slots.
                 if (UserData._instence.worldDatas[randWorld[num]].enemyInfo.enemyCount > 7)
@@ -639,7 +639,7 @@ public class ChoiceMission : MissionInfo
         int add = 0;
         for (int i = 0; i < arr.Length; i++)
         {
-            add += (int)arr[i];
+            add += arr[i];
         }
         int num = 0;
         int final = 0;
@@ -655,7 +655,7 @@ public class ChoiceMission : MissionInfo
                 }
                 else
                 {
-                    num -= (int)arr[i];
+                    num -= arr[i];
                 }
             }
         }
@@ -753,7 +753,7 @@ public class ChoiceMission : MissionInfo
             {
                 count = UnityEngine.Random.Range(0, randWorld.Count);
                 SetRandEnemyCommanderNum(randWorld[count]);
-                UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyScale = (int)Mathf.Round((2 + (UserData._instence.customerData.missionCount / (float)5)) * UnityEngine.Random.Range(0.7f, 1f));
+                UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyScale = (int)Mathf.Round((2 + (UserData._instence.customerData.missionCount / 5f)) * UnityEngine.Random.Range(0.7f, 1f));
                 UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyCount = (int)Mathf.Round((4 + day / 4) * UnityEngine.Random.Range(0.7f, 1.5f));
                 UserData._instence.worldDatas[randWorld[count]].enemyInfo.enemyLevel = (int)Mathf.Round((1 + (UserData._instence.customerData.missionCount)) * UnityEngine.Random.Range(0.7f, 2f));
                 UserData._instence.worldDatas[randWorld[count]].missionNumber = (int)Missions.MaterialSupply;

@@ -114,7 +114,7 @@ public class Shop : MonoBehaviour
         #region 리스트 생성
         for (int i = 0; i < 10; i++)
         {
-            SHopChoice _product = Instantiate(product as SHopChoice, transform.GetChild(1));
+            SHopChoice _product = Instantiate(product, transform.GetChild(1));
             float sameTypeCount = 0;
             for (int k = 0; k < Singleton<UserData>._instence.customerData.msData.Count; k ++)
             {
