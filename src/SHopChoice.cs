@@ -18,7 +18,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
 
     private Sprite graySprite;
 
-    private Text p;
+    private Text priceText;
 
     GameObject sold;
 
@@ -28,7 +28,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
     {
         text = transform.GetChild(1).GetComponent<Text>();
         // The price text is a child of the level text, so hiding child 1 hides both.
-        p = transform.GetChild(1).GetChild(0).GetComponent<Text>();
+        priceText = transform.GetChild(1).GetChild(0).GetComponent<Text>();
         sold = transform.GetChild(2).gameObject;
     }
     public override void InputButton()
@@ -46,7 +46,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
 
     public void SetPrice(int price)
     {
-        p.text = price.ToString();
+        priceText.text = price.ToString();
         priceGold = price;
     }
 
@@ -76,7 +76,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
             sold.gameObject.SetActive(false);
         }
 
-        p.text = price.ToString();
+        priceText.text = price.ToString();
         priceGold = price;
     }
 
@@ -114,7 +114,7 @@ public class SHopChoice : ButtonBase, IPointerDownHandler
         imageNum = _imageNum;
         buy = false;
         myImage.material = null;
-        p.text = price.ToString();
+        priceText.text = price.ToString();
         priceGold = price;
         transform.GetChild(1).gameObject.SetActive(true);
         sold.gameObject.SetActive(false);
