@@ -441,13 +441,13 @@ public class ChoiceMission : MissionInfo
     /// Applies a city's pending destroyValue exactly once. The value is zeroed afterwards and
     /// playGame is cleared.
     /// </summary>
-    private void SetCityBoom(int _n)
+    private void SetCityBoom(int city)
     {
         // playGame is raised by ResetCustomer while it sweeps undefended cities. Outside that
         // window this method does nothing.
         if (GameInfo._instence.playGame)
         {
-            if (UserData._instence.worldDatas[_n].destroyValue > 0)
+            if (UserData._instence.worldDatas[city].destroyValue > 0)
             {
                 for (int i = 0; i < cityBoom.Length; i++)
                 {
@@ -455,23 +455,23 @@ public class ChoiceMission : MissionInfo
                     // damage still applies without an effect.
                     if (!cityBoom[i].GetOn())
                     {
-                        cityBoom[i].SetCityBoom((Vector2)missionObjs[_n].MyPosition().anchoredPosition);
+                        cityBoom[i].SetCityBoom((Vector2)missionObjs[city].MyPosition().anchoredPosition);
                         break;
                     }
                 }
-                UserData._instence.worldDatas[_n].cityHp -= UserData._instence.worldDatas[_n].destroyValue;
-                UserData._instence.worldDatas[_n].destroyValue = 0;
+                UserData._instence.worldDatas[city].cityHp -= UserData._instence.worldDatas[city].destroyValue;
+                UserData._instence.worldDatas[city].destroyValue = 0;
                 // Only one of these reactions is queued. It picks by remaining HP: destroyed,
                 // below 30, or otherwise the first-damage dialogue. FadeNextDay is deferred until
                 // the dialogue ends.
                 if (!talkEvent2.GetEvent())
                 {
-                    if (UserData._instence.worldDatas[_n].cityHp <= 0 && !UserData._instence.eventScene[19].event_Scene)
+                    if (UserData._instence.worldDatas[city].cityHp <= 0 && !UserData._instence.eventScene[19].event_Scene)
                     {
                         effectToChat = true;
                         talkEvent2.SetEvent(20, 0.5f, FadeNextDay);
                     }
-                    else if (UserData._instence.worldDatas[_n].cityHp < 30 && UserData._instence.worldDatas[_n].cityHp > 0 && !UserData._instence.eventScene[27].event_Scene)
+                    else if (UserData._instence.worldDatas[city].cityHp < 30 && UserData._instence.worldDatas[city].cityHp > 0 && !UserData._instence.eventScene[27].event_Scene)
                     {
                         effectToChat = true;
                         talkEvent2.SetEvent(28, 0.5f, FadeNextDay);
@@ -496,7 +496,7 @@ public class ChoiceMission : MissionInfo
                     effectToChat = true;
                     talkEvent2.SetEvents(27, new int[] { -1, 6, 9 }, 0.5f);
                 }
-                missionObjs[_n].SetDamageCity(UserData._instence.worldDatas[_n].cityHp);
+                missionObjs[city].SetDamageCity(UserData._instence.worldDatas[city].cityHp);
                 GameInfo._instence.playGame = false;
             }
         }
