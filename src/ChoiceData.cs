@@ -35,7 +35,7 @@ public class ChoiceData : MonoBehaviour
         // compares it against size.
         Singleton<GameInfo>._instence.cmCount = 0;
         // Mission 6 needs a fixed number of leaders from save data. Any other mission allows two.
-        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6)
+        if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities)
             size = Singleton<UserData>._instence.customerData.needC;
         else
             size = 2;
@@ -57,7 +57,7 @@ public class ChoiceData : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        int m = 0;
+        int ownedCount = 0;
         for (int k = 0; k < 6; k++)
         {
             pts[k] = choices[k].transform.position;
@@ -69,7 +69,7 @@ public class ChoiceData : MonoBehaviour
             // A cmCount of 1 marks an owned leader. Its HP is refilled to max before it is shown.
             if (Singleton<UserData>._instence.customerData.cmData[k].cmCount == 1)
             {
-                m++;
+                ownedCount++;
                 unitData.SetData(Singleton<DataManager>._instence.unitDatas[k]);
                 unitData.SetLevel(Singleton<UserData>._instence.customerData.cmData[k].cmLevel);
                 Singleton<UserData>._instence.customerData.cmData[k].currentHp = unitData.maxHp;
@@ -87,7 +87,7 @@ public class ChoiceData : MonoBehaviour
         Singleton<GameInfo>._instence.hoidMercenary = 0;
         
         // The tutorial talk event fires only when exactly two leaders are owned.
-        if (m == 2)
+        if (ownedCount == 2)
             talkEvent2.SetEvent(14, 0, null);
             
         // -1 means an empty leader seat. SetCharacter and the status panel toggle both test for
@@ -116,10 +116,10 @@ public class ChoiceData : MonoBehaviour
                 Singleton<GameInfo>._instence.cmCount++;
                 // Outside mission 6, one pick is enough to lift the blocker. In mission 6 it lifts
                 // only when cmCount reaches size.
-                if (notCleck.activeInHierarchy && Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber != 6)
+                if (notCleck.activeInHierarchy && Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber != (int)Missions.RestorationOfFacilities)
                 {
                     notCleck.SetActive(false); 
-                } else if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6 && Singleton<GameInfo>._instence.cmCount == size)
+                } else if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities && Singleton<GameInfo>._instence.cmCount == size)
                 {
                     notCleck.SetActive(false);
                 }
@@ -145,7 +145,7 @@ public class ChoiceData : MonoBehaviour
                 Singleton<GameInfo>._instence.cmCount--;
                 if (mainCommander.Count == 0)
                     notCleck.SetActive(true);
-                if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == 6 && Singleton<GameInfo>._instence.cmCount < size)
+                if (Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].missionNumber == (int)Missions.RestorationOfFacilities && Singleton<GameInfo>._instence.cmCount < size)
                     notCleck.SetActive(true);
 
             }
