@@ -15,26 +15,26 @@ public class CreateBoss : MonoBehaviour
         // Sets which layer pairs Physics2D ignores; these settings are global and last after this
         // object is gone. Pairs like 16 with 16 stop objects on the same layer from hitting each
         // other.
-        Physics2D.IgnoreLayerCollision(16, 8);
-        Physics2D.IgnoreLayerCollision(16, 14);
-        Physics2D.IgnoreLayerCollision(16, 15);
-        Physics2D.IgnoreLayerCollision(16, 11);
-        Physics2D.IgnoreLayerCollision(16, 13);
-        Physics2D.IgnoreLayerCollision(16, 12);
-        Physics2D.IgnoreLayerCollision(16, 16);
-        Physics2D.IgnoreLayerCollision(17, 13);
-        Physics2D.IgnoreLayerCollision(17, 12);
-        Physics2D.IgnoreLayerCollision(17, 11);
-        Physics2D.IgnoreLayerCollision(17, 16);
-        Physics2D.IgnoreLayerCollision(17, 18);
-        Physics2D.IgnoreLayerCollision(17, 17);
-        Physics2D.IgnoreLayerCollision(18, 13);
-        Physics2D.IgnoreLayerCollision(18, 12);
-        Physics2D.IgnoreLayerCollision(18, 11);
-        Physics2D.IgnoreLayerCollision(18, 18);
-        Physics2D.IgnoreLayerCollision(18, 16);
-        Physics2D.IgnoreLayerCollision(18, 14);
-        Physics2D.IgnoreLayerCollision(18, 15);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Ground);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.OBJ);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Shield);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Head);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Foot);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Hand);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Boss);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossAttack, (int)LayerNumber.Foot);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossAttack, (int)LayerNumber.Hand);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossAttack, (int)LayerNumber.Head);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossAttack, (int)LayerNumber.Boss);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossAttack, (int)LayerNumber.BossFoot);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossAttack, (int)LayerNumber.BossAttack);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.Foot);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.Hand);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.Head);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.BossFoot);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.Boss);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.OBJ);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.BossFoot, (int)LayerNumber.Shield);
         // Until Start has run, clearCheck is false, so ClearCheck counts nothing and reports
         // clear.
         clearCheck = true;
