@@ -31,7 +31,7 @@ public class BossWeakNess : MonoBehaviour
             boss.BeShot2Effect(collision.transform.position,2f);
             // Bullets on layer 19 keep their effect; all other bullets have the effect switched
             // off before being disabled.
-            if (collision.gameObject.layer != 19)
+            if (collision.gameObject.layer != (int)LayerNumber.Skilles)
             {
                 collision.GetComponent<Bullet>().SetOnEffect(false);
             }

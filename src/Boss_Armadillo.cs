@@ -133,7 +133,7 @@ public class Boss_Armadillo : BossBase
             {
                 SetDamage(getCol, getCol.GetDamage(true)*0.1f, collision.transform.right, collision.ClosestPoint(collision.transform.position), false);
                 BeShotEffect(collision.transform.position, 1f);
-                if (collision.gameObject.layer != 19)
+                if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                 {
                     collision.gameObject.SetActive(false);
                 }
@@ -164,8 +164,8 @@ public class Boss_Armadillo : BossBase
         {
             if (collision.transform.CompareTag("Ground")
                 || collision.transform.CompareTag("Attribute")
-                || collision.gameObject.layer == 8
-                || collision.gameObject.layer == 14)
+                || collision.gameObject.layer == (int)LayerNumber.Ground
+                || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 // Landing runs only when the boss was in the air, so resting contacts do not fire
                 // it again.

@@ -229,7 +229,7 @@ public class Boss_Chick : BossBase
 
                         // Bullets on layer 19 stay active after the hit; all others are switched
                         // off.
-                        if (collision.gameObject.layer != 19)
+                        if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                             collision.gameObject.SetActive(false);
                     }
                     else if (hitCount == 1)

@@ -162,7 +162,7 @@ public class Boss_Diestrammena : BossBase
         {
             // Ground, Attribute tags and layers 8 and 14 all count as landing surfaces; jumping is
             // cleared only after Landing runs.
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == 8 || collision.gameObject.layer == 14)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 if (jumping != 0)
                 {
@@ -203,7 +203,7 @@ public class Boss_Diestrammena : BossBase
 
                         // Bullets on layer 19 stay active after the hit; all others are switched
                         // off.
-                        if (collision.gameObject.layer != 19)
+                        if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                             collision.gameObject.SetActive(false);
                     }
                     else if (hitCount == 1)

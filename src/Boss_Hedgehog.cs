@@ -240,7 +240,7 @@ public class Boss_Hedgehog : BossBase {
 
                     // Objects on layer 19 stay active after hitting; all other bullets are
                     // switched off on contact.
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

@@ -248,7 +248,7 @@ public class Boss_HermitCrab : BossBase {
                     SetDamage(dm, dm.GetDamage(true) * 0.1f, collision.transform.right, collision.ClosestPoint(collision.transform.position), false);
                     BeShotEffect(collision.transform.position, 1.0f);
 
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

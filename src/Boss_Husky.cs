@@ -209,7 +209,7 @@ public class Boss_Husky : BossBase
                     BeShotEffect(collision.transform.position);
                     // Bullets on layer 19 are left active so they can pass through. All others are
                     // consumed on hit.
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

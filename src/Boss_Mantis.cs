@@ -182,7 +182,7 @@ public class Boss_Mantis : BossBase
                         collision.transform.right, 
                         collision.ClosestPoint(collision.transform.position));
                     BeShotEffect(collision.transform.position);
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

@@ -132,7 +132,7 @@ public class Boss_Mole : BossBase
                     SetDamage(atkDmg,atkDmg.GetDamage()*0.1f,collision.transform.right,collision.ClosestPoint(collision.transform.position));
                     BeShotEffect(collision.transform.position);
                     // Bullets on layer 19 stay active after the hit; all others are hidden.
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                         collision.gameObject.SetActive(false);
                 }
                 else if (hitCount == 1)

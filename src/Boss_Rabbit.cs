@@ -137,8 +137,8 @@ public class Boss_Rabbit : BossBase
         {
             if (( collision.transform.CompareTag("Ground") ||
                 collision.transform.CompareTag("Attribute")||
-                collision.gameObject.layer == 8 ||
-                collision.gameObject.layer == 14
+                collision.gameObject.layer == (int)LayerNumber.Ground ||
+                collision.gameObject.layer == (int)LayerNumber.OBJ
                 ))
             {
                 // Only a landing from a jump counts; touching ground while standing does nothing.
@@ -174,7 +174,7 @@ public class Boss_Rabbit : BossBase
                 SetDamage(atkDmg,atkDmg.GetDamage()*0.1f,collision.transform.right,collision.ClosestPoint(collision.transform.position));
                 BeShotEffect(collision.transform.position);
                 // Bullets on layer 19 stay active after the hit.
-                if(collision.gameObject.layer != 19)
+                if(collision.gameObject.layer != (int)LayerNumber.Skilles)
                     collision.gameObject.SetActive(false);
             }
             else if (hitCount == 1)

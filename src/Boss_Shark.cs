@@ -170,7 +170,7 @@ public class Boss_Shark : BossBase
                     SetDamage(atkDmg,atkDmg.GetDamage()*0.1f,collision.transform.right,collision.ClosestPoint(collision.transform.position));
                     BeShotEffect(collision.transform.position);
                     // Bullets on layer 19 stay active after the hit.
-                    if(collision.gameObject.layer != 19)
+                    if(collision.gameObject.layer != (int)LayerNumber.Skilles)
                         collision.gameObject.SetActive(false);
                 }
                 else if (hitCount == 1)

@@ -179,7 +179,7 @@ public class Boss_Sheep : BossBase
             #region 바닥과 상호작용할때
             // Any of these tags or layers 8 and 14 count as ground. Landing runs once per jump
             // because jumping is then cleared.
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == 8 || collision.gameObject.layer == 14)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 if (jumping != 0)
                 {
@@ -215,7 +215,7 @@ public class Boss_Sheep : BossBase
                     // Bullet damage is scaled to 10% against this boss.
                     SetDamage(damage, damage.GetDamage(true) * 0.1f, collision.transform.right, collision.ClosestPoint(collision.transform.position), false);
                     BeShotEffect(collision.transform.position, 1f);
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

@@ -152,7 +152,7 @@ public class Boss_Starfish : BossBase
         if (setOn)
         {
             #region 바닥과 상호작용할때
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == 8 || collision.gameObject.layer == 14)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 if (jumping != 0)
                 {
@@ -195,7 +195,7 @@ public class Boss_Starfish : BossBase
                     // clears it.
                     SetDamage(damage, damage.GetDamage(true) * 0.1f, collision.transform.right, collision.ClosestPoint(collision.transform.position), false);
                     BeShotEffect(collision.transform.position, 1f);
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

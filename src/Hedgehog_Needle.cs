@@ -87,7 +87,7 @@ public class Hedgehog_Needle : AttackDamage
             this.gameObject.SetActive(false);
         }
         // Layers 14 and 15 only produce a burst; the projectile keeps going.
-        if (collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+        if (collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
         {
             CreateParticle(-transform.right);
         }

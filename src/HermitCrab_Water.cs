@@ -91,7 +91,7 @@ public class HermitCrab_Water : AttackDamage
             CreateParticle( transform.up);
             this.gameObject.SetActive(false);
         }
-        if (collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+        if (collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
         {
             CreateParticle(-transform.right);
         }

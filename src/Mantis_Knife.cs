@@ -70,7 +70,7 @@ public class Mantis_Knife : AttackDamage
             CreateParticle( transform.up);
             this.gameObject.SetActive(false);
         }
-        if (collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+        if (collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
         {
             CreateParticle(-transform.right);
         }

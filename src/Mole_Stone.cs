@@ -103,7 +103,7 @@ public class Mole_Stone : AttackDamage
             gameObject.SetActive(false);
         }
         // Layers 14 and 15 only spawn a particle; the stone stays active.
-        if (collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+        if (collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
         {
             CreateParticle(-transform.right);
         }
