@@ -68,19 +68,19 @@ public class BossBulletPool : MonoBehaviour
     /// </summary>
     public void SetCreate(int num)
     {
-        if(num == 0)
+        if(num == (int)BossWeapon.Mole)
         {
             Mole_Stone_Create();
-        } else if(num==1)
+        } else if(num == (int)BossWeapon.Hedgehog)
         {
             Hedgehog_Needle_Create();
-        }else if(num == 2)
+        }else if(num == (int)BossWeapon.Husky)
         {
             Bone_Create();
-        }else if(num == 3)
+        }else if(num == (int)BossWeapon.Mantis)
         {
             Knife_Create();
-        }else if(num == 4)
+        }else if(num == (int)BossWeapon.HermitCrab)
         {
             Water_Create();
         }

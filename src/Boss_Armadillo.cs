@@ -28,7 +28,7 @@ public class Boss_Armadillo : BossBase
         CirCleFoot(false);
         bodyAttack.SetKnockBackValue(knockBackValue);
         bodyAttack.SetDamage(Damage);
-        bulletPool.SetCreate(0);
+        bulletPool.SetCreate((int)BossWeapon.Mole);
         FIndEnemy();
         // Collision and trigger handlers do nothing until Start has run.
         setOn = true;

@@ -61,7 +61,7 @@ public class Boss_Chick : BossBase
 
         setOn = true;
 
-        bulletPool.SetCreate(0);
+        bulletPool.SetCreate((int)BossWeapon.Mole);
     }
 
     void Update()

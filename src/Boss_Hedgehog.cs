@@ -49,7 +49,7 @@ public class Boss_Hedgehog : BossBase {
         BodyAttack(true);
 
         // Pool size of 1, so a later Pop can return null and the shot is skipped.
-        bulletPool.SetCreate(1);
+        bulletPool.SetCreate((int)BossWeapon.Hedgehog);
 
         FIndEnemy();
         // Collision and trigger handlers ignore everything until this is set, so walls or bullets

@@ -53,7 +53,7 @@ public class Boss_HermitCrab : BossBase {
 
         // Pool of 4 water shots; attack B waits for bullet number 3, so it needs several shots
         // available.
-        bulletPool.SetCreate(4);
+        bulletPool.SetCreate((int)BossWeapon.HermitCrab);
 
         FIndEnemy();
         setOn = true;

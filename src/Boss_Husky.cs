@@ -44,7 +44,7 @@ public class Boss_Husky : BossBase
         // it on.
         bodyAttack.gameObject.SetActive(false);
 
-        bulletPool.SetCreate(2);
+        bulletPool.SetCreate((int)BossWeapon.Husky);
         FIndEnemy();
         // Collision and trigger handlers ignore everything until this flag is set.
         setOn = true;

@@ -29,7 +29,7 @@ public class Boss_Mantis : BossBase
         pattenOp = new int[6];
 
         SetDamageCheck(true);
-        bulletPool.SetCreate(3);
+        bulletPool.SetCreate((int)BossWeapon.Mantis);
         FIndEnemy();
         // Child index 4 must be the body hitbox. It is fetched in Start, so nothing may call
         // BodyAttack earlier.

@@ -29,7 +29,7 @@ public class Boss_Mole : BossBase
         bodyAttack.SetKnockBackValue(knockBackValue);
         bodyAttack.SetDamage(Damage);
 
-        bulletPool.SetCreate(0);
+        bulletPool.SetCreate((int)BossWeapon.Mole);
         FIndEnemy();
         setOn = true;
     }
