@@ -440,7 +440,7 @@ public class Boss_Armadillo_Action
                 {
                     // After the fade the boss returns to Idle, and End turns SetDie and the body
                     // collider back on for reuse.
-                    obj.SetState(0);
+                    obj.SetState((int)ArmadilloState.Idle);
                 }
             }
         }

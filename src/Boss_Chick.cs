@@ -378,7 +378,7 @@ public class Boss_Chick_Action
                 }
                 
                 if (delay > 3.5f)
-                    obj.SetState(6);
+                    obj.SetState((int)ChickState.FastMove);
             }
         }
 
@@ -632,7 +632,7 @@ public class Boss_Chick_Action
                     obj.FadeDie(1f);
 
                 if (obj.GetFadeOn())
-                    obj.SetState(0);
+                    obj.SetState((int)ChickState.Idle);
             }
 
         }

@@ -655,7 +655,7 @@ public class Boss_Diestrammena_Action
                     obj.FadeDie(1f);
 
                 if (obj.GetFadeOn())
-                    obj.SetState(0);
+                    obj.SetState((int)DiestrammenaState.Idle);
             }
         }
 

@@ -392,7 +392,7 @@ public class Boss_Hedgehog_Action {
 
                 if(obj.GetFadeOn())
                 {
-                    obj.SetState(0);
+                    obj.SetState((int)HedgehogState.Idle);
                 }
 
             }

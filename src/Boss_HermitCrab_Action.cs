@@ -320,7 +320,7 @@ public class Boss_HermitCrab_Action
 
                 if (obj.GetFadeOn())
                 {
-                    obj.SetState(0);
+                    obj.SetState((int)HermitCrabState.Idle);
                 }
             }
         }

@@ -411,7 +411,7 @@ public class Boss_Husky_Action
             {
                 // Wait-rush always goes on to rush (5) after 2 seconds and never uses the weighted
                 // roll.
-                obj.SetState(5);
+                obj.SetState((int)HuskyState.Rush);
             }
         }
         public override void End(Boss_Husky obj)
@@ -567,7 +567,7 @@ public class Boss_Husky_Action
                 {
                     // After the fade finishes, going back to idle runs End, which revives the
                     // collider and the die flag for reuse.
-                    obj.SetState(0);
+                    obj.SetState((int)HuskyState.Idle);
                 }
             }
         }

@@ -531,7 +531,7 @@ public class Boss_Mantis_Action
                 if (obj.GetFadeOn())
                 {
                     // Returning to idle runs End, which restores the collider and the die flag.
-                    obj.SetState(0);
+                    obj.SetState((int)MantisState.Idle);
                 }
                 
             }

@@ -68,7 +68,7 @@ public class Boss_Mole_Action
         {
             // Underground, so bullets do no damage here.
             obj.SetDamageCheck(false);
-            obj.SetNextState(1);
+            obj.SetNextState((int)MoleState.Appear);
             obj.Ani.SetBool("BeforeAppear",true);
             delay = 0;
         }
@@ -79,7 +79,7 @@ public class Boss_Mole_Action
             // After 0.6 seconds the mole surfaces.
             if (delay > 0.6f)
             {
-                obj.SetState(1);
+                obj.SetState((int)MoleState.Appear);
             }
         }
 
@@ -98,7 +98,7 @@ public class Boss_Mole_Action
             // again.
             obj.SetDamageCheck(true);
             obj.BodyAttack(true);
-            obj.SetNextState(2);
+            obj.SetNextState((int)MoleState.LookingAround);
             obj.Ani.SetBool("Appear",true);
             delay = 0;
             SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_MoleAppear",obj.transform);
@@ -111,7 +111,7 @@ public class Boss_Mole_Action
             // Stays surfaced for 2 seconds before looking around.
             if (delay > 2f)
             {
-                obj.SetState(2);
+                obj.SetState((int)MoleState.LookingAround);
             }
         }
 
@@ -128,7 +128,7 @@ public class Boss_Mole_Action
         public override void Start(Boss_Mole obj)
         {
             obj.Ani.SetBool("Around", true);
-            obj.SetNextState(3);
+            obj.SetNextState((int)MoleState.Leave);
             // Random.Range with ints excludes the top value, so count is 3 or 4.
             count = Random.Range(3, 5);
         }
@@ -139,7 +139,7 @@ public class Boss_Mole_Action
             // it reaches count.
             if (count <= obj.GetAroundCount())
             {
-                obj.SetState(3);
+                obj.SetState((int)MoleState.Leave);
             }
         }
 
@@ -161,7 +161,7 @@ public class Boss_Mole_Action
             obj.SetDamageCheck(false);
             obj.Ani.SetBool("Leave",true);
             delay = 0;
-            obj.SetNextState(4);
+            obj.SetNextState((int)MoleState.Move);
         }
 
         public override void Update(Boss_Mole obj)
@@ -169,7 +169,7 @@ public class Boss_Mole_Action
             delay += Time.deltaTime;
             if (delay > 1f)
             {
-                obj.SetState(4);
+                obj.SetState((int)MoleState.Move);
             }
         }
 
@@ -196,7 +196,7 @@ public class Boss_Mole_Action
             waitDelay = Random.Range(0.5f, 1f);
             obj.SetMoveSpeed((int)obj.Speed[0],(int)obj.Speed[0]);
             delay = 0;
-            obj.SetNextState(0);
+            obj.SetNextState((int)MoleState.BeforeAppear);
             obj.FIndEnemy();
 
             // Values 81 to 100 out of 1 to 100 give a 20% chance to turn away from the target.
@@ -226,7 +226,7 @@ public class Boss_Mole_Action
             delay += Time.deltaTime;
             if (delay > waitDelay)
             {
-                obj.SetState(0);
+                obj.SetState((int)MoleState.BeforeAppear);
             }
         }
 
@@ -250,7 +250,7 @@ public class Boss_Mole_Action
             delay = 0;
             obj.WeekNess(false);
             // After a hit the mole leaves, so being shot cuts the surfaced phase short.
-            obj.SetNextState(3);
+            obj.SetNextState((int)MoleState.Leave);
             SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_MoleBeShot",obj.transform);
 
         }
@@ -260,7 +260,7 @@ public class Boss_Mole_Action
             delay += Time.deltaTime;
             if (delay > 0.2f)
             {
-                obj.SetState(3);
+                obj.SetState((int)MoleState.Leave);
             }
         }
 
@@ -302,7 +302,7 @@ public class Boss_Mole_Action
                 }
                 if (obj.GetFadeOn())
                 {
-                    obj.SetState(0);
+                    obj.SetState((int)MoleState.BeforeAppear);
                 }
             }
         }

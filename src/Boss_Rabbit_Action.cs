@@ -369,7 +369,7 @@ public class Boss_Rabbit_Action
                 }
                 if (obj.GetFadeOn())
                 {
-                    obj.SetState(0);
+                    obj.SetState((int)RabbitState.Idle);
                 }
             }
         }

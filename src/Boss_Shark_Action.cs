@@ -248,7 +248,7 @@ public class Boss_Shark_Action
                 // After 2 seconds the fade runs every frame. The state goes back to 0 only once
                 // the fade reports it is done, and End then restores the colliders and die flag.
                 if(obj.GetActiveOn()) { obj.FadeDie(1f); }
-                if (obj.GetFadeOn()) { obj.SetState(0); }
+                if (obj.GetFadeOn()) { obj.SetState((int)SharkState.Move); }
             }
         }
         

@@ -177,7 +177,7 @@ public class Boss_Sheep_Action
             delay += Time.deltaTime;
             if (delay > 1.5f)
             {
-                obj.SetState(5);
+                obj.SetState((int)SheepState.HighJump);
                 delay = 0f;
             }
         }
@@ -342,7 +342,7 @@ public class Boss_Sheep_Action
             if (delay > 2f)
             {
                 if(obj.GetActiveOn()) { obj.FadeDie(1f); }
-                if (obj.GetFadeOn()) { obj.SetState(0); }
+                if (obj.GetFadeOn()) { obj.SetState((int)SheepState.Idle); }
             }
         }
         
