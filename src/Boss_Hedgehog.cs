@@ -175,17 +175,17 @@ public class Boss_Hedgehog : BossBase {
     //총알 생성
     public void CreateBullet(int num, int _speed)
     {
-        Hedgehog_Needle i =bulletPool.Pop_Hedgehog_Needle();
-        if (i == null)
+        Hedgehog_Needle needle =bulletPool.Pop_Hedgehog_Needle();
+        if (needle == null)
             return;
 
-        i.SetKnockBackValue(knockBackValue);
+        needle.SetKnockBackValue(knockBackValue);
 
         // Child 1 marks the muzzle; it is read on each shot so the needle follows the boss's
         // current position.
         needlePt = this.transform.GetChild(1).position;
-        i.SetDamage(Data.damage);
-        i.SetPosition(needlePt, num, myScale, _speed);
+        needle.SetDamage(Data.damage);
+        needle.SetPosition(needlePt, num, myScale, _speed);
 
         SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_HedgehogBullet", this.transform);
     }
@@ -193,15 +193,15 @@ public class Boss_Hedgehog : BossBase {
     //총알 생성2
     public void CreateBullet2(int _speed, float _angle)
     {
-        Hedgehog_Needle i = bulletPool.Pop_Hedgehog_Needle();
-        if (i == null)
+        Hedgehog_Needle needle = bulletPool.Pop_Hedgehog_Needle();
+        if (needle == null)
             return;
 
-        i.SetKnockBackValue(knockBackValue);
+        needle.SetKnockBackValue(knockBackValue);
 
         needlePt = this.transform.GetChild(1).position;
-        i.SetDamage(Data.damage);
-        i.SetPosition(needlePt, this.transform.eulerAngles, myScale, _speed, _angle);
+        needle.SetDamage(Data.damage);
+        needle.SetPosition(needlePt, this.transform.eulerAngles, myScale, _speed, _angle);
     }
 
     //벽이랑 부딪칠 시 상태 변경

@@ -195,8 +195,8 @@ public class Boss_HermitCrab : BossBase {
     // 총알 생성
     public void CreateBullet(int num)
     {
-        HermitCrab_Water i = bulletPool.Pop_Water();
-        if (i == null)
+        HermitCrab_Water water = bulletPool.Pop_Water();
+        if (water == null)
             return;
 
         // Attack A shoots with no shaft offset and attack B shoots upward; any other state keeps
@@ -206,11 +206,11 @@ public class Boss_HermitCrab : BossBase {
         else if(hermitCrabState == HermitCrabState.Attack_B)
             shootDir = Vector3.up;
 
-        i.SetKnockBackValue(knockBackValue);
-        i.SetDamage(Data.damage);
+        water.SetKnockBackValue(knockBackValue);
+        water.SetDamage(Data.damage);
         // Aims along the normalized direction toward charObj; charObj must already be set, which
         // FIndEnemy does.
-        i.SetPosition(this.transform.GetChild(1).position, this.transform.eulerAngles, (charObj.position - this.transform.position).normalized, shootDir, myScale, bulletMoveSpeed);
+        water.SetPosition(this.transform.GetChild(1).position, this.transform.eulerAngles, (charObj.position - this.transform.position).normalized, shootDir, myScale, bulletMoveSpeed);
 
         // Stores the given index, not a running count; the attack states compare it to 1 and 3.
         bulletCount = num;

@@ -158,11 +158,11 @@ public class Boss_Husky : BossBase
     }
     public void CreateBone()
     {
-        Husky_Bone temp = bulletPool.Pop_Bone();
-        if (temp == null) return;
-        temp.SetKnockBackValue(knockBackValue);
-        temp.SetDamage(Damage);
-        temp.SetPosition(transform.position, dir.x, myScale);
+        Husky_Bone bone = bulletPool.Pop_Bone();
+        if (bone == null) return;
+        bone.SetKnockBackValue(knockBackValue);
+        bone.SetDamage(Damage);
+        bone.SetPosition(transform.position, dir.x, myScale);
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
@@ -196,14 +196,14 @@ public class Boss_Husky : BossBase
         {
             if (GetDamageCheck() && collision.CompareTag("Bullet"))
             {
-                AttackDamage temp = collision.GetComponent<AttackDamage>();
+                AttackDamage attackDamage = collision.GetComponent<AttackDamage>();
                 // hitCount 0 takes the hit. hitCount 1 only resets it, so that hit is lost. How
                 // hitCount becomes 1 depends on the base.
                 if (hitCount == 0)
                 {
                     // Bullet damage is scaled to a tenth before it is applied, so a 50-damage shot
                     // deals 5.
-                    SetDamage(temp, temp.GetDamage() * 0.1f, 
+                    SetDamage(attackDamage, attackDamage.GetDamage() * 0.1f, 
                         collision.transform.right, 
                         collision.ClosestPoint(collision.transform.position));
                     BeShotEffect(collision.transform.position);

@@ -138,11 +138,11 @@ public class Boss_Mantis : BossBase
     }
     public void CreateKnife(float speed, float angle)
     {
-        Mantis_Knife temp = bulletPool.Pop_Knife();
-        if (temp == null) return;
-        temp.SetKnockBackValue(knockBackValue);
-        temp.SetDamage(Damage);
-        temp.SetPosition(transform.position, transform.eulerAngles, myScale, speed, angle);
+        Mantis_Knife knife = bulletPool.Pop_Knife();
+        if (knife == null) return;
+        knife.SetKnockBackValue(knockBackValue);
+        knife.SetDamage(Damage);
+        knife.SetPosition(transform.position, transform.eulerAngles, myScale, speed, angle);
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
@@ -173,12 +173,12 @@ public class Boss_Mantis : BossBase
         {
             if (GetDamageCheck() && collision.CompareTag("Bullet"))
             {
-                AttackDamage temp = collision.GetComponent<AttackDamage>();
+                AttackDamage attackDamage = collision.GetComponent<AttackDamage>();
                 // Same rule as the Husky: only hitCount 0 deals damage, and damage is a tenth of
                 // the bullet's.
                 if(hitCount == 0)
                 {
-                    SetDamage(temp, temp.GetDamage() * 0.1f, 
+                    SetDamage(attackDamage, attackDamage.GetDamage() * 0.1f, 
                         collision.transform.right, 
                         collision.ClosestPoint(collision.transform.position));
                     BeShotEffect(collision.transform.position);

@@ -117,26 +117,26 @@ public class Boss_Starfish : BossBase
     /// </summary>
     public int RandPattenValue()
     {
-        int temp1 = 0;
-        for (int i = 0; i < pattenOp.Length; i++) { temp1 += pattenOp[i]; }
+        int total = 0;
+        for (int i = 0; i < pattenOp.Length; i++) { total += pattenOp[i]; }
 
-        int temp2, temp3;
-        temp2 = 0; temp3 = 0;
-        temp2 = Random.Range(1, temp1 + 1);
+        int rand, result;
+        rand = 0; result = 0;
+        rand = Random.Range(1, total + 1);
 
         for (int i = 0; i < pattenOp.Length; i++)
         {
             if (pattenOp[i] > 0)
             {
-                if (temp2 <= pattenOp[i])
+                if (rand <= pattenOp[i])
                 {
-                    temp3 = i;
+                    result = i;
                     break;
                 }
-                else { temp2 -= pattenOp[i]; }
+                else { rand -= pattenOp[i]; }
             }
         }
-        return temp3;
+        return result;
     }
 
     public void RotationBody(Vector3 value) 
