@@ -125,9 +125,9 @@ public class BossBase : UnitBase
         float xs = Random.Range(0.5f, 1f);
         dustEffect.SetPosition(foot_boxCollider2D.transform.position, -transform.right * _dir, myScale, ys / xs, xs);
     }
-    public void SetShowBoss(ShowBossHp t, int num, Image _hp)
+    public void SetShowBoss(ShowBossHp _showObj, int num, Image _hp)
     {
-        showObj = t;
+        showObj = _showObj;
         showBossHp = _hp;
         myNumber = num;
     }
@@ -292,9 +292,9 @@ public class BossBase : UnitBase
         }
         dir.y = 0;
     }
-    public void SetDir(Vector3 _dir)
+    public void SetDir(Vector3 target)
     {
-        dir = (_dir - transform.position).normalized;
+        dir = (target - transform.position).normalized;
         if (dir.x > 0)
         {
             transform.eulerAngles = Vector3.zero;
@@ -398,10 +398,10 @@ public class BossBase : UnitBase
         particle.SetPosition(transform.position, myColor, _dir, 4 * myScale * myScale, myScale);
     }
 
-    public void SetMyInfo(int s, Vector2 pt, BossPool _bossPool, BossBulletPool _bulletPool)
+    public void SetMyInfo(int scale, Vector2 pt, BossPool _bossPool, BossBulletPool _bulletPool)
     {
         transform.position = pt;
-        myScale = s;
+        myScale = scale;
         bossPool = _bossPool;
         bulletPool = _bulletPool;
     }
@@ -430,9 +430,9 @@ public class BossBase : UnitBase
         bossPool.CreateMiniBoss(myScale, transform.position, (int)bossName);
     }
     
-    public void Jump(float a)
+    public void Jump(float force)
     {
-        Vector2 jumpPower = new Vector2(0, a * jumpMultiple);
+        Vector2 jumpPower = new Vector2(0, force * jumpMultiple);
         // Foot collider is off during the jump; jumping = 2 marks the airborne state used by
         // SetDamage and SetDie.
         FCol().enabled = false;
