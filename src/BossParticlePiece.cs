@@ -4,7 +4,7 @@ public class BossParticlePiece : MonoBehaviour
 {
     private Rigidbody2D _rigidbody2D;
     private SpriteRenderer sprite;
-    private CapsuleCollider2D circleCollider2D;
+    private CapsuleCollider2D capsuleCollider2D;
 
     private float delay;
 
@@ -12,7 +12,7 @@ public class BossParticlePiece : MonoBehaviour
     {
         sprite = GetComponent<SpriteRenderer>();
         _rigidbody2D = GetComponent<Rigidbody2D>();
-        circleCollider2D = GetComponent<CapsuleCollider2D>();
+        capsuleCollider2D = GetComponent<CapsuleCollider2D>();
     }
 
     void Update()
@@ -27,7 +27,7 @@ public class BossParticlePiece : MonoBehaviour
 
         if(_rigidbody2D.velocity.y < 0)
         {
-            circleCollider2D.enabled = true;
+            capsuleCollider2D.enabled = true;
         }
 
     }
@@ -45,9 +45,9 @@ public class BossParticlePiece : MonoBehaviour
     public void SetPosition(Color _color, float _scale, Vector3 _dir)
     {            
 
-        if (circleCollider2D == null)
+        if (capsuleCollider2D == null)
         {
-            circleCollider2D = GetComponent<CapsuleCollider2D>();
+            capsuleCollider2D = GetComponent<CapsuleCollider2D>();
         }
 
         this.gameObject.SetActive(true);
@@ -57,6 +57,6 @@ public class BossParticlePiece : MonoBehaviour
 
         sprite.color = _color;
 
-        circleCollider2D.enabled = false;
+        capsuleCollider2D.enabled = false;
     }
 }

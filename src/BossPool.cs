@@ -57,15 +57,15 @@ public class BossPool : MonoBehaviour
     }
 
     /// <summary>
-    /// n gives every pooled boss a distinct index for ShowBossHp, counted in creation order.
+    /// bossCount gives every pooled boss a distinct index for ShowBossHp, counted in creation order.
     /// </summary>
     public void Push_Boss(BossBase _obj)
     {
-        _obj.SetShowBoss(showBoss,n,showHp);
+        _obj.SetShowBoss(showBoss,bossCount,showHp);
         _obj.gameObject.SetActive(false);
         _obj.transform.parent = transform;
         boss_case.Add(_obj);
-        n++;
+        bossCount++;
     }
     public void Push_BossHp(Image _obj)
     {
@@ -107,7 +107,7 @@ public class BossPool : MonoBehaviour
     }
 
     int dieCount;
-    int n;
+    int bossCount;
     /// <summary>
     /// typeNum keeps only the most recently spawned boss's type.
     /// </summary>

@@ -15,7 +15,7 @@ public class Boss_HermitCrab : BossBase {
     public int[] pattenOp;
 
     private EmptyAttack bodyAttack;
-    private GameObject col2;
+    private GameObject idleCol;
 
     /// <summary>
     /// Recorded for every state change, because CreateBullet reads it to pick the shot pattern.
@@ -59,7 +59,7 @@ public class Boss_HermitCrab : BossBase {
         setOn = true;
 
         // Child 4 is an extra collider that is shown only while idling.
-        col2 = this.transform.GetChild(4).gameObject;
+        idleCol = this.transform.GetChild(4).gameObject;
     }
 	
 	// Update is called once per frame
@@ -74,7 +74,7 @@ public class Boss_HermitCrab : BossBase {
     
     public void SetCol(bool on)
     {
-        col2.SetActive(on);
+        idleCol.SetActive(on);
     }
     
     public void BodyAttack(bool on)

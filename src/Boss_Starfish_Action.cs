@@ -173,7 +173,7 @@ public class Boss_Starfish_Action
         private float angle;
         private float rotSpeed;
         private Vector3 dir;
-        private float g;
+        private float gravity;
         AudioSource audioSource;
         float soundTime;
         float time;
@@ -195,7 +195,7 @@ public class Boss_Starfish_Action
             obj.Attack(true);
             // Gravity is saved and zeroed so the spin can travel in a straight line; End puts the
             // saved value back, so End must run on every exit.
-            g = obj.Rigid2D.gravityScale;
+            gravity = obj.Rigid2D.gravityScale;
             obj.Rigid2D.gravityScale = 0f;
 
             audioSource = SoundSystem._instence.GetCreateAudioClip("E_StartFishAttack", obj.transform.position, obj.transform);
@@ -254,7 +254,7 @@ public class Boss_Starfish_Action
             // Resets the body's spin so the next state starts upright.
             obj.RotationBody(Vector3.zero);
             obj.Attack(false);
-            obj.Rigid2D.gravityScale = g;
+            obj.Rigid2D.gravityScale = gravity;
         }
         private void RotationAttack(Boss_Starfish obj)
         {
