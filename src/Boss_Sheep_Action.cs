@@ -303,8 +303,7 @@ public class Boss_Sheep_Action
             obj.SetDamageCheck(false);
             obj.WeekNess(false);
             // 1 in 5 chance (roll 5 of 1 to 5) to play the bleat.
-            int num = Random.Range(1, 6);
-            if(num > 4) { SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_SheepLamb", obj.transform); }
+            if(Random.Range(1, 6) > 4) { SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_SheepLamb", obj.transform); }
         }
 
         public override void Update(Boss_Sheep obj)

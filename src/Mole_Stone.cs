@@ -50,7 +50,7 @@ public class Mole_Stone : AttackDamage
         // Random.Range(1, 1f) uses the float overload and always returns 1, so the upward part is
         // fixed and only x varies.
         power.Set(Random.Range(-0.7f, 0.7f), Random.Range(1, 1f));
-        _rigidbody2D.AddForce(power * (float)Random.Range(10, 20), ForceMode2D.Impulse);
+        _rigidbody2D.AddForce(power * Random.Range(10, 20), ForceMode2D.Impulse);
 
         // Scale is cut to int before the multiplier, so 1.9 is treated as 1.
         hp = 30 * MutiValue((int)scale);
@@ -65,7 +65,7 @@ public class Mole_Stone : AttackDamage
         gameObject.SetActive(true);
         _rigidbody2D.velocity = Vector3.zero;
         power.Set(dir.x + Random.Range(.3f, .6f), Random.Range(.3f, 1));
-        _rigidbody2D.AddForce(power * (float)Random.Range(10, 20), ForceMode2D.Impulse);
+        _rigidbody2D.AddForce(power * Random.Range(10, 20), ForceMode2D.Impulse);
     }
 
     private void CreateParticle(Vector2 _dir)
