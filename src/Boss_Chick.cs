@@ -61,7 +61,7 @@ public class Boss_Chick : BossBase
 
         setOn = true;
 
-        bulletPool.SetCreate(0);
+        bulletPool.SetCreate((int)BossWeapon.Mole);
     }
 
     void Update()
@@ -229,7 +229,7 @@ public class Boss_Chick : BossBase
 
                         // Bullets on layer 19 stay active after the hit; all others are switched
                         // off.
-                        if (collision.gameObject.layer != 19)
+                        if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                             collision.gameObject.SetActive(false);
                     }
                     else if (hitCount == 1)
@@ -378,7 +378,7 @@ public class Boss_Chick_Action
                 }
                 
                 if (delay > 3.5f)
-                    obj.SetState(6);
+                    obj.SetState((int)ChickState.FastMove);
             }
         }
 
@@ -632,7 +632,7 @@ public class Boss_Chick_Action
                     obj.FadeDie(1f);
 
                 if (obj.GetFadeOn())
-                    obj.SetState(0);
+                    obj.SetState((int)ChickState.Idle);
             }
 
         }

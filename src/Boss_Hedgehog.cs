@@ -49,7 +49,7 @@ public class Boss_Hedgehog : BossBase {
         BodyAttack(true);
 
         // Pool size of 1, so a later Pop can return null and the shot is skipped.
-        bulletPool.SetCreate(1);
+        bulletPool.SetCreate((int)BossWeapon.Hedgehog);
 
         FIndEnemy();
         // Collision and trigger handlers ignore everything until this is set, so walls or bullets
@@ -175,17 +175,17 @@ public class Boss_Hedgehog : BossBase {
     //총알 생성
     public void CreateBullet(int num, int _speed)
     {
-        Hedgehog_Needle i =bulletPool.Pop_Hedgehog_Needle();
-        if (i == null)
+        Hedgehog_Needle needle =bulletPool.Pop_Hedgehog_Needle();
+        if (needle == null)
             return;
 
-        i.SetKnockBackValue(knockBackValue);
+        needle.SetKnockBackValue(knockBackValue);
 
         // Child 1 marks the muzzle; it is read on each shot so the needle follows the boss's
         // current position.
         needlePt = this.transform.GetChild(1).position;
-        i.SetDamage(Data.damage);
-        i.SetPosition(needlePt, num, myScale, _speed);
+        needle.SetDamage(Data.damage);
+        needle.SetPosition(needlePt, num, myScale, _speed);
 
         SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_HedgehogBullet", this.transform);
     }
@@ -193,15 +193,15 @@ public class Boss_Hedgehog : BossBase {
     //총알 생성2
     public void CreateBullet2(int _speed, float _angle)
     {
-        Hedgehog_Needle i = bulletPool.Pop_Hedgehog_Needle();
-        if (i == null)
+        Hedgehog_Needle needle = bulletPool.Pop_Hedgehog_Needle();
+        if (needle == null)
             return;
 
-        i.SetKnockBackValue(knockBackValue);
+        needle.SetKnockBackValue(knockBackValue);
 
         needlePt = this.transform.GetChild(1).position;
-        i.SetDamage(Data.damage);
-        i.SetPosition(needlePt, this.transform.eulerAngles, myScale, _speed, _angle);
+        needle.SetDamage(Data.damage);
+        needle.SetPosition(needlePt, this.transform.eulerAngles, myScale, _speed, _angle);
     }
 
     //벽이랑 부딪칠 시 상태 변경
@@ -240,7 +240,7 @@ public class Boss_Hedgehog : BossBase {
 
                     // Objects on layer 19 stay active after hitting; all other bullets are
                     // switched off on contact.
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

@@ -15,7 +15,7 @@ public class Boss_HermitCrab : BossBase {
     public int[] pattenOp;
 
     private EmptyAttack bodyAttack;
-    private GameObject col2;
+    private GameObject idleCol;
 
     /// <summary>
     /// Recorded for every state change, because CreateBullet reads it to pick the shot pattern.
@@ -53,13 +53,13 @@ public class Boss_HermitCrab : BossBase {
 
         // Pool of 4 water shots; attack B waits for bullet number 3, so it needs several shots
         // available.
-        bulletPool.SetCreate(4);
+        bulletPool.SetCreate((int)BossWeapon.HermitCrab);
 
         FIndEnemy();
         setOn = true;
 
         // Child 4 is an extra collider that is shown only while idling.
-        col2 = this.transform.GetChild(4).gameObject;
+        idleCol = this.transform.GetChild(4).gameObject;
     }
 	
 	// Update is called once per frame
@@ -74,7 +74,7 @@ public class Boss_HermitCrab : BossBase {
     
     public void SetCol(bool on)
     {
-        col2.SetActive(on);
+        idleCol.SetActive(on);
     }
     
     public void BodyAttack(bool on)
@@ -195,8 +195,8 @@ public class Boss_HermitCrab : BossBase {
     // 총알 생성
     public void CreateBullet(int num)
     {
-        HermitCrab_Water i = bulletPool.Pop_Water();
-        if (i == null)
+        HermitCrab_Water water = bulletPool.Pop_Water();
+        if (water == null)
             return;
 
         // Attack A shoots with no shaft offset and attack B shoots upward; any other state keeps
@@ -206,11 +206,11 @@ public class Boss_HermitCrab : BossBase {
         else if(hermitCrabState == HermitCrabState.Attack_B)
             shootDir = Vector3.up;
 
-        i.SetKnockBackValue(knockBackValue);
-        i.SetDamage(Data.damage);
+        water.SetKnockBackValue(knockBackValue);
+        water.SetDamage(Data.damage);
         // Aims along the normalized direction toward charObj; charObj must already be set, which
         // FIndEnemy does.
-        i.SetPosition(this.transform.GetChild(1).position, this.transform.eulerAngles, (charObj.position - this.transform.position).normalized, shootDir, myScale, bulletMoveSpeed);
+        water.SetPosition(this.transform.GetChild(1).position, this.transform.eulerAngles, (charObj.position - this.transform.position).normalized, shootDir, myScale, bulletMoveSpeed);
 
         // Stores the given index, not a running count; the attack states compare it to 1 and 3.
         bulletCount = num;
@@ -248,7 +248,7 @@ public class Boss_HermitCrab : BossBase {
                     SetDamage(dm, dm.GetDamage(true) * 0.1f, collision.transform.right, collision.ClosestPoint(collision.transform.position), false);
                     BeShotEffect(collision.transform.position, 1.0f);
 
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }

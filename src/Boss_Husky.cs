@@ -44,7 +44,7 @@ public class Boss_Husky : BossBase
         // it on.
         bodyAttack.gameObject.SetActive(false);
 
-        bulletPool.SetCreate(2);
+        bulletPool.SetCreate((int)BossWeapon.Husky);
         FIndEnemy();
         // Collision and trigger handlers ignore everything until this flag is set.
         setOn = true;
@@ -158,11 +158,11 @@ public class Boss_Husky : BossBase
     }
     public void CreateBone()
     {
-        Husky_Bone temp = bulletPool.Pop_Bone();
-        if (temp == null) return;
-        temp.SetKnockBackValue(knockBackValue);
-        temp.SetDamage(Damage);
-        temp.SetPosition(transform.position, dir.x, myScale);
+        Husky_Bone bone = bulletPool.Pop_Bone();
+        if (bone == null) return;
+        bone.SetKnockBackValue(knockBackValue);
+        bone.SetDamage(Damage);
+        bone.SetPosition(transform.position, dir.x, myScale);
     }
     private void OnCollisionEnter2D(Collision2D collision)
     {
@@ -196,20 +196,20 @@ public class Boss_Husky : BossBase
         {
             if (GetDamageCheck() && collision.CompareTag("Bullet"))
             {
-                AttackDamage temp = collision.GetComponent<AttackDamage>();
+                AttackDamage attackDamage = collision.GetComponent<AttackDamage>();
                 // hitCount 0 takes the hit. hitCount 1 only resets it, so that hit is lost. How
                 // hitCount becomes 1 depends on the base.
                 if (hitCount == 0)
                 {
                     // Bullet damage is scaled to a tenth before it is applied, so a 50-damage shot
                     // deals 5.
-                    SetDamage(temp, temp.GetDamage() * 0.1f, 
+                    SetDamage(attackDamage, attackDamage.GetDamage() * 0.1f, 
                         collision.transform.right, 
                         collision.ClosestPoint(collision.transform.position));
                     BeShotEffect(collision.transform.position);
                     // Bullets on layer 19 are left active so they can pass through. All others are
                     // consumed on hit.
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }
@@ -411,7 +411,7 @@ public class Boss_Husky_Action
             {
                 // Wait-rush always goes on to rush (5) after 2 seconds and never uses the weighted
                 // roll.
-                obj.SetState(5);
+                obj.SetState((int)HuskyState.Rush);
             }
         }
         public override void End(Boss_Husky obj)
@@ -567,7 +567,7 @@ public class Boss_Husky_Action
                 {
                     // After the fade finishes, going back to idle runs End, which revives the
                     // collider and the die flag for reuse.
-                    obj.SetState(0);
+                    obj.SetState((int)HuskyState.Idle);
                 }
             }
         }

@@ -146,26 +146,26 @@ public class Boss_Sheep : BossBase
     /// </summary>
     public int RandPattenValue()
     {
-        int temp1 = 0;
-        for (int i = 0; i < pattenOp.Length; i++) { temp1 += pattenOp[i]; }
+        int total = 0;
+        for (int i = 0; i < pattenOp.Length; i++) { total += pattenOp[i]; }
 
-        int temp2, temp3;
-        temp2 = 0; temp3 = 0;
-        temp2 = Random.Range(1, temp1 + 1);
+        int rand, result;
+        rand = 0; result = 0;
+        rand = Random.Range(1, total + 1);
 
         for (int i = 0; i < pattenOp.Length; i++)
         {
             if (pattenOp[i] > 0)
             {
-                if (temp2 <= pattenOp[i])
+                if (rand <= pattenOp[i])
                 {
-                    temp3 = i;
+                    result = i;
                     break;
                 }
-                else { temp2 -= pattenOp[i]; }
+                else { rand -= pattenOp[i]; }
             }
         }
-        return temp3;
+        return result;
     }
 
     public void JumpAttack(bool on) { jump.gameObject.SetActive(on); }
@@ -179,7 +179,7 @@ public class Boss_Sheep : BossBase
             #region 바닥과 상호작용할때
             // Any of these tags or layers 8 and 14 count as ground. Landing runs once per jump
             // because jumping is then cleared.
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == 8 || collision.gameObject.layer == 14)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ)
             {
                 if (jumping != 0)
                 {
@@ -215,7 +215,7 @@ public class Boss_Sheep : BossBase
                     // Bullet damage is scaled to 10% against this boss.
                     SetDamage(damage, damage.GetDamage(true) * 0.1f, collision.transform.right, collision.ClosestPoint(collision.transform.position), false);
                     BeShotEffect(collision.transform.position, 1f);
-                    if (collision.gameObject.layer != 19)
+                    if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     {
                         collision.gameObject.SetActive(false);
                     }
