@@ -31,7 +31,7 @@ public class Barrier : OBJFunction
         if (other.CompareTag("Bullet") && teamNum == 1)
         {
             hp -= other.GetComponent<AttackDamage>().GetDamage(false);
-            if (other.gameObject.layer != 19)
+            if (other.gameObject.layer != (int)LayerNumber.Skilles)
             {
                 other.gameObject.SetActive(false);
             }
@@ -47,7 +47,7 @@ public class Barrier : OBJFunction
         if (other.CompareTag("EnemyBullet") && teamNum == 0)
         {
             hp -= other.GetComponent<AttackDamage>().GetDamage(false);
-            if (other.gameObject.layer != 19)
+            if (other.gameObject.layer != (int)LayerNumber.Skilles)
             {
                 other.gameObject.SetActive(false);
             }

@@ -257,7 +257,7 @@ public class BigEnemy : EnemyBase
 			}
 
 
-			if (collision.CompareTag("BOOMOBJ") || collision.gameObject.layer == 17)
+			if (collision.CompareTag("BOOMOBJ") || collision.gameObject.layer == (int)LayerNumber.BossAttack)
 			{
 				if (!GetDie() && hp > 0)
 				{

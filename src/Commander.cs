@@ -349,7 +349,7 @@ public class Commander : PlayerBase
     //오브젝트 데미지
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if(collision.gameObject.layer == 14)
+        if(collision.gameObject.layer == (int)LayerNumber.OBJ)
         {
             // Objects on this layer hurt only when they hit with more than 2 units per second of
             // horizontal relative speed.
@@ -370,7 +370,7 @@ public class Commander : PlayerBase
             // Enemy bombs, layer-17 hits and objects tagged BOOMOBJ apply damage and a super
             // knockback, but only while damage checks are on.
             if (collision.gameObject.name == "BOOM" && collision.transform.CompareTag("EnemyBullet") ||
-            (collision.gameObject.layer == 17 || collision.CompareTag("BOOMOBJ")) && !GetDie())//보스 분신 폭발에도 얻어맞아야함
+            (collision.gameObject.layer == (int)LayerNumber.BossAttack || collision.CompareTag("BOOMOBJ")) && !GetDie())//보스 분신 폭발에도 얻어맞아야함
             {
                 CommanderVoiceSound("_damage");
                 SetState((int)CurrentState.BESHOT);

@@ -236,7 +236,7 @@ public class Enemy : EnemyBase
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D collision)
 	{
-		if (collision.gameObject.layer == 14)
+		if (collision.gameObject.layer == (int)LayerNumber.OBJ)
 		{
 			if (collision.relativeVelocity.x > 2 || collision.relativeVelocity.x < -2)
 			{
@@ -260,7 +260,7 @@ public class Enemy : EnemyBase
 			// A bullet named BOOM always counts; BOOMOBJ and layer 17 skip dead enemies and
 			// BIGTONY.
 			if ((collision.gameObject.name == "BOOM") && collision.transform.CompareTag("Bullet") ||
-				( (collision.CompareTag("BOOMOBJ") || collision.gameObject.layer == 17)
+				( (collision.CompareTag("BOOMOBJ") || collision.gameObject.layer == (int)LayerNumber.BossAttack)
 				&& (!GetDie() && characterType != CharacterType.BIGTONY)))
 			{
 				if (hp > 0)

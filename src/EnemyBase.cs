@@ -54,7 +54,7 @@ public class EnemyBase : AIFunction
                 KnockBack(collision.transform, (float)playerDamage);
                 // Bullets on layer 19 stay active after the hit, every other bullet is switched
                 // off.
-                if (collision.gameObject.layer != 19)
+                if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     collision.gameObject.SetActive(false);
 
 

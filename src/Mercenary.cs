@@ -326,7 +326,7 @@ public class Mercenary : PlayerBase
 			return;
 		}
 		// With GetDamageCheck false, as during BeShot and Die, these hits are ignored entirely.
-		if ((collision.gameObject.name == "BOOM" && collision.transform.CompareTag("EnemyBullet")) || collision.gameObject.layer == 17 || collision.CompareTag("BOOMOBJ"))
+		if ((collision.gameObject.name == "BOOM" && collision.transform.CompareTag("EnemyBullet")) || collision.gameObject.layer == (int)LayerNumber.BossAttack || collision.CompareTag("BOOMOBJ"))
 		{
 			if (!this.GetDie())
 			{
@@ -342,7 +342,7 @@ public class Mercenary : PlayerBase
 	{
 		// Layer 14 objects hurt only when they strike at more than 2 units per second
 		// horizontally.
-		if (collision.gameObject.layer == 14 && (collision.relativeVelocity.x > 2f || collision.relativeVelocity.x < -2f))
+		if (collision.gameObject.layer == (int)LayerNumber.OBJ && (collision.relativeVelocity.x > 2f || collision.relativeVelocity.x < -2f))
 		{
 			this.DamageCheck(-collision.gameObject.GetComponent<OBJFunction>().GetDamage(), this.transform.position);
 		}

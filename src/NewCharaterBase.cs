@@ -888,7 +888,7 @@ public class NewCharaterBase : UnitBase
         // the foot passes through a thin platform.
         maxDistance = Rigid2D.velocity.y * Time.deltaTime * -1;
         colSize = _capsuleCollider2D.size;
-        RaycastHit2D rayHit = Physics2D.CapsuleCast(foot.position, colSize, CapsuleDirection2D.Horizontal, 0, Vector2.down, maxDistance, 256);
+        RaycastHit2D rayHit = Physics2D.CapsuleCast(foot.position, colSize, CapsuleDirection2D.Horizontal, 0, Vector2.down, maxDistance, groundLayer);
 
         if (rayHit.transform != null)
         {
