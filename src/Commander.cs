@@ -228,7 +228,7 @@ public class Commander : PlayerBase
         unit.CommanderVoiceSound("_bound");
         SetDamageCheck(false);
         Ani.SetBool("Death", true);
-        SetState(3);
+        SetState((int)CurrentState.DIE);
         SetDir(Vector3.right);//우측방향으로 되돌림
         SetDirAni();
         // The life item is dropped where the unit died, and the body collider is disabled so

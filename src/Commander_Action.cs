@@ -69,7 +69,7 @@ public class Commander_Action
 			// state machine leaves Wait.
 			if (this.delay > 2f)
 			{
-				obj.SetState(0);
+				obj.SetState((int)CurrentState.IDLE);
 				obj.playOn = true;
 			}
 		}
@@ -92,12 +92,12 @@ public class Commander_Action
 			// target is in view.
 			if (obj.GetDir().x != 0f || obj.GetDir().y != 0f)
 			{
-				obj.SetState(1);
+				obj.SetState((int)CurrentState.RUN);
 				return;
 			}
 			if (obj.TargetOn())
 			{
-				obj.SetState(2);
+				obj.SetState((int)CurrentState.SHOOT);
 			}
 		}
 
@@ -123,13 +123,13 @@ public class Commander_Action
 			// do not override it.
 			if (obj.TargetOn())
 			{
-				obj.SetState(2);
+				obj.SetState((int)CurrentState.SHOOT);
 				return;
 			}
 			obj.Movement();
 			if (obj.GetDir().x == 0f && obj.GetDir().y == 0f)
 			{
-				obj.SetState(0);
+				obj.SetState((int)CurrentState.IDLE);
 				return;
 			}
 			// Only a change of horizontal sign re-flips the sprite; vertical changes leave the
@@ -184,7 +184,7 @@ public class Commander_Action
 			// the direction is zero.
 			if (!obj.TargetOn())
 			{
-				obj.SetState(1);
+				obj.SetState((int)CurrentState.RUN);
 			}
 			else if (this.dir.x != obj.GetDir().x)
 			{
@@ -324,7 +324,7 @@ public class Commander_Action
 			if ((obj.jumping == 0 || this.delay > 3f) && (double)this.delay + 3.0 > 3.2999999523162842)
 			{
 				obj.Ani.SetBool("BeShot", false);
-				obj.SetState(0);
+				obj.SetState((int)CurrentState.IDLE);
 				this.delay = 0f;
 				// Restores the foot collider that may have been made a trigger during a
 				// drop-through.

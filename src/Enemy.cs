@@ -138,23 +138,23 @@ public class Enemy : EnemyBase
 
 		switch (state)
 		{
-			case 0:
+			case (int)CurrentState.IDLE:
 				currentState = CurrentState.IDLE;
 				FSM().ChangeState(Action().IDLE());
 				break;
-			case 1:
+			case (int)CurrentState.RUN:
 				currentState = CurrentState.RUN;
 				FSM().ChangeState(Action().RUN());
 				break;
-			case 2:
+			case (int)CurrentState.SHOOT:
 				currentState = CurrentState.SHOOT;
 				FSM().ChangeState(Action().SHOOT());
 				break;
-			case 3:
+			case (int)CurrentState.DIE:
 				currentState = CurrentState.DIE;
 				FSM().ChangeState(Action().DIE());
 				break;
-			case 4:
+			case (int)CurrentState.BESHOT:
 				currentState = CurrentState.BESHOT;
 				FSM().ChangeState(Action().BESHOT());
 				break;

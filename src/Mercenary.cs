@@ -152,7 +152,7 @@ public class Mercenary : PlayerBase
 		this.SetDamageCheck(false);
 		this.Ani.SetBool("Death", true);
 		this.lifeObj.gameObject.SetActive(false);
-		this.SetState(3);
+		this.SetState((int)CurrentState.DIE);
 		this.Bar.gameObject.SetActive(false);
 		this.safeLife.CreateLife(this, this.transform.position);
 		this.BCol().enabled = false;
@@ -181,23 +181,23 @@ public class Mercenary : PlayerBase
 		base.SetState(state);
 		switch (state)
 		{
-		case 0:
+		case (int)CurrentState.IDLE:
 			this.currentState = CurrentState.IDLE;
 			this.FSM().ChangeState(this.Action().IDLE());
 			return;
-		case 1:
+		case (int)CurrentState.RUN:
 			this.currentState = CurrentState.RUN;
 			this.FSM().ChangeState(this.Action().RUN());
 			return;
-		case 2:
+		case (int)CurrentState.SHOOT:
 			this.currentState = CurrentState.SHOOT;
 			this.FSM().ChangeState(this.Action().SHOOT());
 			return;
-		case 3:
+		case (int)CurrentState.DIE:
 			this.currentState = CurrentState.DIE;
 			this.FSM().ChangeState(this.Action().DIE());
 			return;
-		case 4:
+		case (int)CurrentState.BESHOT:
 			this.currentState = CurrentState.BESHOT;
 			this.FSM().ChangeState(this.Action().BESHOT());
 			return;
@@ -310,7 +310,7 @@ public class Mercenary : PlayerBase
 
 	public void SetRevive()
 	{
-		this.SetState(0);
+		this.SetState((int)CurrentState.IDLE);
 		this.lifeObj.gameObject.SetActive(true);
 		this.SetDamageCheck(true);
 		this.BCol().enabled = true;
@@ -332,7 +332,7 @@ public class Mercenary : PlayerBase
 			{
 				this.enemyDamage = collision.gameObject.GetComponent<AttackDamage>().GetDamage(false);
 				this.DamageCheck(-this.enemyDamage, collision.ClosestPoint(this.transform.position));
-				this.SetState(4);
+				this.SetState((int)CurrentState.BESHOT);
 				this.SuperKnockBack(collision.transform, collision.gameObject.GetComponent<AttackDamage>().GetKnockBackValue());
 			}
 		}

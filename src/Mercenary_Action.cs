@@ -66,7 +66,7 @@ public class Mercenary_Action
 			this.delay += Time.deltaTime;
 			if (this.delay > 2f)
 			{
-				obj.SetState(0);
+				obj.SetState((int)CurrentState.IDLE);
 				obj.playOn = true;
 			}
 		}
@@ -81,19 +81,19 @@ public class Mercenary_Action
 		public override void Start(Mercenary obj)
 		{
 			obj.Ani.SetBool("Run", false);
-			obj.SetCurrentState(0);
+			obj.SetCurrentState((int)CurrentState.IDLE);
 		}
 
 		public override void Update(Mercenary obj)
 		{
 			if (obj.GetDir().x != 0f || obj.GetDir().y != 0f)
 			{
-				obj.SetState(1);
+				obj.SetState((int)CurrentState.RUN);
 				return;
 			}
 			if (obj.TargetOn())
 			{
-				obj.SetState(2);
+				obj.SetState((int)CurrentState.SHOOT);
 			}
 		}
 
@@ -109,7 +109,7 @@ public class Mercenary_Action
 		public override void Start(Mercenary obj)
 		{
 			obj.SetDirAni();
-			obj.SetCurrentState(1);
+			obj.SetCurrentState((int)CurrentState.RUN);
 			obj.Ani.SetBool("Run", true);
 		}
 
@@ -118,7 +118,7 @@ public class Mercenary_Action
 			// No return after switching: Movement still runs this frame with the new state active.
 			if (obj.TargetOn())
 			{
-				obj.SetState(2);
+				obj.SetState((int)CurrentState.SHOOT);
 			}
 			// Run never returns to Idle on its own; ReSetBestPlayerPosition zeroing dir does not
 			// end it.
@@ -139,7 +139,7 @@ public class Mercenary_Action
 		public override void Start(Mercenary obj)
 		{
 			this.delay = obj.Data.attackSpeed;
-			obj.SetCurrentState(2);
+			obj.SetCurrentState((int)CurrentState.SHOOT);
 		}
 
 		public override void Update(Mercenary obj)
@@ -167,7 +167,7 @@ public class Mercenary_Action
 			// shoot on the same frame.
 			if (!obj.TargetOn())
 			{
-				obj.SetState(1);
+				obj.SetState((int)CurrentState.RUN);
 			}
 			if (obj.TargetDis() && obj.GetBulletCount() > 0)
 			{
@@ -288,7 +288,7 @@ public class Mercenary_Action
 			if ((obj.jumping == 0 || this.delay > 3f) && (double)this.delay + 3.0 > 3.2999999523162842)
 			{
 				obj.Ani.SetBool("BeShot", false);
-				obj.SetState(0);
+				obj.SetState((int)CurrentState.IDLE);
 				this.delay = 0f;
 				obj.FCCol().isTrigger = false;
 			}
