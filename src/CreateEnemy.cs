@@ -15,7 +15,7 @@ public class CreateEnemy : MonoBehaviour
         // Half-width of the spawn area in world units; a worldSize of 2000 gives 10.
         size = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].worldSize * 0.005f;
         // These mission types use half the spawn width.
-        if (Singleton<GameInfo>._instence.missionInfo[0] == 2 || Singleton<GameInfo>._instence.missionInfo[0] == 3 || Singleton<GameInfo>._instence.missionInfo[0] == 4 || Singleton<GameInfo>._instence.missionInfo[0] == 8)
+        if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
             size *= 0.5f;
     }
     public void CreatreEnemyC(int c, float level, int[] arr)

@@ -104,7 +104,7 @@ public class EnemyBase : AIFunction
 
             // Character types 12 to 17 make the first adversary call a line when they die: a boast
             // if the player made the kill, praise if a commander or mercenary did.
-            if(hp <= 0 && (int)characterType >= 12 && (int)characterType <= 17)
+            if(hp <= 0 && characterType >= CharacterType.TONY && characterType <= CharacterType.ALLICE)
             {
                 
                 if (atk.GetOwner().tag == "Player")

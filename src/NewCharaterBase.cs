@@ -724,7 +724,7 @@ public class NewCharaterBase : UnitBase
     {
         // Skills fire only from state 0, meaning ready. Each case sets -1 to start the cooldown, 1
         // for an ongoing rush, or 4 for ongoing invincibility.
-        if (skilleState == 0 || (12 == unitData.skilleType && skilleState == 0))
+        if (skilleState == 0 || ((int)TypeOfSkille.M_TELEPORT == unitData.skilleType && skilleState == 0))
         {
             switch ((TypeOfSkille)unitData.skilleType)
             {
@@ -871,7 +871,7 @@ public class NewCharaterBase : UnitBase
             }
         }
 
-        if (unitData.skilleType == 12)
+        if (unitData.skilleType == (int)TypeOfSkille.M_TELEPORT)
         {
             activeSkilleDelay += Time.deltaTime;
         }
