@@ -235,7 +235,7 @@ public class Commander_Action
 			obj.Ani.SetBool("Run", false);
 			obj.Ani.SetBool("Death", true);
 			SingletonOBJ<SoundSystem>._instence.PlayEffectSound(obj.gender + UnityEngine.Random.Range(1, 3).ToString(), obj.transform);
-			this.dieTime = (float)obj.reviveTime;
+			this.dieTime = obj.reviveTime;
 			obj.SetImportantPlayer(Singleton<UnitManager>._instence.GetClosePlayerObject(obj));
 			// A downed Commander crawls at one fifth of normal speed; End restores the 0.02
 			// factor.

@@ -51,7 +51,7 @@ public class EnemyBase : AIFunction
                 // Damage is passed negative so DamageCheck lowers hp; heals below pass the
                 // positive value.
                 DamageCheck(-playerDamage,collision.contacts[0].point);
-                KnockBack(collision.transform, (float)playerDamage);
+                KnockBack(collision.transform, playerDamage);
                 // Bullets on layer 19 stay active after the hit, every other bullet is switched
                 // off.
                 if (collision.gameObject.layer != (int)LayerNumber.Skilles)
@@ -95,7 +95,7 @@ public class EnemyBase : AIFunction
             playerDamage = atk.GetDamage();
 
 
-            KnockBack(collision.transform, (float)playerDamage);
+            KnockBack(collision.transform, playerDamage);
             DamageCheck(-playerDamage, collision.ClosestPoint(transform.position));
 
             if (myNumber == 10)

@@ -62,7 +62,7 @@ public class MercenaryPool : MonoBehaviour
         Singleton<UnitManager>._instence.character.Add(m);
         m.SetManager(playersManager, c);
         c++;
-        playersManager.squds.Add((NewCharaterBase)m);
+        playersManager.squds.Add(m);
 
         // Push_Mercenary deactivates the object, so it must be reactivated below before data and
         // level are applied.
@@ -74,7 +74,7 @@ public class MercenaryPool : MonoBehaviour
         m.SetIngameHp(_ingameHpbar);
         // msCount % 2 picks one of two name lists, so odd and even counts draw names from
         // different sets.
-        m.myName = Singleton<LanguageManager>._instence.GetNames((int)(Singleton<UserData>._instence.customerData.msData[num].msCount % 2), Singleton<UserData>._instence.customerData.msData[num].nameNumber);
+        m.myName = Singleton<LanguageManager>._instence.GetNames(Singleton<UserData>._instence.customerData.msData[num].msCount % 2, Singleton<UserData>._instence.customerData.msData[num].nameNumber);
 
         createPt.x -= 0.03f;
     }

@@ -204,7 +204,7 @@ public class Mercenary_Action
 			obj.Ani.SetBool("Run", false);
 			obj.Ani.SetBool("Death", true);
 			SingletonOBJ<SoundSystem>._instence.PlayEffectSound(obj.gender + UnityEngine.Random.Range(1, 3).ToString(), obj.transform);
-			this.dieTime = (float)obj.reviveTime;
+			this.dieTime = obj.reviveTime;
 			obj.SetImportantPlayer(Singleton<UnitManager>._instence.GetClosePlayerObject(obj));
 			obj.MoveSpeed = obj.Data.moveSpeed * 0.02f * 0.2f;
 		}

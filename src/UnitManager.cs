@@ -86,6 +86,6 @@ public class UnitManager : Singleton<UnitManager>
         }
 
         // The cast throws when the chosen unit is not a NewCharaterBase.
-        return (NewCharaterBase)(object)players[n];
+        return (NewCharaterBase)players[n];
     }
 }
