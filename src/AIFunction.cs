@@ -64,7 +64,7 @@ public class AIFunction : NewCharaterBase
     /// </summary>
     public void FIndEnemy(LayerMask charLayer)
     {
-        int k = 0;
+        int inRangeCount = 0;
         lookDis = -1;
         viewDis = Data.bulletDistance * 0.01f * 1.3f + 1f;
      
@@ -74,7 +74,7 @@ public class AIFunction : NewCharaterBase
                 if (Vector2.Distance(adversary[i].transform.position, transform.position) < viewDis)
                 {
 
-                    k++;
+                    inRangeCount++;
                     targetDis = Mathf.Abs(adversary[i].transform.position.x - transform.position.x);
 
                     if (targetDis < lookDis || lookDis == -1)
@@ -91,7 +91,7 @@ public class AIFunction : NewCharaterBase
         }
 
         // The target is dropped only when nobody is in range and none is currently held.
-        if (k == 0 && !targetCheck)
+        if (inRangeCount == 0 && !targetCheck)
         {
             SetTargetOn(false);
         }
@@ -112,8 +112,8 @@ public class AIFunction : NewCharaterBase
         foreach (Transform item in schanzes)
         {
             // Only cover ahead along transform.right is considered.
-            dot2 = Vector2.Dot((item.position - transform.position).normalized, transform.right);
-            if (dot2 > 0)
+            schanzeDot = Vector2.Dot((item.position - transform.position).normalized, transform.right);
+            if (schanzeDot > 0)
             {
                 if (item.transform.CompareTag("Schanze"))
                 {
@@ -258,7 +258,7 @@ public class AIFunction : NewCharaterBase
     }
 
 
-    private float dot2;
+    private float schanzeDot;
     public float dot3;
     /// <summary>
     /// In range means inside the view cone (dot above innerVector) and within bullet range on x; a
@@ -297,9 +297,9 @@ public class AIFunction : NewCharaterBase
 
     /// <summary>
     /// Stops on reaching the chosen spot and resumes the old direction once it is more than 0.01
-    /// away; with e set, about 19 percent of repicks stand still.
+    /// away; with mayStandStill set, about 19 percent of repicks stand still.
     /// </summary>
-    public void ReSetBestAttackPosition(bool e = false)
+    public void ReSetBestAttackPosition(bool mayStandStill = false)
     {
         //적 사거리 IF문
         if (GetBestPosition() < 0.01f && dir.x != 0)//적과 사거리가 0.01보다 작고 움직이고 있을 시
@@ -317,7 +317,7 @@ public class AIFunction : NewCharaterBase
         {
             SetBestAttackPosition();
             randTime = 0;
-            if(e)
+            if(mayStandStill)
             {
                 if(80 < Random.Range(1,100))
                 {

@@ -7,26 +7,26 @@ public class AttackDamage : MonoBehaviour {
 	public bool attackAttribute;
 	private float knockBackValue;
 
-	public void SetDamage(UnitBase obj, float _m, float _n)
+	public void SetDamage(UnitBase obj, float _maxDamage, float _minDamage)
     {
         gunOwner = obj;
-        maxDamage = _m;
-        minDamage = _n;
+        maxDamage = _maxDamage;
+        minDamage = _minDamage;
     }
-    public void SetDamage(float _d)
+    public void SetDamage(float _damage)
     {
-        maxDamage = _d;
-        minDamage = _d;
+        maxDamage = _damage;
+        minDamage = _damage;
     }
 
 	public float GetDamage(bool on = true)
 	{
-        float r = Random.Range(minDamage, maxDamage);
+        float damage = Random.Range(minDamage, maxDamage);
         if (on)
         {
-            gunOwner.accumulationDamage += r;
+            gunOwner.accumulationDamage += damage;
         }
-		return r;
+		return damage;
 	}
 
 	public float GetMinDamage()

@@ -251,10 +251,10 @@ public class NewCharaterBase : UnitBase
 
 
     }
-    public void SetAttackElement(GunLocker g, SkilleZip s)
+    public void SetAttackElement(GunLocker _gunLocker, SkilleZip _skilleZip)
     {
-        gunLocker = g;
-        skilleZip = s;
+        gunLocker = _gunLocker;
+        skilleZip = _skilleZip;
     }
 
     public void SetGaugeImage(Transform hpBarImage)
@@ -474,7 +474,7 @@ public class NewCharaterBase : UnitBase
         Rigid2D.AddForce(collision.transform.right * (((unitDamage) / (unitDamage + unitData.maxHp)) * 15 + 3), ForceMode2D.Impulse);
     }
 
-    public void SuperKnockBack(Transform collision, float d)
+    public void SuperKnockBack(Transform collision, float knockBackValue)
     {
         // The foot collider becomes a trigger so the launched body passes through platforms.
         // Commander.FixedUpdate turns it solid again once the body is falling, except while in
@@ -484,7 +484,7 @@ public class NewCharaterBase : UnitBase
         // The x component is the horizontal part of the unit vector pointing away from the hit
         // source. Its y component is always 1.
         power.Set((transform.position - collision.transform.position).normalized.x, Random.Range(1f, 1f));
-        Rigid2D.AddForce(power * Random.Range(16, 18) * d, ForceMode2D.Impulse);
+        Rigid2D.AddForce(power * Random.Range(16, 18) * knockBackValue, ForceMode2D.Impulse);
         jumping = 3;
     }
 

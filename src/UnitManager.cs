@@ -68,7 +68,7 @@ public class UnitManager : Singleton<UnitManager>
     /// </summary>
     public NewCharaterBase GetClosePlayerObject(UnitBase unitBase)
     {
-        int n = 0;
+        int closestIndex = 0;
         float distance = 100.0f;
 
         for (int i = 0; i < players.Count; i++)
@@ -80,12 +80,12 @@ public class UnitManager : Singleton<UnitManager>
                 if (_distance < distance && players[i].Life.activeSelf && !players[i].rescueOn)
                 {
                     distance = _distance;
-                    n = i;
+                    closestIndex = i;
                 }
             }
         }
 
         // The cast throws when the chosen unit is not a NewCharaterBase.
-        return (NewCharaterBase)players[n];
+        return (NewCharaterBase)players[closestIndex];
     }
 }
