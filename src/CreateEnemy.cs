@@ -18,19 +18,19 @@ public class CreateEnemy : MonoBehaviour
         if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
             size *= 0.5f;
     }
-    public void CreatreEnemyC(int c, float level, int[] arr)
+    public void CreatreEnemyC(int commanderCount, float level, int[] commanderIndexes)
     {
         // The pool is grown by the requested count before popping, so each spawn call has an
         // object to take.
-        enemyPool.Enemy_CreateC(c, arr);
-        for (int i = 0; i < c; i++)
+        enemyPool.Enemy_CreateC(commanderCount, commanderIndexes);
+        for (int i = 0; i < commanderCount; i++)
             SpawnEnemyCommander(level);
     }
 
-    public void CreatreEnemyM(int m, float level)
+    public void CreatreEnemyM(int enemyCount, float level)
     {
-        enemyPool.Enemy_CreateM(m);
-        for (int i = 0; i < m; i++)
+        enemyPool.Enemy_CreateM(enemyCount);
+        for (int i = 0; i < enemyCount; i++)
             SpawnEnemy(level);
     }
     private void SpawnEnemy(float level, bool play = false)
@@ -106,10 +106,10 @@ public class CreateEnemy : MonoBehaviour
         enemy.playGame = play;
     }
 
-    public void MainEnemyM(int m, float level)
+    public void MainEnemyM(int enemyCount, float level)
     {
-        enemyPool.Enemy_CreateM(m);
-        for (int i = 0; i < m; i++)
+        enemyPool.Enemy_CreateM(enemyCount);
+        for (int i = 0; i < enemyCount; i++)
             MainEnemy(level);
     }
     /// <summary>

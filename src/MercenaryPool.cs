@@ -29,12 +29,12 @@ public class MercenaryPool : MonoBehaviour
     /// Running index handed to SetManager, so each squad member created here gets the next number
     /// in creation order.
     /// </summary>
-    int c;
+    int nextNumber;
 
     private void Awake()
     {
         mercenary_case = new List<Mercenary>();
-        c = 0;
+        nextNumber = 0;
     }
 
     public SafeLife safeLife;
@@ -45,23 +45,23 @@ public class MercenaryPool : MonoBehaviour
     /// Hires a soldier from the player's saved data; num indexes msData for level and name, type
     /// indexes obj_mercenary.
     /// </summary>
-    public void Mercenary_Create(int type, Transform t, List<UnitBase> p, int num, PlayersManager playersManager, Image _ingameHpbar)
+    public void Mercenary_Create(int type, Transform parent, List<UnitBase> players, int num, PlayersManager playersManager, Image _ingameHpbar)
     {
         if (mercenary_case == null)
         {
             mercenary_case = new List<Mercenary>();
         }
-        Mercenary m = Instantiate<Mercenary>(obj_mercenary[type], t);
+        Mercenary m = Instantiate<Mercenary>(obj_mercenary[type], parent);
         // createPt moves 0.03 left after each creation, so the third soldier is placed 0.06 left
         // of its parent's origin and the units don't stack exactly.
         m.transform.position += createPt;
         m.SetAttackElement(gunLocker, skilleZip);
         m.SetGaugeImage(Instantiate<Transform>(barImage, hpCanvas));
         m.safeLife = safeLife;
-        p.Add(m);
+        players.Add(m);
         Singleton<UnitManager>._instence.character.Add(m);
-        m.SetManager(playersManager, c);
-        c++;
+        m.SetManager(playersManager, nextNumber);
+        nextNumber++;
         playersManager.squds.Add(m);
 
         // Push_Mercenary deactivates the object, so it must be reactivated below before data and
@@ -83,21 +83,21 @@ public class MercenaryPool : MonoBehaviour
     /// Creates a soldier at a fixed point for a rescue mission; it goes into rescueMember and
     /// starts with playGame already set.
     /// </summary>
-    public void RescueMercenary_Create(int type, Transform t, List<UnitBase> p, Vector3 pt,int level, PlayersManager playersManager)
+    public void RescueMercenary_Create(int type, Transform parent, List<UnitBase> players, Vector3 pt,int level, PlayersManager playersManager)
     {
         if (mercenary_case == null)
         {
             mercenary_case = new List<Mercenary>();
         }
-        Mercenary m = Instantiate<Mercenary>(obj_mercenary[type], t);
+        Mercenary m = Instantiate<Mercenary>(obj_mercenary[type], parent);
         Singleton<UnitManager>._instence.rescueMember.Add(m);
         m.SetAttackElement(gunLocker, skilleZip);
         m.safeLife = safeLife;
         m.SetGaugeImage(Instantiate<Transform>(barImage, hpCanvas));
-        p.Add(m);
+        players.Add(m);
         Singleton<UnitManager>._instence.character.Add(m);
-        m.SetManager(playersManager, c);
-        c++;
+        m.SetManager(playersManager, nextNumber);
+        nextNumber++;
 
         Push_Mercenary(m);
         m.SetAdversary(Singleton<UnitManager>._instence.enemys);
@@ -136,21 +136,21 @@ public class MercenaryPool : MonoBehaviour
     
     /// <summary>
     /// Creates a soldier with near-endless health and 1 to 3 damage; it gets no manager, safeLife
-    /// or level, though it still uses up an index from c.
+    /// or level, though it still uses up an index from nextNumber.
     /// </summary>
-    public void MainCreate(int type, Transform t, List<UnitBase> p, Vector3 pt)
+    public void MainCreate(int type, Transform parent, List<UnitBase> players, Vector3 pt)
     {
         if (mercenary_case == null)
         {
             mercenary_case = new List<Mercenary>();
         }
-        Mercenary m = Instantiate<Mercenary>(obj_mercenary[type], t);
+        Mercenary m = Instantiate<Mercenary>(obj_mercenary[type], parent);
         m.transform.position += createPt + pt;
         m.SetAttackElement(gunLocker, skilleZip);
         m.SetGaugeImage(Instantiate<Transform>(barImage, hpCanvas));
-        p.Add(m);
+        players.Add(m);
         Singleton<UnitManager>._instence.character.Add(m);
-        c++;
+        nextNumber++;
 
         Push_Mercenary(m);
         m.SetAdversary(Singleton<UnitManager>._instence.enemys);
