@@ -26,8 +26,8 @@ public class MiniBoss : MonoBehaviour
 
     BoxCollider2D boxCollider2D;
 
-    float x;
-    float y;
+    float speedX;
+    float speedY;
 
     //걸린시간
     float delay;
@@ -146,9 +146,9 @@ public class MiniBoss : MonoBehaviour
 
     /// <summary>
     /// Works out the jump so the arc peaks maxHeight above the start speedTime seconds after
-    /// take-off. With height 2 and speedTime 1, g = 4 and the initial vertical speed y = 4. endTime
-    /// is the later root of y*t - g*t*t/2 = target.y - start.y. For a level landing that is 2 s, so
-    /// x covers the horizontal gap in that time.
+    /// take-off. With height 2 and speedTime 1, g = 4 and the initial vertical speed speedY = 4. endTime
+    /// is the later root of speedY*t - g*t*t/2 = target.y - start.y. For a level landing that is 2 s, so
+    /// speedX covers the horizontal gap in that time.
     /// </summary>
     public void SetPosition()
     {
@@ -156,13 +156,13 @@ public class MiniBoss : MonoBehaviour
 
         height = maxHeight;
         g = 2 * height / (speedTime * speedTime);
-        y = Mathf.Sqrt(2 * g * height);
-        float temp1 = -2 * y;
+        speedY = Mathf.Sqrt(2 * g * height);
+        float temp1 = -2 * speedY;
         float temp2 = 2 * (target.y - currentPosition.y);
         // If the target is higher than the peak the square root gets a negative argument and
         // endTime becomes NaN.
         endTime = (-temp1 + Mathf.Sqrt((temp1 * temp1) - 4 * g * temp2)) / (2 * g);
-        x = -(currentPosition.x - target.x) / endTime;
+        speedX = -(currentPosition.x - target.x) / endTime;
     }
 
     public void Movement()
@@ -177,7 +177,7 @@ public class MiniBoss : MonoBehaviour
             delay += Time.deltaTime;
             if (transform.position.y >= -100f)
             {
-                movement.Set(currentPosition.x + x * delay, currentPosition.y + y * delay - 0.5f * g * delay * delay, 0f);
+                movement.Set(currentPosition.x + speedX * delay, currentPosition.y + speedY * delay - 0.5f * g * delay * delay, 0f);
                 transform.position = movement;
             }
             // The foot is switched on only after the halfway point of the flight, which is past
