@@ -30,9 +30,7 @@ public class EnemyHpPool : MonoBehaviour
         // activates them.
         for (int i = 0; i < obj_size; i++)
         {
-            Image obj = Instantiate(obj_enemy);
-
-            Push_Enemy(obj);
+            Push_Enemy(Instantiate(obj_enemy));
         }
     }
 

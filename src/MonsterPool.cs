@@ -26,8 +26,7 @@ public class MonsterPool : MonoBehaviour {
     {
         for (int i = 0; i < miniboss_size; i++)
         {
-            MiniBoss new_minibossstar = Instantiate(obj_miniboss);
-            Push_Monster(new_minibossstar);
+            Push_Monster(Instantiate(obj_miniboss));
         }
     }
     //Push 넘겨준 MiniBoss를 List에 넣어줌.
