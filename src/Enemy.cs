@@ -138,23 +138,23 @@ public class Enemy : EnemyBase
 
 		switch (state)
 		{
-			case 0:
+			case (int)CurrentState.IDLE:
 				currentState = CurrentState.IDLE;
 				FSM().ChangeState(Action().IDLE());
 				break;
-			case 1:
+			case (int)CurrentState.RUN:
 				currentState = CurrentState.RUN;
 				FSM().ChangeState(Action().RUN());
 				break;
-			case 2:
+			case (int)CurrentState.SHOOT:
 				currentState = CurrentState.SHOOT;
 				FSM().ChangeState(Action().SHOOT());
 				break;
-			case 3:
+			case (int)CurrentState.DIE:
 				currentState = CurrentState.DIE;
 				FSM().ChangeState(Action().DIE());
 				break;
-			case 4:
+			case (int)CurrentState.BESHOT:
 				currentState = CurrentState.BESHOT;
 				FSM().ChangeState(Action().BESHOT());
 				break;
@@ -236,7 +236,7 @@ public class Enemy : EnemyBase
 	/// </summary>
 	void OnCollisionEnter2D(Collision2D collision)
 	{
-		if (collision.gameObject.layer == 14)
+		if (collision.gameObject.layer == (int)LayerNumber.OBJ)
 		{
 			if (collision.relativeVelocity.x > 2 || collision.relativeVelocity.x < -2)
 			{
@@ -260,7 +260,7 @@ public class Enemy : EnemyBase
 			// A bullet named BOOM always counts; BOOMOBJ and layer 17 skip dead enemies and
 			// BIGTONY.
 			if ((collision.gameObject.name == "BOOM") && collision.transform.CompareTag("Bullet") ||
-				( (collision.CompareTag("BOOMOBJ") || collision.gameObject.layer == 17)
+				( (collision.CompareTag("BOOMOBJ") || collision.gameObject.layer == (int)LayerNumber.BossAttack)
 				&& (!GetDie() && characterType != CharacterType.BIGTONY)))
 			{
 				if (hp > 0)

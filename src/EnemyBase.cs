@@ -51,10 +51,10 @@ public class EnemyBase : AIFunction
                 // Damage is passed negative so DamageCheck lowers hp; heals below pass the
                 // positive value.
                 DamageCheck(-playerDamage,collision.contacts[0].point);
-                KnockBack(collision.transform, (float)playerDamage);
+                KnockBack(collision.transform, playerDamage);
                 // Bullets on layer 19 stay active after the hit, every other bullet is switched
                 // off.
-                if (collision.gameObject.layer != 19)
+                if (collision.gameObject.layer != (int)LayerNumber.Skilles)
                     collision.gameObject.SetActive(false);
 
 
@@ -95,7 +95,7 @@ public class EnemyBase : AIFunction
             playerDamage = atk.GetDamage();
 
 
-            KnockBack(collision.transform, (float)playerDamage);
+            KnockBack(collision.transform, playerDamage);
             DamageCheck(-playerDamage, collision.ClosestPoint(transform.position));
 
             if (myNumber == 10)
@@ -104,7 +104,7 @@ public class EnemyBase : AIFunction
 
             // Character types 12 to 17 make the first adversary call a line when they die: a boast
             // if the player made the kill, praise if a commander or mercenary did.
-            if(hp <= 0 && (int)characterType >= 12 && (int)characterType <= 17)
+            if(hp <= 0 && characterType >= CharacterType.TONY && characterType <= CharacterType.ALLICE)
             {
                 
                 if (atk.GetOwner().tag == "Player")
