@@ -95,7 +95,7 @@ public class Boom : AttackDamage
     {
         // aaa is the tag passed to SetPosition; layers 14 and 15 also stop the bomb.
         if (collision.CompareTag("Ground") || collision.CompareTag(aaa) || collision.CompareTag("Boss")
-           || collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+           || collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
         {
             gameObject.SetActive(false);
         }

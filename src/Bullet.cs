@@ -57,11 +57,11 @@ public class Bullet : AttackDamage
         {
             case "Bullet":
                 aaa = "EnemyBullet";
-                aaaa = 10;
+                aaaa = (int)LayerNumber.Enemy;
                 break;
             case "EnemyBullet":
                 aaa = "Bullet";
-                aaaa = 9;
+                aaaa = (int)LayerNumber.Player;
                 break;
 
             default: break;
@@ -126,7 +126,7 @@ public class Bullet : AttackDamage
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Layer 14 stops bullets the same way ground does.
-        if (collision.CompareTag("Ground") || collision.gameObject.layer == 14)
+        if (collision.CompareTag("Ground") || collision.gameObject.layer == (int)LayerNumber.OBJ)
         {
             SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_GunHit" + soundName, transform.position);
             SetEffect();

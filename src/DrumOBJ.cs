@@ -44,7 +44,7 @@ public class DrumOBJ : OBJFunction
                 hp -= d;
                 KnockBack(other.transform, d);
                 // Bullets on layer 19 are not consumed by the barrel.
-                if (other.gameObject.layer != 19)
+                if (other.gameObject.layer != (int)LayerNumber.Skilles)
                     other.gameObject.SetActive(false);
                 // Damage that brings hp to exactly zero does not explode the barrel; it needs to
                 // go below zero.

@@ -15,14 +15,14 @@ public class Foot : MonoBehaviour
         // out layers 9 and 10.
         if(charOBj.jumping != 3){
             // Bullet-tagged objects never count as ground, even on a matching layer.
-            if ((collision.transform.CompareTag("Ground") || collision.gameObject.layer == 11 || collision.gameObject.layer == 8 || collision.gameObject.layer == 14|| collision.gameObject.layer == 9 || collision.gameObject.layer == 10) && (!collision.transform.CompareTag("Bullet")) && !collision.transform.CompareTag("EnemyBullet"))
+            if ((collision.transform.CompareTag("Ground") || collision.gameObject.layer == (int)LayerNumber.Head || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ|| collision.gameObject.layer == (int)LayerNumber.Player || collision.gameObject.layer == (int)LayerNumber.Enemy) && (!collision.transform.CompareTag("Bullet")) && !collision.transform.CompareTag("EnemyBullet"))
             {
                 charOBj.jumping = 0;
             }
         }else if(charOBj.jumping == 3)
         {
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == 11
-                || collision.gameObject.layer == 8 || collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Head
+                || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
             {
                 if (!collision.transform.CompareTag("Bullet") && !collision.transform.CompareTag("EnemyBullet"))
                 {
@@ -35,16 +35,16 @@ public class Foot : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if(charOBj.jumping != 3){
-            if ((collision.transform.CompareTag("Ground") || collision.gameObject.layer == 11 || collision.gameObject.layer == 8
-                 || collision.gameObject.layer == 9 || collision.gameObject.layer == 10 || collision.gameObject.layer == 14) && (charOBj.Rigid2D.velocity.y <= 0f &&  !collision.transform.CompareTag("Bullet"))
+            if ((collision.transform.CompareTag("Ground") || collision.gameObject.layer == (int)LayerNumber.Head || collision.gameObject.layer == (int)LayerNumber.Ground
+                 || collision.gameObject.layer == (int)LayerNumber.Player || collision.gameObject.layer == (int)LayerNumber.Enemy || collision.gameObject.layer == (int)LayerNumber.OBJ) && (charOBj.Rigid2D.velocity.y <= 0f &&  !collision.transform.CompareTag("Bullet"))
                     && !collision.transform.CompareTag("EnemyBullet"))
             {
                 charOBj.jumping = 0;
             }
         }else if(charOBj.jumping == 3)
         {
-            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == 11 
-            || collision.gameObject.layer == 8 || collision.gameObject.layer == 14 || collision.gameObject.layer == 15)
+            if (collision.transform.CompareTag("Ground") || collision.transform.CompareTag("Attribute") || collision.gameObject.layer == (int)LayerNumber.Head 
+            || collision.gameObject.layer == (int)LayerNumber.Ground || collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
             {
                 // State 3 allows a small upward speed of up to 1 when it lands.
                 if (charOBj.Rigid2D.velocity.y <= 1f && !collision.transform.CompareTag("Bullet") && !collision.transform.CompareTag("EnemyBullet"))

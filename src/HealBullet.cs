@@ -30,12 +30,12 @@ public class HealBullet : AttackDamage
 		if (_tag == "Bullet")
 		{
 			gameObject.tag = "Heal";
-			layer = 9;
+			layer = (int)LayerNumber.Player;
 		}
 		else if (_tag == "EnemyBullet")
 		{
 			gameObject.tag = "E_Heal";
-			layer = 10;
+			layer = (int)LayerNumber.Enemy;
 		}
 	}
 

@@ -9,26 +9,26 @@ public class IgnoreManager : MonoBehaviour
 	// Start is called before the first frame update
 	void Start()
 	{
-		Physics2D.IgnoreLayerCollision(21, 12);
-		Physics2D.IgnoreLayerCollision(21, 16);
-		Physics2D.IgnoreLayerCollision(21, 18);
-		Physics2D.IgnoreLayerCollision(21, 13);
-		Physics2D.IgnoreLayerCollision(11, 13);
-		Physics2D.IgnoreLayerCollision(11, 11);
-		Physics2D.IgnoreLayerCollision(12, 12);
-		Physics2D.IgnoreLayerCollision(11, 8);
-		Physics2D.IgnoreLayerCollision(12, 8);
-		Physics2D.IgnoreLayerCollision(12, 13);
-		Physics2D.IgnoreLayerCollision(12, 11);
-		Physics2D.IgnoreLayerCollision(13, 13);
-		Physics2D.IgnoreLayerCollision(13, 15);
-		Physics2D.IgnoreLayerCollision(11, 15);
-		Physics2D.IgnoreLayerCollision(12, 15);
-		Physics2D.IgnoreLayerCollision(11, 14);
-		Physics2D.IgnoreLayerCollision(19, 13);
-		Physics2D.IgnoreLayerCollision(19, 11);
-		Physics2D.IgnoreLayerCollision(19, 12);
-		Physics2D.IgnoreLayerCollision(19, 16);
-		Physics2D.IgnoreLayerCollision(19, 18);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Attack, (int)LayerNumber.Hand);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Attack, (int)LayerNumber.Boss);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Attack, (int)LayerNumber.BossFoot);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Attack, (int)LayerNumber.Foot);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Head, (int)LayerNumber.Foot);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Head, (int)LayerNumber.Head);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Hand, (int)LayerNumber.Hand);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Head, (int)LayerNumber.Ground);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Hand, (int)LayerNumber.Ground);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Hand, (int)LayerNumber.Foot);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Hand, (int)LayerNumber.Head);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Foot, (int)LayerNumber.Foot);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Foot, (int)LayerNumber.Shield);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Head, (int)LayerNumber.Shield);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Hand, (int)LayerNumber.Shield);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Head, (int)LayerNumber.OBJ);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Skilles, (int)LayerNumber.Foot);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Skilles, (int)LayerNumber.Head);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Skilles, (int)LayerNumber.Hand);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Skilles, (int)LayerNumber.Boss);
+		Physics2D.IgnoreLayerCollision((int)LayerNumber.Skilles, (int)LayerNumber.BossFoot);
 	}
 }

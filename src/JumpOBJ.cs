@@ -22,11 +22,11 @@ public class JumpOBJ : OBJFunction
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if(other.gameObject.layer == 10 || other.gameObject.layer == 9)
+        if(other.gameObject.layer == (int)LayerNumber.Enemy || other.gameObject.layer == (int)LayerNumber.Player)
         {
             // Only launches when the character's pivot is above this object's, so side contacts do
             // not bounce; bosses and layer 17 are excluded.
-            if (!other.transform.CompareTag("Boss") && other.gameObject.layer != 17 && other.transform.position.y > transform.position.y)
+            if (!other.transform.CompareTag("Boss") && other.gameObject.layer != (int)LayerNumber.BossAttack && other.transform.position.y > transform.position.y)
             {
                 NewCharaterBase charaterBase = other.transform.GetComponent<NewCharaterBase>();
 
@@ -47,7 +47,7 @@ public class JumpOBJ : OBJFunction
         {
             // Bullets on layer 19 stay active and keep flying through; all others are consumed on
             // hit.
-            if (other.gameObject.layer != 19) other.gameObject.SetActive(false);
+            if (other.gameObject.layer != (int)LayerNumber.Skilles) other.gameObject.SetActive(false);
             // Knockback uses this damage even when the obstacle cannot be destroyed.
             d = other.GetComponent<AttackDamage>().GetDamage(false);
             KnockBack(other.transform, d);
@@ -68,7 +68,7 @@ public class JumpOBJ : OBJFunction
 
     void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.layer == 10 || other.gameObject.layer == 9)
+        if (other.gameObject.layer == (int)LayerNumber.Enemy || other.gameObject.layer == (int)LayerNumber.Player)
         {
             if (!other.transform.CompareTag("Boss") && other.transform.position.y > transform.position.y)
             {

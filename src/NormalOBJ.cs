@@ -25,7 +25,7 @@ public class NormalOBJ : OBJFunction
         {
             
             // Bullets on layer 19 are not deactivated on hit, so they pass through the prop.
-            if(other.gameObject.layer != 19)
+            if(other.gameObject.layer != (int)LayerNumber.Skilles)
             {
                 other.gameObject.SetActive(false);
             }

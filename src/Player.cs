@@ -366,7 +366,7 @@ public class Player : NewCharaterBase
     void OnCollisionExit2D(Collision2D collision)
     {
         // Objects on layer 14 hurt only when they separate at a horizontal relative speed above 2.
-        if (collision.gameObject.layer == 14)
+        if (collision.gameObject.layer == (int)LayerNumber.OBJ)
         {
             if(collision.relativeVelocity.x  > 2f || collision.relativeVelocity.x < -2f)
             {
@@ -382,7 +382,7 @@ public class Player : NewCharaterBase
         {
             // Plain enemy bullets: any bullet except those named "BOOM" or on layer 17, and only
             // while the life object is shown, so a downed player is not hit.
-            if (collision.gameObject.name != "BOOM" && collision.CompareTag("EnemyBullet") && lifeObj.gameObject.activeSelf && collision.gameObject.layer != 17)
+            if (collision.gameObject.name != "BOOM" && collision.CompareTag("EnemyBullet") && lifeObj.gameObject.activeSelf && collision.gameObject.layer != (int)LayerNumber.BossAttack)
             {
                 enemyDamage = collision.GetComponent<AttackDamage>().GetDamage(true);
                 DamageCheck(-enemyDamage, collision.ClosestPoint(this.transform.position));
@@ -391,7 +391,7 @@ public class Player : NewCharaterBase
             }
             // Blasts, layer-17 hits and BOOMOBJ cause the knocked-back state and a stronger
             // knockback, and are skipped once the player is down.
-            if ((collision.gameObject.name == "BOOM" && collision.transform.CompareTag("EnemyBullet")) || collision.gameObject.layer == 17 || collision.CompareTag("BOOMOBJ"))
+            if ((collision.gameObject.name == "BOOM" && collision.transform.CompareTag("EnemyBullet")) || collision.gameObject.layer == (int)LayerNumber.BossAttack || collision.CompareTag("BOOMOBJ"))
             {
                 
                 if (!GetDie())

@@ -12,7 +12,7 @@ public class PlayerBase : AIFunction
     {
         if (GetDamageCheck())
         {
-            if (collision.gameObject.name != "BOOM" && collision.CompareTag("EnemyBullet") && lifeObj.gameObject.activeSelf && collision.gameObject.layer != 17)
+            if (collision.gameObject.name != "BOOM" && collision.CompareTag("EnemyBullet") && lifeObj.gameObject.activeSelf && collision.gameObject.layer != (int)LayerNumber.BossAttack)
             {
                 enemyDamage = collision.GetComponent<AttackDamage>().GetDamage(true);
                 DamageCheck(-enemyDamage, collision.ClosestPoint(this.transform.position));

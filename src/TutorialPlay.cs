@@ -16,13 +16,13 @@ public class TutorialPlay : MonoBehaviour
     private void Awake()
     {
         // Layer 16 ignores these layers and also itself.
-        Physics2D.IgnoreLayerCollision(16, 8);
-        Physics2D.IgnoreLayerCollision(16, 14);
-        Physics2D.IgnoreLayerCollision(16, 15);
-        Physics2D.IgnoreLayerCollision(16, 11);
-        Physics2D.IgnoreLayerCollision(16, 13);
-        Physics2D.IgnoreLayerCollision(16, 12);
-        Physics2D.IgnoreLayerCollision(16, 16);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Ground);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.OBJ);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Shield);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Head);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Foot);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Hand);
+        Physics2D.IgnoreLayerCollision((int)LayerNumber.Boss, (int)LayerNumber.Boss);
         Singleton<GameInfo>._instence.attendLeader[0] = 0;
         // Leader slot 1 is set to -1 and mercenary types to -1, which leaves only leader 0 in the
         // tutorial.

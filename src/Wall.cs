@@ -9,7 +9,7 @@ public class Wall : MonoBehaviour
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (collision.gameObject.layer == 9)
+        if (collision.gameObject.layer == (int)LayerNumber.Player)
         {
             // Relative velocity is used at full size, so faster impacts push back harder.
             impactPower = collision.relativeVelocity;
