@@ -20,7 +20,7 @@ public class AutoShootInPut : MonoBehaviour , IPointerDownHandler ,IPointerUpHan
         if (player.shotOn)
         {
             // States 4 and 5 block shooting here and in OnPointerDown.
-            if (player.GetCurrentState() != 4 && player.GetCurrentState() != 5)
+            if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
             {
                 if (player.GetBulletCount() > 0)
                 {
@@ -59,7 +59,7 @@ public class AutoShootInPut : MonoBehaviour , IPointerDownHandler ,IPointerUpHan
     /// </summary>
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (player.GetCurrentState() != 4 && player.GetCurrentState() != 5)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             if (player.GetBulletCount() > 0)
             {

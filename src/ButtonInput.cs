@@ -94,7 +94,7 @@ public class ButtonInput : MonoBehaviour , IPointerDownHandler , IPointerUpHandl
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        if (player.GetCurrentState() != 4 && player.GetCurrentState() != 5)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
         {
             if (setCount == 0)//점프버튼
             {

@@ -42,11 +42,11 @@ public class InputKebord : MonoBehaviour
 	void InputJoyStick()
 	{
 		// In state 4 all input is blocked; in state 5 only moving and aiming work.
-		if (menu.menuStop == 0 && player.GetCurrentState() != 4)
+		if (menu.menuStop == 0 && player.GetCurrentState() != (int)CurrentState.BESHOT)
 		{
 			MoveStick();
 			GunAngleStick();
-			if (player.GetCurrentState() != 5)
+			if (player.GetCurrentState() != (int)CurrentState.Death)
 			{
 				ShootBullet();
 				ShootSkilles();
@@ -122,7 +122,7 @@ public class InputKebord : MonoBehaviour
 
 	void Shooting()
 	{
-		if (player.shotOn == true && player.GetCurrentState() != 4 && player.GetCurrentState() != 5)
+		if (player.shotOn == true && player.GetCurrentState() != (int)CurrentState.BESHOT && player.GetCurrentState() != (int)CurrentState.Death)
 		{
 			player.SetDirection(Input.GetAxis(RStick_H));
 			player.ShotBullet();

@@ -41,7 +41,7 @@ public class MoveInPut : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
         }
         // State 4 blocks steering; touch keeps its last value, so the button highlights below may
         // reflect the previous drag.
-        if (player.GetCurrentState() != 4)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT)
         {
             OnDrag(eventData);
         }
@@ -70,7 +70,7 @@ public class MoveInPut : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
         {
             rightButton.SetBool("Press", false);
         }
-        if (player.GetCurrentState() != 4)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT)
         {
             
             player.SetDir(Vector3.zero);
@@ -80,7 +80,7 @@ public class MoveInPut : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, 
 
     public void OnDrag(PointerEventData eventData)
     {
-        if (player.GetCurrentState() != 4)
+        if (player.GetCurrentState() != (int)CurrentState.BESHOT)
         {
             // Width is recomputed on every drag so pad resizes are taken into account.
             width = rect.sizeDelta.x * 0.5f;

@@ -112,7 +112,7 @@ public class Player : NewCharaterBase
     {
         BCol().enabled = false;
         Ani.SetBool("Death", true);
-        SetState(3);
+        SetState((int)CurrentState.DIE);
         safeLife.CreateLife(player, this.transform.position);
         lifeObj.gameObject.SetActive(false);
         Bar.gameObject.SetActive(false);
@@ -124,7 +124,7 @@ public class Player : NewCharaterBase
     /// </summary>
     public void SetRevive()
     {
-        SetState(0);
+        SetState((int)CurrentState.IDLE);
         lifeObj.gameObject.SetActive(true);
         SetDamageCheck(true);
         BCol().enabled = true;
@@ -187,23 +187,23 @@ public class Player : NewCharaterBase
 
         switch (state)
         {
-            case 0:
+            case (int)CurrentState.IDLE:
                 currentState = CurrentState.IDLE;
                 FSM().ChangeState(Action().IDLE());
                 break;
-            case 1:
+            case (int)CurrentState.RUN:
                 currentState = CurrentState.RUN;
                 FSM().ChangeState(Action().RUN());
                 break;
-            case 2:
+            case (int)CurrentState.SHOOT:
                 currentState = CurrentState.SHOOT;
                 FSM().ChangeState(Action().SHOOT());
                 break;
-            case 3:
+            case (int)CurrentState.DIE:
                 currentState = CurrentState.DIE;
                 FSM().ChangeState(Action().DIE());
                 break;
-            case 4:
+            case (int)CurrentState.BESHOT:
                 currentState = CurrentState.BESHOT;
                 FSM().ChangeState(Action().BESHOT());
                 break;
@@ -399,7 +399,7 @@ public class Player : NewCharaterBase
                     CommanderVoiceSound("_damage");
                     // Entering state 4 turns damage off, so later triggers are ignored until
                     // BeShot ends.
-                    SetState(4);
+                    SetState((int)CurrentState.BESHOT);
                     enemyDamage = collision.gameObject.GetComponent<AttackDamage>().GetDamage(false);
                     DamageCheck(-enemyDamage, collision.ClosestPoint(this.transform.position));
 
@@ -472,7 +472,7 @@ public class Player_Action
         {
             obj.SetAngle();
             obj.Ani.SetBool("Run", false);
-            obj.SetCurrentState(0);
+            obj.SetCurrentState((int)CurrentState.IDLE);
 
         }
 
@@ -480,7 +480,7 @@ public class Player_Action
         {
             if (obj.GetDir().x != 0f || obj.GetDir().y != 0f)
             {
-                obj.SetState(1);
+                obj.SetState((int)CurrentState.RUN);
             }
         }
 
@@ -499,7 +499,7 @@ public class Player_Action
         {
             obj.SetDirAni();
             dir = obj.GetDir();
-            obj.SetCurrentState(1);
+            obj.SetCurrentState((int)CurrentState.RUN);
             obj.Ani.SetBool("Run", true);
             // Running speed is moveSpeed * 0.01, half of the 0.02 rate set when leaving the shoot
             // and down states.
@@ -513,7 +513,7 @@ public class Player_Action
 
             if (obj.GetDir().x == 0f && obj.GetDir().y == 0f)
             {
-                obj.SetState(0);
+                obj.SetState((int)CurrentState.IDLE);
             }
             else if (dir.x != obj.GetDir().x || dir.y != obj.GetDir().y)
             {
@@ -525,7 +525,7 @@ public class Player_Action
             // Shooting takes over from running only while bullets remain.
             if (obj.shotOn && obj.GetBulletCount() > 0)
             {
-                obj.SetState(2);
+                obj.SetState((int)CurrentState.SHOOT);
             }
 
         }
@@ -542,7 +542,7 @@ public class Player_Action
         private Vector3 dir;
         public override void Start(Player obj)
         {
-            obj.SetCurrentState(2);
+            obj.SetCurrentState((int)CurrentState.SHOOT);
             obj.targetCheck = true;
             obj.SetTargetOn(true);
         }
@@ -609,7 +609,7 @@ public class Player_Action
             dir = obj.GetDir();
             obj.Ani.SetBool("Run", false);
             // Sets currentState to 5, a value SetState never uses.
-            obj.SetCurrentState(5);
+            obj.SetCurrentState((int)CurrentState.Death);
             // Down state crawls at a fifth of the normal 0.02 rate.
             obj.MoveSpeed = obj.Data.moveSpeed * .02f * .2f;
             obj.mainCamera.redBar.NotOff(true);
@@ -714,7 +714,7 @@ public class Player_Action
                 if (delay + 3 > 3.3f)
                 {
                     obj.Ani.SetBool("BeShot", false);
-                    obj.SetState(0);
+                    obj.SetState((int)CurrentState.IDLE);
                     delay = 0f;
                     // The trigger collider is made solid again so the player stands on ground
                     // after the knockback.
