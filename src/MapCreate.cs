@@ -119,8 +119,8 @@ public class MapCreate : MonoBehaviour
         // ground 20 units in x scale.
         size = Singleton<UserData>._instence.worldDatas[currentNum].worldSize * 0.005f;
 
-        if(Singleton<GameInfo>._instence.missionInfo[0] == 2 || Singleton<GameInfo>._instence.missionInfo[0] == 3
-            || Singleton<GameInfo>._instence.missionInfo[0] == 4 || Singleton<GameInfo>._instence.missionInfo[0] == 8)
+        if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster
+            || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
         {
             // These mission types use half the map length.
             size *= 0.5f;

@@ -99,7 +99,7 @@ public class MissionCreate : MonoBehaviour
         mCount = Singleton<UserData>._instence.customerData.missionCount;
         switch (num)
         {
-            case 1:
+            case (int)Missions.MainStage:
                 createEnemy.CreatreEnemyC(Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.stage.leaderType.Length,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.stage.enemyLevel,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.stage.leaderType);
@@ -126,7 +126,7 @@ public class MissionCreate : MonoBehaviour
                 pt.Set(size, 2.65f, 0f);
                 portal.SetPosition(pt, true);
                 break;
-            case 2:
+            case (int)Missions.MainBoss:
                 rescueOn = true;
                 createEnemy.CreatreEnemyC(Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.leaderType.Length,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.enemyLevel,
@@ -155,7 +155,7 @@ public class MissionCreate : MonoBehaviour
                     targetSize++;
                 }
                 break;
-            case 3:
+            case (int)Missions.BigMonster:
                 
                 targetSize = 1;
                 pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 0f);
@@ -164,7 +164,7 @@ public class MissionCreate : MonoBehaviour
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0]);
                 createEnemy.CreatreEnemyM(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount, Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel);
                 break;
-            case 4:
+            case (int)Missions.Monsters:
                 targetSize = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount;
                 int scale = 0;
                 int t = targetSize;
@@ -186,7 +186,7 @@ public class MissionCreate : MonoBehaviour
                     t--;
                 }
                 break;
-            case 5:
+            case (int)Missions.Terrorist:
                 createEnemy.CreatreEnemyC(1, 
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel, 
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes);
@@ -195,7 +195,7 @@ public class MissionCreate : MonoBehaviour
                 // One more than the enemy count, for the single leader created above.
                 targetSize = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount + 1;
                 break;
-            case 6:
+            case (int)Missions.RestorationOfFacilities:
                 // The city's destroyValue is set only if enough commanders and soldiers were sent.
                 // For example, needC 2 and needM 3 give 2*5 + 3*3 = 19.
                 if(Singleton<GameInfo>._instence.cmCount >= Singleton<UserData>._instence.customerData.needC && Singleton<GameInfo>._instence.msCount >= Singleton<UserData>._instence.customerData.needM)
@@ -204,7 +204,7 @@ public class MissionCreate : MonoBehaviour
                 }
                 getCityHp = true;
                 break;
-            case 7:
+            case (int)Missions.RescueCommander:
                 rescueOn = true;
                 int[] types = new int[6];
                 for (int i = 0; i < 6; i++)
@@ -222,7 +222,7 @@ public class MissionCreate : MonoBehaviour
                 rescueManager.OnRescue();
                 targetSize = 1;
                 break;
-            case 8:
+            case (int)Missions.MaterialSupply:
                 rescueOn = true;
                 rescueManager.gameObject.SetActive(true);
                 int c = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale;
@@ -254,7 +254,7 @@ public class MissionCreate : MonoBehaviour
                 createEnemy.CreatreEnemyM(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount,
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel);
                 break;
-            case 9:
+            case (int)Missions.RescueMercenary:
 
                 rescueOn = true;
                 int[] rTypes = new int[6];

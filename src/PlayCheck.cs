@@ -47,7 +47,7 @@ public class PlayCheck : MonoBehaviour
 
         // mainStage is fixed here from the mode at load time. VictoryCheck later changes
         // missionInfo[0] from 1 to 2, but mainStage stays true for the rest of the scene.
-        if (Singleton<GameInfo>._instence.missionInfo[0] == 1)
+        if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage)
         {
             mainStage = true;
         }
@@ -130,41 +130,41 @@ public class PlayCheck : MonoBehaviour
     /// </summary>
     void ShowCurrentProgress()//상단에 현재 진행도 표시
     {
-        if (Singleton<GameInfo>._instence.missionInfo[0] == 1 || Singleton<GameInfo>._instence.missionInfo[0] == 2)
+        if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Secret Base Assault Operation");
         }
-        else if (Singleton<GameInfo>._instence.missionInfo[0] == 3)
+        else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission2");
             title_Text.alignment = TextAnchor.UpperLeft;
             mission_Text.text = Singleton<GameInfo>._instence.enemyDieCount.ToString() + "/" + enemys.targetSize.ToString();
         }
-        else if (Singleton<GameInfo>._instence.missionInfo[0] == 4)
+        else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission2");
             title_Text.alignment = TextAnchor.UpperLeft;
             mission_Text.text = Singleton<GameInfo>._instence.enemyDieCount.ToString() + "/" + enemys.targetSize.ToString();
         }
-        else if (Singleton<GameInfo>._instence.missionInfo[0] == 5)
+        else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Terrorist)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission3");
             title_Text.alignment = TextAnchor.UpperLeft;
             mission_Text.text = enemys.createEnemy.enemyPool.KilledEnemy().ToString() + "/" + enemys.targetSize.ToString();
         }
-        else if (Singleton<GameInfo>._instence.missionInfo[0] == 7)
+        else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueCommander)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission4");
             title_Text.alignment = TextAnchor.UpperLeft;
             mission_Text.text = enemys.rescueManager.GetSize().ToString() + "/" + enemys.targetSize.ToString();
         }
-        else if (Singleton<GameInfo>._instence.missionInfo[0] == 8)
+        else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission5");
             title_Text.alignment = TextAnchor.UpperLeft;
             mission_Text.text = bigGoldBar.GetSize().ToString() + "/" + bigGoldBar.GetAllSize().ToString();
         }
-        else if (Singleton<GameInfo>._instence.missionInfo[0] == 9)
+        else if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueMercenary)
         {
             title_Text.text = Singleton<LanguageManager>._instence.GetLocalizedValue("Mission6");
             title_Text.alignment = TextAnchor.UpperLeft;
@@ -260,7 +260,7 @@ public class PlayCheck : MonoBehaviour
 
             ShowMember(1);//용병정렬
 
-            if (Singleton<GameInfo>._instence.missionInfo[0] == 6)
+            if (Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RestorationOfFacilities)
             {
 
                 desCity = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].destroyValue;
@@ -338,9 +338,9 @@ public class PlayCheck : MonoBehaviour
     {
         bool a = false;
 
-        if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 1)//스테이지 2
+        if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage)//스테이지 2
         {
-            Singleton<GameInfo>._instence.missionInfo[0] = 2;
+            Singleton<GameInfo>._instence.missionInfo[0] = (int)Missions.MainBoss;
             Singleton<GameInfo>._instence.missionInfo[1] = 0;
             // missionCount starts at 1, so the current mission's data is at missionCount - 1. It
             // is increased only when the boss stage is won.
@@ -390,7 +390,7 @@ public class PlayCheck : MonoBehaviour
             a = true;
             levelValue = 0;
         }
-        else if ((enemys.DieCheck() || Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize) && Singleton<GameInfo>._instence.missionInfo[0] == 2)
+        else if ((enemys.DieCheck() || Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize) && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss)
         {
             if (Singleton<DataManager>._instence.missionData[Singleton<UserData>._instence.customerData.missionCount - 1].mainMissionInfos.boss.bossinfo.Length > 0)
             {
@@ -430,20 +430,20 @@ public class PlayCheck : MonoBehaviour
             a = true;
             levelValue = 1;
         }
-        else if (Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == 3)
+        else if (Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster)
         {
             enemys.createEnemy.enemyPool.ScriptOff();
             a = true; levelValue = 1;           
         }
-        else if (Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == 4)
+        else if (Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters)
         {
             a = true; levelValue = 2;
         }
-        else if (enemys.createEnemy.enemyPool.KilledEnemy() == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == 5)
+        else if (enemys.createEnemy.enemyPool.KilledEnemy() == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Terrorist)
         {
             a = true; levelValue = 1;
         }
-        else if (CityHpHeal() && Singleton<GameInfo>._instence.missionInfo[0] == 6)
+        else if (CityHpHeal() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RestorationOfFacilities)
         {
             // Child 1 of the victory window gets the recovery sprite. This depends on the order of
             // children in that window.
@@ -453,15 +453,15 @@ public class PlayCheck : MonoBehaviour
             levelValue = 3;
             a = true;
         }
-        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 7)
+        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueCommander)
         {
             a = true; levelValue = 1;
         }
-        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 8)
+        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
         {
             a = true; levelValue = 1;
         }
-        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 9)
+        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueMercenary)
         {
             a = true; levelValue = 1;
         }
@@ -472,7 +472,7 @@ public class PlayCheck : MonoBehaviour
     void Reward()
     {
 
-        if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 7)
+        if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueCommander)
         {
             Singleton<AchieveMentManager>._instence.achieveMentInfo.achieveMentDatas[1].condition += 1;
 
@@ -502,7 +502,7 @@ public class PlayCheck : MonoBehaviour
             Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].misstionCircumstances = -1;//-1 성공   -2 실패        
             unitZip.ShowSqudUnit(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0], Singleton<LanguageManager>._instence.GetLeaderNames(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0]), 0, 1, Singleton<UnitManager>._instence.rescueMember[0].accumulationDamage, playersManager.squds[0].accumulationDamage, false, "");
         }
-        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 9)
+        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueMercenary)
         {
             specialReward.gameObject.SetActive(true);
             unitZip.OnShowReward();
@@ -533,7 +533,7 @@ public class PlayCheck : MonoBehaviour
                 
             }
         }
-        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == 8)
+        else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
         {
             // Each collected gold bar is worth 200. For example, 3 bars add 600 to the run gold,
             // to the achievement total and to the submitted leaderboard score.
