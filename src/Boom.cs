@@ -9,7 +9,7 @@ public class Boom : AttackDamage
     Vector2 power;
     SkillePool effectPool;
     float _maxDamage, _minDamage;
-    string aaa;
+    string targetTag;
 
     private void Awake()
     {
@@ -45,7 +45,7 @@ public class Boom : AttackDamage
         power = transform.right;
         // Keeps the forward x and sets a random upward y, then the impulse is seven times that.
         power.y = Random.Range(1.4f, 1.7f);
-        aaa = _tag;
+        targetTag = _tag;
 
         gameObject.SetActive(true);
         _rigidbody2D.AddForce(power * 7, ForceMode2D.Impulse);
@@ -93,8 +93,8 @@ public class Boom : AttackDamage
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // aaa is the tag passed to SetPosition; layers 14 and 15 also stop the bomb.
-        if (collision.CompareTag("Ground") || collision.CompareTag(aaa) || collision.CompareTag("Boss")
+        // targetTag is the tag passed to SetPosition; layers 14 and 15 also stop the bomb.
+        if (collision.CompareTag("Ground") || collision.CompareTag(targetTag) || collision.CompareTag("Boss")
            || collision.gameObject.layer == (int)LayerNumber.OBJ || collision.gameObject.layer == (int)LayerNumber.Shield)
         {
             gameObject.SetActive(false);

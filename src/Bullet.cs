@@ -25,8 +25,8 @@ public class Bullet : AttackDamage
 
     public float variation;
 
-    string aaa;
-    int aaaa;
+    string opposingBulletTag;
+    int opposingLayer;
 
     string soundName;
 
@@ -48,20 +48,20 @@ public class Bullet : AttackDamage
     }
 
     /// <summary>
-    /// aaa is the opposing bullet tag and aaaa that side's layer (10 against player bullets, 9
-    /// against enemy ones).
+    /// opposingBulletTag is the other side's bullet tag and opposingLayer that side's layer (10
+    /// against player bullets, 9 against enemy ones).
     /// </summary>
-    public void SetTag(string aa)
+    public void SetTag(string _tag)
     {
-        switch (aa)
+        switch (_tag)
         {
             case "Bullet":
-                aaa = "EnemyBullet";
-                aaaa = (int)LayerNumber.Enemy;
+                opposingBulletTag = "EnemyBullet";
+                opposingLayer = (int)LayerNumber.Enemy;
                 break;
             case "EnemyBullet":
-                aaa = "Bullet";
-                aaaa = (int)LayerNumber.Player;
+                opposingBulletTag = "Bullet";
+                opposingLayer = (int)LayerNumber.Player;
                 break;
 
             default: break;
@@ -134,14 +134,14 @@ public class Bullet : AttackDamage
         }
         // Only blocks when the hit object's child 1 is active; the object needs at least two
         // children.
-        if (collision.gameObject.layer == aaaa && collision.transform.GetChild(1).gameObject.activeSelf)
+        if (collision.gameObject.layer == opposingLayer && collision.transform.GetChild(1).gameObject.activeSelf)
         {
             SingletonOBJ<SoundSystem>._instence.PlayEffectSound("E_GunHit" + soundName, transform.position);
             SetEffect();
             gameObject.SetActive(false);
         }
 
-        if (collision.CompareTag(aaa))
+        if (collision.CompareTag(opposingBulletTag))
         {
             AttackDamage attackDamage;
             attackDamage = collision.GetComponent<AttackDamage>();
