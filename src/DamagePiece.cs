@@ -16,7 +16,7 @@ public class DamagePiece : MonoBehaviour
     private float moveSpeed;
     private float delay2;
     private Vector3 scale;
-    private bool asd;
+    private bool moving;
     private void Awake()
     {
         sprite = GetComponent<SpriteRenderer>();
@@ -33,7 +33,7 @@ public class DamagePiece : MonoBehaviour
             delay2 = 0;
             this.gameObject.SetActive(false);
         }
-        if (asd)
+        if (moving)
         {
             HideMove();
             this.transform.position += dir * moveSpeed * Time.deltaTime;
@@ -70,6 +70,6 @@ public class DamagePiece : MonoBehaviour
         this.gameObject.SetActive(true);
         // type is assigned after SetActive, so in the same frame Update may still see the previous
         // value.
-        asd = type;
+        moving = type;
     }
 }

@@ -7,7 +7,7 @@ using UnityEngine;
 public class DrumOBJ : OBJFunction
 {
     public float hp;
-    private bool destroyed;
+    private bool destructible;
     private BoomOBJ boomObj;
     private float delay;
     private bool on;
@@ -15,10 +15,10 @@ public class DrumOBJ : OBJFunction
     void Start ()
     {
         boomObj = transform.GetChild(1).GetComponent<BoomOBJ>();
-        // The destroyed flag actually means still intact; a barrel starting with hp of 0 or less
-        // never reacts to bullets.
+        // A barrel starting with hp of 0 or less is never destructible, so it never reacts to
+        // bullets.
         if (hp > 0)
-            destroyed = true;
+            destructible = true;
         boomObj.SetDamage(100);
         boomObj.SetKnockBackValue(1);
     }
@@ -37,7 +37,7 @@ public class DrumOBJ : OBJFunction
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (destroyed)
+        if (destructible)
             if (other.CompareTag("Bullet") || other.CompareTag("EnemyBullet"))
             {
                 d = other.GetComponent<AttackDamage>().GetDamage(false);
@@ -51,7 +51,7 @@ public class DrumOBJ : OBJFunction
                 if(hp < 0)
                 {
                     SetEffect(other.transform.right);
-                    destroyed = false;
+                    destructible = false;
                     on = true;
                     transform.GetChild(0).gameObject.SetActive(false);
                     boomObj.transform.position = this.transform.position;

@@ -10,14 +10,14 @@ public class JumpOBJ : OBJFunction
     public float jumpPower;
     Animator animator;
 
-    bool destroyed;
+    bool destructible;
 
     // Start is called before the first frame update
     void Start()
     {
         animator = GetComponent<Animator>();
         // Only an obstacle given positive hp takes damage; with hp 0 or below it stays forever.
-        if (hp > 0) destroyed = true;
+        if (hp > 0) destructible = true;
     }
 
     void OnTriggerEnter2D(Collider2D other)
@@ -52,7 +52,7 @@ public class JumpOBJ : OBJFunction
             d = other.GetComponent<AttackDamage>().GetDamage(false);
             KnockBack(other.transform, d);
 
-            if (destroyed)
+            if (destructible)
             {
                 hp -= d;
                 // Strictly below zero: damage that brings hp to exactly 0 leaves the obstacle

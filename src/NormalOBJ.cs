@@ -7,16 +7,15 @@ using UnityEngine;
 public class NormalOBJ : OBJFunction
 {
     public float hp;
-    private bool destroyed;
+    private bool destructible;
 
 
     private void Start()
     {
         if(hp > 0)
         {
-            // Despite the name, this flag means the prop can be destroyed, not that it already
-            // was.
-            destroyed = true;
+            // Only a prop that starts with hp above 0 can be destroyed.
+            destructible = true;
         }
     }
     private void OnTriggerEnter2D(Collider2D other)
@@ -33,7 +32,7 @@ public class NormalOBJ : OBJFunction
             d = other.GetComponent<AttackDamage>().GetDamage(false);
             KnockBack(other.transform, d);
 
-            if (destroyed)
+            if (destructible)
             {
                 hp -= d;
                 // The check is strictly below 0, so damage that brings hp to exactly 0 leaves the

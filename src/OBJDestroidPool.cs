@@ -51,9 +51,9 @@ public class OBJDestroidPool : MonoBehaviour {
         {
             if (!oBJSplinters_Case[i].gameObject.activeInHierarchy)
             {
-                OBJSplinter a = oBJSplinters_Case[i];
-                a.SetPosition(GetSprite(num), pt, rt, dir);
-                return a;
+                OBJSplinter splinter = oBJSplinters_Case[i];
+                splinter.SetPosition(GetSprite(num), pt, rt, dir);
+                return splinter;
             }
         }
 
@@ -71,10 +71,10 @@ public class OBJDestroidPool : MonoBehaviour {
     /// </summary>
     public OBJSplinter Pop_CreateOBJSplinter(int num, Vector3 pt, Vector3 rt, Vector3 dir)
     {
-        OBJSplinter a = Instantiate(obj);
-        Push_OBJSplinter(a);
-        a.SetPosition(GetSprite(num), pt, rt, dir);
-        return a;
+        OBJSplinter splinter = Instantiate(obj);
+        Push_OBJSplinter(splinter);
+        splinter.SetPosition(GetSprite(num), pt, rt, dir);
+        return splinter;
 
     }
 }
