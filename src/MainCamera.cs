@@ -22,7 +22,7 @@ public class MainCamera : MonoBehaviour
     float shakeTIme;
 
     public float z = 10;
-    Transform b;
+    Transform boss;
 
     public float xS;
     Vector3 dir;
@@ -58,7 +58,7 @@ public class MainCamera : MonoBehaviour
     void Start()
     {
         // An object tagged Boss must exist when this Start runs.
-        b = GameObject.FindGameObjectWithTag("Boss").transform;
+        boss = GameObject.FindGameObjectWithTag("Boss").transform;
         minY = 0;
         p_pt.y = minY;
         // This is the orthographic view size, e.g. size 5 at 16:9 gives height 10 and width
@@ -72,9 +72,9 @@ public class MainCamera : MonoBehaviour
             _camera.backgroundColor = BGColor(map.currentNum);
         }
 
-        p_pt.x = b.position.x + width * 0.3f;
-        p_pt.z = b.position.z - z;
-        p_pt.y = b.position.y + minY;
+        p_pt.x = boss.position.x + width * 0.3f;
+        p_pt.z = boss.position.z - z;
+        p_pt.y = boss.position.y + minY;
         transform.position = p_pt;
 
         SingletonOBJ<SoundSystem>._instence.sound[1].volume = 0;
@@ -94,17 +94,17 @@ public class MainCamera : MonoBehaviour
     { 
         // The lead is 30% of the view width. When right.x is exactly 0, the previous target x is
         // kept.
-        if (b.right.x > 0)
+        if (boss.right.x > 0)
         {
-            p_pt.x = b.position.x + width * 0.3f;
+            p_pt.x = boss.position.x + width * 0.3f;
         }
-        else if (b.right.x < 0)
+        else if (boss.right.x < 0)
         {
-            p_pt.x = b.position.x - width * 0.3f;
+            p_pt.x = boss.position.x - width * 0.3f;
         }
 
-        p_pt.z = b.position.z - z;
-        p_pt.y = b.position.y + minY;
+        p_pt.z = boss.position.z - z;
+        p_pt.y = boss.position.y + minY;
         if (p_pt.y < minY)
             p_pt.y = minY;
 
@@ -119,7 +119,7 @@ public class MainCamera : MonoBehaviour
             p_pt.x = limitMaxX;
         }
 
-        Vector3 p = Camera.main.WorldToViewportPoint(b.position);
+        Vector3 p = Camera.main.WorldToViewportPoint(boss.position);
         // When the Boss is off-screen the divisor is 0.1, otherwise 0.8. At distance 2 this gives
         // speed 20 or 2.5.
         if(p.x < 0 || p.x > 1)
