@@ -70,10 +70,8 @@ public class MainPlayer : MonoBehaviour {
         // and the rest three.
         for (int i = 0; i < 20; i++)
         {
-            int a = i % 6;
-
             pt.Set(Random.Range(-mapcreate.MapSize() + 1, mapcreate.MapSize() - 5), 2.5f, 0);
-            mercenaryPool.MainCreate(a, transform.GetChild(2), Singleton<UnitManager>._instence.players, pt);
+            mercenaryPool.MainCreate(i % 6, transform.GetChild(2), Singleton<UnitManager>._instence.players, pt);
 
             ((PlayerBase)Singleton<UnitManager>._instence.players[Singleton<UnitManager>._instence.players.Count - 1]).unit = player;
 
