@@ -133,10 +133,10 @@ public class MissionCreate : MonoBehaviour
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.leaderType);
                 createEnemy.CreatreEnemyM(Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.memberCount, 
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.enemyLevel);
-                int b1 = Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.bossinfo.Length;
-                if (b1 != 0)
+                int bossCount = Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.bossinfo.Length;
+                if (bossCount != 0)
                 {
-                    for (int i = 0; i < b1; i++)
+                    for (int i = 0; i < bossCount; i++)
                     {
                         if (Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.bossinfo[i].bossType > -1)
                         {
@@ -167,14 +167,14 @@ public class MissionCreate : MonoBehaviour
             case (int)Missions.Monsters:
                 targetSize = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount;
                 int scale = 0;
-                int t = targetSize;
+                int bossesLeft = targetSize;
                 for (int i = 0; i < targetSize; i++)
                 {
                     pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 0f);
                     // Divides the city's remaining scale among the bosses left, with a minimum of
                     // 1. The stored enemyScale is lowered for each boss, so the saved world data
                     // changes.
-                    scale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale / t;
+                    scale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale / bossesLeft;
                     if(scale < 1)
                     {
                         scale = 1;
@@ -183,7 +183,7 @@ public class MissionCreate : MonoBehaviour
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i]);
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale -= scale;
-                    t--;
+                    bossesLeft--;
                 }
                 break;
             case (int)Missions.Terrorist:
@@ -225,7 +225,7 @@ public class MissionCreate : MonoBehaviour
             case (int)Missions.MaterialSupply:
                 rescueOn = true;
                 rescueManager.gameObject.SetActive(true);
-                int c = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale;
+                int bossScale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale;
                 // The target is the triangular number of monsterTypes[0]; for 4 that is 1+2+3+4 =
                 // 10.
                 for(int i =1;i<= Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0]; i++)
@@ -237,18 +237,18 @@ public class MissionCreate : MonoBehaviour
                 pt.Set(Random.Range(transform.position.x + size * 0.75f, transform.position.x + size * 0.9f), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueGoldBar(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0], pt);
                 pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 1f);
-                createBoss.bossPool.CreateBoss(c,
+                createBoss.bossPool.CreateBoss(bossScale,
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[1]);
                 // The second boss is one scale smaller than the first, but never below 1; both
                 // bosses use the same spot.
-                c--;
+                bossScale--;
                 
-                if(c<1)
+                if(bossScale<1)
                 {
-                    c = 1;
+                    bossScale = 1;
                 }
-                createBoss.bossPool.CreateBoss(c,
+                createBoss.bossPool.CreateBoss(bossScale,
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[2]);
                 createEnemy.CreatreEnemyM(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount,
@@ -279,19 +279,19 @@ public class MissionCreate : MonoBehaviour
     /// </summary>
     void RescueMercenary()
     {
-        int c = 0;
+        int rescueCount = 0;
         rescueManager.gameObject.SetActive(true);
 
-        int v = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes.Length;
+        int typeCount = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes.Length;
 
         targetSize = 0;
-        for (int i = 0; i < v; i++)
+        for (int i = 0; i < typeCount; i++)
         {
             if(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i] != -1)
             {
                 targetSize++;
-                c++;
-                pt.Set(size * (0.2f + (c * 0.4f / Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].targetCount)), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
+                rescueCount++;
+                pt.Set(size * (0.2f + (rescueCount * 0.4f / Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].targetCount)), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueSqud(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i] + 6, pt, HighLevelLeader());
             }
         }

@@ -336,7 +336,7 @@ public class PlayCheck : MonoBehaviour
     /// </summary>
     bool VictoryCheck()
     {
-        bool a = false;
+        bool victory = false;
 
         if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainStage)//스테이지 2
         {
@@ -387,7 +387,7 @@ public class PlayCheck : MonoBehaviour
             }
             Fade.ChangeFade();
 
-            a = true;
+            victory = true;
             levelValue = 0;
         }
         else if ((enemys.DieCheck() || Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize) && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss)
@@ -427,21 +427,21 @@ public class PlayCheck : MonoBehaviour
 
             Singleton<GameInfo>._instence.missionInfo[1] = -1;
             Singleton<UserData>._instence.customerData.missionCount += 1;
-            a = true;
+            victory = true;
             levelValue = 1;
         }
         else if (Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster)
         {
             enemys.createEnemy.enemyPool.ScriptOff();
-            a = true; levelValue = 1;           
+            victory = true; levelValue = 1;           
         }
         else if (Singleton<GameInfo>._instence.enemyDieCount == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters)
         {
-            a = true; levelValue = 2;
+            victory = true; levelValue = 2;
         }
         else if (enemys.createEnemy.enemyPool.KilledEnemy() == enemys.targetSize && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Terrorist)
         {
-            a = true; levelValue = 1;
+            victory = true; levelValue = 1;
         }
         else if (CityHpHeal() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RestorationOfFacilities)
         {
@@ -451,22 +451,22 @@ public class PlayCheck : MonoBehaviour
             recoveryCityHp.gameObject.SetActive(true);
             recoveryImage.SetActive(true);
             levelValue = 3;
-            a = true;
+            victory = true;
         }
         else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueCommander)
         {
-            a = true; levelValue = 1;
+            victory = true; levelValue = 1;
         }
         else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
         {
-            a = true; levelValue = 1;
+            victory = true; levelValue = 1;
         }
         else if (portal.GetClear() && Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.RescueMercenary)
         {
-            a = true; levelValue = 1;
+            victory = true; levelValue = 1;
         }
 
-        return a;
+        return victory;
     }
 
     void Reward()
