@@ -23,7 +23,7 @@ public class RescueManager : MonoBehaviour
     private float dis = 0.0f;
 
     private int rescueNum = 0;
-    private int c;
+    private int farCount;
 
     private NewCharaterBase player;
 
@@ -128,18 +128,18 @@ public class RescueManager : MonoBehaviour
             }
         }else if (on == 2)
         {
-            c = 0;
+            farCount = 0;
             for (int num = 0; num < players.Count; num++)
             {
                 dis = Vector2.Distance(players[num].transform.position, rescuePlayers[rescueNum].transform.position);
                 if(dis > 0.2f)
                 {
-                    c++;
+                    farCount++;
                 }
             }
 
             // The rescue is cancelled only when every player is farther than 0.2 units away.
-            if(c == players.Count)
+            if(farCount == players.Count)
             {
                 rescuePlayers[rescueNum].OffHelping();
                 on = 1;
@@ -190,7 +190,7 @@ public class RescueManager : MonoBehaviour
     private bool DisCheck()
     {
         bool pass = false;
-        int sizec = 0;
+        int nearCount = 0;
         int actIn = 0;
         for(int num = 0; num < players.Count; num++)
         {
@@ -199,22 +199,22 @@ public class RescueManager : MonoBehaviour
                 actIn++;
                 if(Mathf.Abs(portal.transform.position.x - players[num].transform.position.x) < 1.5f)
                 {
-                    sizec++;
+                    nearCount++;
                 }
             }
             
         }
-        currentMember.text = sizec.ToString() + "/" + actIn.ToString();
+        currentMember.text = nearCount.ToString() + "/" + actIn.ToString();
         // With no active players, both counts are 0 and this passes.
-        if(actIn == sizec)
+        if(actIn == nearCount)
         {
             pass = true;
         }
 
-        if(sizec == 0 && !escape_Arrow.activeSelf)
+        if(nearCount == 0 && !escape_Arrow.activeSelf)
         {
             escape_Arrow.SetActive(true);
-        }else if(sizec != 0 && escape_Arrow.activeSelf)
+        }else if(nearCount != 0 && escape_Arrow.activeSelf)
         {
             escape_Arrow.SetActive(false);
         }

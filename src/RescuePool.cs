@@ -73,10 +73,10 @@ public class RescuePool : MonoBehaviour
             goldPt.x = xPos;
             for (int i = 0; i < j + 1; i++)
             {
-                Transform g = Instantiate(obj_goldBar,bigGoldBar.transform);
-                g.localPosition = goldPt;
+                Transform goldBar = Instantiate(obj_goldBar,bigGoldBar.transform);
+                goldBar.localPosition = goldPt;
                 goldPt.x += 0.2f;
-                bigGoldBar.SetGold(g);
+                bigGoldBar.SetGold(goldBar);
 
                 size += 1;
 
