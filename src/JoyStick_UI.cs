@@ -130,26 +130,26 @@ public class JoyStick_UI : MonoBehaviour
             {
                 // Only the topmost hit is used. A Button or ButtonBase on it or on its direct
                 // parent is triggered, and both run if both are found.
-                Button b = list[0].gameObject.GetComponent<Button>();
-                if (b == null)
+                Button button = list[0].gameObject.GetComponent<Button>();
+                if (button == null)
                 {
                     if (list[0].gameObject.transform.parent != null)
                     {
-                        b = list[0].gameObject.transform.parent.GetComponent<Button>();
+                        button = list[0].gameObject.transform.parent.GetComponent<Button>();
                     }
                 }
-                ButtonBase bb = list[0].gameObject.GetComponent<ButtonBase>();
-                if (bb == null)
+                ButtonBase buttonBase = list[0].gameObject.GetComponent<ButtonBase>();
+                if (buttonBase == null)
                 {
                     if (list[0].gameObject.transform.parent != null)
                     {
-                        bb = list[0].gameObject.transform.parent.GetComponent<ButtonBase>();
+                        buttonBase = list[0].gameObject.transform.parent.GetComponent<ButtonBase>();
                     }
                 }
-                if (b != null)
-                    b.onClick.Invoke();
-                if (bb != null)
-                    bb.InputButton();
+                if (button != null)
+                    button.onClick.Invoke();
+                if (buttonBase != null)
+                    buttonBase.InputButton();
                 // A frame with a click skips scrolling. A press that hits nothing still scrolls.
                 return;
             }
