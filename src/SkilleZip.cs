@@ -106,17 +106,17 @@ public class SkilleZip : MonoBehaviour
         // Moves the barrier about 0.3 units in front of the unit along its facing x direction.
         pt.x += 0.29999998f * obj.right.x;
         // Index 0 is the player shield sprite and 1 the enemy one. shiledImage needs two entries.
-        int a = 0;
+        int teamNum = 0;
         if(_tag == "EnemyBullet")
         {
-            a = 1;
+            teamNum = 1;
         }
         else if(_tag == "Bullet")
         {
-            a = 0;
+            teamNum = 0;
         }
 
-        _barrier.SetPosition(pt, obj.eulerAngles,shiledImage[a],a);
+        _barrier.SetPosition(pt, obj.eulerAngles,shiledImage[teamNum],teamNum);
         _barrier.gameObject.SetActive(true);
     }
 
