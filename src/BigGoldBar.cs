@@ -119,8 +119,7 @@ public class BigGoldBar : MonoBehaviour
     public void SetColSize(float offSet, float size, Vector3 randPosition)
     {       
         boxCollider2D = GetComponent<BoxCollider2D>();
-        Vector2 v2 = new Vector2(0f, -0.055f);
-        boxCollider2D.offset += v2 * offSet;
+        boxCollider2D.offset += new Vector2(0f, -0.055f) * offSet;
         boxCollider2D.size *= size;
 
         transform.position = randPosition;

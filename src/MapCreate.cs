@@ -147,7 +147,7 @@ public class MapCreate : MonoBehaviour
 
         // Per-prop height limit in hundredths of a unit; for example, 1500 allows a y offset of up
         // to 15. It is indexed by the prop chosen.
-        objHeight = new float[(int)15];
+        objHeight = new float[15];
         objHeight[0] = 1500;
         objHeight[1] = 1500;
         objHeight[2] = 200;
