@@ -45,12 +45,12 @@ public class GunLocker : MonoBehaviour
 		}
 		// The casing pops 0.05 above the muzzle and is thrown along the shooter's left side.
 		pt.y += 0.05f;
-		EmptyCartridge bullet = bulletPool.Pop_EmptyCartridge();
-		if (bullet == null)
+		EmptyCartridge cartridge = bulletPool.Pop_EmptyCartridge();
+		if (cartridge == null)
 		{
-			bullet = bulletPool.Pop_CreateEmptyCartridge();
+			cartridge = bulletPool.Pop_CreateEmptyCartridge();
 		}
-		bullet.SetPosition(pt, rt, -obj.transform.right);
+		cartridge.SetPosition(pt, rt, -obj.transform.right);
 	}
 
 	void MachineGun(UnitBase obj, Vector3 rt, Vector3 pt, float b_dis,float b_sp, float _m, float _n, float _error, string _tag,int type,float bHp)
