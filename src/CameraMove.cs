@@ -155,7 +155,7 @@ public class CameraMove : MonoBehaviour
         return Mathf.Abs(transform.position.y - p_pt.y);
     }
 
-    public Vector2 PlayerPT()
+    public Vector2 PlayerVelocity()
     {
         return _player.Rigid2D.velocity;
     }
