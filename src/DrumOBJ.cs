@@ -7,7 +7,7 @@ using UnityEngine;
 public class DrumOBJ : OBJFunction
 {
     public float hp;
-    private bool destroyed;
+    private bool destructible;
     private BoomOBJ boomObj;
     private float delay;
     private bool on;
@@ -15,10 +15,10 @@ public class DrumOBJ : OBJFunction
     void Start ()
     {
         boomObj = transform.GetChild(1).GetComponent<BoomOBJ>();
-        // The destroyed flag actually means still intact; a barrel starting with hp of 0 or less
-        // never reacts to bullets.
+        // A barrel starting with hp of 0 or less is never destructible, so it never reacts to
+        // bullets.
         if (hp > 0)
-            destroyed = true;
+            destructible = true;
         boomObj.SetDamage(100);
         boomObj.SetKnockBackValue(1);
     }
@@ -37,21 +37,21 @@ public class DrumOBJ : OBJFunction
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (destroyed)
+        if (destructible)
             if (other.CompareTag("Bullet") || other.CompareTag("EnemyBullet"))
             {
                 d = other.GetComponent<AttackDamage>().GetDamage(false);
                 hp -= d;
                 KnockBack(other.transform, d);
                 // Bullets on layer 19 are not consumed by the barrel.
-                if (other.gameObject.layer != 19)
+                if (other.gameObject.layer != (int)LayerNumber.Skilles)
                     other.gameObject.SetActive(false);
                 // Damage that brings hp to exactly zero does not explode the barrel; it needs to
                 // go below zero.
                 if(hp < 0)
                 {
                     SetEffect(other.transform.right);
-                    destroyed = false;
+                    destructible = false;
                     on = true;
                     transform.GetChild(0).gameObject.SetActive(false);
                     boomObj.transform.position = this.transform.position;

@@ -119,8 +119,8 @@ public class MapCreate : MonoBehaviour
         // ground 20 units in x scale.
         size = Singleton<UserData>._instence.worldDatas[currentNum].worldSize * 0.005f;
 
-        if(Singleton<GameInfo>._instence.missionInfo[0] == 2 || Singleton<GameInfo>._instence.missionInfo[0] == 3
-            || Singleton<GameInfo>._instence.missionInfo[0] == 4 || Singleton<GameInfo>._instence.missionInfo[0] == 8)
+        if(Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MainBoss || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.BigMonster
+            || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.Monsters || Singleton<GameInfo>._instence.missionInfo[0] == (int)Missions.MaterialSupply)
         {
             // These mission types use half the map length.
             size *= 0.5f;
@@ -147,7 +147,7 @@ public class MapCreate : MonoBehaviour
 
         // Per-prop height limit in hundredths of a unit; for example, 1500 allows a y offset of up
         // to 15. It is indexed by the prop chosen.
-        objHeight = new float[(int)15];
+        objHeight = new float[15];
         objHeight[0] = 1500;
         objHeight[1] = 1500;
         objHeight[2] = 200;

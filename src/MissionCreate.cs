@@ -99,7 +99,7 @@ public class MissionCreate : MonoBehaviour
         mCount = Singleton<UserData>._instence.customerData.missionCount;
         switch (num)
         {
-            case 1:
+            case (int)Missions.MainStage:
                 createEnemy.CreatreEnemyC(Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.stage.leaderType.Length,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.stage.enemyLevel,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.stage.leaderType);
@@ -126,17 +126,17 @@ public class MissionCreate : MonoBehaviour
                 pt.Set(size, 2.65f, 0f);
                 portal.SetPosition(pt, true);
                 break;
-            case 2:
+            case (int)Missions.MainBoss:
                 rescueOn = true;
                 createEnemy.CreatreEnemyC(Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.leaderType.Length,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.enemyLevel,
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.leaderType);
                 createEnemy.CreatreEnemyM(Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.memberCount, 
                     Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.enemyLevel);
-                int b1 = Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.bossinfo.Length;
-                if (b1 != 0)
+                int bossCount = Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.bossinfo.Length;
+                if (bossCount != 0)
                 {
-                    for (int i = 0; i < b1; i++)
+                    for (int i = 0; i < bossCount; i++)
                     {
                         if (Singleton<DataManager>._instence.missionData[mCount - 1].mainMissionInfos.boss.bossinfo[i].bossType > -1)
                         {
@@ -155,7 +155,7 @@ public class MissionCreate : MonoBehaviour
                     targetSize++;
                 }
                 break;
-            case 3:
+            case (int)Missions.BigMonster:
                 
                 targetSize = 1;
                 pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 0f);
@@ -164,17 +164,17 @@ public class MissionCreate : MonoBehaviour
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0]);
                 createEnemy.CreatreEnemyM(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount, Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel);
                 break;
-            case 4:
+            case (int)Missions.Monsters:
                 targetSize = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount;
                 int scale = 0;
-                int t = targetSize;
+                int bossesLeft = targetSize;
                 for (int i = 0; i < targetSize; i++)
                 {
                     pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 0f);
                     // Divides the city's remaining scale among the bosses left, with a minimum of
                     // 1. The stored enemyScale is lowered for each boss, so the saved world data
                     // changes.
-                    scale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale / t;
+                    scale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale / bossesLeft;
                     if(scale < 1)
                     {
                         scale = 1;
@@ -183,10 +183,10 @@ public class MissionCreate : MonoBehaviour
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i]);
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale -= scale;
-                    t--;
+                    bossesLeft--;
                 }
                 break;
-            case 5:
+            case (int)Missions.Terrorist:
                 createEnemy.CreatreEnemyC(1, 
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel, 
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes);
@@ -195,7 +195,7 @@ public class MissionCreate : MonoBehaviour
                 // One more than the enemy count, for the single leader created above.
                 targetSize = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount + 1;
                 break;
-            case 6:
+            case (int)Missions.RestorationOfFacilities:
                 // The city's destroyValue is set only if enough commanders and soldiers were sent.
                 // For example, needC 2 and needM 3 give 2*5 + 3*3 = 19.
                 if(Singleton<GameInfo>._instence.cmCount >= Singleton<UserData>._instence.customerData.needC && Singleton<GameInfo>._instence.msCount >= Singleton<UserData>._instence.customerData.needM)
@@ -204,7 +204,7 @@ public class MissionCreate : MonoBehaviour
                 }
                 getCityHp = true;
                 break;
-            case 7:
+            case (int)Missions.RescueCommander:
                 rescueOn = true;
                 int[] types = new int[6];
                 for (int i = 0; i < 6; i++)
@@ -222,10 +222,10 @@ public class MissionCreate : MonoBehaviour
                 rescueManager.OnRescue();
                 targetSize = 1;
                 break;
-            case 8:
+            case (int)Missions.MaterialSupply:
                 rescueOn = true;
                 rescueManager.gameObject.SetActive(true);
-                int c = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale;
+                int bossScale = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyScale;
                 // The target is the triangular number of monsterTypes[0]; for 4 that is 1+2+3+4 =
                 // 10.
                 for(int i =1;i<= Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0]; i++)
@@ -237,24 +237,24 @@ public class MissionCreate : MonoBehaviour
                 pt.Set(Random.Range(transform.position.x + size * 0.75f, transform.position.x + size * 0.9f), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueGoldBar(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[0], pt);
                 pt.Set(Random.Range(size - size * 0.2f, size - size * 0.1f), 3.5f, 1f);
-                createBoss.bossPool.CreateBoss(c,
+                createBoss.bossPool.CreateBoss(bossScale,
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[1]);
                 // The second boss is one scale smaller than the first, but never below 1; both
                 // bosses use the same spot.
-                c--;
+                bossScale--;
                 
-                if(c<1)
+                if(bossScale<1)
                 {
-                    c = 1;
+                    bossScale = 1;
                 }
-                createBoss.bossPool.CreateBoss(c,
+                createBoss.bossPool.CreateBoss(bossScale,
                         pt,
                         Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[2]);
                 createEnemy.CreatreEnemyM(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyCount,
                     Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].enemyInfo.enemyLevel);
                 break;
-            case 9:
+            case (int)Missions.RescueMercenary:
 
                 rescueOn = true;
                 int[] rTypes = new int[6];
@@ -279,19 +279,19 @@ public class MissionCreate : MonoBehaviour
     /// </summary>
     void RescueMercenary()
     {
-        int c = 0;
+        int rescueCount = 0;
         rescueManager.gameObject.SetActive(true);
 
-        int v = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes.Length;
+        int typeCount = Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes.Length;
 
         targetSize = 0;
-        for (int i = 0; i < v; i++)
+        for (int i = 0; i < typeCount; i++)
         {
             if(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i] != -1)
             {
                 targetSize++;
-                c++;
-                pt.Set(size * (0.2f + (c * 0.4f / Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].targetCount)), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
+                rescueCount++;
+                pt.Set(size * (0.2f + (rescueCount * 0.4f / Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].targetCount)), Random.Range(transform.position.y + 2.5f, transform.position.y + 5f) + 0.575f, 0f);
                 rescueManager.CreateRescueSqud(Singleton<UserData>._instence.worldDatas[Singleton<GameInfo>._instence.city].monsterTypes[i] + 6, pt, HighLevelLeader());
             }
         }
